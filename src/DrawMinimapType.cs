@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Party is 0 and NPC is 3, by declaration order.
+/// </summary>
+public enum DrawMinimapType
+{
+    Party,
+    OpenWorldBoss,
+    EliteMonster,
+    NPC
+}

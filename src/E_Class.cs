@@ -1,0 +1,12 @@
+/// <summary>
+/// None is 0; Defence 1 through Long_Att 4 follow implicitly.
+/// </summary>
+public enum E_Class
+{
+    None = 0,
+    Defence,
+    Support,
+    Short_Att,
+    Long_Att
+
+}

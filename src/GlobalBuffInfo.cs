@@ -1,0 +1,5 @@
+public class GlobalBuffInfo {
+	public BuffSkillType type;
+	public float power;
+	public int iconIndex;
+}

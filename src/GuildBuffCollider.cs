@@ -1,0 +1,40 @@
+using UnityEngine;
+using Script.Data.Enum;
+public class GuildBuffCollider : MonoBehaviour
+{
+	PlayerController playcont;
+	public E_StatType buffId = 0;
+	void OnTriggerEnter(Collider c)
+	{
+		
+		playcont = c.gameObject.GetComponent<PlayerController>();
+		if(playcont == null)
+		{
+			return;
+		}
+		// Only the locally owned player starts or stops the buff. Remote copies are ignored.
+		if(!playcont.multiCont.IsMine())
+		{
+			return;
+		}
+		
+		// The stat type is narrowed to a byte, so its value must fit 0–255.
+		playcont.buffId = (byte)buffId;
+		playcont.StartBuff();
+	}
+
+	void OnTriggerExit(Collider c)
+	{
+		if(playcont == null)
+		{
+			return;
+		}
+		if(!playcont.multiCont.IsMine())
+		{
+			return;
+		}
+		
+		playcont.StopBuff();
+	}
+
+}

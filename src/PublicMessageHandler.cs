@@ -1,0 +1,69 @@
+using UnityEngine;
+using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
+using Types = Sfs2X.Entities.Data.SFSDataType;
+using Script.Data.Enum;
+
+/// <summary>
+/// Handles server notices. Unlike the other handlers, it does not call EndServerCheck.
+/// </summary>
+public class PublicMessageHandler : EventHandlerBase
+{
+    public override Protocol Code
+    {
+        get { return Protocol.NOTICE_MESSAGE; }
+    }
+
+    public override bool HandleEvent(BaseEvent evt)
+    {
+        string cmd = (string)evt.Params["cmd"];
+        SFSObject sfsParams = (SFSObject)evt.Params["params"];
+        Commons.Log($"노티스 : {sfsParams.GetDump()}");
+
+        var result = sfsParams.GetByte("0");
+        var errorCode = ReturnCode.getCode(result);
+
+        if (errorCode == ReturnCode.SUCCESS)
+        {
+            // 0 means text notice, 1 means secret shop, 2 means world boss. Any other type is
+            // ignored.
+            var notiType = sfsParams.GetByte("1");
+            if (notiType == 0)
+            {
+                // Key "1" is read as a byte for the type and as a string for the text.
+                BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(sfsParams.GetUtfString("1"));
+            }
+            else if (notiType == 1)
+            {
+                NonCreateSingleton<GameManager>.Instance.SecretShopOpenNotice();
+            }
+            else if (notiType == 2)
+            {
+                NonCreateSingleton<GameManager>.Instance.WorldBossOpenNotice();
+            }
+        }
+        else if (errorCode == ReturnCode.DUPLICATION_LOGIN)
+        {
+            // Both connections are dropped and time is frozen. Only the confirmation resets the
+            // flag, restores timeScale and logs out.
+            NonCreateSingleton<NetworkManager>.Instance.isDuplication = true;
+
+            NonCreateSingleton<NetworkManager>.Instance.LoginServerConnector.Disconnect();
+            NonCreateSingleton<NetworkManager>.Instance.GameServerConnector.Disconnect();
+
+            Time.timeScale = 0f;
+
+            BasisPopupUIManager.Instance.confirmationWindow.ShowPopup(LocalizationData.Instance.GetInWord(1), LocalizationData.Instance.GetInWord(51), UIWidget.Pivot.Center, () =>
+            {
+                NonCreateSingleton<NetworkManager>.Instance.isDuplication = false;
+
+                Time.timeScale = 1f;
+                NonCreateSingleton<LoginManager>.Instance.Logout();
+            });
+        }
+
+        return true;
+    }
+}

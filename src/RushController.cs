@@ -1,0 +1,9 @@
+using Common.Character;
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or callbacks.
+/// </summary>
+public class RushController : MonoBehaviour {
+
+}

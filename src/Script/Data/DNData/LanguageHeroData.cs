@@ -1,0 +1,38 @@
+namespace Script.Data.DNData
+{
+    /// <summary>
+    /// Localized hero text keyed by id, with one string column per language.
+    /// </summary>
+    public class LanguageHeroData : Assets.src.datas.DNData
+    {
+        public int id;
+        public string text;
+        public string text_en;
+        public string text_cn;
+		public string text_tw;
+		public string text_th;
+		/// <summary>
+		/// text_id is a language column, not a row id.
+		/// </summary>
+		public string text_id;
+		public string text_jp;
+
+        private readonly string[] primaryKey = new string[] { "id" };
+        private readonly string tableName = Constant.Resource.E_DataType.LanguageHeroData.ToString();
+
+        public override string[] getPrimaryKey()
+        {
+            return this.primaryKey;
+        }
+
+        public override string getTableName()
+        {
+            return this.tableName;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("id : {0}", this.id);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace WellFired.Shared
+{
+	public interface IIOHelper
+	{
+		bool FileExists(string file);
+	}
+}

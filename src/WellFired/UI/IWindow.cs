@@ -1,0 +1,7 @@
+namespace WellFired.UI
+{
+  public interface IWindow
+  {
+    void CloseWindow();
+  }
+}

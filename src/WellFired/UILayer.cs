@@ -1,0 +1,12 @@
+namespace WellFired
+{
+  public enum UILayer
+  {
+    /// <summary>
+    /// Front is 0 and the default layer.
+    /// </summary>
+    Front,
+    Middle,
+    Back
+  }
+}
