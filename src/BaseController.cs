@@ -1,3 +1,4 @@
+using Script.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -60,7 +61,7 @@ public abstract class BaseController : MonoBehaviour
 		case AssistSkillType.Buff:
 			// A buff with no element reaches everyone; an elemental buff only reaches targets of
 			// the same element.
-			if (asi.buffElement == ElementalType.Null || asi.buffElement == s.elementType)
+			if (asi.buffElement == Script.Data.Enum.E_ElementType.None || asi.buffElement == s.elementType)
 				ApplyBuff(s, asi);
 			break;
 

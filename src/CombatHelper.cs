@@ -3,7 +3,6 @@ using UnityEngine;
 using Sfs2X.Entities.Data;
 using Script.Data.AuxData;
 using Script.Data.AuxData.DataHlepers;
-using Script.Data.HeroData.DataHelper;
 using Script.Data.Enum;
 using UI.Helper;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using UI.Helper;
-using Script.Data.HeroData.DataHelper;
 using Script.Data.GameData;
 using Script.Data.AuxData.DataHlepers;
 

@@ -228,19 +228,19 @@ public class CollectionIconHelper: MonoBehaviour
 		{
 			case CombinationType.Equip:
 				{
-					if (!GameDataManager.Instance.CheckInvenSpace(Script.Data.Enum.RewardDataType.Equipment, 1, true))
+					if (!GameDataManager.Instance.CheckInvenSpace(RewardDataType.Equipment, 1, true))
 						return;
 					break;
 				}
 			case CombinationType.Hero:
 				{
-					if (!GameDataManager.Instance.CheckInvenSpace(Script.Data.Enum.RewardDataType.Hero, 1, true))
+					if (!GameDataManager.Instance.CheckInvenSpace(RewardDataType.Hero, 1, true))
 						return;
 					break;
 				}
 			case CombinationType.Pet:
 				{
-					if (!GameDataManager.Instance.CheckInvenSpace(Script.Data.Enum.RewardDataType.Pet, 1, true))
+					if (!GameDataManager.Instance.CheckInvenSpace(RewardDataType.Pet, 1, true))
 						return;
 					break;
 				}

@@ -1,3 +1,4 @@
+using Script.Data;
 using UnityEngine;
 using System.Collections;
 using System;

@@ -1,3 +1,4 @@
+using Script.Data;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,7 +57,7 @@ public class DamageController : MonoBehaviour
 
         cont.InvalidateHPBar(CurHpRatio);
 
-        if(Script.Data.Enum.Extensions.InGameType == E_InGameType.OpenWorld)
+        if(Extensions.InGameType == E_InGameType.OpenWorld)
         {
             RenewInMultiDungeon();
         }
@@ -124,7 +125,7 @@ public class DamageController : MonoBehaviour
         {
             if(dc.AttackInfo.attackSkillType == AttackSkillType.Projectile || dc.AttackInfo.attackSkillType == AttackSkillType.Rush)
             {
-                if (Script.Data.Enum.Extensions.InGameType == E_InGameType.OpenWorld)
+                if (Extensions.InGameType == E_InGameType.OpenWorld)
                 {
                     // In open world a hero target reports its own hits, while hits on other units
                     // are reported by the attacker's owner.
@@ -388,11 +389,11 @@ public class DamageController : MonoBehaviour
         if (baseCont.activeSandbag)
             return;
 
-        if (asi.buffType != BuffType.None)
+        if (asi.buffType != E_StatType.None)
         {//버프 스킬 인지
             // A curse applies when it has no element or its element matches the defender's
             // element.
-            if (asi.buffElement == ElementType.None || asi.buffElement == defender.elementType)
+            if (asi.buffElement == E_ElementType.None || asi.buffElement == defender.elementType)
             {//버프 속성이 없거나 속성이 맞으면
                 cont.StartCurse(defender, asi);
             }
@@ -412,7 +413,7 @@ public class DamageController : MonoBehaviour
     private void ApplyAggro(int heroIndex, float point)
     {//어그로 증가
         // Open world gets no aggro, and Siege gets none outside battle mode.
-        if (Script.Data.Enum.Extensions.InGameType == E_InGameType.OpenWorld)
+        if (Extensions.InGameType == E_InGameType.OpenWorld)
         {//오픈월드에선 불필요
             return;
         }
@@ -422,7 +423,7 @@ public class DamageController : MonoBehaviour
         }
         else 
         {//점령전 이외에는 몬스터만
-            if (Script.Data.Enum.Extensions.InGameType != E_InGameType.Siege)
+            if (Extensions.InGameType != E_InGameType.Siege)
             {
                 if (baseCont.contType == ControllerType.Monster)
                 {
@@ -565,14 +566,14 @@ public class DamageController : MonoBehaviour
                 {
                     if (attacker.GetAllyType() == AllyType.Ally && !attacker.IsFriend)
                     {
-                        if (Script.Data.Enum.Extensions.InGameType != E_InGameType.OpenWorld)
+                        if (Extensions.InGameType != E_InGameType.OpenWorld)
                         {
                             // Boss hits in guild dungeons and world boss modes record full damage;
                             // elsewhere the record is capped at remaining HP so overkill is not
                             // counted.
                             if (baseCont.IsBoss()
-                                && (Script.Data.Enum.Extensions.InGameType == E_InGameType.GuildDungeon
-                                    || Script.Data.Enum.Extensions.InGameType == E_InGameType.WorldBoss))
+                                && (Extensions.InGameType == E_InGameType.GuildDungeon
+                                    || Extensions.InGameType == E_InGameType.WorldBoss))
                             {
                                 SceneManager.Instance.damageRecord.AddDamage(new SceneManager.DamageCheckDesc(
                                     (byte)attacker.DamageCheckId, 0, (int)_damage));
@@ -587,7 +588,7 @@ public class DamageController : MonoBehaviour
                 }
 
                 //길드 지하 던전 마지막 웨이브의 보스는 체력이 줄지 않음
-                if(!(Script.Data.Enum.Extensions.InGameType == E_InGameType.GuildDungeon 
+                if(!(Extensions.InGameType == E_InGameType.GuildDungeon 
                     && baseCont.IsBoss()
                     && SceneManager.Instance.isLastWave))
                 {
@@ -627,14 +628,14 @@ public class DamageController : MonoBehaviour
         {//타격이펙트
             SoundManager.Instance.PlayEffect("40100", 0.5f, false, false, false);
 
-            if (baseCont.contType == ControllerType.Monster && Script.Data.Enum.Extensions.InGameType != E_InGameType.OpenWorld)
+            if (baseCont.contType == ControllerType.Monster && Extensions.InGameType != E_InGameType.OpenWorld)
             {
                 PoolObjectBase effectObj = EffectManager.Instance.PlayEffect(Globals.Word.HIT_EFFECT_NAME, 2, true);
                 effectObj.PlayEffect(baseCont.cachedTran.position + Globals.HIT_EFFECT_OFFSET);
             }
         }
 
-        if (Script.Data.Enum.Extensions.InGameType == E_InGameType.OpenWorld)
+        if (Extensions.InGameType == E_InGameType.OpenWorld)
         {
             RenewInMultiDungeon();
         }
@@ -722,7 +723,7 @@ public class DamageController : MonoBehaviour
         // Hit effect is off because the caller plays its own combo effect.
         ApplyDamage(damage, type, false); // 멀티접속시 몬스터 위치에서 타격 이펙트는 생략
         
-        if(asi.skillType == SkillType.Combo && Script.Data.Enum.Extensions.InGameType == E_InGameType.OpenWorld)
+        if(asi.skillType == SkillType.Combo && Extensions.InGameType == E_InGameType.OpenWorld)
         {
             if(isMine == true)
             {

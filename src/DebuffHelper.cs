@@ -64,20 +64,20 @@ public class DebuffHelper : MonoBehaviour {
 
 		// Stun and LandBind sit at the Bottom anchor; Sleep, Paralyze, Jump and Petrification at
 		// HUD; the rest at Center.
-		stunTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Bottom).localPosition;
-		iceBindTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		poisonTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		sleepTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.HUD).localPosition;
-		landBindTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Bottom).localPosition;
-		shockTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		airBindTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		paralyzeTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.HUD).localPosition;
-		burnTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		bleedingTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		knockbackTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		jumpTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.HUD).localPosition;
-		pullTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.Center).localPosition;
-		petrificationTran.localPosition = baseCont.GetAnchor(Script.Data.Enum.AnchorPivot.HUD).localPosition;
+		stunTran.localPosition = baseCont.GetAnchor(AnchorPivot.Bottom).localPosition;
+		iceBindTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		poisonTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		sleepTran.localPosition = baseCont.GetAnchor(AnchorPivot.HUD).localPosition;
+		landBindTran.localPosition = baseCont.GetAnchor(AnchorPivot.Bottom).localPosition;
+		shockTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		airBindTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		paralyzeTran.localPosition = baseCont.GetAnchor(AnchorPivot.HUD).localPosition;
+		burnTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		bleedingTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		knockbackTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		jumpTran.localPosition = baseCont.GetAnchor(AnchorPivot.HUD).localPosition;
+		pullTran.localPosition = baseCont.GetAnchor(AnchorPivot.Center).localPosition;
+		petrificationTran.localPosition = baseCont.GetAnchor(AnchorPivot.HUD).localPosition;
 	}
 
 	/// <summary>

@@ -1,4 +1,4 @@
-using Protocol;
+using static Protocol;
 using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using System;
@@ -159,7 +159,7 @@ public class DispatchWindow : MonoBehaviour
 
         heroList.Sort(new HeroSortList(byLevel, ascLevel, ascGrade, HeroSortType.Dispatch));
 
-        GetAdventureProgressInfo.Send(null, delegate(bool isSuccess, SFSObject sfsObject, Protocol.Protocol code, ReturnCode result)
+        GetAdventureProgressInfo.Send(null, delegate(bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
         {
             if (isSuccess)
             {
@@ -554,7 +554,7 @@ public class DispatchWindow : MonoBehaviour
         sendData.PutIntArray("1", hero);
         sendData.PutByte("2", (byte)this.selectedChapter);
 
-        StartAdventure.Send(sendData, delegate (bool isSuccess, SFSObject sfsObject, Protocol.Protocol code, ReturnCode result)
+        StartAdventure.Send(sendData, delegate (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
         {
             if (isSuccess)
             {
@@ -582,7 +582,7 @@ public class DispatchWindow : MonoBehaviour
         // dispatch.
         sendData.PutByte("2", (byte)1);
 
-        ComplteAdventure.Send(sendData, delegate (bool isSuccess, SFSObject sfsObject, Protocol.Protocol code, ReturnCode result)
+        ComplteAdventure.Send(sendData, delegate (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
         {
             if (isSuccess)
             {
@@ -607,7 +607,7 @@ public class DispatchWindow : MonoBehaviour
         sendData.PutByte("1", (byte)this.selectedChapter);
         sendData.PutByte("2", (byte)0);
 
-        ComplteAdventure.Send(sendData, delegate (bool isSuccess, SFSObject sfsObject, Protocol.Protocol code, ReturnCode result)
+        ComplteAdventure.Send(sendData, delegate (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
         {
             if (isSuccess)
             {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using ServerContents;
 using System.IO;
 using System.Security.Cryptography;
+using AesEncrypterWindow;
 
 /// <summary>
 /// Client side of the game server link: routes extension responses to per-protocol handlers, runs

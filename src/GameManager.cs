@@ -1,3 +1,4 @@
+using Script.Data;
 using System;
 using Prime31;
 using System.Linq;

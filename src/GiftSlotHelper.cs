@@ -1,3 +1,4 @@
+using UI.Helper;
 using UnityEngine;
 using Sfs2X.Entities.Data;
 

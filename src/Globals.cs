@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using SealServerCommon.util;
 using Sfs2X.Util;
+using AesEncrypterWindow;
 using Com.Prinovan.TownMini;
 using Script.Data.Enum;
 using Script.Battle.Common;

@@ -1,4 +1,3 @@
-using Protocol = SealProtocol.Protocol;
 using UnityEngine;
 using Sfs2X.Entities.Data;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniRx;
 using UI.Helper;
-using Protocol = SealProtocol.Protocol;
 using Sfs2X.Entities.Data;
 using Script.Data.Enum;
 

@@ -1,3 +1,4 @@
+using Script.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
 using ProtocolWrapper;
 using SealServerCommon.DataWraper.Hero;

@@ -1,3 +1,4 @@
+using Script.Data.Enum;
 using UnityEngine;
 using System.Linq;
 using UI.Helper;

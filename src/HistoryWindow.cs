@@ -2,7 +2,6 @@ using UnityEngine;
 using SealServerCommon.DataWraper.Guild;
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
-using Protocol = SealProtocol.Protocol;
 
 /// <summary>
 /// 히스토리

@@ -1,3 +1,4 @@
+using Script.Data;
 using Script.Data.Enum;
 using UnityEngine;
 

@@ -1,15 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Something that can be drawn on the minimap, with its type, position and whether it is in the
-/// current scene.
-/// </summary>
-public interface IDrawMinimap {
-	DrawMinimapType DrawMinimapType{ get; }
-	Vector3 DrawMinimapPos{ get; }
-	bool DrawMinimapSameScene{ get; }
-}
-/// <summary>
 /// Fixed-value implementation for markers that never move.
 /// </summary>
 public class SimpleDrawMinimap : IDrawMinimap {

@@ -1,3 +1,4 @@
+using Script.Data;
 public interface IBaseUI
 {
     void Init();

@@ -185,15 +185,15 @@ public class InvenSlot : MonoBehaviour
 
     public void ShowSummonButtonClick()
     {
-        if (type == UI.Helper.InvenTab.Summon)
+        if (type == InvenTab.Summon)
             BaseUIManager<EquipGuideBookUIManager>.Instance.equipGuideBookWindow.ShowWindow(item, 0, true);
-        else if (type == UI.Helper.InvenTab.HeroPiece)
+        else if (type == InvenTab.HeroPiece)
             BaseUIManager<EquipGuideBookUIManager>.Instance.equipGuideBookWindow.ShowWindow(hero);
     }
 
     public void ShowItemInfo()
     {
-        if (type == UI.Helper.InvenTab.ConSume)
+        if (type == InvenTab.ConSume)
         {
             // Slots left of x = 300 open the description on the right, others on the left, so it
             // stays on screen.

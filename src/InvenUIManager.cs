@@ -29,7 +29,7 @@ public class InvenUIManager : BaseUIManager<InvenUIManager>, IBaseUI
     private void DestroyEvent()
     {
         _instance = null;
-		TownUIManager.Instance.topMenuWindow.InvalidateNotice(UI.Helper.UIType.Inven);
+		TownUIManager.Instance.topMenuWindow.InvalidateNotice(UIType.Inven);
         Destroy(gameObject);
     }
 

@@ -42,7 +42,7 @@ public class InvenWindow : MonoBehaviour
     {
         NonCreateSingleton<SoundManager>.Instance.PlayEffect("Sound_Popup", 1.0f, false, false, false);
         // Clears the inventory notice on the top menu while the window is open.
-        TownUIManager.Instance.topMenuWindow.InvalidateNotice(UI.Helper.UIType.None);
+        TownUIManager.Instance.topMenuWindow.InvalidateNotice(UIType.None);
 
         curTabType = type;
         Invaildate();

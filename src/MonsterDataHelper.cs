@@ -1,3 +1,4 @@
+using Script.Data;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

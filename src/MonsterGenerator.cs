@@ -701,7 +701,7 @@ public class MonsterGenerator : NonCreateSingleton<MonsterGenerator>
 		}
 		// The FSM starts only during Battle; monsters spawned in any other state stay idle until
 		// something else starts their AI.
-		if(SceneManager.Instance.stageState == Script.Data.Enum.StageState.Battle)
+		if(SceneManager.Instance.stageState == StageState.Battle)
 		{
 			mc.monsterAi.StartFSM();
 		}

@@ -1,3 +1,4 @@
+using Script.Data;
 using Facebook.Unity;
 using UnityEngine;
 using Assets.common;

@@ -402,7 +402,7 @@ public class ObtainWindow : MonoBehaviour
             timeLineButtonObj.SetActive(false);
             isSendTimeLine = true;
             string str = string.Format(LocalizationData.Instance.GetExceptionWord(84951), LocalizationData.Instance.GetExceptionWord(mHero.ID));
-            Singleton<LineGameManager>.Instance.SendLineTimeLine(LineApi.Model.E_LineTimeLineType.GRADE_UP, str);
+            Singleton<LineGameManager>.Instance.SendLineTimeLine(E_LineTimeLineType.GRADE_UP, str);
           }
         });
     }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Constant.Resource;
+using static Constant.Resource;
 
 /// <summary>
 /// Read-only view of one package row. reward bundles type, id, count and option.

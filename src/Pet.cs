@@ -1,7 +1,8 @@
+using Script.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Script.Data.Enum;
-using Constant.Resource;
+using static Constant.Resource;
 
 
 /// <summary>

@@ -1,4 +1,4 @@
-using Constant.Resource;
+using static Constant.Resource;
 using Script.Data.DNData;
 using System.Collections.Generic;
 using UnityEngine;

@@ -13,7 +13,6 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Logging;
 using Sfs2X.Util;
 
-using Protocol = NetworkManager.Protocol;
 
 using Script.Data.Enum;
 using Script.Data.Serialize;

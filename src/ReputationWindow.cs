@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Sfs2X.Entities.Data;
 
-using NetworkManager;
 
 using Script.Data.Enum;
 using Script.Data.Serialize;

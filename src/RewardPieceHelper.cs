@@ -59,12 +59,12 @@ public class RewardPieceHelper : MonoBehaviour
                 // The type byte is 2 for a hero id and 5 for anything else.
                 obj.PutByte("1", this.idx.IsHero()  ? (byte)2 : (byte)5);
                 obj.PutInt("2", this.idx);
-                NetworkManager.Protocol.CompleteItemPiece.Send(obj, GetItemComplete);
+                Protocol.CompleteItemPiece.Send(obj, GetItemComplete);
             }
         });
     }
 
-	private void GetItemComplete(bool isSuccess, Sfs2X.Entities.Data.SFSObject sfsObject, NetworkManager.Protocol code, NetworkManager.ReturnCode result)
+	private void GetItemComplete(bool isSuccess, Sfs2X.Entities.Data.SFSObject sfsObject, Protocol code, ReturnCode result)
 	{
 		if (isSuccess)
 		{

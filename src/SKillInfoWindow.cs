@@ -53,7 +53,7 @@ public class SKillInfoWindow : MonoBehaviour
             nameLab.text = string.Format("{0}", skillWord.Title);
         else
             nameLab.text = string.Format("{0} ({1}{2}) Lv.{3}", skillWord.Title, skill.cooltime,
-                LocalizationData.Instance.GetWord(Global.Globals.LocalizeIndexes.SEC), level);
+                LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SEC), level);
 
         infoLab.text = skillWord.GetInfo(hero, skill);
     }

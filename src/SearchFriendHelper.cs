@@ -1,3 +1,4 @@
+using Script.Data.Enum;
 using UnityEngine;
 using Sfs2X.Entities.Data;
 using System.Linq;

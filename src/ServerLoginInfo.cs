@@ -60,21 +60,20 @@ public class ServerLoginInfo : DataObjectBase
     /// </summary>
     public override ISFSObject ToSFSObject()
     {
-        SFSObjectUtill sfsObj = new SFSObjectUtill(SFSObject.NewInstance());
-        sfsObj.PutString(ip);
-        sfsObj.PutInt(port);
-        sfsObj.PutInt(UpdateKey);
-        sfsObj.PutInt(zoneIndex);
-        return sfsObj.GetISFSObject();
+        SFSObject sfsObj = SFSObject.NewInstance();
+        sfsObj.PutUtfString("0", ip);
+        sfsObj.PutInt("1", port);
+        sfsObj.PutInt("2", UpdateKey);
+        sfsObj.PutInt("3", zoneIndex);
+        return sfsObj;
     }
 
     public override void Parse(ISFSObject obj)
     {
-        // A null object parses as empty; what the getters then return depends on SFSObjectUtill.
-        SFSObjectUtill sfsObj = new SFSObjectUtill(obj ?? SFSObject.NewInstance());
-        ip = sfsObj.GetString();
-        port = sfsObj.GetInt();
-        UpdateKey = sfsObj.GetInt();
-        zoneIndex = sfsObj.GetInt();
+        // A null object parses as empty: SFSObjectUtil returns "" and 0 for what is missing.
+        ip = SFSObjectUtil.GetString(obj, "0");
+        port = SFSObjectUtil.GetInt(obj, "1");
+        UpdateKey = SFSObjectUtil.GetInt(obj, "2");
+        zoneIndex = SFSObjectUtil.GetInt(obj, "3");
     }
 }

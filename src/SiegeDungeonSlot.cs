@@ -1,5 +1,5 @@
 using UnityEngine;
-using Protocol;
+using static Protocol;
 using UI.Helper;
 
 /// <summary>
@@ -58,7 +58,7 @@ public class SiegeDungeonSlot : MonoBehaviour
         nameLab.text = LocalizationData.Instance.GetWord(tempDungeonInfo.ID);
         enterCostLab.text = string.Format("x{0}", tempDungeonInfo.Ticket);
 
-        Reward reward = RewardDataHelper.Instance.GetReward(Script.Data.Enum.RewardCategoryType.Dungeon, tempDungeonInfo.ID, 0);
+        Reward reward = RewardDataHelper.Instance.GetReward(RewardCategoryType.Dungeon, tempDungeonInfo.ID, 0);
         // Exactly three reward slots. A rewardId of 0 means the slot is empty, so it is hidden.
         for (int ix = 0; ix < 3; ++ix)
         {

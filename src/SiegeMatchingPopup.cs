@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Globals;
+using static Globals;
 
 /// <summary>
 /// Waiting screen for a match. It counts down from 60 seconds and cancels the match when time runs

@@ -37,7 +37,7 @@ public class SkillDesc : MonoBehaviour
         if (isPassive)  
             nameLab.text = skillWord.Title;
         else
-            nameLab.text = string.Format(skillWord.Title + " ({0}{1})", skill.cooltime, LocalizationData.Instance.GetWord(Global.Globals.LocalizeIndexes.SEC));
+            nameLab.text = string.Format(skillWord.Title + " ({0}{1})", skill.cooltime, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SEC));
 
         infoLab.text = skillWord.GetInfo(hero, skill);
 
@@ -57,7 +57,7 @@ public class SkillDesc : MonoBehaviour
         if (isPassive)
             nameLab.text = skillWord.Title;
         else
-            nameLab.text = string.Format(skillWord.Title + " ({0}{1})", skill.cooltime, LocalizationData.Instance.GetWord(Global.Globals.LocalizeIndexes.SEC));
+            nameLab.text = string.Format(skillWord.Title + " ({0}{1})", skill.cooltime, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SEC));
 
         infoLab.text = string.Format("[E5CFB8FF]{0}[-]", skillWord.GetInfo(pet, skill));
     }

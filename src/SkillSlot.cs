@@ -116,7 +116,7 @@ public class SkillSlot : MonoBehaviour
 
         SkillWord skillWord = LocalizationData.Instance.GetSkillWord(skillWordId);
         nameLab.text = string.Format("{0} ({1}{2}) Lv.{3}", skillWord.Title, skill.cooltime,
-            LocalizationData.Instance.GetWord(Global.Globals.LocalizeIndexes.SEC), level);
+            LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SEC), level);
         if (descLab != null)
             descLab.text = skillWord.GetInfo(hero, skill);
 

@@ -1,3 +1,4 @@
+using Script.Data;
 using System;
 using Script.Data.Enum;
 using Script.Data.ScriptableObject;

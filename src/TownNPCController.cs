@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Script.Data.Enum;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
-using Protocol;
+using static Protocol;
 
 /// <summary>
 /// Town NPC that shows a name tag and talk prompt when the hero is near, walks the hero to it on

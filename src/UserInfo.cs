@@ -376,7 +376,7 @@ public class UserInfo
 			return;
 
 		// Any type other than Battle takes its id from dungeonInfo.
-		int instanceId = (Extensions.InGameType == Script.Data.Enum.E_InGameType.Battle) ?
+		int instanceId = (Extensions.InGameType == E_InGameType.Battle) ?
 							NonCreateSingleton<GameManager>.Instance.stage.ID :
 							NonCreateSingleton<GameManager>.Instance.dungeonInfo.ID;
 

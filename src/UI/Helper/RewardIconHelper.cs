@@ -1,5 +1,4 @@
 using UnityEngine;
-using Global;
 using PrireLix;
 using Script.Data.Helper;
 

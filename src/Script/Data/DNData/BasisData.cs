@@ -4,7 +4,7 @@ using System;
 namespace Script.Data.DNData
 {
     [Serializable]
-    public class BasisData : DNData
+    public class BasisData : Assets.src.datas.DNData
     {
         public int id;
         public byte data_unit;//パラメータ区分

@@ -4,7 +4,7 @@ using System;
 namespace Script.Data.DNData
 {
     [Serializable]
-    public class BasisDetailData : DNData
+    public class BasisDetailData : Assets.src.datas.DNData
     {
         public int basis_data_id;
         public int seq;

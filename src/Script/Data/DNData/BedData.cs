@@ -4,7 +4,7 @@ using System;
 namespace Script.Data.DNData
 {
     [Serializable]
-    public class BedData : DNData
+    public class BedData : Assets.src.datas.DNData
     {
         public int id;
         public int need_level;

@@ -1,6 +1,6 @@
 using Assets.src.datas;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Constant.Resource;
+using static Constant.Resource;
 using Script.Data.Enum;
 using System.Collections.Generic;
 

@@ -1,12 +1,12 @@
 using Assets.src.datas;
-using Constant.Resource;
+using static Constant.Resource;
 
 namespace Script.Data.DNData
 {
     /// <summary>
     /// 패키지내용물구성  
     /// </summary>
-    public class PackageBoxData : DNData
+    public class PackageBoxData : Assets.src.datas.DNData
     {
         /// <summary>
         /// One row per reward item. Several rows share a package_id to make up one package.

@@ -1,7 +1,7 @@
 namespace Script.Data.DNData
 {
     using Assets.src.datas;
-    using Constant.Resource;
+    using static Constant.Resource;
 
     /// <summary>
     /// Row of the SkillData table, keyed by id alone. The table name is the name of

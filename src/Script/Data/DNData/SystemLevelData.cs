@@ -1,7 +1,7 @@
 namespace Script.Data.DNData
 {
     using Assets.src.datas;
-    using Constant.Resource;
+    using static Constant.Resource;
 
     /// <summary>
     /// Row of the SystemLevelData table, keyed by id alone.

@@ -1,7 +1,7 @@
 namespace Script.Data.DNData
 {
     using Assets.src.datas;
-    using Constant.Resource;
+    using static Constant.Resource;
 
     /// <summary>
     /// Row of the TeamBuffData table, keyed by id. The four need_obj_id fields are bytes, so each

@@ -1,7 +1,7 @@
 namespace Script.Data.DNData
 {
     using Assets.src.datas;
-    using Constant.Resource;
+    using static Constant.Resource;
 
     /// <summary>
     /// Keyed by vip_level rather than id. As a byte, the level can only run from 0 to 255.
