@@ -474,7 +474,7 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
 			}
 			else
 			{
-				if (Globals.curServerType == Globals.ServerType.Development
+				if (Globals.curServerType == Globals.ServerType.Dev
 					|| NetworkManager.Instance.mServerInfo.status == AppVersionStatus.AUTH_TOSS
 					|| NetworkManager.Instance.mServerInfo.status == AppVersionStatus.TOSS_RECEIVE)
 				{

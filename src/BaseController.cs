@@ -39,7 +39,7 @@ public abstract class BaseController : MonoBehaviour
 
 	public abstract void ApplyDamage(float damage, DamageType dt, bool createEffect);
 	public abstract void CalculateDamage(DamageCollider dc, float invDivide);
-	public abstract void ApplyHeal(float _amount, bool playEffect);
+	public abstract void ApplyHeal(float _amount, bool playEffect = true);
 	public abstract Status GetStatus();
 
 	public abstract void ApplyBuff(Status _status, AssistSkillInfo _skill);

@@ -1,4 +1,3 @@
-using Protocols.P2P;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

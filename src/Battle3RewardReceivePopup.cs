@@ -95,7 +95,7 @@ public class Battle3RewardReceivePopup : MonoBehaviour
         {
             if (isSuccess)
             {
-                var rUpdateData = new Script.GameUpdateData(sfsObject.GetSFSObject("1"));
+                var rUpdateData = new GameUpdateData(sfsObject.GetSFSObject("1"));
                 rUpdateData.Renew(false);
                 // The main window is told before the popup closes, so it can update its claim
                 // state.

@@ -74,7 +74,7 @@ public class Battle3WinKeepPopup : MonoBehaviour
                 // On success the pending win count becomes the kept streak.
                 GameDataManager.Instance.continuityWinCount = GameDataManager.Instance.tempWinCount;
 
-                var rUpdateData = new Script.GameUpdateData(sfsObject.GetSFSObject("1"));
+                var rUpdateData = new GameUpdateData(sfsObject.GetSFSObject("1"));
                 // The stage-clear window's keep button is turned off so the streak cannot be paid
                 // for twice.
                 BattleUIManager.Instance.stageClearWindow.DisableKeepCountButton();

@@ -42,7 +42,7 @@ public class BattleStageSlot : MonoBehaviour
         //-----------------------------------------------
         //<<<<<< 인게임이 아닐때
         //-----------------------------------------------
-        gameObject.SetActive(Extensions.InGameType == MODE_TYPE.AUTO && Globals.isIngameTutorial == false);
+        gameObject.SetActive(Extensions.InGameType == E_InGameType.Stage && Globals.isIngameTutorial == false);
 
         localHelper = GetComponent<LocalizeHelper>();
         localHelper.Localize();

@@ -136,7 +136,7 @@ public class BattleUIManager : MonoBehaviour
     /// Otherwise a pause or slow motion from the battle would carry into the lobby. uiType tells
     /// the town which panel to open on arrival.
     /// </summary>
-    public void goTown(OnUIType uiType)
+    public void goTown(OnUIType uiType = OnUIType.None)
     {
         NonCreateSingleton<HeroManager>.Instance.ResetStat();
         Globals.isPause = false;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Coffee.UIExtensions;
 using Script.Data.Enum;
 using UI.InGame;
 using UniRx;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Script.Data.Enum;
 using Sfs2X.Entities.Data;
-using DG.Tweening;
 using UI.HeroSelection;
 using CodeStage.AntiCheat.ObscuredTypes;
 

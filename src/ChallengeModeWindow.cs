@@ -2,7 +2,6 @@ using Script.Data;
 using System;
 using System.Collections;
 using UnityEngine;
-using Script.Data.Class;
 using Script.Data.Enum;
 
 public class ChallengeModeWindow : MonoBehaviour

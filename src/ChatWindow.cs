@@ -837,7 +837,7 @@ public class ChatWindow : MonoBehaviour
 		}
 		else if (ci.type == ChatType.System)
 		{
-			if (ci.systemChatType == SystemChatType.Normal)
+			if (ci.systemChatType == SystemChatType.None)
 			{
 				miniChatLab.text = ci.text;
 			}

@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using Sfs2X.Entities.Data;
-using Script.Data.AuxData;
-using Script.Data.AuxData.DataHlepers;
 using Script.Data.Enum;
 using UI.Helper;
 

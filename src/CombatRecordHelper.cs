@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Script.Controller.Async;
 using Sfs2X.Entities.Data;
 using Script.Data.Enum;
 

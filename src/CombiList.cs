@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using UI.Helper;
-using Script.Data.GameData;
-using Script.Data.AuxData.DataHlepers;
 
 /// <summary>
 /// Set bonus list: switches one recycled list view between heroes, equipment and pets that are not

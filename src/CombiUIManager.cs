@@ -1,6 +1,5 @@
 using UnityEngine;
 using Script.Data.Enum;
-using UI.Window;
 
 public class CombiUIManager : BaseUIManager<CombiUIManager>, IBaseUI {
 	public CombiWindow combiWindow;

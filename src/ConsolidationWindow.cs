@@ -558,7 +558,7 @@ public class ConsolidationWindow : MonoBehaviour
 
                 MissionDataHelper.Instance.AddMission(MissionID.StrengthEquip);
                 QuestDataHelper.Instance.AddQuestPoint(QuestType.EquipUpgrade, 1, (int)data.curStrength);
-                GameDataManager.Instance.ShowFightPointChange(showAlert: true);
+                GameDataManager.Instance.ShowFightPointChange(true);
                 GameManager.Instance.RenewHeroEquipEffect();
 
                 resultPopup.ShowPopup(tempData, data);

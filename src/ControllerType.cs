@@ -11,4 +11,5 @@ public enum ControllerType
     NPC,
     Coin,
     Siege,
+    Player = Hero,
 }

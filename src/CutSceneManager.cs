@@ -105,7 +105,7 @@ public class CutSceneManager : MonoBehaviour
         return css.startAfterMonsterCreate;
     }
 
-    public IEnumerator C_PlayCutScene(int slotIndex, bool isReplay)
+    public IEnumerator C_PlayCutScene(int slotIndex, bool isReplay = false)
     {
         var slot = cutSceneSlot[slotIndex];
 

@@ -7,4 +7,5 @@ public enum DamageType
     Critical,
     Miss,
     recovery,
+    Normal = Nomal,
 }

@@ -102,7 +102,7 @@ public class DebuffController : MonoBehaviour
     /// </summary>
     /// <param name="d">어떤 디버프인지</param>
     /// <param name="attacker">공격자 정보</param>
-    public void StartDebuff(Debuff d,Status attacker, DamageCollider dc, Vector3 colliderPos)
+    public void StartDebuff(Debuff d,Status attacker, DamageCollider dc, Vector3 colliderPos = default(Vector3))
     {
         if (baseCont.IsDie)
             return;

@@ -24,4 +24,5 @@ public enum DebuffType
      /// </summary>
      Immune = 98,   //디버프 저항. 스킬 무시 상태
      Die,           //즉사.
+    Null = None,
  }

@@ -8,5 +8,7 @@ public enum DrawMinimapType
     Party,
     OpenWorldBoss,
     EliteMonster,
-    NPC
+    NPC,
+    Monster1 = OpenWorldBoss,
+    Monster2 = EliteMonster,
 }

@@ -7,6 +7,6 @@ public enum E_Class
     Defence,
     Support,
     Short_Att,
-    Long_Att
-
+    Long_Att,
+    Attack = Short_Att,
 }

@@ -16,4 +16,9 @@ public enum E_InGameType
     InfiniteTower = 10, // 무한의 탑
     OpenWorld = 11, // 오픈월드
     Occupation = 12, // 점령전
+    None = Stage,
+    Story = Stage,
+    Normal = Stage,
+    Battle = Stage,
+    Adventure = Stage,
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Pooled effect that recycles itself once its longest particle system should be finished.
 /// </summary>
-public class EffectSetup : MonoBehaviour
+public class EffectSetup : PoolObjectBase
 {
 	float PlayTime;
 	float m_time = 0;

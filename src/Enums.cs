@@ -799,6 +799,7 @@ public enum StageEventName
     BattleStart = 5,
     CutScene_Portal = 6,
     CutScene_Move = 7,
+    Idle_Point = MoveTo,
 }
 
 public enum StageEventType

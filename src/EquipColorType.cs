@@ -7,4 +7,5 @@ public enum EquipColorType
 {
     Color,
     RandomBetweenColor,
+    BaseColor = Color,
 }

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UI.Helper;
-using Script.Data.GameData;
-using Script.Data.AuxData.DataHlepers;
-using Script.Data.AuxData;
 
 /// <summary>
 /// Equipment row of the set bonus list: shows stats, finds the bonus set that needs this item and

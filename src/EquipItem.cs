@@ -100,7 +100,7 @@ public class EquipItem : MonoBehaviour
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			if (this.equipment.statOptions[i] != StatType.None)
+			if (this.equipment.statOptions[i] != E_StatType.None)
 			{
 				this.itemStat[i].text = Globals.ToStringFromStatGap(this.equipment.statOptions[i], this.equipment, i, this.heroEquip);
 			}

@@ -77,7 +77,7 @@ public class EquipSynthesisWindow : MonoBehaviour
 		}
 		for (int i = 0; i < this.statLab.Length; i++)
 		{
-			if (this.data.statOptions[i] != StatType.None)
+			if (this.data.statOptions[i] != E_StatType.None)
 			{
 				this.statLab[i].gameObject.SetActive(true);
 				this.statLab[i].text = Globals.ToStringFromStat(this.data.statOptions[i], this.data, i);

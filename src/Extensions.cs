@@ -79,7 +79,7 @@ public static class Extensions
         return string.Format("{0}-{1}", LocalizationData.Instance.GetWord(MapNameLocalizeIndex[MapID]), StepID);
     }
 
-    public static string GetTierSpriteName(TierType tier)
+    public static string GetTierSpriteName(this TierType tier)
     {
         switch(tier)
         {
@@ -128,7 +128,7 @@ public static class Extensions
         }
     }
 
-    public static string GetStageName(int stageIndex)
+    public static string GetStageName(this int stageIndex)
     {
         // Decodes a stage index where the hundreds give the difficulty and the last digit the
         // stage, with 0 meaning stage 10. For example, 123 gives balanceNum 1, stageNum 3 and
@@ -162,7 +162,7 @@ public static class Extensions
     /// Ranks 1 to 3 show a medal sprite and 0 shows "-". Anything else shows the number followed by
     /// localized word 84345.
     /// </summary>
-    public static void SetRank(long rank,UISprite rankSpr, UILabel rankLab)
+    public static void SetRank(this long rank,UISprite rankSpr, UILabel rankLab)
     {
         // 0 = -, 1 ~ 3 sprite, 4 ~ = rank
         if(rank == 0)
@@ -197,7 +197,7 @@ public static class Extensions
     /// There is no "-" case, so a rank of 0 or below takes the sprite branch and keeps whatever
     /// sprite is already set.
     /// </summary>
-    public static void SetRank(int rank, UISprite rankSpr, UILabel rankLab)
+    public static void SetRank(this int rank, UISprite rankSpr, UILabel rankLab)
     {
         // 1 ~ 3 sprite, 4 ~ = rank
         if (rank <= 3)
@@ -315,7 +315,7 @@ public static class Extensions
     /// <summary>
     /// The id's thousands part identifies the kind. For example, 10023 / 1000 = 10 is a hero.
     /// </summary>
-    public static bool IsHero(int id)
+    public static bool IsHero(this int id)
     {
         id = id / 1000;
 
@@ -329,7 +329,7 @@ public static class Extensions
     /// <summary>
     /// Both 11xxx and 15xxx ids count as pets.
     /// </summary>
-    public static bool IsPet(int id)
+    public static bool IsPet(this int id)
     {
         id = id / 1000;
 
@@ -340,7 +340,7 @@ public static class Extensions
         return false;
     }
 
-    public static bool IsEquipment(int id)
+    public static bool IsEquipment(this int id)
     {
         id = id / 1000;
 
@@ -411,7 +411,7 @@ public static class Extensions
     /// <param name="gradeSpr"></param>
     /// <param name="gradeGrid"></param>
     /// <param name="grade"></param>
-    public static void SetGrade(UISprite[] gradeSpr, UIGrid gradeGrid, int grade, int transcend)
+    public static void SetGrade(this UISprite[] gradeSpr, UIGrid gradeGrid, int grade, int transcend)
     {
         for (int i = 0; i < 6; ++i)
         {
@@ -434,7 +434,7 @@ public static class Extensions
     /// <param name="gradeSpr"></param>
     /// <param name="grade"></param>
     /// <param name="baseGrade"></param>
-    public static void SetGrade(UISprite[] gradeSpr, int grade, int baseGrade, int transcendence)
+    public static void SetGrade(this UISprite[] gradeSpr, int grade, int baseGrade, int transcendence)
     {
         for (int i = 0; i < 6; ++i)
         {
@@ -473,7 +473,7 @@ public static class Extensions
         return 72001 <= index && index <= 72999;
     }
 
-    public static void SetGrade(UISprite[] gradeSpr, UIGrid grid, int grade)
+    public static void SetGrade(this UISprite[] gradeSpr, UIGrid grid, int grade)
     {
         for (int i = 0; i < 6; ++i)
         {
@@ -562,7 +562,7 @@ public static class Extensions
         sprite.spriteName = GRADE_BACK_SPRITENAME[grade - 1];
     }
 
-    public static string SystemItemSpriteName(int id)
+    public static string SystemItemSpriteName(this int id)
     {
         switch (id)
         {
@@ -624,7 +624,7 @@ public static class Extensions
     /// Maps exp to a 0..1 bar fill for the current 100-point step. For example, 250 gives 0.5, 300
     /// gives 0 (start of a new step), and 500 or more is full.
     /// </summary>
-    public static float GetStrengthGage(int exp)
+    public static float GetStrengthGage(this int exp)
     {
         if (exp >= 500)
         {
@@ -726,7 +726,7 @@ public static class Extensions
     }
 
     //아이디 포맷
-    public static bool CheckInputID(string str)
+    public static bool CheckInputID(this string str)
     {
         // Only ASCII letters and digits, with at least one character.
         return Regex.IsMatch(str, @"^[0-9a-zA-Z]+$");
@@ -752,7 +752,7 @@ public static class Extensions
     /// The whole string must consist of digits, Latin letters, Hangul syllables, CJK ideographs,
     /// kana or Thai. An empty string does not match.
     /// </summary>
-    public static bool IsCanLanguage(string strIn)
+    public static bool IsCanLanguage(this string strIn)
     {
         return Regex.IsMatch(strIn, CanLang);
     }
@@ -760,7 +760,7 @@ public static class Extensions
     /// <summary>
     /// Both bounds are inclusive.
     /// </summary>
-    public static bool IsRangeString(string strIn, int start, int end)
+    public static bool IsRangeString(this string strIn, int start, int end)
     {
         int len = strIn.Length;
         if (len >= start && len <= end)
@@ -775,7 +775,7 @@ public static class Extensions
     /// Looks up the tables in the order hero, pet, equipment; any id found in none is treated as a
     /// system item.
     /// </summary>
-    public static Script.Data.Enum.E_UnitIconType GetItemType(int id)
+    public static Script.Data.Enum.E_UnitIconType GetItemType(this int id)
     {
         if (HeroDataHelper.Instance.heroDic.ContainsKey(id))
         {
@@ -913,7 +913,7 @@ public static class Extensions
         }
     }
 
-    public static string GetShortenMoney(int count)
+    public static string GetShortenMoney(this int count)
     {
         return string.Format("{0}", count);
     }
@@ -923,7 +923,7 @@ public static class Extensions
     /// with num. 5-slot modes read teamSixInfo; PVPFriendly, PVP_3v3 and GuildBattle read team 2;
     /// everything else reads the default team.
     /// </summary>
-    public static bool CheckNobody(E_InGameType ingameType, int num = 0)
+    public static bool CheckNobody(this E_InGameType ingameType, int num = 0)
     {
         int check = 0;
         if (ingameType == E_InGameType.PVP_5v5 || ingameType == E_InGameType.Daily || ingameType == E_InGameType.GuildDungeon)
@@ -1480,7 +1480,7 @@ public static class Extensions
         }
     }
 
-    public static string GetBattleStyleSpriteName(Script.Data.Enum.E_BattleStyle bs)
+    public static string GetBattleStyleSpriteName(this Script.Data.Enum.E_BattleStyle bs)
     {
         switch (bs)
         {
@@ -1497,12 +1497,12 @@ public static class Extensions
     /// Builds the sprite name from the enum's int value. For example, value 2 gives
     /// "ui_icon_job_002".
     /// </summary>
-    public static string GetBattleStyleSpriteName(E_Class c)
+    public static string GetBattleStyleSpriteName(this E_Class c)
     {
         return string.Format("ui_icon_job_00{0}", Constant.ToInt(c));
     }
 
-    public static string GetBattleStyle(Script.Data.Enum.E_BattleStyle bs)
+    public static string GetBattleStyle(this Script.Data.Enum.E_BattleStyle bs)
     {
         switch (bs)
         {
@@ -1516,7 +1516,7 @@ public static class Extensions
         return string.Empty;
     }
 
-    public static string GetBattleStyle(E_Class type)
+    public static string GetBattleStyle(this E_Class type)
     {
         switch (type)
         {
@@ -1536,7 +1536,7 @@ public static class Extensions
     /// <summary>
     /// isBack chooses the framed base sprite over the bare attribute icon.
     /// </summary>
-    public static string GetElementSpriteName(Script.Data.Enum.E_ElementType _et, bool isBack = true)
+    public static string GetElementSpriteName(this Script.Data.Enum.E_ElementType _et, bool isBack = true)
     {
         if (isBack)
         {
@@ -1548,7 +1548,7 @@ public static class Extensions
         }
     }
 
-    public static string GetElement(Script.Data.Enum.E_ElementType et)
+    public static string GetElement(this Script.Data.Enum.E_ElementType et)
     {
         switch (et)
         {
@@ -1698,7 +1698,7 @@ public static class Extensions
         SoundManager.Instance.ChangeEfxSoundSpeed();
     }
 
-    public static void ChangeTimeScale(float scale, bool ignoreSpeedUp = false)
+    public static void ChangeTimeScale(this float scale, bool ignoreSpeedUp = false)
     {
         if (Globals.isPause)
             return;
@@ -1729,11 +1729,11 @@ public static class Extensions
         {
             // During a wave change the speed is further multiplied by NEXT_WAVE_MOVE_SPEED. The
             // result is also stored in Globals.ingameSpeed.
-            Globals.ingameSpeed = SceneManager.Instance.stageState == eStageStateType.CHANGE_WAVE ? Globals.SPEED_UP_RATIO * Globals.NEXT_WAVE_MOVE_SPEED : Globals.SPEED_UP_RATIO;
+            Globals.ingameSpeed = SceneManager.Instance.stageState == StageState.Move ? Globals.SPEED_UP_RATIO * Globals.NEXT_WAVE_MOVE_SPEED : Globals.SPEED_UP_RATIO;
         }
         else
         {
-            Globals.ingameSpeed = SceneManager.Instance.stageState == eStageStateType.CHANGE_WAVE ? Globals.SPEED_NORMAL_RATIO * Globals.NEXT_WAVE_MOVE_SPEED : Globals.SPEED_NORMAL_RATIO;
+            Globals.ingameSpeed = SceneManager.Instance.stageState == StageState.Move ? Globals.SPEED_NORMAL_RATIO * Globals.NEXT_WAVE_MOVE_SPEED : Globals.SPEED_NORMAL_RATIO;
         }
         Time.timeScale = Globals.ingameSpeed;
     }
@@ -1798,7 +1798,7 @@ public static class Extensions
         return true;
     }
 
-    public static string GetStatName(int index)
+    public static string GetStatName(this int index)
     {
         switch (index)
         {
@@ -1867,7 +1867,7 @@ public static class Extensions
     /// Uses the "hero_star" sprites rather than "ui_star_grade". baseGrade is not used, and
     /// hideInactive is left as the grid has it.
     /// </summary>
-    public static void SetGrade(UISprite[] gradeSpr, UIGrid gradeGrid, int grade, int transcendence, int baseGrade)
+    public static void SetGrade(this UISprite[] gradeSpr, UIGrid gradeGrid, int grade, int transcendence, int baseGrade)
     {
         for (int i = 0; i < 6; ++i)
         {
@@ -1925,7 +1925,7 @@ public static class Extensions
     /// 파라미터로 넘어 온 grade에 따라 정해진 색상을 반환합니다.
     /// </summary>
     /// <param name="grade"></param>
-    public static Color GetGradeColor(int grade)
+    public static Color GetGradeColor(this int grade)
     {
         switch (grade)
         {
@@ -1945,7 +1945,7 @@ public static class Extensions
     /// 파라미터로 넘어 온 grade에 따라 정해진 영웅 카드 배경 이미지 이름을 반환합니다.
     /// </summary>
     /// <param name="grade"></param>
-    public static string GetGradeSpriteName(int grade)
+    public static string GetGradeSpriteName(this int grade)
     {
         if (grade < 1 || grade > 6)
         {
@@ -1959,7 +1959,7 @@ public static class Extensions
     /// 파라미터로 넘어 온 grade에 따라 정해진 장비 카드 배경 이미지 이름을 반환합니다.
     /// </summary>
     /// <param name="grade"></param>
-    public static string GetGradeSpriteNameEquip(int grade)
+    public static string GetGradeSpriteNameEquip(this int grade)
     {
         if (grade == 0)
         {
@@ -2035,7 +2035,7 @@ public static class Extensions
     /// That slot moves to a later stage only if the later StageId is higher and no more than one
     /// past the player's max stage.
     /// </summary>
-    public static ShortcutData[] GetShortcutDataArr(string[] getPlaceArr)
+    public static ShortcutData[] GetShortcutDataArr(this string[] getPlaceArr)
     {
         ShortcutData[] arr = new ShortcutData[4];
         int index = 0;
@@ -2121,7 +2121,7 @@ public static class Extensions
         return data;
     }
 
-    public static bool CheckShortcut(string getPlace)
+    public static bool CheckShortcut(this string getPlace)
     {
         return CheckShortcut(GetShortcutData(getPlace));
     }
@@ -2130,7 +2130,7 @@ public static class Extensions
     /// Returns whether the shortcut may be taken and shows the reason popup itself when not. Modes
     /// that need a team first offer to open hero setup, then return false.
     /// </summary>
-    public static bool CheckShortcut(ShortcutData data)
+    public static bool CheckShortcut(this ShortcutData data)
     {
         int curMaxStageIndex = GameDataManager.Instance.userInfo.CurrentMaxStage;
         int openLevel = 0;
@@ -2285,7 +2285,7 @@ public static class Extensions
         }
     }
 
-    public static void GoShortcut(string getPlace)
+    public static void GoShortcut(this string getPlace)
     {
         GoShortcut(GetShortcutData(getPlace));
     }
@@ -2294,7 +2294,7 @@ public static class Extensions
     /// Call after CheckShortcut has passed. Shop_Social, and any point not listed here, does
     /// nothing.
     /// </summary>
-    public static void GoShortcut(ShortcutData data)
+    public static void GoShortcut(this ShortcutData data)
     {
         switch (data.point)
         {
@@ -2424,12 +2424,12 @@ public static class Extensions
         }
     }
 
-    public static string GetShortCutName(string getPlace)
+    public static string GetShortCutName(this string getPlace)
     {
         return GetShortCutName(GetShortcutData(getPlace));
     }
 
-    public static string GetShortCutName(ShortcutData data)
+    public static string GetShortCutName(this ShortcutData data)
     {
         switch (data.point)
         {
@@ -2561,7 +2561,7 @@ public static class Extensions
             );
     }
 
-    public static string GetTierName(TierType type)
+    public static string GetTierName(this TierType type)
     {
         switch (type)
         {
@@ -2582,7 +2582,7 @@ public static class Extensions
     /// spoons ("ui_icon_spoon_002"). Level 10 gives tier 2 with 5 spoons, because a multiple of 5
     /// fills the previous tier. Level 0 shows a single "off" spoon of tier 1.
     /// </summary>
-    public static void SetSpoonSprite(UISprite[] spoonSpr, int level, bool isOff = false)
+    public static void SetSpoonSprite(this UISprite[] spoonSpr, int level, bool isOff = false)
     {
         int num = level / 5;
         int flush = level % 5;

@@ -1,10 +1,8 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using DarkTonic.MasterAudio;
 using GameDB;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using UI.HeroSelection;
-using UI.PetSelection;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using GameStateData;
 using UnityEngine;
 
 public class FillterUIManager : BaseUIManager<FillterUIManager>, IBaseUI

@@ -1,5 +1,4 @@
 using System;
-using TBSpace;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using SealServerCommon.DataWraper.Friend;
 using System;
-using TBSpace;
 using UnityEngine;
 
 /// <summary>

@@ -862,7 +862,7 @@ public class GameDataManager
         StatDataList[key.getCode()] = count;
     }
 
-    public void AddStatData(GameStatKey key, int count)
+    public void AddStatData(GameStatKey key, int count = 1)
     {
         StatDataList[key.getCode()] += count;
     }

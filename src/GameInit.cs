@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Script.Data.Enum;
-using Script.Data.Struct;
 
 public class GameInit : MonoBehaviour
 {

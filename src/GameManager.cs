@@ -8,7 +8,6 @@ using Com.LantaRa;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using System.Collections;
-using Boomlagoon.JSON;
 using Sfs2X.Entities.Data;
 using Script.Data.Enum;
 using System.Collections.Generic;
@@ -1944,7 +1943,7 @@ public class GameManager : NonCreateSingleton<GameManager>
 #endregion
 
     public void StartUITutorial(bool restart = false) {
-        if ((int)Globals.curTutorialPart <= TutorialData.LastUITutorialPart) {
+        if (Globals.curTutorialPart <= TutorialData.LastUITutorialPart) {
             if (Globals.isUITutorialWaitClear) return;            // 광고 로딩시 등 필요시
             BaseUIManager<TutorialUIManager>.Instance.tutorialWindow.StartUITutorial(restart);
         } else if (BaseUIManager<TutorialUIManager>.IsInstance) {

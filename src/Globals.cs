@@ -7,7 +7,6 @@ using Sfs2X.Util;
 using AesEncrypterWindow;
 using Com.Prinovan.TownMini;
 using Script.Data.Enum;
-using Script.Battle.Common;
 
 public class Globals
 {
@@ -484,6 +483,17 @@ public class Globals
         Real,
     }
     public static ServerType curServerType = ServerType.Real;
+
+    public enum eServerType
+    {
+        Chatting = 1,
+    }
+
+    public const bool ON = true;
+    public const bool OFF = false;
+    public const float ZERO = 0f;
+    public static readonly int USER_HERO_COUNT = 3;
+    public static readonly int HERO_SKILL_COUNT = 2;
 
     public static bool IsAssetBundleMode = true;
     public static bool InBundle = false;

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EnhancedUI.EnhancedScroller;
-using EnhancedUI;
-using Pathfinding.Serialization.JsonFx;
 
 
 /// <summary>

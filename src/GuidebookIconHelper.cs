@@ -92,7 +92,7 @@ public class GuidebookIconHelper : MonoBehaviour
         type = GuidebookIconType.Pet;
         pet = p;
 
-        int ansId = NonCreateSingleton<ItemDataHelper>.Instance.GetItem((int)pet.ID);
+        int ansId = ItemDataHelper.Instance.GetItem((int)pet.ID);
 
         backSpr.spriteName = Extensions.GetGradeSpriteNameEquip((int)pet.curGrade);
         iconTex.ItemIcon((int)pet.ID);
@@ -107,7 +107,7 @@ public class GuidebookIconHelper : MonoBehaviour
         type = GuidebookIconType.Equipment;
         equip = e;
 
-        int ansId = NonCreateSingleton<ItemDataHelper>.Instance.GetItem((int)equip.ID);
+        int ansId = ItemDataHelper.Instance.GetItem((int)equip.ID);
 
         backSpr.spriteName = Extensions.GetGradeSpriteNameEquip((int)equip.curGrade);
         iconTex.ItemIcon((int)equip.ID);
@@ -129,7 +129,7 @@ public class GuidebookIconHelper : MonoBehaviour
         type = GuidebookIconType.SystemItem;
         item = si;
 
-        int ansId = NonCreateSingleton<ItemDataHelper>.Instance.GetItem(item.ID);
+        int ansId = ItemDataHelper.Instance.GetItem(item.ID);
 
         backSpr.spriteName = Extensions.GetGradeSpriteNameEquip(0);
         iconTex.ItemIcon(item.ID);

@@ -126,7 +126,7 @@ public class GuildBattleTab : MonoBehaviour
 				CombinationBuffDataHelper.Instance.CheckHeroCollection();
 				PVPUserDataObject pvpuserDataObject = new PVPUserDataObject();
 				pvpuserDataObject.Parse(sfsObject.GetSFSObject("6"));
-				NonCreateSingleton<GameDataManager>.Instance.enemyUser.SetPvPUser(pvpuserDataObject);
+				GameDataManager.Instance.enemyUser.SetPvPUser(pvpuserDataObject);
 				this.StartGuildBattleComplete();
 			}
 			else

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Sfs2X.Entities.Data;
-using Mathematics;
 using Script.Data.Enum;
 using System.Text;
 

@@ -1,7 +1,5 @@
 using Script.Data.Enum;
 using Sfs2X.Entities.Data;
-using Shared.Helper;
-using SmartMath;
 using UI.Helper;
 using UnityEngine;
 

@@ -1,12 +1,9 @@
 using System;
-using SmartMath;
 using Script.Data.Enum;
-using SealMsg = Script.Message.BasisMsg.Enum;
 using Shared;
 using Shared.Common;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
-using SmartLocalization;
 using UI.Helper;
 using UniRx;
 using UnityEngine;

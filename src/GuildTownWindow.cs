@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UniRx;
 using Sfs2X.Entities.Data;
 
 /// <summary>

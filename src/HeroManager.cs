@@ -405,7 +405,7 @@ public class HeroManager : NonCreateSingleton<HeroManager>
         return null;
     }
 
-    public Transform GetMainHeroTran(bool isCenter, bool returnManager = true)
+    public Transform GetMainHeroTran(bool isCenter = true, bool returnManager = true)
     {
         if (!Extensions.IsOneHeroSetting && isCenter)
         {

@@ -1,6 +1,5 @@
 using Script.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
-using ProtocolWrapper;
 using SealServerCommon.DataWraper.Hero;
 using Sfs2X.Entities.Data;
 using Sfs2X.Protocol.Serialization;

@@ -1,4 +1,3 @@
-using Heart.Unit;
 using UnityEngine;
 
 /// <summary>

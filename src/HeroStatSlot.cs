@@ -1,4 +1,3 @@
-using UtilsLibrary.CollectionExtensions;
 using Script.Data.Enum;
 using UnityEngine;
 

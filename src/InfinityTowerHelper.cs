@@ -1,6 +1,4 @@
-using SEnum;
 using System;
-using Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

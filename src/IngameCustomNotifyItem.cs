@@ -4,7 +4,7 @@ using UnityEngine;
 /// Fixed-value implementation for markers that never move.
 /// </summary>
 public class SimpleDrawMinimap : IDrawMinimap {
-	public SimpleDrawMinimap(DrawMinimapType type, Vector3 pos, bool same)
+	public SimpleDrawMinimap(DrawMinimapType type, Vector3 pos, bool same = false)
 	{
 		this.DrawMinimapType = type;
 		this.DrawMinimapPos = pos;

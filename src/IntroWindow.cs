@@ -169,7 +169,7 @@ public class IntroWindow : MonoBehaviour
 		introSlot.logoTex.enabled = false;
         introSlot.introObj.SetActive(true);
 		splashEnd = true;
-		introSlot.gameVersion.text = "Ver" + GameManager.Instance.GameVersion + " " + ((Globals.curServerType == ServerType.Real) ? "Real" : "Dev");
+		introSlot.gameVersion.text = "Ver" + GameManager.Instance.GameVersion + " " + ((Globals.curServerType == Globals.ServerType.Real) ? "Real" : "Dev");
 		yield return null;
 	}
 
@@ -292,7 +292,7 @@ public class IntroWindow : MonoBehaviour
 
 	public void StartBundleMsg()
 	{
-		bundleSlot.titleLab.text = LocalizationData.Instance.GetInWord((int)Word.WORD_VERSION_START);
+		bundleSlot.titleLab.text = LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_VERSION_START);
 	}
 
 	public void Invalidate_Bundle(float _progress)
@@ -340,7 +340,7 @@ public class IntroWindow : MonoBehaviour
 
 	public void Complete_DataDowon()
 	{
-		bundleSlot.titleLab.text = LocalizationData.Instance.GetInWord((int)Word.WORD_COMPLETE);
+		bundleSlot.titleLab.text = LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_COMPLETE);
 	}
 
 	/// <summary>
@@ -375,7 +375,7 @@ public class IntroWindow : MonoBehaviour
 
 	public void GoLobby()
 	{
-		bundleSlot.titleLab.text = LocalizationData.Instance.GetInWord((int)Word.WORD_COMPLETE);
+		bundleSlot.titleLab.text = LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_COMPLETE);
 
 		// A player in a guild must load their guild info before the lobby scene loads. If that
 		// request fails, an error is produced and the lobby is not loaded.
@@ -466,7 +466,7 @@ public class IntroWindow : MonoBehaviour
 
 		// A closed server always masks the start button. A saturated server masks it only when the
 		// player has no name on that server, because only existing characters may enter.
-		if (info.serverState == ServerState.Close)
+		if (info.serverState == ServerStateType.CheckOut)
 		{
 			startBtnMaskObj.SetActive(true);
 		}
@@ -497,7 +497,7 @@ public class IntroWindow : MonoBehaviour
 		GameServerInfo info = NetworkManager.Instance.gameServerList[Globals.ConnectServer];
 		// This repeats the checks from the select screen, so a closed server, or a saturated one
 		// with no character, is refused here as well.
-		if (info.serverState == ServerState.Close)
+		if (info.serverState == ServerStateType.CheckOut)
 		{
 			return;
 		}
@@ -576,7 +576,7 @@ public class IntroWindow : MonoBehaviour
 		ProvisionUIManager.Instance.Show(true, isOk => {
 			if(isOk == true)
 			{
-				BasisPopupUIManager.Instance.selectWindow.ShowPopup(LocalizationData.Instance.GetInWord((int)Word.WORD_NOTICE), LocalizationData.Instance.GetInWord((int)Word.WORD_GUEST_POP_UP), UIWidget.Pivot.Center, isYes => {
+				BasisPopupUIManager.Instance.selectWindow.ShowPopup(LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_NOTICE), LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_GUEST_POP_UP), UIWidget.Pivot.Center, isYes => {
 					if(isYes == true)
 					{
 						LoginManager.Instance.Login(LoginManager.E_LoginType.Guest);
@@ -735,15 +735,15 @@ public class IntroWindow : MonoBehaviour
 		// the first failure is reported.
 		if (BadwordData.Instance.IsBadWord(ret, false))
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(LocalizationData.Instance.GetInWord((int)Word.WORD_USE_BAD_WORD));
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_USE_BAD_WORD));
 		}
 		else if (ret.IsCanLanguage() == false)
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(LocalizationData.Instance.GetInWord((int)Word.WORD_NOT_USE_SEPCIAL_WORD));
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_NOT_USE_SEPCIAL_WORD));
 		}
 		else if (ret.IsRangeString(2, 10) == false)
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(LocalizationData.Instance.GetInWord((int)Word.WORD_CHARACTER_NICKNAME_LIMIT));
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_CHARACTER_NICKNAME_LIMIT));
 		}
 		else
 		{
@@ -918,14 +918,14 @@ public class IntroWindow : MonoBehaviour
 			gaugeSli.value = _progress;
 			// curDowonLoadCount is shown plus one, so the first bundle reads as 1 of
 			// maxDownLoadCount. {3:P2} formats 0.5 as a percentage with two decimals.
-			titleLab.text = string.Format("{0}...({1}/{2}) ({3:P2})", LocalizationData.Instance.GetInWord((int)Word.WORD_DATEILD_DOWNLOAD),
+			titleLab.text = string.Format("{0}...({1}/{2}) ({3:P2})", LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_DATEILD_DOWNLOAD),
 				AssetBundleManager.Instance.curDowonLoadCount+1, AssetBundleManager.Instance.maxDownLoadCount, _progress);
 		}
 
 		public void InvalidatebyResources(float _progress)
 		{
 			gaugeSli.value = _progress;
-			titleLab.text = string.Format("{0} ({1}/{2}) ({3:P2})", LocalizationData.Instance.GetInWord((int)Word.WORD_RESOURECSBUNDLE_DOWNLOAD),
+			titleLab.text = string.Format("{0} ({1}/{2}) ({3:P2})", LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_RESOURECSBUNDLE_DOWNLOAD),
 				AssetBundleManager.Instance.curDowonLoadCount+1, AssetBundleManager.Instance.maxDownLoadCount, _progress);
 		}
 
@@ -936,14 +936,14 @@ public class IntroWindow : MonoBehaviour
 		public void ResLoad(int max,int count)
 		{
 			gaugeSli.value = (float)(count +1) / max;
-			titleLab.text = string.Format("{0} ({1}/{2})", LocalizationData.Instance.GetInWord((int)Word.WORD_RESOURECSBUNDLE_DOWNLOAD),
+			titleLab.text = string.Format("{0} ({1}/{2})", LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_RESOURECSBUNDLE_DOWNLOAD),
 				(count + 1),max);
 		}
 
 		public void DataResDownLoad(int max, int count)
 		{
 			gaugeSli.value = (float)(count + 1) / max;
-			titleLab.text = string.Format("{0} ({1}/{2})", LocalizationData.Instance.GetInWord((int)Word.WORD_DATA_RESOURCES_LOAD),
+			titleLab.text = string.Format("{0} ({1}/{2})", LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_DATA_RESOURCES_LOAD),
 				(count + 1), max);
 		}
 	}

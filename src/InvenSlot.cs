@@ -17,7 +17,7 @@ public class InvenSlot : MonoBehaviour
     private UISprite battleStyleSpr;
     private UILabel nameLab;
 
-    private UI.Helper.InvenTab type;
+    private InvenTab type;
     private HeroInfoData hero;
     private ItemInfoData item;
     private RewardSimpleData data;

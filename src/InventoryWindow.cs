@@ -1,4 +1,3 @@
-using NewEquipment;
 using Script.Data.Enum;
 using System.Collections.Generic;
 using System.Linq;

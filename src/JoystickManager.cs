@@ -1,6 +1,5 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using TrigoPk;
 
 public class JoystickManager : MonoBehaviour
 {
@@ -190,7 +189,7 @@ public class JoystickManager : MonoBehaviour
 					{
 						// Steering by hand cancels any open-world NPC auto-move and the hero's own
 						// auto-move before the new move is given.
-						if (NonCreateSingleton<MultiManager>.Instance.openworldAutoMove != OpenWorldMove.NOTHING)
+						if (NonCreateSingleton<MultiManager>.Instance.openworldAutoMove != OpenWorldAutoMovePoint.None)
 							SceneManager.Instance.StopOpenworldNPC();
 						if (myheroController.onAutoMove)
 							myheroController.StopAutoMove();

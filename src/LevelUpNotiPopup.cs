@@ -38,7 +38,7 @@ public class LevelUpNotiPopup : MonoBehaviour
                 break;
         }
 
-        if (Globals.curLanguage == Language.Kr)
+        if (Globals.curLanguage == LanguageType.Korean)
         {
             imgTex.mainTexture = imgs_kr[imgIdx];
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Script;
 using Script.Data.Enum;
-using Script.Utility;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sfs2X.Entities.Data;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.linecorp.linesdk;
 
 /// <summary>
 /// LINE sign-in. Cheat detection stays subscribed for the life of the process.

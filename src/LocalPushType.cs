@@ -90,7 +90,7 @@ public class ContactSlot : UnityEngine.MonoBehaviour
 		// are rejected. Time comes from GameKeyManager.CurTime rather than the device clock.
 		if (NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks < this.data.sale_start_date.Ticks || NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks > this.data.sale_end_date.Ticks)
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407, new string[0]);
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407);
 			return;
 		}
 		if (this.data.buy_limit_type == LimitType.Oder)
@@ -131,7 +131,7 @@ public class ContactSlot : UnityEngine.MonoBehaviour
 		{
 			Sfs2X.Entities.Data.ISFSObject sFSObject = sfsObject.GetSFSObject("F");
 			GameDataManager.Instance.SetStatData(GameStatKey.FIRST_PAYMENT_REWARD_STATE, sFSObject.GetInt("1"));
-			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f, new string[0]);
+			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f);
 			NonCreateSingleton<AdbrixManager>.Instance.FirstTimeExperience("BuyFirstRubys");
 		}
 		if (sfsObject.ContainsKey("1"))
@@ -306,7 +306,7 @@ public class FourStarTab : UnityEngine.MonoBehaviour
 		// The window is inclusive: a tick equal to sale_start_date or sale_end_date passes.
 		if (NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks < this.data.sale_start_date.Ticks || NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks > this.data.sale_end_date.Ticks)
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407, new string[0]);
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407);
 			return;
 		}
 		// The count check applies only for LimitType.BuyCount; other limit types fall through to
@@ -334,7 +334,7 @@ public class FourStarTab : UnityEngine.MonoBehaviour
 		{
 			Sfs2X.Entities.Data.ISFSObject sFSObject = sfsObject.GetSFSObject("F");
 			GameDataManager.Instance.SetStatData(GameStatKey.FIRST_PAYMENT_REWARD_STATE, sFSObject.GetInt("1"));
-			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f, new string[0]);
+			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f);
 			NonCreateSingleton<AdbrixManager>.Instance.FirstTimeExperience("BuyFirstRubys");
 		}
 		if (sfsObject.ContainsKey("1"))
@@ -428,7 +428,7 @@ public class HiPassSlot : UnityEngine.MonoBehaviour
 	{
 		if (NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks < this.data.sale_start_date.Ticks || NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks > this.data.sale_end_date.Ticks)
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407, new string[0]);
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407);
 			return;
 		}
 		if (this.data.buy_limit_type == LimitType.BuyCount && this.data.buy_limit_condition_01 == CashShopDataHelper.Instance.GetBuyCount(this.data.id))
@@ -454,7 +454,7 @@ public class HiPassSlot : UnityEngine.MonoBehaviour
 		{
 			Sfs2X.Entities.Data.ISFSObject sFSObject = sfsObject.GetSFSObject("F");
 			GameDataManager.Instance.SetStatData(GameStatKey.FIRST_PAYMENT_REWARD_STATE, sFSObject.GetInt("1"));
-			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f, new string[0]);
+			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f);
 			NonCreateSingleton<AdbrixManager>.Instance.FirstTimeExperience("BuyFirstRubys");
 		}
 		if (sfsObject.ContainsKey("1"))
@@ -688,7 +688,7 @@ public class PackageWindow : UnityEngine.MonoBehaviour
 
 	public void HelpButton()
 	{
-		BaseUIManager<PopupUIManager>.Instance.helpWindow.ShowPopup(73035, new string[0]);
+		BaseUIManager<PopupUIManager>.Instance.helpWindow.ShowPopup(73035);
 	}
 }
 public class RubyPackageUIManager : BaseUIManager<RubyPackageUIManager>, IBaseUI
@@ -763,7 +763,7 @@ public class RubyPackageWindow : UnityEngine.MonoBehaviour
 
 	public void HelpButton()
 	{
-		BaseUIManager<PopupUIManager>.Instance.helpWindow.ShowPopup(73035, new string[0]);
+		BaseUIManager<PopupUIManager>.Instance.helpWindow.ShowPopup(73035);
 	}
 }
 public class ShiltzsTab : UnityEngine.MonoBehaviour
@@ -835,7 +835,7 @@ public class ShiltzsTab : UnityEngine.MonoBehaviour
 	{
 		if (NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks < this.data.sale_start_date.Ticks || NonCreateSingleton<GameKeyManager>.Instance.CurTime.Ticks > this.data.sale_end_date.Ticks)
 		{
-			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407, new string[0]);
+			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85407);
 			return;
 		}
 		if (this.data.buy_limit_type == LimitType.BuyCount && this.data.buy_limit_condition_01 == CashShopDataHelper.Instance.GetBuyCount(this.data.id))
@@ -861,7 +861,7 @@ public class ShiltzsTab : UnityEngine.MonoBehaviour
 		{
 			Sfs2X.Entities.Data.ISFSObject sFSObject = sfsObject.GetSFSObject("F");
 			GameDataManager.Instance.SetStatData(GameStatKey.FIRST_PAYMENT_REWARD_STATE, sFSObject.GetInt("1"));
-			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f, new string[0]);
+			BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(90334, 5f);
 			NonCreateSingleton<AdbrixManager>.Instance.FirstTimeExperience("BuyFirstRubys");
 		}
 		if (sfsObject.ContainsKey("1"))

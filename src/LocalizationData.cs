@@ -25,6 +25,13 @@ public class LocalizationData
         }
     }
 
+    public static class ID_WORD
+    {
+        public const int 중복된_영웅이있습니다 = 83130;
+        public const int 부족보너스_미적용 = 85200;
+        public const int 속성보너스_미적용 = 85201;
+    }
+
 #region Variable
     private TextAsset table = null;
 
@@ -1009,7 +1016,7 @@ public class LocalizationData
             if (result == ReturnCode.NOTENOUGHT_TICKET)
             {
                 // The ticket message differs between chapter play and other dungeon types.
-                if(Extensions.InGameType == InGameType.CHAPTER)
+                if(Extensions.InGameType == E_InGameType.Stage)
                 {
                     BasisPopupUIManager.Instance.ShowMessagePopup(83006);
                 }

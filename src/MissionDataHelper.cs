@@ -205,7 +205,7 @@ public class MissionDataHelper
 		return 0;
 	}
 
-	public void AddMission(MissionID type, int count, bool isOver = false, bool isSet = false)
+	public void AddMission(MissionID type, int count = 1, bool isOver = false, bool isSet = false)
 	{
 	}
 

@@ -222,7 +222,7 @@ public class MissionWindow : MonoBehaviour
         }
         for (int i = 0; i < 3; i++)
         {
-            Reward reward = RewardDataHelper.Instance.GetReward(tabType == MissionGroup.Daily ? RewardCategoryType.Daily : RewardCategoryType.Weekly, COMPLETE_POINT[i]);
+            Reward reward = RewardDataHelper.Instance.GetReward(tabType == MissionGroup.Daily ? RewardCategoryType.DailyMission : RewardCategoryType.WeeklyMission, COMPLETE_POINT[i]);
             // A milestone is claimed when rewardCount exceeds its index, and claimable when
             // completeCount reaches 3, 6 or 9. The state is 2 for claimed, 1 for claimable and 0
             // otherwise.

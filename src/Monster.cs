@@ -1,6 +1,5 @@
 using Script.Data;
 using UnityEngine;
-using SmartLocalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Script.Data.Enum;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System.Collections;
 using System.Collections.Generic;
-using SealServer.Common;
 using System;
 
 [RequireComponent(typeof(UnityEngine.AI.NavMeshAgent), typeof(BoxCollider), typeof(Rigidbody))]

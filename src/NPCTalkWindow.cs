@@ -120,7 +120,7 @@ public class NPCTalkWindow : MonoBehaviour {
             int randMask = UnityEngine.Random.Range(this.data.startMsgIdx, this.data.endMsgIdx);
             this.msgLab.text = LocalizationData.Instance.GetString(randMask);
         }
-        else if(this.data.msgType == TownNPCController.NPCMsgType.RandomSingle ||
+        else if(this.data.msgType == TownNPCController.NPCMsgType.Single ||
             this.data.msgType == TownNPCController.NPCMsgType.Instantly) {
             this.msgLab.text = LocalizationData.Instance.GetString(this.data.msgIdx);
         }
@@ -130,7 +130,7 @@ public class NPCTalkWindow : MonoBehaviour {
             TownNPCController.NPCButtonInfo info = this.data.buttons[i];
 
             // Null slots are hidden and keep their previous label and colour.
-            if(info.type == TownNPCController.NPCButtonType.Null) {
+            if(info.type == TownNPCController.NPCButtonType.None) {
                 this.buttonSpr[i].gameObject.SetActive(false);
                 continue;
             }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SealNetwork;
-using SealProto;
 
 [System.Serializable]
 public class NearbyUserData

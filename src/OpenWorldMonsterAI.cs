@@ -30,7 +30,7 @@ public class OpenWorldMonsterAI
 	/// <summary>
 	/// Sets no pos or curHp, so a reused instance keeps the values from an earlier Init.
 	/// </summary>
-	public void Init(short creatureIndex, MonsterAIState state, int regenDuration, bool isLoadingData)
+	public void Init(short creatureIndex, MonsterAIState state, int regenDuration, bool isLoadingData = false)
 	{
 		this.creatureIndex = creatureIndex;
 		this.state = state;

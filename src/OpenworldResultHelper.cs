@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UniRx;
-using Data;
 using Script.Data.Enum;
 
 /// <summary>

@@ -160,7 +160,7 @@ public class OptionWindow : MonoBehaviour
 		this.buildDate = (transform.Find("Label").GetComponent<UILabel>() as UILabel);
 		// The build label is set once at wake, so it shows the version and server type as they
 		// were at that moment.
-		this.buildDate.text = string.Format("Ver{0} {1}", NonCreateSingleton<GameManager>.Instance.GameVersion, (Globals.curServerType == ServerType.real) ? "Real" : "Dev");
+		this.buildDate.text = string.Format("Ver{0} {1}", NonCreateSingleton<GameManager>.Instance.GameVersion, (Globals.curServerType == Globals.ServerType.Real) ? "Real" : "Dev");
 		this.GoogleAchievementButton = transform.Find("Buttons/googleAchievement").gameObject;
 		this.GoogleAchievementButton.SetActive(true);
 	}

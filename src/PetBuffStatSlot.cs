@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using DarkTonic.MasterAudio;
 using GameDB;
 using Script.Data.Enum;
 using Sfs2X.Entities.Data;

@@ -4,7 +4,6 @@ using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using static Constant;
 using static Constant.Resource;
-using Constant.Utility;
 using Script.Data.DNData;
 using Script.Data.Enum;
 using Script.Popup;

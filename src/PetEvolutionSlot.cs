@@ -1,10 +1,7 @@
-using GameContentsCommon;
 using Script.Data.Enum;
 using UnityEngine;
-using TORLALIX.UI;
 using Sfs2X.Entities.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
-using TutorialCommon.Data;
 
 /// <summary>
 /// Pet evolution panel: shows the six stat rows and the exp gauge, feeds the pet through the server

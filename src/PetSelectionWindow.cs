@@ -121,7 +121,7 @@ public class PetSelectionWindow : MonoBehaviour
         Pet _pet = null;
 
         if (BaseUIManager<HeroUIManager>.IsInstance) {
-            if (BaseUIManager<HeroUIManager>.Instance.window.seatType == HeroUIManager.SeatType.FIVE) {
+            if (BaseUIManager<HeroUIManager>.Instance.window.seatType == HeroWindow.SeatType.Seat5) {
                 _pet = GameDataManager.Instance.userInfo.GetTeamInfo().pet;
             }
             else {

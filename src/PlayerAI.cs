@@ -567,7 +567,7 @@ public class PlayerAI : MonoBehaviour
         target = null;
     }
 
-    public void SearchTargetInOpenWorld(int state)
+    public void SearchTargetInOpenWorld(int state = 0)
     {
         // 현재 타겟이 있으면, 그걸 최모순위 공격 대상으로
         if (state == 0 && SceneManager.Instance.curTargetCont != null && !SceneManager.Instance.curTargetCont.IsDie)

@@ -517,7 +517,7 @@ public class PlayerController : BaseController, IAnimatable, IDebuffable,
         // During peace between waves a fixed speed is used. In combat it is FinalMoveSpeed plus
         // the speed stat scaled by a configured factor; the stat is cast to int, so its fraction
         // is dropped.
-        if (SceneManager.Instance != null && SceneManager.Instance.stageState == StageState.STATE_PEACE)
+        if (SceneManager.Instance != null && SceneManager.Instance.stageState == StageState.Move)
         {
             if (Extensions.InGameType == E_InGameType.OpenWorld)
             {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UniRx.Triggers;
 using UniRx;
-using SEnum;
 using Script.Data.Enum;
 
 public class PlayerDamageSlot : MonoBehaviour

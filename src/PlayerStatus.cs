@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Character;
 
 /// <summary>
 /// Empty component with no fields or callbacks.

@@ -569,7 +569,7 @@ public sealed class Protocol
 	/// 그 외: TCP 방식
 	/// 기본은 0입니다.
 	/// </param>
-	public void Send(ISFSObject data, int udpOverride = 0)
+	public void Send(ISFSObject data = null, int udpOverride = 0)
 	{
 		// Only udpOverride == 1 selects UDP; 0, 2 or a negative value all send over TCP. The
 		// instance's IsUDP flag is not consulted here, so a protocol built with isUDP true still

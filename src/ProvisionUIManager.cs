@@ -82,7 +82,7 @@ public class ProvisionUIManager : MonoBehaviour {
 
         // Korean text for Korean, English for every other language; the other pair keeps its
         // prefab state.
-        if(Globals.curLanguage == E_Language.Korean) {
+        if(Globals.curLanguage == LanguageType.Korean) {
             this.provisionKr.SetActive(true);
             this.policyKr.SetActive(true);
         }

@@ -172,7 +172,7 @@ public class QuestDataHelper
 	/// so clearOption 5 with option 7 counts. Otherwise the option must match exactly. curCount is
 	/// not capped at clearCount.
 	/// </summary>
-	public void AddQuestPoint(QuestType type, int count, int option = 0, bool moreOption = false)
+	public void AddQuestPoint(QuestType type, int count = 1, int option = 0, bool moreOption = false)
 	{
 		var quest = curQuest;
 		if (quest != null && quest.questType == type)

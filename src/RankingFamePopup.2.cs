@@ -15,7 +15,6 @@ using Sfs2X.Util;
 
 
 using Script.Data.Enum;
-using Script.Data.Serialize;
 
 /// <summary>
 /// Popup for the previous season's ranking of one ranking type: the first entry is shown as the top
@@ -230,7 +229,7 @@ public class RankingFamePopup : MonoBehaviour
 
 			this.topTitleLab.text = string.Format(LocalizationData.Instance.GetString(RankingBoardUIManager.SCORE_TOP_TITLE_LOCALIZE_INDEX[(int)this.curType]), this.curSeason);
 			this.topMentLab1.text = LocalizationData.Instance.GetString(RankingBoardUIManager.SCORE_TOP_INFO_LOCALIZE_INDEX[(int)this.curType]);
-			if (this.curType == RankingBoardWindow.RankingType.HongMoonJeClearTime)
+			if (this.curType == RankingBoardWindow.RankingType.Online)
 			{
 				// For this type the point is a count of minutes split into days, hours and
 				// minutes, e.g. 1530 gives 1 day, 1 hour, 30 minutes.

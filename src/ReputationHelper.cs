@@ -3,7 +3,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Script.Data.Enum;
 using Sfs2X.Entities.Data;
-using SealLib;
 using SealServerCommon;
 
 /// <summary>

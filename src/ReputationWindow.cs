@@ -6,7 +6,6 @@ using Sfs2X.Entities.Data;
 
 
 using Script.Data.Enum;
-using Script.Data.Serialize;
 
 /// <summary>
 /// Lists every reputation entry from ReputationDataHelper in a scrolling view.

@@ -55,7 +55,7 @@ public class ResultHeroIconHelper : MonoBehaviour
 		}
 		else
 		{
-			int num = (Extensions.InGameType != DungeonType.MultiStage) ? GameManager.Instance.dungeonInfo.StageLevelPoint : GameManager.Instance.stage.StageLevelPoint;
+			int num = (Extensions.InGameType != E_InGameType.Stage) ? GameManager.Instance.dungeonInfo.StageLevelPoint : GameManager.Instance.stage.StageLevelPoint;
 			this.expLab.text = string.Format("+{0}EXP", num * GameManager.Instance.curRepeatCount);
 		}
 	}

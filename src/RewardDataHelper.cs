@@ -66,9 +66,9 @@ public class RewardDataHelper
 		return rewardDic[rewardIdParsing[id]];
 	}
 
-    public Reward GetReward(RewardCategoryType type, int condition1, int condition2)
+    public Reward GetReward(RewardCategoryType type, int condition1, int? condition2 = 0)
     {
-        return rewardDic[GetRewardKey(type, condition1, condition2)];
+        return rewardDic[GetRewardKey(type, condition1, condition2.Value)];
     }
     public int GetRewardCount(RewardCategoryType type, int condition1)
     {

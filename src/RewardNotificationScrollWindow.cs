@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Script.Data.Enum;
-using Script.Data.Serialize;
 
 /// <summary>
 /// Reward result popup: up to 12 rewards are shown in a fixed grid, more than 12 in a scrolling

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using Script.Data.Enum;
-using Script.Data.Serialize;
-using Script.Data.Message;
 
 /// <summary>
 /// A collection piece slot whose button turns the collected pieces into the item.

@@ -1,4 +1,3 @@
-using Common.Character;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using GameStateData;
 using UnityEngine;
 
 /// <summary>

@@ -1453,7 +1453,7 @@ public class SceneManager : MonoBehaviour
     /// </summary>
     public class DamageCheckDesc
     {
-        public DamageCheckDesc(byte heroNum, int skillIndex, int damage, int monsterIndex, bool isSkill, int monsterMaxHp)
+        public DamageCheckDesc(byte heroNum, int skillIndex, int damage, int monsterIndex = 0, bool isSkill = false, int monsterMaxHp = 0)
         {
             this.heroNum = heroNum;
             this.skillIndex = skillIndex;

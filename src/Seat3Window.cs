@@ -1,7 +1,6 @@
 using System;
 using Sfs2X.Entities.Data;
 using UnityEngine;
-using SealServerCommon.DataObject;
 using SealServerCommon.DataWraper;
 using SealServerCommon.util;
 using SealServerCommon.DataWraper.Hero;

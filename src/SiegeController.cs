@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Character;
 
 /// <summary>
 /// Empty plain class, not a component.

@@ -22,7 +22,7 @@ public class SiegeUIManager : BaseUIManager<SiegeUIManager>, IBaseUI
         // The lobby notice is refreshed only when returning to the lobby.
         if(isLobby)
 		{
-			TownUIManager.Instance.topMenuWindow.InvalidateNotice(ContentsConstants.UIType.Siege);
+			TownUIManager.Instance.topMenuWindow.InvalidateNotice(UIType.Siege);
 		}
         Destroy(gameObject);
     }

@@ -30,7 +30,7 @@ public class SiegeWindow : Team1
     {
         // Clears the top menu notice while this window is open. DestoryUI(true) refreshes it again
         // on close.
-        TownUIManager.Instance.topMenuWindow.InvalidateNotice(ContentsConstants.UIType.None);
+        TownUIManager.Instance.topMenuWindow.InvalidateNotice(UIType.None);
         SoundManager.Instance.PlayEffect("Sound_Popup");
         // Registers CloseEvent with the back stack, so BackUI (the close button or the back key)
         // returns to the challenge mode window and destroys this UI.

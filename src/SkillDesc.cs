@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using GameStateData;
-using Packet.Doc;
 
 /// <summary>
 /// Init is not guarded and must be called before Invalidate, or the labels are null.

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Common.Character;
+using Script.Data;
 
 /// <summary>
 /// Pooled runtime for one cast skill: shows the effect after a delay, moves it, and recycles itself

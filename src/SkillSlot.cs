@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using GameStateData;
-using Packet.Doc;
 
 public class SkillSlot : MonoBehaviour
 {

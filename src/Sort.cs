@@ -691,7 +691,7 @@ public class EquipmentSort : Comparer<Equipment>
     
     private bool ignoreNew;
 
-    public EquipmentSort(bool ascStrength, bool ascGrade, bool gradePriority, bool ignoreNew = false)
+    public EquipmentSort(bool ascStrength = true, bool ascGrade = true, bool gradePriority = true, bool ignoreNew = false)
     {
         this.ascStrength = ascStrength;
         this.ascGrade = ascGrade;

@@ -252,7 +252,7 @@ public class SoundManager : NonCreateSingleton<SoundManager>
 
     public void Play()
     {
-        var sceneName = SceneManager.GetActiveScene().name;
+        var sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         // The loading scene keeps whatever BGM is already playing.
         if (sceneName.Equals("loadscene"))
             return;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using Script.Data;
-using GameTable;
 using Script.Data.Enum;
 
 /// <summary>

@@ -71,7 +71,7 @@ public class StageEventHelper : MonoBehaviour
                                 // Start is cleared before returning, so the player standing in the
                                 // box retries on a later physics step once the stage is back to
                                 // Normal.
-                                if (SceneManager.Instance.stageState != StageState.Normal)
+                                if (SceneManager.Instance.stageState != StageState.Move)
                                 {
                                     start = false;
                                     return;
@@ -85,7 +85,7 @@ public class StageEventHelper : MonoBehaviour
                             }
                             else if (stageEvent.eventName == StageEventName.CutScene_Portal)
                             {
-                                if (SceneManager.Instance.stageState != StageState.Normal)
+                                if (SceneManager.Instance.stageState != StageState.Move)
                                 {
                                     start = false;
                                     return;
@@ -96,7 +96,7 @@ public class StageEventHelper : MonoBehaviour
                             }
                             else if (stageEvent.eventName == StageEventName.CutScene_Move)
                             {
-                                if (SceneManager.Instance.stageState != StageState.Normal)
+                                if (SceneManager.Instance.stageState != StageState.Move)
                                 {
                                     start = false;
                                     return;
@@ -109,7 +109,7 @@ public class StageEventHelper : MonoBehaviour
                         case StageEventType.Move:
                             if (stageEvent.eventName == StageEventName.Idle_Point)
                             {
-                                if (SceneManager.Instance.stageState != StageState.Normal)
+                                if (SceneManager.Instance.stageState != StageState.Move)
                                 {
                                     start = false;
                                     return;

@@ -1,6 +1,4 @@
-using Script.Data.Stage;
 using UI.Helper;
-using UI.Scene;
 
 /// <summary>
 /// Defeat window shown over the battle scene, offering town, world map, retry and upgrade routes

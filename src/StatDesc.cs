@@ -32,7 +32,7 @@ public class StatDesc
     /// </summary>
     public bool isPer { get; private set; }
 
-    public StatDesc( bool per)
+    public StatDesc( bool per = false)
     {
         isPer = per;
         hp = dex = att= hit = avoid = speed = attackSpeed = moveSpeed =
@@ -140,7 +140,7 @@ public class StatRate
     public ObscuredFloat speed;
     
     //Table
-    public StatRate(E_BattleStyle type , int index)
+    public StatRate(E_BattleStyle type , int index = 0)
     {
         if (index == 0)
         {

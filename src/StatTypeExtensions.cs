@@ -121,7 +121,7 @@ public static class StatTypeExtensions
     /// <param name="rt">전체 단어(스탯) 종류 box</param>
     /// <param name="st">전체 단어(스탯) 종류</param>
     /// <returns>(string) 단어 종류에 해당하는 현재 언어 스탯, 컨텐츠 단어 출력</returns>
-    public static string ToString(E_RepuType rt, E_StatType st)
+    public static string ToString(this E_RepuType rt, E_StatType st)
     {
 
         // For Stat, only the six base stats and Element have words; other stat types fall through
@@ -210,7 +210,7 @@ public static class StatTypeExtensions
     /// transcend indexes leaderValue directly, so it must be within that array's bounds. The value
     /// is shown as a whole percent: 0.15 gives "15%".
     /// </summary>
-    public static string ToStringLeaderBuff(HeroInfoData data, int transcend)
+    public static string ToStringLeaderBuff(this HeroInfoData data, int transcend)
     {
         // Without an element restriction the element word is omitted and the format has one fewer
         // slot.
@@ -230,7 +230,7 @@ public static class StatTypeExtensions
     /// index must be valid for buffElement, options and values alike, since all three are read at
     /// the same position.
     /// </summary>
-    public static string ToStringSetEquipment(SetOptionInfoData data, int index)
+    public static string ToStringSetEquipment(this SetOptionInfoData data, int index)
     {
         if(data.buffElement[index] == E_ElementType.None)
         {
@@ -253,7 +253,7 @@ public static class StatTypeExtensions
     /// <param name="st">스탯 종류</param>
     /// <param name="value">스탯 종류에 따른 스탯 값</param>
     /// <returns>(string) 스탯 종류 글 형식, 스탯 종류에 따른 쌓인 스탯 값 + % 형식</returns>
-    public static string ToStringMultiply100(E_StatType st, float value, bool color = true)
+    public static string ToStringMultiply100(this E_StatType st, float value, bool color = true)
     {
         // The colored form wraps the text in an NGUI color tag from GetStatTypeColor and closes it
         // with [-]; for stats without a color the prefix is empty but the closing [-] is still
@@ -314,7 +314,7 @@ public static class StatTypeExtensions
     /// <param name="st">스탯 종류</param>
     /// <param name="value">스탯 종류에 따른 스탯 값</param>
     /// <returns>(string) 스탯 종류 글 형식, 스탯 종류에 따른 쌓인 스탯 값 형식</returns>
-    public static string ToStringWithUpMark(E_StatType st, float value, bool twoLine = false)
+    public static string ToStringWithUpMark(this E_StatType st, float value, bool twoLine = false)
     {
         if (twoLine)
         {
@@ -350,7 +350,7 @@ public static class StatTypeExtensions
     /// <param name="st">스탯 종류</param>
     /// <param name="value">스탯 종류에 따른 스탯 값</param>
     /// <returns>(string) 스탯 종류 글 형식, 스탯 종류에 따른 쌓인 스탯 값 형식</returns>
-    public static string ToStringNotPer(E_StatType st, float value)
+    public static string ToStringNotPer(this E_StatType st, float value)
     {
         // {1:0} rounds the float to a whole number for display rather than as a percent.
         return string.Format("{0} {1:0} {2}", ToString(st), value, string.Empty);
@@ -365,7 +365,7 @@ public static class StatTypeExtensions
     /// <param name="st">스탯 종류</param>
     /// <param name="value">스탯 종류에 따른 스탯 값</param>
     /// <returns>(string) 스탯 종류 글 형식, 스탯 종류에 따른 쌓인 스탯 값 형식</returns>
-    public static string ToStringNotPer(E_StatType st, int value)
+    public static string ToStringNotPer(this E_StatType st, int value)
     {
         return string.Format("{0} {1} {2}", ToString(st), value, string.Empty);
     }
@@ -479,7 +479,7 @@ public static class StatTypeExtensions
         return string.Format("{0} {1}", ToString(st), GetString(20206));
     }
     
-    public static string GetDebuffName(DebuffType dt)
+    public static string GetDebuffName(this DebuffType dt)
     {
         switch(dt)
         {

@@ -1,6 +1,5 @@
 using System.Collections;
 using UI.Helper;
-using UI.Scene;
 using UnityEngine;
 
 /// <summary>

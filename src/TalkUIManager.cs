@@ -1,4 +1,3 @@
-using UI.Scene;
 
 public class TalkUIManager : BaseUIManager<TalkUIManager>, IBaseUI
 {

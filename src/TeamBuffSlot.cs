@@ -1,9 +1,6 @@
 using UnityEngine;
 
-using GameStateData;
-using Packet.Doc;
 using Script.Data.Enum;
-using Script.Data.Helper;
 
 
 /// <summary>

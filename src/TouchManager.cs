@@ -192,7 +192,7 @@ public class TouchManager : MonoBehaviour
                 {
                     if (Globals.isInGame)
                     {
-                        if (SceneManager.Instance.stageState == E_SceneState.wait)
+                        if (SceneManager.Instance.stageState == StageState.Move)
                             return;
 
                         if (BattleUIManager.Instance.stageClearWindow.show || BattleUIManager.Instance.stageFailWindow.show)

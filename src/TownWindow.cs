@@ -699,7 +699,7 @@ public class TownWindow : MonoBehaviour, INewRenewableUI
         if (gateLottoHeroCount < freeCount)
         {
             // 유물이 보유가능한 영웅 정보
-            List<Hero> heroList = HeroDataHelper.Instance.GetLottoHeroList(rarityFilter: false);
+            List<Hero> heroList = HeroDataHelper.Instance.GetLottoHeroList(false);
             if (heroList.Count >= 4)
             {
                 bottomNewObj[1].SetActive(true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartLocalization;
 
 /// <summary>
 /// Caches the trade row's widgets and localizes them in Awake; the awake flag is set but never read

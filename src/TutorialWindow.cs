@@ -171,7 +171,7 @@ public class TutorialWindow : MonoBehaviour
 		Globals.isUITutorial = true;
 		Globals.curTutorialPart = part;
 
-        if (part == UITutorialPart.Login)
+        if (part == UITutorialPart.Tutorial_Complete_1)
         {
             NonCreateSingleton<AdbrixManager>.Instance.FirstTimeExperience("TutorialStart");
         }

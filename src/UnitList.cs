@@ -76,7 +76,7 @@ public class UnitList : MonoBehaviour {
 		ItemList.OnUpdateItem = this.OnUpdateHeroItem;
 		ItemList.OnGetItemCount = this.OnGetHeroItemCount;
 		// These list types show heroes only, so the hero tab is forced on.
-		if(unitListType == UnitLists.Seat || unitListType == UnitLists.Seat6 || unitListType == UnitLists.CombiHero
+		if(unitListType == UnitLists.Seat3 || unitListType == UnitLists.Seat6 || unitListType == UnitLists.CombiHero
 		   || unitListType == UnitLists.GuildHero || unitListType == UnitLists.Dispatch || unitListType == UnitLists.Training) {
 			isHero = true;
 			InvalidateTab();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartLocalization;
 
 /// <summary>
 /// Caches the VIP reward row's widgets; the even/odd banner names sit beside slotSpr for

@@ -1,4 +1,3 @@
-using Script.Model;
 using UnityEngine;
 using Script.Data.Enum;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameStateData;
-using PrireLix;
 
 /// <summary>
 /// One world boss ranking row: a medal for ranks 1 to 3, localized text otherwise, and an icon

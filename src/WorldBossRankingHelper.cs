@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameStateData;
 
 /// <summary>
 /// Unlike WorldBossRankSlot, rank here is 0-based: 0 to 2 pick the medal sprites and others display

@@ -105,7 +105,7 @@ namespace UI.Helper
                 {
                     // Every empty option slot clears its label so text from an earlier item does
                     // not remain.
-                    if (equipData.statOptions[i] != StatType.Null)
+                    if (equipData.statOptions[i] != Script.Data.Enum.E_StatType.None)
                     {
                         statLab[i].text = Globals.ToStringFromStat(equipData.statOptions[i], equipData, i);
                     }

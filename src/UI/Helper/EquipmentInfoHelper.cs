@@ -100,7 +100,7 @@ namespace UI.Helper
             {
                 if (curEquipData == null)
                 {
-                    if (data.statOptions[i] != StatType.Null)
+                    if (data.statOptions[i] != Script.Data.Enum.E_StatType.None)
                     {
                         statLab[i].text = Globals.ToStringFromStat(data.statOptions[i], data, i);
                     }
@@ -111,7 +111,7 @@ namespace UI.Helper
                 }
                 else
                 {
-                    if (data.statOptions[i] != StatType.Null)
+                    if (data.statOptions[i] != Script.Data.Enum.E_StatType.None)
                     {
                         statLab[i].text = Globals.ToStringFromStatGap(data.statOptions[i], data, i, curEquipData);
                     }

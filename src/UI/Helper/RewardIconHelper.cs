@@ -1,6 +1,4 @@
 using UnityEngine;
-using PrireLix;
-using Script.Data.Helper;
 
 namespace UI.Helper
 {

@@ -1,7 +1,4 @@
 using UnityEngine;
-using GameStateData;
-using Script.Data.Helper;
-using TooltipData;
 using UI;
 
 namespace UI.Helper

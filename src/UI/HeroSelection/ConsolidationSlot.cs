@@ -2,7 +2,6 @@ using UnityEngine;
 using Sfs2X.Entities.Data;
 using Script.Data.Enum;
 
-using Telegram;
 
 using Sfs2X;
 using Sfs2X.Entities;

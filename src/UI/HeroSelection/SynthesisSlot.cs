@@ -1,11 +1,8 @@
-using GameContentsCommon;
 using System.Collections.Generic;
 using UnityEngine;
-using TORLALIX.UI;
 using SealServerCommon;
 using Sfs2X.Entities.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
-using TutorialCommon.Data;
 using Script.Data.Enum;
 
 namespace UI.HeroSelection

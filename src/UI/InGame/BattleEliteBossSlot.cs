@@ -142,7 +142,7 @@ namespace UI.InGame
 
                     // In Story mode a dead boss's slot is hidden. In other modes it stays visible
                     // with the die mark.
-                    if (GameManager.Instance.GameType == Constants.GAMETYPE.STORY && ebi.isDie)
+                    if (GameManager.Instance.GameType == E_GameType.Story && ebi.isDie)
                     {
                         cachedObj.SetActive(false);
                     }

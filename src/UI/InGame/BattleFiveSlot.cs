@@ -1,6 +1,4 @@
-using HighlightingSystem;
 using UnityEngine;
-using UI.Tutorial;
 
 namespace UI.InGame
 {

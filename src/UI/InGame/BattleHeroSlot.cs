@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UI.Tutorial;
 using UnityEngine;
 using UnityEngine.Video;
 
@@ -244,7 +243,7 @@ namespace UI.InGame
             PlayOpenWorldAttack();
 
             // 오픈월드 오토이동 정지
-            if ( NonCreateSingleton<MultiManager>.Instance.openworldAutoMove != MultiManager.openworldAutoMoveState.None )
+            if ( NonCreateSingleton<MultiManager>.Instance.openworldAutoMove != OpenWorldAutoMovePoint.None )
             {
                 SceneManager.Instance.StopOpenworldNPC();
             }
@@ -273,7 +272,7 @@ namespace UI.InGame
                 }
                 PlayerController mainCont = NonCreateSingleton<HeroManager>.Instance.GetMainHeroCont();
                 // 오픈월드 오토이동 정지
-                if (NonCreateSingleton<MultiManager>.Instance.openworldAutoMove != MultiManager.openworldAutoMoveState.None)
+                if (NonCreateSingleton<MultiManager>.Instance.openworldAutoMove != OpenWorldAutoMovePoint.None)
                 {
                     SceneManager.Instance.StopOpenworldNPC();
                 }

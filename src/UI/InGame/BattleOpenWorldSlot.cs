@@ -257,7 +257,7 @@ namespace UI.InGame {
 		/// The new-item marker is only turned on while the inventory window is closed; turning it
 		/// off is unconditional.
 		/// </summary>
-		public void InvaildateNew(bool isActive) {
+		public void InvaildateNew(bool isActive = true) {
 			if (isActive) {
 				if (!BattleUIManager.Instance.dungeonQuestWindow.invenSlot.show) {
 					newSpr.enabled = isActive;

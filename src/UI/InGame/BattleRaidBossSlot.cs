@@ -84,7 +84,7 @@ namespace UI.InGame {
 			cachedObj.SetActive(false);
 		}
 
-		public void SetRaidBoss(string name, int maxHp, int index, bool isWorldBoss) {
+		public void SetRaidBoss(string name, int maxHp, int index, bool isWorldBoss = false) {
 			// 새로운 레이드 보스 지정
 			data = new RaidBossInfo(name, maxHp, index, isWorldBoss);
 			// Only a new boss (isSet) updates name, icon and visibility; later refreshes touch

@@ -65,7 +65,7 @@ namespace UI.InGame
             //-----------------------------------------------
             //<<<<<<<< UI 모드가 Auto 인 경우
             //-----------------------------------------------
-            if (Extensions.GetBattleUIType() == MODE_TYPE.AUTO)
+            if (Extensions.GetBattleUIType() == BattleUIType.Story)
             {
                 cachedObj.SetActive(true);
                 //-----------------------------------------------

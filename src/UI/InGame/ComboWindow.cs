@@ -254,7 +254,7 @@ namespace UI.InGame
         /// </summary>
         public void StartCombo()
         {
-            if (Extensions.InGameType != InGameType.Normal) return;
+            if (Extensions.InGameType != E_InGameType.Stage) return;
             if (NonCreateSingleton<GameManager>.Instance.onStageRepeat)
                 return;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SealedStatEnums;
 
 namespace UI.InGame
 {

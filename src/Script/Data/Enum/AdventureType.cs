@@ -12,7 +12,8 @@ namespace Script.Data.Enum
         Dispatch,
         Exploration,
         Training,
-        Occupation
+        Occupation,
+        NONE = None,
     }
 
     public enum AdventureState

@@ -11,6 +11,7 @@ namespace Script.Data.Enum
         Seat3,
         Seat6,
         collect,
-        Occupation
+        Occupation,
+        General = Seat3,
     }
 }

@@ -13,5 +13,6 @@ namespace Script.Data.Enum
         Assist,                 // 1 : 서포트
         Attack,                 // 2 : 공격
         Defence,                // 3 : 방어
+        Speed,
     }
 }

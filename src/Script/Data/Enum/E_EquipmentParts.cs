@@ -19,5 +19,7 @@ namespace Script.Data.Enum
         Relic,
         All,
         None,
+        Helmet = Head,
+        Sub1 = Access,
     }
 }

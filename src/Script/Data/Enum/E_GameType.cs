@@ -9,6 +9,7 @@ namespace Script.Data.Enum
         /// Story is 0 and the default value, and Dungeon is 1.
         /// </summary>
         Story,      // 스토리
-        Dungeon     // 던전
+        Dungeon,     // 던전
+        Stage = Story,
     }
 }

@@ -21,5 +21,6 @@ namespace Script.Data.Enum
         SkillAttack,
         Speed,
         AttackSpeed,
+        Non = None,
     }
 }

@@ -1,0 +1,20 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Com.LantaRa
+{
+	/// <summary>
+	/// Coroutine waits that ignore Time.timeScale.
+	/// </summary>
+	public static class CoroutineUtil
+	{
+		public static IEnumerator WaitForRealSeconds(float time)
+		{
+			float end = Time.realtimeSinceStartup + time;
+			while (Time.realtimeSinceStartup < end)
+			{
+				yield return null;
+			}
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using Script.Data.Enum;
+
+public class CombinationBuff
+{
+    public int id;
+    public CombinationType combinationType;
+    public int openLevel;
+    public int[] needId;
+    public E_StatType buffType;
+    public int buffValue;
+    public List<int> EquipId = new List<int>();
+
+    public bool isCompleted
+    {
+        get { return EquipId.Count >= needId.Length; }
+    }
+
+    public bool IsEquip(int netId)
+    {
+        return EquipId.Contains(netId);
+    }
+
+    public void Equip(int netId, bool isEquip)
+    {
+        if (isEquip)
+        {
+            if (!EquipId.Contains(netId)) EquipId.Add(netId);
+        }
+        else
+        {
+            EquipId.Remove(netId);
+        }
+        CombinationBuffDataHelper.Instance.CheckHeroCollection();
+    }
+}

@@ -1,0 +1,6 @@
+public class ComboInfo
+{
+    public int id;
+    public int[] inputs;
+    public float[] speeds;
+}

@@ -1,0 +1,25 @@
+using Sfs2X.Entities.Data;
+
+public class EventReward
+{
+    public int Id;
+    public string title;
+    public int maxCount;
+    public int tradeCount;
+    public int paymentId;
+    public int paymentCount;
+    public RewardSimpleData payment;
+    public RewardSimpleData[] reward;
+
+    public EventReward(ISFSObject obj)
+    {
+        Id = obj.GetInt("1");
+        title = obj.GetUtfString("2");
+        maxCount = obj.GetInt("3");
+        tradeCount = obj.GetInt("4");
+        payment = new RewardSimpleData(obj.GetSFSObject("5"));
+        paymentId = payment.RewardId;
+        paymentCount = payment.count;
+        reward = EventData.GetRewards(obj.GetSFSArray("6"));
+    }
+}

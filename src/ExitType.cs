@@ -1,0 +1,8 @@
+/// <summary>
+/// Why a party member leaves a room; passed as the send option of PartyRoomOut, where only 1
+/// would select UDP.
+/// </summary>
+public static class ExitType
+{
+	public const int User = 0;
+}

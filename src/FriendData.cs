@@ -1,0 +1,25 @@
+using System;
+
+/// <summary>
+/// One friend of the player (game or LINE friend), with the honor exchange state and, when the
+/// friend is set as a special friend, its type and reward progress.
+/// </summary>
+public class FriendData
+{
+	public int userId;
+	public string name;
+	public int level;
+	public int titleId;
+	public int leaderId;
+	public byte type;
+	public DateTime date;
+	public int rewardCount;
+	public bool isOnline;
+	public DateTime logOutTime;
+	public bool isSendHonor;
+	public byte honorState;
+	public DateTime honorTime;
+	public string lineId;
+	public string lineName;
+	public string pictureUrl;
+}

@@ -1,0 +1,4 @@
+public static class GradeGlobalType
+{
+    public const int Mythic = 6;
+}

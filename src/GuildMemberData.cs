@@ -1,0 +1,20 @@
+using System;
+
+/// <summary>
+/// One member of the player's guild.
+/// </summary>
+public class GuildMemberData
+{
+	public int id;
+	public string name;
+	public int level;
+	public int leaderId;
+	public int point;
+	public int donateAmount;
+	public bool online;
+	public DateTime logoutTime;
+	public byte honorState;
+	public DateTime honorTime;
+	public bool onAttendance;
+	public bool attendanceRewarded;
+}

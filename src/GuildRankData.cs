@@ -1,0 +1,17 @@
+/// <summary>
+/// One row of the guild ranking.
+/// </summary>
+public class GuildRankData
+{
+	public int rank;
+	public string name;
+	public int level;
+	public int point;
+	public int member;
+	public int emblemId;
+	public string masterName;
+
+	public void Log()
+	{
+	}
+}

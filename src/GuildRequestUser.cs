@@ -1,0 +1,17 @@
+/// <summary>
+/// A player who applied to join the guild.
+/// </summary>
+public class GuildRequestUser
+{
+	public int id;
+	public int userId;
+	public int leaderHeroId;
+	public int titleId;
+	public int level;
+	public int point;
+	public string name;
+
+	public void Log()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A guild member's guild dungeon score and rank inside the guild.
+/// </summary>
+public class MemberScore
+{
+	public GuildMemberData data;
+	public int rank;
+	public int score;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Camera post effect that blurs along the motion for the rush shot; the camera only switches it
+/// on and off.
+/// </summary>
+public class MotionBlurEffect : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using Script.Data.DNData;
+
+public class PassiveSkillInfo : SkillInfo
+{
+    public PassiveSkillInfo(SkillData data) : base(data)
+    {
+    }
+}

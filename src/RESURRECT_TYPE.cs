@@ -1,0 +1,6 @@
+public enum RESURRECT_TYPE
+{
+    General,
+    Instant,
+    All,
+}

@@ -1,0 +1,7 @@
+namespace Script.Data.Enum
+{
+    public static class PetGrade
+    {
+        public const int Legend = 5;
+    }
+}

@@ -1,0 +1,37 @@
+using Sfs2X.Entities.Data;
+using SealServerCommon.util;
+
+namespace ServerDefine
+{
+    // Where the chosen game server is, as the auth server answers LoginServerInfo.
+    public class LogingInfoData : DataObjectBase
+    {
+        public string ip;
+        public int port;
+        public int updateKey;
+        public int zoneIndex;
+        public AppVersionStatus status;
+
+        public LogingInfoData(ISFSObject obj) : base(obj) { }
+
+        public override ISFSObject ToSFSObject()
+        {
+            SFSObject obj = SFSObject.NewInstance();
+            obj.PutUtfString("1", ip);
+            obj.PutInt("2", port);
+            obj.PutInt("3", updateKey);
+            obj.PutInt("4", zoneIndex);
+            obj.PutByte("5", (byte)status);
+            return obj;
+        }
+
+        public override void Parse(ISFSObject obj)
+        {
+            ip = obj.GetUtfString("1");
+            port = obj.GetInt("2");
+            updateKey = obj.GetInt("3");
+            zoneIndex = obj.GetInt("4");
+            status = (AppVersionStatus)obj.GetByte("5");
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public class ShopProductInfo
+{
+    public int index;
+    public bool isSoldout;
+}

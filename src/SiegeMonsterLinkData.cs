@@ -1,0 +1,5 @@
+public class SiegeMonsterLinkData
+{
+    public short creatureIndex;
+    public int dungeonMonsterIndex;
+}

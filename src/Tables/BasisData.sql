@@ -1,0 +1,11 @@
+CREATE TABLE "BasisData" (id INTEGER NOT NULL, data_unit TINYINT NOT NULL, data TEXT NOT NULL, PRIMARY KEY (id));
+INSERT INTO "BasisData" VALUES (1, 1, '30');
+INSERT INTO "BasisData" VALUES (2, 1, '10');
+INSERT INTO "BasisData" VALUES (8, 1, '100');
+INSERT INTO "BasisData" VALUES (9, 1, '100');
+INSERT INTO "BasisData" VALUES (49, 1, '50');
+INSERT INTO "BasisData" VALUES (93, 1, '50');
+INSERT INTO "BasisData" VALUES (134, 1, '10');
+INSERT INTO "BasisData" VALUES (149, 1, '10');
+INSERT INTO "BasisData" VALUES (150, 1, '10');
+INSERT INTO "BasisData" VALUES (151, 1, '10');

@@ -1,0 +1,2 @@
+CREATE TABLE "BuffItemData" (id INTEGER NOT NULL, buff_type TINYINT NOT NULL, buff_stat_type TINYINT NOT NULL, buff_value INTEGER NOT NULL, buff_time INTEGER NOT NULL, PRIMARY KEY (id));
+INSERT INTO "BuffItemData" VALUES (1, 1, 1, 100, 3600);

@@ -1,0 +1,4 @@
+CREATE TABLE "CalcParamData" (id INTEGER NOT NULL, value TEXT NOT NULL, PRIMARY KEY (id));
+INSERT INTO "CalcParamData" VALUES (1, '1000');
+INSERT INTO "CalcParamData" VALUES (2, '1000');
+INSERT INTO "CalcParamData" VALUES (3, '1000');

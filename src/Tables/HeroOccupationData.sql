@@ -1,0 +1,2 @@
+CREATE TABLE "HeroOccupationData" (id INTEGER NOT NULL, balance_type TINYINT NOT NULL, chapter_no TINYINT NOT NULL, hero_group_id INTEGER NOT NULL, PRIMARY KEY (id));
+INSERT INTO "HeroOccupationData" VALUES (1, 1, 1, 1);

@@ -1,0 +1,2 @@
+CREATE TABLE "HeroOccupationRewardData" (id INTEGER NOT NULL, balance_type TINYINT NOT NULL, chapter_no TINYINT NOT NULL, reward_min INTEGER NOT NULL, occupation_reward_type TINYINT NOT NULL, occupation_reward INTEGER NOT NULL, occupation_reward_count INTEGER NOT NULL, occupation_reward_option TINYINT NOT NULL, PRIMARY KEY (id));
+INSERT INTO "HeroOccupationRewardData" VALUES (1, 1, 1, 60, 6, 49001, 100, 0);

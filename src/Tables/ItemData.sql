@@ -1,0 +1,14 @@
+CREATE TABLE "ItemData" (id INTEGER NOT NULL, item_type SMALLINT NOT NULL, condition1 INTEGER NOT NULL, get_place TEXT NOT NULL, guide_book_tab_no TINYINT NOT NULL, guide_book_no TINYINT NOT NULL, piece_count TINYINT NOT NULL, package_id INTEGER NOT NULL, package_num INTEGER NOT NULL, random_id INTEGER NOT NULL, random_num INTEGER NOT NULL, PRIMARY KEY (id));
+INSERT INTO "ItemData" VALUES (50001, 1, 0, '1101', 1, 1, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50002, 2, 0, '1101', 1, 2, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50003, 3, 0, '1101', 1, 3, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50004, 4, 0, '1101', 1, 4, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50005, 5, 0, '1101', 1, 5, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50006, 6, 0, '1101', 1, 6, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50007, 7, 0, '1101', 1, 7, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50008, 8, 0, '1101', 1, 8, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50009, 9, 0, '1101', 1, 9, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50010, 10, 0, '1101', 1, 10, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50011, 11, 0, '1101', 1, 11, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50012, 12, 1, '1101', 1, 12, 0, 0, 0, 0, 0);
+INSERT INTO "ItemData" VALUES (50013, 13, 0, '1101', 1, 13, 0, 0, 0, 0, 0);

@@ -1,0 +1,2 @@
+CREATE TABLE "LanguageDiaryData" (id INTEGER NOT NULL, text TEXT NOT NULL, text_en TEXT NOT NULL, text_cn TEXT NOT NULL, text_tw TEXT NOT NULL, text_th TEXT NOT NULL, text_id TEXT NOT NULL, text_jp TEXT NOT NULL, group_no TINYINT NOT NULL, page TINYINT NOT NULL, PRIMARY KEY (id));
+INSERT INTO "LanguageDiaryData" VALUES (82001, '첫 번째 일기', 'First entry', 'First entry', 'First entry', 'First entry', 'First entry', 'First entry', 1, 1);

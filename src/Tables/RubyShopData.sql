@@ -1,0 +1,4 @@
+CREATE TABLE "RubyShopData" (id INTEGER NOT NULL, shop_type TINYINT NOT NULL, shop_order_no TINYINT NOT NULL, icon_id INTEGER NOT NULL, hot_icon_id TINYINT NOT NULL, event_icon_id TINYINT NOT NULL, name TEXT NOT NULL, name_id INTEGER NOT NULL, desc_id INTEGER NOT NULL, need_reward_type TINYINT NOT NULL, need_reward_id INTEGER NOT NULL, need_reward_count INTEGER NOT NULL, reward_type TINYINT NOT NULL, reward_num INTEGER NOT NULL, reward_id INTEGER NOT NULL, reward_option TINYINT NOT NULL, payment INTEGER NOT NULL, value INTEGER NOT NULL, item_id INTEGER NOT NULL, item_count INTEGER NOT NULL, PRIMARY KEY (id));
+INSERT INTO "RubyShopData" VALUES (1, 13, 1, 1, 0, 0, 'Bait x10', 85001, 0, 7, 49002, 10, 5, 10, 50013, 0, 0, 0, 0, 0);
+INSERT INTO "RubyShopData" VALUES (2, 8, 2, 2, 0, 0, 'Honor 50', 85001, 0, 7, 49002, 20, 9, 50, 49004, 0, 0, 0, 0, 0);
+INSERT INTO "RubyShopData" VALUES (21, 11, 21, 21, 0, 0, 'Pet Pup', 85001, 0, 7, 49002, 100, 3, 1, 11001, 0, 0, 0, 0, 0);

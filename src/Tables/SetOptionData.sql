@@ -1,0 +1,2 @@
+CREATE TABLE "SetOptionData" (id INTEGER NOT NULL, option_type_1 TINYINT NOT NULL, option_type_2 TINYINT NOT NULL, option_type_3 TINYINT NOT NULL, option_type_4 TINYINT NOT NULL, option_value_1 INTEGER NOT NULL, option_value_2 INTEGER NOT NULL, option_value_3 INTEGER NOT NULL, option_value_4 INTEGER NOT NULL, buff_attribute_1 TINYINT NOT NULL, buff_attribute_2 TINYINT NOT NULL, buff_attribute_3 TINYINT NOT NULL, buff_attribute_4 TINYINT NOT NULL, PRIMARY KEY (id));
+INSERT INTO "SetOptionData" VALUES (1, 1, 8, 0, 0, 50, 100, 0, 0, 0, 0, 0, 0);

@@ -1,0 +1,7 @@
+CREATE TABLE "SkillUpgradeData" (id INTEGER NOT NULL, skill_level TINYINT NOT NULL, need_item_01_type TINYINT NOT NULL, need_item_01_id INTEGER NOT NULL, need_item_01_count INTEGER NOT NULL, need_item_02_type TINYINT NOT NULL, need_item_02_id INTEGER NOT NULL, need_item_02_count INTEGER NOT NULL, hero_grade TINYINT NOT NULL, success_rate INTEGER NOT NULL, PRIMARY KEY (id));
+INSERT INTO "SkillUpgradeData" VALUES (36011, 1, 5, 50003, 1, 6, 49001, 1000, 1, 1000);
+INSERT INTO "SkillUpgradeData" VALUES (36012, 2, 5, 50003, 2, 6, 49001, 2000, 1, 1000);
+INSERT INTO "SkillUpgradeData" VALUES (36021, 1, 5, 50003, 1, 6, 49001, 1000, 2, 1000);
+INSERT INTO "SkillUpgradeData" VALUES (36022, 2, 5, 50003, 2, 6, 49001, 2000, 2, 1000);
+INSERT INTO "SkillUpgradeData" VALUES (36031, 1, 5, 50003, 1, 6, 49001, 1000, 3, 1000);
+INSERT INTO "SkillUpgradeData" VALUES (36032, 2, 5, 50003, 2, 6, 49001, 2000, 3, 1000);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Page modes of HeroSelectionWindow.SetPageList: 0 the normal hero list, 1 the dispatch list.
+/// </summary>
+public static class WindowType
+{
+	public const int HeroSelection_Activity = 0;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Pet feed kinds, used as condition1 of PetFeed items.
+/// </summary>
+public enum ePetFeed
+{
+	Nomal = 1,
+	Rare = 2,
+}

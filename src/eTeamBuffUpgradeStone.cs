@@ -1,0 +1,9 @@
+/// <summary>
+/// Team buff stone kinds (class or attribute buffs), used as condition1 of TeamBuffUpgradeStone
+/// items.
+/// </summary>
+public enum eTeamBuffUpgradeStone
+{
+	Class = 1,
+	Attribute = 2,
+}

@@ -1,0 +1,192 @@
+// Stand-in game server: one client connection, its session token, its zone and the answers to its requests.
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using Sfs2X.Core;
+using Sfs2X.Entities.Data;
+using Sfs2X.Protocol.Serialization;
+using Sfs2X.Requests;
+using Sfs2X.Util;
+
+public class Session
+{
+    public const string AuthZone = "seal_auth";
+    public const string GameZone = "seal";
+    public const int ZoneIndex = 1;
+    public const int ServerNo = 1;
+    public const int UpdateKey = 1;
+    public const int AuthKey = 1;
+    public const byte Success = 1;
+    public const byte Failed = 0;
+    public const byte NotFoundUser = 39;
+    private const byte TossReceive = 3;
+
+    private static int lastId;
+
+    private readonly TcpClient client;
+    private readonly NetworkStream stream;
+    private readonly int id = System.Threading.Interlocked.Increment(ref lastId);
+    private readonly string token = Guid.NewGuid().ToString("N");
+    private string zone;
+
+    public Session(TcpClient client)
+    {
+        this.client = client;
+        stream = client.GetStream();
+    }
+
+    public void Run()
+    {
+        Log("connected from " + client.Client.RemoteEndPoint);
+        SFSObject handshake = new SFSObject();
+        handshake.PutBool("success", true);
+        Send(SFSEvent.CONNECTION, handshake, token);
+        try {
+            SFSObject message;
+            while ((message = DefaultSFSDataSerializer.ReadFrame(stream)) != null) {
+                string type = message.GetUtfString("t");
+                ISFSObject p = message.GetSFSObject("p");
+                if (type == LoginRequest.TYPE)
+                    Login(p.GetUtfString("zoneName"), p.GetUtfString("userName"), p.GetSFSObject("params"));
+                else if (type == ExtensionRequest.TYPE)
+                    Extension(p.GetUtfString("cmd"), p.GetSFSObject("params"));
+            }
+        } catch (IOException) {
+        } catch (Exception e) {
+            Log("closed on a request it can't read: " + e);
+        }
+        client.Close();
+        Log("disconnected");
+    }
+
+    private void Login(string zoneName, string userName, ISFSObject parameters)
+    {
+        SFSObject data = new SFSObject();
+        if (zoneName == AuthZone) {
+            SFSObject server = new SFSObject();
+            server.PutInt("1", ServerNo);
+            server.PutUtfString("2", "Stand-in " + Program.Host);
+            server.PutByte("3", 2);
+            server.PutByte("4", 1);
+            server.PutByte("5", 1);
+            SFSArray servers = new SFSArray();
+            servers.AddSFSObject(server);
+            SFSArray accounts = new SFSArray();
+            accounts.AddSFSObject(SampleAccount.ServerAccount());
+            data.PutSFSArray("1", servers);
+            data.PutSFSArray("2", accounts);
+            data.PutInt("3", AuthKey);
+        } else if (zoneName != GameZone + ZoneIndex) {
+            LoginError(userName, "no zone " + zoneName, Failed);
+            return;
+        } else {
+            int accountId = parameters.GetInt("100");
+            if (accountId != 0 && (accountId != SampleAccount.AccountId || Decrypt(parameters.GetSFSObject("6").GetByteArray("12").Bytes) != SampleAccount.AccountKey)) {
+                LoginError(userName, "no account " + accountId, NotFoundUser);
+                return;
+            }
+        }
+        zone = zoneName;
+        Log("login of " + userName + " to zone " + zoneName);
+        SFSObject args = new SFSObject();
+        args.PutSFSObject("data", data);
+        Send(SFSEvent.LOGIN, args, null);
+    }
+
+    private void LoginError(string userName, string reason, byte code)
+    {
+        Log("login of " + userName + " refused: " + reason);
+        SFSObject error = new SFSObject();
+        error.PutUtfString("errorMessage", code.ToString());
+        Send(SFSEvent.LOGIN_ERROR, error, null);
+    }
+
+    private void Extension(string cmd, ISFSObject parameters)
+    {
+        SFSObject reply = new SFSObject();
+        switch (cmd) {
+            case "3":
+                return;
+            case "5":
+                Log("LoginServerInfo for " + Decrypt(Convert.FromBase64String(parameters.GetUtfString("1"))) + ", server " + parameters.GetByte("2"));
+                reply.PutByte("0", Success);
+                reply.PutUtfString("1", Program.Host);
+                reply.PutInt("2", Program.Port);
+                reply.PutInt("3", UpdateKey);
+                reply.PutInt("4", ZoneIndex);
+                reply.PutByte("5", TossReceive);
+                break;
+            case "92":
+                SFSArray list = new SFSArray();
+                foreach (TableStore.Table table in TableStore.Tables) {
+                    SFSObject entry = new SFSObject();
+                    entry.PutByte("1", table.Type);
+                    entry.PutShort("2", table.Version);
+                    entry.PutByte("3", 0);
+                    list.AddSFSObject(entry);
+                }
+                reply.PutByte("0", Success);
+                reply.PutByteArray("1", Encrypt(TableStore.ResourceKey));
+                reply.PutByteArray("2", Encrypt(TableStore.ResourceIV));
+                reply.PutShort("3", TableStore.ResourceVersion);
+                reply.PutSFSArray("4", list);
+                break;
+            case "8":
+                reply = SampleAccount.LoginUserInfo();
+                break;
+            case "111":
+                reply = SampleAccount.EnterTown();
+                break;
+            default:
+                Log("#" + cmd + " not served " + (parameters.Size() > 0 ? parameters.GetDump(false) : ""));
+                return;
+        }
+        Log("#" + cmd + " answered in zone " + zone);
+        SFSObject args = new SFSObject();
+        args.PutUtfString("cmd", cmd);
+        args.PutSFSObject("params", reply);
+        Send(SFSEvent.EXTENSION_RESPONSE, args, null);
+    }
+
+    private void Send(string type, SFSObject parameters, string sessionToken)
+    {
+        SFSObject message = new SFSObject();
+        message.PutUtfString("t", type);
+        message.PutSFSObject("p", parameters);
+        if (sessionToken != null)
+            message.PutUtfString("tk", sessionToken);
+        lock (stream)
+            DefaultSFSDataSerializer.WriteFrame(stream, message);
+    }
+
+    private string Decrypt(byte[] data)
+    {
+        using (Aes aes = Aes.Create()) {
+            aes.Key = Fit(token, 32);
+            return Encoding.UTF8.GetString(aes.DecryptCbc(data, Fit(token, 16)));
+        }
+    }
+
+    private ByteArray Encrypt(string text)
+    {
+        using (Aes aes = Aes.Create()) {
+            aes.Key = Fit(token, 32);
+            return new ByteArray(aes.EncryptCbc(Encoding.UTF8.GetBytes(text), Fit(token, 16)));
+        }
+    }
+
+    public static byte[] Fit(string key, int size)
+    {
+        byte[] result = new byte[size];
+        byte[] bytes = Encoding.UTF8.GetBytes(key);
+        Array.Copy(bytes, result, Math.Min(size, bytes.Length));
+        return result;
+    }
+
+    private void Log(string message)
+    {
+        Program.Log("#" + id + " " + message);
+    }
+}

@@ -1,0 +1,118 @@
+// Stand-in game server: the game tables. At start each data file shipped with the main code (src/Tables/<TableName>.sql, copied next to the server)
+// is built into a one-table SQLite database, AES-encrypted with the resource IV string (as DSDatabase.ResourceToDB decrypts it),
+// and served over HTTP at http://127.0.0.1:8080/resources/<TableName>DB_<version>. The version is taken from the file's content, so a changed file is downloaded again.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using SQLitePCL;
+
+public static class TableStore
+{
+    public const string ResourceKey = "stand-in-resource-key-0123456789";
+    public const string ResourceIV = "stand-in-iv-0123";
+    public const int HttpPort = 8080;
+
+    // The game's Constant.Resource.E_DataType: the type number the ResourceVersion list gives for each table.
+    private const string DataTypes = "BasisData=0,BasisDetailData=1,CalcParamData=2,LanguageHeroData=3,LanguageMSGData=4,LanguageMissionData=5,LanguageNameData=6,LanguagePopupData=7,LanguageSkillData=8,LanguageDiaryData=9,LanguageTooltipData=10,LanguageData=11,RandomTableData=12,DebuffData=15,SkillData=16,BossSkillData=17,SkillUpgradeData=18,ComboData=19,MonsterData=20,StageData=21,DungeonInstantData=22,DungeonInfinityData=23,DungeonWeekData=24,DungeonMonsterData=25,DungeonMonsterSpwanData=26,PvPTierData=28,HeroData=30,HeroRebirthData=31,HeroOccupationData=32,HeroOccupationRewardData=33,PetData=35,EquipmentData=40,SetOptionData=41,BuffItemData=42,ItemData=45,PackageBoxData=46,BedData=48,RewardData=50,LoginBonusData=52,GuildBuffData=54,FriendBuffData=55,ReputationBuffData=56,ExpData=57,SystemLevelData=58,MissionData=60,QuestData=62,DungeonQuestData=63,MarbleData=65,WorldMapData=66,VipData=67,ShopData=68,CombinationBuffData=69,GashaData=70,TeamBuffData=75,CashShopData=76,RubyShopData=77,InitSettingData=80,InitArrangeData=81,InitEquipData=82,InitHeroData=83,InitPetData=84";
+
+    public class Table
+    {
+        public string Name;
+        public byte Type;
+        public short Version;
+        public byte[] File;
+    }
+
+    public static readonly List<Table> Tables = new List<Table>();
+    public static short ResourceVersion;
+
+    public static void Load(string folder)
+    {
+        Batteries_V2.Init();
+        Dictionary<string, byte> types = new Dictionary<string, byte>();
+        foreach (string pair in DataTypes.Split(',')) {
+            string[] parts = pair.Split('=');
+            types[parts[0]] = byte.Parse(parts[1]);
+        }
+        int sum = 0;
+        foreach (string path in Directory.GetFiles(folder, "*.sql")) {
+            string name = Path.GetFileNameWithoutExtension(path);
+            if (!types.ContainsKey(name)) {
+                Program.Log("table file " + name + ".sql: no resource type of that name, not served");
+                continue;
+            }
+            string sql = File.ReadAllText(path);
+            byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(sql));
+            Table table = new Table();
+            table.Name = name;
+            table.Type = types[name];
+            table.Version = (short)(1 + ((hash[0] << 8 | hash[1]) % 30000));
+            table.File = Encrypt(Build(name, sql));
+            Tables.Add(table);
+            sum += table.Version;
+        }
+        ResourceVersion = (short)(1 + sum % 30000);
+        Program.Log(Tables.Count + " tables from " + folder + ", resource version " + ResourceVersion);
+    }
+
+    private static byte[] Build(string name, string sql)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "gameserver-" + Environment.ProcessId + "-" + name + ".db");
+        File.Delete(path);
+        sqlite3 db;
+        raw.sqlite3_open(path, out db);
+        int result = raw.sqlite3_exec(db, sql);
+        string error = raw.sqlite3_errmsg(db).utf8_to_string();
+        raw.sqlite3_close_v2(db);
+        if (result != raw.SQLITE_OK)
+            throw new Exception("table file " + name + ".sql: " + error);
+        byte[] bytes = File.ReadAllBytes(path);
+        File.Delete(path);
+        return bytes;
+    }
+
+    private static byte[] Encrypt(byte[] data)
+    {
+        using (Aes aes = Aes.Create()) {
+            aes.Key = Session.Fit(ResourceIV, 32);
+            return aes.EncryptCbc(data, Session.Fit(ResourceIV, 16));
+        }
+    }
+
+    public static void Serve()
+    {
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add("http://" + Program.Host + ":" + HttpPort + "/");
+        listener.Start();
+        Program.Log("serving tables on http://" + Program.Host + ":" + HttpPort + "/resources/");
+        Thread thread = new Thread(() => {
+            while (true)
+                Answer(listener.GetContext());
+        });
+        thread.IsBackground = true;
+        thread.Start();
+    }
+
+    private static void Answer(HttpListenerContext context)
+    {
+        string path = context.Request.Url.AbsolutePath;
+        Table found = null;
+        foreach (Table table in Tables) {
+            if (path == "/resources/" + table.Name + "DB_" + table.Version)
+                found = table;
+        }
+        if (found == null) {
+            Program.Log("HTTP " + path + ": not found");
+            context.Response.StatusCode = 404;
+        } else {
+            Program.Log("HTTP " + path + ": " + found.File.Length + " bytes");
+            context.Response.ContentLength64 = found.File.Length;
+            context.Response.OutputStream.Write(found.File, 0, found.File.Length);
+        }
+        context.Response.Close();
+    }
+}

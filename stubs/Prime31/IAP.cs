@@ -1,0 +1,58 @@
+// Stand-in for Prime31's Google In-App Billing and IAP Combo plugins: no store is reachable here, so no product is listed and every purchase answers unpaid; only a test's own call to GoogleIABManager.purchaseSucceeded reports a purchase.
+using System;
+using System.Collections.Generic;
+
+namespace Prime31
+{
+    public class IAPProduct
+    {
+        public string productId;
+        public string price;
+        public string currencyCode;
+    }
+
+    public class GooglePurchase
+    {
+        public string originalJson;
+        public string signature;
+    }
+
+    public static class IAP
+    {
+        public static void init()
+        {
+        }
+
+        public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
+        {
+            completionHandler(new List<IAPProduct>());
+        }
+
+        public static void purchaseConsumableProduct(string productId, string developerPayload, Action<bool, string> completionHandler)
+        {
+            completionHandler(false, "Billing is not available.");
+        }
+    }
+
+    public static class GoogleIAB
+    {
+        public static void setAutoVerifySignatures(bool shouldVerify)
+        {
+        }
+
+        public static void consumeProduct(string sku)
+        {
+        }
+    }
+
+    public static class GoogleIABManager
+    {
+        public static event Action<GooglePurchase> purchaseSucceededEvent;
+
+        public static void purchaseSucceeded(GooglePurchase purchase)
+        {
+            if (purchaseSucceededEvent != null)
+                purchaseSucceededEvent(purchase);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for UniWebView: a native web view, which there is none of here, so it shows nothing; its insets are only kept.
+using UnityEngine;
+
+public class UniWebViewEdgeInsets
+{
+    public int top;
+    public int left;
+    public int bottom;
+    public int right;
+
+    public UniWebViewEdgeInsets(int aTop, int aLeft, int aBottom, int aRight)
+    {
+        top = aTop;
+        left = aLeft;
+        bottom = aBottom;
+        right = aRight;
+    }
+}
+
+public class UniWebView : MonoBehaviour
+{
+    public UniWebViewEdgeInsets insets;
+}
+
+public static class UniWebViewHelper
+{
+    public static int screenHeight { get { return Screen.height; } }
+
+    public static int screenWidth { get { return Screen.width; } }
+}

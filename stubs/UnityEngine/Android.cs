@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine's Java bridge (AndroidJavaObject, AndroidJavaClass): there is no Java here, so calls do nothing and return defaults.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public T Get<T>(string fieldName) { return default(T); }
+        public void CallStatic(string methodName, params object[] args) { }
+        public T GetStatic<T>(string fieldName) { return default(T); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's UnityEngine.UI and UnityEngine.Video namespaces: src imports them but uses none of their parts, so each holds one empty class.
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour { }
+}
+
+namespace UnityEngine.Video
+{
+    public sealed class VideoPlayer : Behaviour { }
+}
