@@ -29,15 +29,14 @@ public class BedDataHelper
         {
             if (list[i] == null) continue;
             BedInfo bed = new BedInfo();
-            bed.id = list[i].id;
             bed.needLevel = list[i].need_level;
             bed.reward = new RewardSimpleData(list[i].reward_type.ToEnum<RewardDataType>(), list[i].reward_id, list[i].reward_num, list[i].reward_option, 1);
             bed.maxRewardNum = list[i].max_reward_num;
             bed.rewardTime = list[i].reward_time;
             bed.nameId = list[i].name_id;
-            if (bedDic.Count == 0) firstBedId = bed.id;
-            lastBedId = bed.id;
-            bedDic.Add(bed.id, bed);
+            if (bedDic.Count == 0) firstBedId = list[i].id;
+            lastBedId = list[i].id;
+            bedDic.Add(list[i].id, bed);
         }
     }
 }

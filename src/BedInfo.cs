@@ -1,6 +1,5 @@
 public class BedInfo
 {
-    public int id;
     public int needLevel;
     public RewardSimpleData reward;
     public int maxRewardNum;

@@ -27,12 +27,9 @@ public class BuffItemDataHelper
         {
             if (list[i] == null) continue;
             BuffItemInfo info = new BuffItemInfo();
-            info.id = list[i].id;
             info.buff.buffType = (E_RepuType)list[i].buff_type;
             info.buff.buffStatType = (E_StatType)list[i].buff_stat_type;
-            info.buff.buffValue = list[i].buff_value.IntToPermil();
-            info.buffTime = list[i].buff_time;
-            buffItemDic.Add(info.id, info);
+            buffItemDic.Add(list[i].id, info);
         }
     }
 }

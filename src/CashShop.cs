@@ -7,20 +7,17 @@ public class CashShop
 {
     public int id;
     public int shop_tab_no;
-    public int shop_order_no;
     public int icon_id;
     public bool hot_icon_no;
     public bool event_icon_no;
     public string name;
     public int name_id;
-    public int desc_id;
     public RewardSimpleData item;
     public RewardSimpleData bonusItem;
     public int cost;
     public float cost_usd;
     public int division_ruby;
     public int division_days;
-    public string cash_shop_code;
     public string apple_product_id;
     public string google_product_id;
     public string tstore_product_id;

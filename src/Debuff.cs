@@ -1,6 +1,5 @@
 public class Debuff
 {
-    public int id;
     public DebuffType type;
     public int chance;
     public float value;

@@ -26,12 +26,11 @@ public class DebuffDataHelper
         {
             if (list[i] == null) continue;
             Debuff debuff = new Debuff();
-            debuff.id = list[i].id;
             debuff.type = (DebuffType)list[i].debuff_type;
             debuff.chance = list[i].chance;
             debuff.value = list[i].debuff_value.IntToPermil();
             debuff.time = ((int)list[i].debuff_time).IntToPermil();
-            debuffDic.Add(debuff.id, debuff);
+            debuffDic.Add(list[i].id, debuff);
         }
     }
 

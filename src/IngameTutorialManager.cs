@@ -53,6 +53,12 @@ public class IngameTutorialManager : NonCreateSingleton<IngameTutorialManager>
                 case IngameTutorialActionType.SetCameraEffect:
                     CameraManager.Instance.StartCameraEffect(CameraEffectData.Instance.GetCameraEffect(action.customInt));
                     break;
+                case IngameTutorialActionType.PlayCutScene:
+                    yield return StartCoroutine(CutSceneManager.Instance.C_PlayCutScene(action.customInt));
+                    break;
+                case IngameTutorialActionType.FadeIn:
+                    CutSceneManager.Instance.FadeIn(action.customInt * 0.001f);
+                    break;
                 case IngameTutorialActionType.StartBattle:
                     SceneManager.Instance.StartBattleForTutorial();
                     break;

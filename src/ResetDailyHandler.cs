@@ -2,7 +2,8 @@ using Script.Data.Enum;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 
-// The daily reset passed: daily missions start over, and the weekly ones too when "1" is true.
+// The daily reset passed: daily missions start over, and the weekly ones too when "1" is true;
+// the marble board is asked again.
 public class ResetDailyHandler : EventHandlerBase
 {
     public override Protocol Code
@@ -18,6 +19,7 @@ public class ResetDailyHandler : EventHandlerBase
         MissionDataHelper.Instance.ResetMission(MissionGroup.Daily);
         if (sfsParams.GetBool("1"))
             MissionDataHelper.Instance.ResetMission(MissionGroup.Weekly);
+        MarbleDataHelper.Instance.ResetDaily();
         if (Globals.isTown)
             TownUIManager.Instance.topMenuWindow.InvalidateNotice();
 

@@ -30,17 +30,12 @@ public class RubyShopDataHelper
             RubyShop shop = new RubyShop();
             shop.id = row.id;
             shop.shop_type = (ShopType)row.shop_type;
-            shop.shop_order_no = row.shop_order_no;
             shop.icon_id = row.icon_id;
             shop.hot_icon_id = row.hot_icon_id != 0;
             shop.event_icon_id = row.event_icon_id != 0;
             shop.name = row.name;
-            shop.name_id = row.name_id;
-            shop.desc_id = row.desc_id;
             shop.needRewardData = new RewardSimpleData(row.need_reward_type.ToEnum<RewardDataType>(), row.need_reward_id, row.need_reward_count, 0, 1);
             shop.rewardData = new RewardSimpleData(row.reward_type.ToEnum<RewardDataType>(), row.reward_id, row.reward_num, row.reward_option, 1);
-            shop.payment = row.payment;
-            shop.value = row.value;
             rubyShopDic.Add(shop.id, shop);
         }
     }

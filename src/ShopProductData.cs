@@ -34,13 +34,10 @@ public class ShopProductData
             ShopData row = list[i];
             if (row == null) continue;
             ShopProduct product = new ShopProduct();
-            product.id = row.id;
-            product.shopType = (ShopType)row.shop_type;
             product.needRewardData = new RewardSimpleData(row.need_reward_type.ToEnum<RewardDataType>(), row.need_reward_id, row.need_reward_count, 0, 1);
             product.rewardData = new RewardSimpleData(row.reward_type.ToEnum<RewardDataType>(), row.reward_id, row.reward_num, row.reward_option, 1);
-            product.weight = row.weight;
             product.isFixed = row.is_fixed == 1;
-            shopProductDic.Add(product.id, product);
+            shopProductDic.Add(row.id, product);
         }
     }
 

@@ -27,13 +27,9 @@ public class SkillUpgradeDataHelper
         {
             if (list[i] == null) continue;
             SkillUpgrade data = new SkillUpgrade();
-            data.id = list[i].id;
-            data.skillLevel = list[i].skill_level;
-            data.heroGrade = list[i].hero_grade;
             data.needItem[0] = new RewardSimpleData(list[i].need_item_01_type.ToEnum<RewardDataType>(), list[i].need_item_01_id, list[i].need_item_01_count, 0, 1);
             data.needItem[1] = new RewardSimpleData(list[i].need_item_02_type.ToEnum<RewardDataType>(), list[i].need_item_02_id, list[i].need_item_02_count, 0, 1);
-            data.successRate = list[i].success_rate;
-            upgradeDic.Add(data.skillLevel + "#" + data.heroGrade, data);
+            upgradeDic.Add(list[i].skill_level + "#" + list[i].hero_grade, data);
         }
     }
 

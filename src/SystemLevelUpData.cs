@@ -28,12 +28,6 @@ public class SystemLevelUpData
             SystemLevelUp data = new SystemLevelUp();
             data.level = list[i].id;
             data.levelPoint = list[i].level_point;
-            data.rewardRuby = list[i].reward_ruby;
-            data.rewardSegel = list[i].reward_segel;
-            data.rewardContents = list[i].reward_contents;
-            data.rewardReputation = list[i].reward_reputation;
-            data.rewardEtc = list[i].reward_etc;
-            data.rewardEtcValue = list[i].reward_etc_value;
             levelList.Add(data);
         }
         levelList.Sort((a, b) => a.level.CompareTo(b.level));

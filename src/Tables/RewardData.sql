@@ -2,8 +2,8 @@ CREATE TABLE "RewardData" (id INTEGER NOT NULL, reward_category SMALLINT NOT NUL
 INSERT INTO "RewardData" VALUES (90001, 21, 1101, 0, 6, 49001, 0, 100, 4, 60001, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90002, 21, 1102, 0, 6, 49001, 0, 200, 4, 60002, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90003, 21, 1103, 0, 6, 49001, 0, 300, 4, 60003, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-INSERT INTO "RewardData" VALUES (90004, 0, 0, 0, 6, 49001, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-INSERT INTO "RewardData" VALUES (90005, 0, 0, 0, 7, 49002, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90004, 0, 57000, 1, 6, 49001, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90005, 0, 57000, 2, 7, 49002, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90011, 16, 1, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90012, 16, 2, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90013, 16, 3, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);

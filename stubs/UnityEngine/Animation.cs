@@ -26,7 +26,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public WrapMode wrapMode { get; set; }
         public bool isPlaying { get { return false; } }
 
         public AnimationState this[string name]
@@ -42,12 +41,10 @@ namespace UnityEngine
         public AnimationClip GetClip(string name) { return null; }
         public bool Play() { return false; }
         public bool Play(string animation) { return false; }
-        public void CrossFade(string animation) { }
         public void CrossFade(string animation, float fadeLength) { }
         public AnimationState CrossFadeQueued(string animation, float fadeLength) { return this[animation]; }
         public AnimationState PlayQueued(string animation) { return this[animation]; }
         public void Stop() { }
-        public void Stop(string name) { }
         public void Sample() { }
     }
 

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public static partial class Application
+    public static class Application
     {
         static string persistentPath;
 
@@ -64,6 +64,9 @@ namespace UnityEngine
                 return persistentPath;
             }
         }
+
+        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
+        public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
 
         public static void Quit() { EngineLoop.quitRequested = true; }
 

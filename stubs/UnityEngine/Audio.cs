@@ -19,7 +19,6 @@ namespace UnityEngine
         public void Play() { }
         public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class AudioListener : Behaviour { }

@@ -15,8 +15,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -60,7 +58,7 @@ namespace UnityEngine
         object waitFor;
         float resumeAt;
         internal bool done;
-        internal bool atEndOfFrame;
+        bool atEndOfFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {

@@ -42,7 +42,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
         {
@@ -50,12 +49,6 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             if (was != activeInHierarchy) Propagate(value);
-        }
-
-        internal void Activate(bool value)
-        {
-            active = false;
-            SetActive(value);
         }
 
         internal void Propagate(bool nowActive)
@@ -105,12 +98,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type) return c;
-            return null;
-        }
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
@@ -145,11 +132,7 @@ namespace UnityEngine
             }
             return null;
         }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;

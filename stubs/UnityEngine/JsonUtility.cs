@@ -21,7 +21,7 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType);
+            return (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType);
         }
 
         internal static IEnumerable<FieldInfo> Fields(Type type)
@@ -65,15 +65,14 @@ namespace UnityEngine
             return o;
         }
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
+            if (string.IsNullOrEmpty(json)) return default(T);
             using (JsonDocument doc = JsonDocument.Parse(json))
-                return Read(doc.RootElement, type, null);
+                return (T)Read(doc.RootElement, typeof(T));
         }
 
-        static object Read(JsonElement e, Type type, object existing)
+        static object Read(JsonElement e, Type type)
         {
             if (e.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (type == typeof(string)) return e.GetString();
@@ -85,19 +84,19 @@ namespace UnityEngine
                 Type element = type.GetElementType();
                 Array array = Array.CreateInstance(element, e.GetArrayLength());
                 int i = 0;
-                foreach (JsonElement item in e.EnumerateArray()) array.SetValue(Read(item, element, null), i++);
+                foreach (JsonElement item in e.EnumerateArray()) array.SetValue(Read(item, element), i++);
                 return array;
             }
             if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
             {
                 IList list = (IList)Activator.CreateInstance(type);
-                foreach (JsonElement item in e.EnumerateArray()) list.Add(Read(item, type.GetGenericArguments()[0], null));
+                foreach (JsonElement item in e.EnumerateArray()) list.Add(Read(item, type.GetGenericArguments()[0]));
                 return list;
             }
-            object target = existing ?? Activator.CreateInstance(type, true);
+            object target = Activator.CreateInstance(type, true);
             foreach (FieldInfo f in Fields(type))
                 if (e.TryGetProperty(f.Name, out JsonElement value))
-                    f.SetValue(target, Read(value, f.FieldType, null));
+                    f.SetValue(target, Read(value, f.FieldType));
             return target;
         }
     }

@@ -74,11 +74,9 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = FindMethod(GetType(), methodName, value != null);
-            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value }));
+            Coroutine c = StartCoroutine((IEnumerator)FindMethod(GetType(), methodName, false).Invoke(this, null));
             if (c != null) c.methodName = methodName;
             return c;
         }
@@ -107,9 +105,6 @@ namespace UnityEngine
         {
             EngineLoop.invokes.Add(new EngineLoop.Invocation(this, methodName, time, repeatRate));
         }
-        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

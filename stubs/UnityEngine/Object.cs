@@ -70,7 +70,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 
         public static Object Instantiate(Object original) { return Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, (position, rotation)); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, (position, rotation)); }
@@ -97,7 +96,7 @@ namespace UnityEngine
                 t.position = place.Value.Item1;
                 t.rotation = place.Value.Item2;
             }
-            clone.Activate(source.activeSelf);
+            clone.SetActive(source.activeSelf);
             return map[original];
         }
 

@@ -13,22 +13,13 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
     }
 
-    public class Collider2D : Behaviour { }
-
-    public class BoxCollider2D : Collider2D { }
+    public class BoxCollider2D : Behaviour { }
 
     public class Rigidbody : Component { }
 
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction.normalized;
-        }
-
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
+        public Ray(Vector3 origin, Vector3 direction) { }
     }
 
     public struct RaycastHit
@@ -48,7 +39,8 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
-            return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, -5);
+            hitInfo = default(RaycastHit);
+            return false;
         }
     }
 
@@ -80,18 +72,10 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size)
         {
             this.center = center;
-            extents = size * 0.5f;
+            this.size = size;
         }
 
         public Vector3 center { get; set; }
-        public Vector3 extents { get; set; }
-        public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
+        public Vector3 size { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's PlayerPrefs: int, float and string settings kept in a JSON file in the persistent data folder.
+// Stand-in for the Unity engine's PlayerPrefs: int and string settings kept in a JSON file in the persistent data folder.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

@@ -1,9 +1,9 @@
-// Stand-in for the Unity engine's Random: a seeded pseudo-random source.
+// Stand-in for the Unity engine's Random: a pseudo-random source.
 namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        static readonly System.Random rng = new System.Random();
 
         public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
@@ -28,7 +27,7 @@ namespace UnityEngine
 
         Vector2 Extent(float depth)
         {
-            float h = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * depth;
+            float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * depth;
             return new Vector2(h * aspect, h);
         }
 
@@ -56,12 +55,7 @@ namespace UnityEngine
             return new Vector3((rect.x + v.x * rect.width) * Screen.width, (rect.y + v.y * rect.height) * Screen.height, v.z);
         }
 
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 v = ScreenToViewportPoint(new Vector3(position.x, position.y, 1f));
-            if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.forward);
-            return new Ray(transform.position, ViewportToWorldPoint(v) - transform.position);
-        }
+        public Ray ScreenPointToRay(Vector3 position) { return default(Ray); }
     }
 
     public static class Screen
@@ -95,18 +89,13 @@ namespace UnityEngine
         public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST"] = value; }
     }
 
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public enum TextureFormat { DXT1 = 10 }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
 
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
     }
@@ -117,7 +106,6 @@ namespace UnityEngine
     {
         Material[] mats = new Material[0];
 
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public Material material
         {

@@ -13,16 +13,18 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
             string dir = Path.GetDirectoryName(Path.Combine(Root, path));
-            if (!Directory.Exists(dir)) return null;
-            foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
+            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
             {
-                if (file.EndsWith(".meta")) continue;
-                TextAsset asset = new TextAsset(File.ReadAllBytes(file));
-                asset.name = Path.GetFileName(path);
-                return asset;
+                foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
+                {
+                    if (file.EndsWith(".meta")) continue;
+                    TextAsset asset = new TextAsset(File.ReadAllBytes(file));
+                    asset.name = Path.GetFileName(path);
+                    return asset;
+                }
             }
+            Debug.Log("Resources.Load: '" + path + "' is not in this build (an engine asset such as a prefab is not written)");
             return null;
         }
 
@@ -34,11 +36,15 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] data) { this.data = data; }
 
-        public string text { get { return Encoding.UTF8.GetString(data); } }
+        internal static string Decode(byte[] bytes)
+        {
+            using (StreamReader reader = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true))
+                return reader.ReadToEnd();
+        }
+
+        public string text { get { return Decode(data); } }
         public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }

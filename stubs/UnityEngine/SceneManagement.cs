@@ -37,13 +37,3 @@ namespace UnityEngine.SceneManagement
         }
     }
 }
-
-namespace UnityEngine
-{
-    public static partial class Application
-    {
-        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-
-        public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
-    }
-}

@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -40,12 +39,10 @@ namespace UnityEngine
             });
         }
 
-        internal static string Decode(byte[] bytes) { return new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF'); }
-
         public bool isDone { get { return done; } }
         public string error { get { return done ? failure : null; } }
         public byte[] bytes { get { return done ? data : new byte[0]; } }
-        public string text { get { return Decode(bytes); } }
+        public string text { get { return TextAsset.Decode(bytes); } }
         public AssetBundle assetBundle { get { return null; } }
         public override bool keepWaiting { get { return !done; } }
 
@@ -61,8 +58,7 @@ namespace UnityEngine.Networking
     {
         internal byte[] bytes = new byte[0];
 
-        public byte[] data { get { return bytes; } }
-        public string text { get { return WWW.Decode(bytes); } }
+        public string text { get { return TextAsset.Decode(bytes); } }
     }
 
     public class UnityWebRequest : IDisposable
@@ -76,7 +72,6 @@ namespace UnityEngine.Networking
 
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public string error { get; private set; }
-        public bool isDone { get { return operation.isDone; } }
 
         public AsyncOperation SendWebRequest()
         {

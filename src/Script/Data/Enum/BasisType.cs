@@ -33,6 +33,11 @@ namespace Script.Data.Enum
         /// <summary>
         /// Looks an entry up by its numeric key through the EnhancedEnum base.
         /// </summary>
+        // Runs the field initializers before GetByKey is first called, so every key is registered.
+        static BasisType()
+        {
+        }
+
         public static BasisType GetByKey(int key)
         {
             return GetBaseByKey(key);

@@ -208,6 +208,11 @@ namespace Script.Data.Enum
             max = max + (max * constStrength * (strength));
         }
 
+		// Runs the field initializers before GetByKey is first called, so every key is registered.
+		static CalcParamType()
+		{
+		}
+
 		public static CalcParamType GetByKey(int key)
 		{
 			return GetBaseByKey(key);
