@@ -9,7 +9,7 @@
 //   #8 GetLoginUserInfo -> the sample account's user info (SampleAccount)
 //   #111 EnterTown     -> the sample account's town entry: attendance day 1, no new mail, no world boss, no events, no friend request
 //   #3 ping            -> nothing
-// and serves the tables over HTTP (TableStore).
+// and serves the tables over HTTP on port 8080 (TableStore), opened last: once that port answers, the server is ready.
 // Any other command is logged as not served and gets no answer.
 using System;
 using System.IO;
@@ -26,10 +26,10 @@ public static class Program
     {
         Port = args.Length > 0 ? int.Parse(args[0]) : 9933;
         TableStore.Load(Path.Combine(AppContext.BaseDirectory, "Tables"));
-        TableStore.Serve();
         TcpListener listener = new TcpListener(IPAddress.Parse(Host), Port);
         listener.Start();
         Log("listening on " + Host + ":" + Port);
+        TableStore.Serve();
         while (true) {
             Session session = new Session(listener.AcceptTcpClient());
             Thread thread = new Thread(session.Run);
