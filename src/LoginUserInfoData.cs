@@ -167,6 +167,7 @@ public class LoginUserInfoData
 
     public void Renew()
     {
+        GameDataManager.Instance.StatDataList = new List<int>();
         GameDataManager.Instance.userInfo.SetGameUserDada(this);
     }
 }

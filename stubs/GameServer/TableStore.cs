@@ -1,9 +1,11 @@
 // Stand-in game server: the game tables. At start each data file shipped with the main code (src/Tables/<TableName>.sql, copied next to the server)
 // is built into a one-table SQLite database, AES-encrypted with the resource IV string (as DSDatabase.ResourceToDB decrypts it),
 // and served over HTTP at http://127.0.0.1:8080/resources/<TableName>DB_<version>. The version is taken from the file's content, so a changed file is downloaded again.
+// The asset bundles' text assets (src/AssetBundles/<bundle>/) are served as zip archives at /AssetBundles/<bundle>.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -88,7 +90,7 @@ public static class TableStore
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://" + Program.Host + ":" + HttpPort + "/");
         listener.Start();
-        Program.Log("serving tables on http://" + Program.Host + ":" + HttpPort + "/resources/");
+        Program.Log("serving tables and asset bundles on http://" + Program.Host + ":" + HttpPort + "/");
         Thread thread = new Thread(() => {
             while (true)
                 Answer(listener.GetContext());
@@ -100,19 +102,33 @@ public static class TableStore
     private static void Answer(HttpListenerContext context)
     {
         string path = context.Request.Url.AbsolutePath;
-        Table found = null;
-        foreach (Table table in Tables) {
-            if (path == "/resources/" + table.Name + "DB_" + table.Version)
-                found = table;
-        }
-        if (found == null) {
+        byte[] file = Find(path);
+        if (file == null) {
             Program.Log("HTTP " + path + ": not found");
             context.Response.StatusCode = 404;
         } else {
-            Program.Log("HTTP " + path + ": " + found.File.Length + " bytes");
-            context.Response.ContentLength64 = found.File.Length;
-            context.Response.OutputStream.Write(found.File, 0, found.File.Length);
+            Program.Log("HTTP " + path + ": " + file.Length + " bytes");
+            context.Response.ContentLength64 = file.Length;
+            context.Response.OutputStream.Write(file, 0, file.Length);
         }
         context.Response.Close();
+    }
+
+    // A table file at /resources/<TableName>DB_<version>, or an asset bundle at /AssetBundles/<name>:
+    // the folder AssetBundles/<name> (src/AssetBundles, copied next to the server) as a zip archive,
+    // the stand-in engine's form of a bundle.
+    public static byte[] Find(string path)
+    {
+        foreach (Table table in Tables) {
+            if (path == "/resources/" + table.Name + "DB_" + table.Version)
+                return table.File;
+        }
+        string bundle = Path.Combine(AppContext.BaseDirectory, "AssetBundles", Path.GetFileName(path));
+        if (!path.StartsWith("/AssetBundles/") || !Directory.Exists(bundle))
+            return null;
+        using (MemoryStream zip = new MemoryStream()) {
+            ZipFile.CreateFromDirectory(bundle, zip);
+            return zip.ToArray();
+        }
     }
 }

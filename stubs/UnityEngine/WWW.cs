@@ -43,7 +43,7 @@ namespace UnityEngine
         public string error { get { return done ? failure : null; } }
         public byte[] bytes { get { return done ? data : new byte[0]; } }
         public string text { get { return TextAsset.Decode(bytes); } }
-        public AssetBundle assetBundle { get { return null; } }
+        public AssetBundle assetBundle { get { return done && failure == null ? AssetBundle.FromArchive(data) : null; } }
         public override bool keepWaiting { get { return !done; } }
 
         public void LoadImageIntoTexture(Texture2D texture) { }

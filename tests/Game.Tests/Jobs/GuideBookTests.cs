@@ -1,0 +1,33 @@
+using Sfs2X.Entities.Data;
+using Xunit;
+
+// Job 37: collection buffs from the shipped table. Each gear piece of a set is registered with the
+// server; the completed set raises every allied hero's attack, an unfinished one gives nothing.
+public class GuideBookTests
+{
+	[Fact]
+	public void CompletedSetRaisesHeroAttack()
+	{
+		World.Boot();
+		World.Give("2", World.Hero(3701, 10005));
+		CombinationBuff set = CombinationBuffDataHelper.Instance.combinationBuff[1];
+		set.EquipId.Clear();
+		int[] pieces = { 6101, 6102 };
+		foreach (int netId in pieces)
+		{
+			SFSObject register = SFSObject.NewInstance();
+			register.PutInt("1", netId);
+			register.PutInt("2", set.id);
+			register.PutByte("3", 1);
+			Protocol.SetCombinationBuff.Send(register, (ok, sfs, code, rc) => set.Equip(netId, true));
+			Assert.Equal(netId, World.Sent(Protocol.SetCombinationBuff).GetInt("1"));
+			Assert.Equal(0f, (float)HeroDataHelper.Instance.GetHero(3701).GetCollectionBuff().att);
+			World.Reply(Protocol.SetCombinationBuff, World.Ok());
+		}
+
+		Assert.True(set.isCompleted);
+		Assert.Equal(30f, (float)HeroDataHelper.Instance.GetHero(3701).GetCollectionBuff().att);
+		set.EquipId.Clear();
+		CombinationBuffDataHelper.Instance.CheckHeroCollection();
+	}
+}

@@ -1,0 +1,79 @@
+using Sfs2X.Entities.Data;
+using Xunit;
+
+// Job 22: the player's guild as the guild screens load it (info, members and today's attendance),
+// then a change of the guild's info pushed by the server.
+public class GuildTests
+{
+	public static SFSObject Info(int id, int level, int master)
+	{
+		SFSObject o = new SFSObject();
+		o.PutInt("1", id);
+		o.PutUtfString("2", "Seals");
+		o.PutInt("3", level);
+		o.PutInt("4", 0);
+		o.PutInt("5", 0);
+		o.PutByte("6", 3);
+		o.PutInt("7", master);
+		o.PutUtfString("8", "hello");
+		o.PutBool("9", true);
+		o.PutInt("10", 1);
+		o.PutInt("11", 5);
+		o.PutInt("12", 0);
+		o.PutInt("13", 0);
+		o.PutInt("14", 6);
+		return o;
+	}
+
+	public static SFSObject Member(int id, bool attended)
+	{
+		SFSObject o = new SFSObject();
+		o.PutInt("1", id);
+		o.PutUtfString("2", "M" + id);
+		o.PutInt("3", 10);
+		o.PutInt("4", 10001);
+		o.PutInt("5", 0);
+		o.PutInt("6", 0);
+		o.PutBool("7", true);
+		o.PutLong("8", 0);
+		o.PutByte("9", 0);
+		o.PutLong("10", 0);
+		o.PutBool("11", attended);
+		o.PutBool("12", false);
+		return o;
+	}
+
+	// GetMyGuildInfo as the guild screens ask it; rival: the matched guild ("3"), or null.
+	public static void Load(SFSObject rival)
+	{
+		bool loaded = false;
+		GuildData.Instance.GetGuildInfo(() => loaded = true);
+		World.Sent(Protocol.GetMyGuildInfo);
+		SFSObject reply = World.Ok();
+		reply.PutSFSObject("1", Info(77, 3, SampleAccount.UserId));
+		reply.PutSFSArray("2", World.List(Member(SampleAccount.UserId, false), Member(2001, true), Member(2002, true)));
+		if (rival != null)
+			reply.PutSFSObject("3", rival);
+		World.Reply(Protocol.GetMyGuildInfo, reply);
+		Assert.True(loaded);
+	}
+
+	[Fact]
+	public void GuildLoadsThenInfoChangeIsPushed()
+	{
+		World.Boot();
+		Load(null);
+		GuildData guild = GuildData.Instance;
+		Assert.True(guild.hasGuild);
+		Assert.True(guild.guildInfoData.isMaster);
+		Assert.False(guild.isMatching);
+		Assert.Equal(2, guild.CurrentAttendanceCount);
+		Assert.False(guild.MineMemberData.onAttendance);
+
+		SFSObject push = new SFSObject();
+		push.PutSFSObject("1", Info(77, 4, 2001));
+		World.Reply(Protocol.ChangeGuildInfo, push);
+		Assert.Equal(4, guild.guildInfoData.level);
+		Assert.False(guild.guildInfoData.isMaster);
+	}
+}

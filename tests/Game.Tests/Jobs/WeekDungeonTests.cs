@@ -1,0 +1,31 @@
+using Sfs2X.Entities.Data;
+using Script.Data.Enum;
+using Xunit;
+
+// Job 15: the weekly dungeon: the challenge info names the week, and clearing the current level of
+// that day's dungeon (shipped table) opens the next level.
+public class WeekDungeonTests
+{
+	[Fact]
+	public void ClearingCurrentLevelOpensNext()
+	{
+		World.Boot();
+		GameManager game = GameManager.Instance;
+		GameDataManager.Instance.SetStatData(GameStatKey.DUNGEON_WEEKLY_CLEAR_LEVEL, 1);
+		game.LoadChallengeData(() => { });
+		World.Sent(Protocol.ChallengeModeInfo);
+		SFSObject info = World.Ok();
+		info.PutByte("1", 1);
+		World.Reply(Protocol.ChallengeModeInfo, info);
+		Assert.Equal(1, game.challengeModeInfo.GetWeekNum());
+
+		game.GameType = E_GameType.Dungeon;
+		game.dungeonInfo = DungeonDataHelper.Instance.GetWeekDungeonData(game.challengeModeInfo.GetWeekNum(), 1);
+		game.SendEndDungeon(true);
+		Assert.Equal(game.dungeonInfo.ID, World.Sent(Protocol.ExitDungeon).GetInt("1"));
+		World.Reply(Protocol.ExitDungeon, World.Ok());
+
+		Assert.Equal(2, game.challengeModeInfo.weekDungeonLevel);
+		Assert.Equal(2, GameDataManager.Instance.GetStatData(GameStatKey.DUNGEON_WEEKLY_CLEAR_LEVEL));
+	}
+}
