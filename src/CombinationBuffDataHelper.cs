@@ -52,13 +52,7 @@ public class CombinationBuffDataHelper
 
     public void SetCollection()
     {
-        foreach (KeyValuePair<int, List<int>> pair in collection)
-        {
-            CombinationBuff buff;
-            if (!combinationBuff.TryGetValue(pair.Key, out buff) || buff.combinationType != CombinationType.Equip) continue;
-            SetEquipped(buff, pair.Value);
-        }
-        CheckHeroCollection();
+        SetCollectionOf(CombinationType.Equip);
     }
 
     public void SetHeroCollection()

@@ -1,23 +1,9 @@
-using Sfs2X.Core;
-using Sfs2X.Entities.Data;
-
-// The reward for an open-world boss ("1" update block) goes to the run's loot.
-public class DungeonRoomBossClearRewardHandler : EventHandlerBase
+// The reward for an open-world boss ("1" update block) goes to the run's loot, as a monster's
+// drop does.
+public class DungeonRoomBossClearRewardHandler : DungeonRoomMonsterDropItemHandler
 {
     public override Protocol Code
     {
         get { return Protocol.DungeonRoomBossClearReward; }
-    }
-
-    public override bool HandleEvent(BaseEvent evt)
-    {
-        NonCreateSingleton<NetworkManager>.Instance.EndServerCheck();
-
-        SFSObject sfsParams = (SFSObject)evt.Params["params"];
-        GameUpdateData gameUpdateData = new GameUpdateData(sfsParams.GetSFSObject("1"), false);
-        gameUpdateData.Renew(false);
-        NonCreateSingleton<MultiManager>.Instance.AddOpenWorldReward(gameUpdateData.rewards);
-
-        return true;
     }
 }

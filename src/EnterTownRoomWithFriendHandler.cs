@@ -1,9 +1,9 @@
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 
-// The friend's town room was entered; the reply is the room snapshot, as for EnterTownRoom.
-// This protocol has no automatic error text, so a failure is shown here.
-public class EnterTownRoomWithFriendHandler : EventHandlerBase
+// The friend's town room was entered; the reply is handled as for EnterGuildRoom. This protocol
+// has no automatic error text, so a failure is shown here.
+public class EnterTownRoomWithFriendHandler : EnterGuildRoomHandler
 {
     public override Protocol Code
     {
@@ -12,20 +12,10 @@ public class EnterTownRoomWithFriendHandler : EventHandlerBase
 
     public override bool HandleEvent(BaseEvent evt)
     {
-        NonCreateSingleton<NetworkManager>.Instance.EndServerCheck();
-
         SFSObject sfsParams = (SFSObject)evt.Params["params"];
         if (IsFailed(sfsParams))
-        {
             LocalizationData.Instance.GetSeverErrorToString(Code, ReturnCode.getCode(sfsParams.GetByte("0")));
-            return true;
-        }
 
-        NonCreateSingleton<MultiManager>.Instance.ClearMultiChar();
-        GuildTownInit.Instance.CreateMyLeaderHero();
-        NonCreateSingleton<MultiManager>.Instance.GuildTownEnter(sfsParams);
-        ServerChangeHandler.CompleteServerChange();
-
-        return true;
+        return base.HandleEvent(evt);
     }
 }

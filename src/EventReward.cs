@@ -6,8 +6,6 @@ public class EventReward
     public string title;
     public int maxCount;
     public int tradeCount;
-    public int paymentId;
-    public int paymentCount;
     public RewardSimpleData payment;
     public RewardSimpleData[] reward;
 
@@ -18,8 +16,16 @@ public class EventReward
         maxCount = obj.GetInt("3");
         tradeCount = obj.GetInt("4");
         payment = new RewardSimpleData(obj.GetSFSObject("5"));
-        paymentId = payment.RewardId;
-        paymentCount = payment.count;
         reward = EventData.GetRewards(obj.GetSFSArray("6"));
+    }
+
+    public int paymentId
+    {
+        get { return payment.RewardId; }
+    }
+
+    public int paymentCount
+    {
+        get { return payment.count; }
     }
 }

@@ -1,9 +1,7 @@
 using System;
 
-/// <summary>
-/// One friend of the player (game or LINE friend), with the honor exchange state and, when the
-/// friend is set as a special friend, its type and reward progress.
-/// </summary>
+// One friend of the player (game or LINE friend), with the honor exchange state and, when the
+// friend is set as a special friend, its type and reward progress.
 public class FriendData
 {
 	public int userId;

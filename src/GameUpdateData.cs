@@ -35,44 +35,27 @@ public class GameUpdateData
         this.obj = obj;
         this.ignoreShow = ignoreShow;
 
-        ISFSArray arr = obj.ContainsKey("1") ? obj.GetSFSArray("1") : new SFSArray();
-        rewards = new RewardSimpleData[arr.Count];
-        for (int i = 0; i < arr.Count; i++)
-            rewards[i] = new RewardSimpleData(arr.GetSFSObject(i));
-
-        if (obj.ContainsKey("2"))
-        {
-            arr = obj.GetSFSArray("2");
-            updateData.heroDatas = new HeroSimpleData[arr.Count];
-            for (int i = 0; i < arr.Count; i++)
-                updateData.heroDatas[i] = new HeroSimpleData(arr.GetSFSObject(i));
-        }
-        if (obj.ContainsKey("3"))
-        {
-            arr = obj.GetSFSArray("3");
-            updateData.equipDatas = new EquipSimpleData[arr.Count];
-            for (int i = 0; i < arr.Count; i++)
-                updateData.equipDatas[i] = new EquipSimpleData(arr.GetSFSObject(i));
-        }
-        if (obj.ContainsKey("4"))
-        {
-            arr = obj.GetSFSArray("4");
-            updateData.petDatas = new PetSimpleData[arr.Count];
-            for (int i = 0; i < arr.Count; i++)
-                updateData.petDatas[i] = new PetSimpleData(arr.GetSFSObject(i));
-        }
-        if (obj.ContainsKey("5"))
-        {
-            arr = obj.GetSFSArray("5");
-            updateData.itemDatas = new ItemSimpleData[arr.Count];
-            for (int i = 0; i < arr.Count; i++)
-                updateData.itemDatas[i] = new ItemSimpleData(arr.GetSFSObject(i));
-        }
+        rewards = readList(obj, "1", o => new RewardSimpleData(o)) ?? new RewardSimpleData[0];
+        updateData.heroDatas = readList(obj, "2", o => new HeroSimpleData(o));
+        updateData.equipDatas = readList(obj, "3", o => new EquipSimpleData(o));
+        updateData.petDatas = readList(obj, "4", o => new PetSimpleData(o));
+        updateData.itemDatas = readList(obj, "5", o => new ItemSimpleData(o));
         if (obj.ContainsKey("6")) updateData.deletedHeros = obj.GetIntArray("6");
         if (obj.ContainsKey("7")) updateData.deletedEquips = obj.GetIntArray("7");
         if (obj.ContainsKey("8")) updateData.deletedPets = obj.GetIntArray("8");
         if (obj.ContainsKey("11")) updateData.systemLevel = obj.GetInt("11");
         if (obj.ContainsKey("12")) exp = obj.GetInt("12");
+    }
+
+    private static T[] readList<T>(ISFSObject obj, string key, System.Func<ISFSObject, T> read)
+    {
+        if (!obj.ContainsKey(key))
+            return null;
+        ISFSArray arr = obj.GetSFSArray(key);
+        T[] list = new T[arr.Count];
+        for (int i = 0; i < arr.Count; i++)
+            list[i] = read(arr.GetSFSObject(i));
+        return list;
     }
 
     // The first hero the update added or changed, as the player now owns it.

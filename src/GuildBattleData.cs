@@ -1,6 +1,4 @@
-/// <summary>
-/// The rival guild matched for guild battle and today's battle count.
-/// </summary>
+// The rival guild matched for guild battle and today's battle count.
 public class GuildBattleData
 {
 	public int enemyId;

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// One post on the guild board.
-/// </summary>
+// One post on the guild board.
 public class GuildBoardData
 {
 	public int id;

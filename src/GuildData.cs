@@ -4,9 +4,7 @@ using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using UniRx;
 
-/// <summary>
-/// The player's guild state: info, members, buffs, dungeon, battle, ranking and board pages.
-/// </summary>
+// The player's guild state: info, members, buffs, dungeon, battle, ranking and board pages.
 public class GuildData
 {
 	private static GuildData instance;
@@ -90,11 +88,9 @@ public class GuildData
 		return guildContributeData.date[index].Date == NonCreateSingleton<GameKeyManager>.Instance.CurTime.Date;
 	}
 
-	/// <summary>
-	/// Guild info object: "1" id, "2" name, "3" level, "4" exp, "5" point, "6" member count,
-	/// "7" master id, "8" notice, "9" free join, "10" emblem, "11" rank, "12" wins, "13" losses,
-	/// "14" yesterday's attendance, optional "15" last donation time per tier.
-	/// </summary>
+	// Guild info object: "1" id, "2" name, "3" level, "4" exp, "5" point, "6" member count,
+	// "7" master id, "8" notice, "9" free join, "10" emblem, "11" rank, "12" wins, "13" losses,
+	// "14" yesterday's attendance, optional "15" last donation time per tier.
 	public void SetGuildInfo(ISFSObject data)
 	{
 		guildInfoData.id = data.GetInt("1");
@@ -111,7 +107,6 @@ public class GuildData
 		guildInfoData.win = data.GetInt("12");
 		guildInfoData.lose = data.GetInt("13");
 		guildInfoData.yesterdayAttendanceCount = data.GetInt("14");
-		guildInfoData.isMaster = guildInfoData.masterId == GameDataManager.Instance.userInfo.ID;
 
 		if (data.ContainsKey("15"))
 		{
@@ -124,11 +119,9 @@ public class GuildData
 		}
 	}
 
-	/// <summary>
-	/// Member object: "1" id, "2" name, "3" level, "4" leader hero, "5" point, "6" donation,
-	/// "7" online, "8" logout time, "9" honor state, "10" honor time, "11" attended today,
-	/// "12" yesterday's reward taken.
-	/// </summary>
+	// Member object: "1" id, "2" name, "3" level, "4" leader hero, "5" point, "6" donation,
+	// "7" online, "8" logout time, "9" honor state, "10" honor time, "11" attended today,
+	// "12" yesterday's reward taken.
 	public void SetGuildMemberInfo(ISFSArray arr)
 	{
 		memberList.Clear();
@@ -157,10 +150,8 @@ public class GuildData
 		return memberList;
 	}
 
-	/// <summary>
-	/// Battle object: "1" enemy guild id, "2" name, "3" emblem, "4" level, "5" wins, "6" losses,
-	/// "7" battles played today.
-	/// </summary>
+	// Battle object: "1" enemy guild id, "2" name, "3" emblem, "4" level, "5" wins, "6" losses,
+	// "7" battles played today.
 	public void SetGuildBattleInfo(ISFSObject data)
 	{
 		guildBattleData = new GuildBattleData();
@@ -257,10 +248,8 @@ public class GuildData
 		}
 	}
 
-	/// <summary>
-	/// GetGuildDungeonInfo reply: "1" dungeon id, "2" plays today, "3" can play, "4" end time,
-	/// "5" reward waiting, "6" member scores {"1" member id, "2" score}.
-	/// </summary>
+	// GetGuildDungeonInfo reply: "1" dungeon id, "2" plays today, "3" can play, "4" end time,
+	// "5" reward waiting, "6" member scores {"1" member id, "2" score}.
 	public void SetGuildDungeonInfo(ISFSObject data)
 	{
 		guildDungeonInfo.dungeonId.Value = data.GetInt("1");
@@ -326,10 +315,8 @@ public class GuildData
 		RankScores();
 	}
 
-	/// <summary>
-	/// Sends "1" true for today's ranking; the reply holds "1" the guild list and "2" the own
-	/// guild, each {"1" rank, "2" score, "3" emblem, "4" name, "5" level, "6" plays, opt "7" members joined}.
-	/// </summary>
+	// Sends "1" true for today's ranking; the reply holds "1" the guild list and "2" the own
+	// guild, each {"1" rank, "2" score, "3" emblem, "4" name, "5" level, "6" plays, opt "7" members joined}.
 	public void GetGuildDungeonRank(bool isToday, Action callback)
 	{
 		ISFSObject sendObject = SFSObject.NewInstance();
@@ -394,9 +381,7 @@ public class GuildData
 		public GuildScore myScore = new GuildScore();
 	}
 
-	/// <summary>
-	/// The town guild buff shown in the buff bar; it runs until endureTime.
-	/// </summary>
+	// The town guild buff shown in the buff bar; it runs until endureTime.
 	public class GuildBuffState : IIngameBuff
 	{
 		public DateTime endureTime;

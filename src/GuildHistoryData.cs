@@ -1,9 +1,7 @@
 using System;
 
-/// <summary>
-/// One entry of the guild history. Guild-wide events show the guild emblem, member events the
-/// member's leader hero.
-/// </summary>
+// One entry of the guild history. Guild-wide events show the guild emblem, member events the
+// member's leader hero.
 public class GuildHistoryData
 {
 	public int leaderHeroId;

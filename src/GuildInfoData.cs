@@ -1,8 +1,6 @@
 using Script.Data.Enum;
 
-/// <summary>
-/// The player's own guild as shown in the guild windows.
-/// </summary>
+// The player's own guild as shown in the guild windows.
 public class GuildInfoData
 {
 	public int id;
@@ -12,7 +10,6 @@ public class GuildInfoData
 	public int point;
 	public int memberNum;
 	public int masterId;
-	public bool isMaster;
 	public string notice;
 	public bool isFreeJoin;
 	public int emblemId;
@@ -20,6 +17,11 @@ public class GuildInfoData
 	public int win;
 	public int lose;
 	public int yesterdayAttendanceCount;
+
+	public bool isMaster
+	{
+		get { return masterId == GameDataManager.Instance.userInfo.ID; }
+	}
 
 	// curExp counts within the level; each level needs GUILD_LEVELUP_NEED_POINT of the next level.
 	public void RenewExp(int point)

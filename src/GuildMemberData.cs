@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// One member of the player's guild.
-/// </summary>
+// One member of the player's guild.
 public class GuildMemberData
 {
 	public int id;

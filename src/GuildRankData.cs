@@ -1,6 +1,4 @@
-/// <summary>
-/// One row of the guild ranking.
-/// </summary>
+// One row of the guild ranking.
 public class GuildRankData
 {
 	public int rank;

@@ -1,6 +1,4 @@
-/// <summary>
-/// A player who applied to join the guild.
-/// </summary>
+// A player who applied to join the guild.
 public class GuildRequestUser
 {
 	public int id;

@@ -1,6 +1,4 @@
-/// <summary>
-/// A guild's row in the guild dungeon ranking; joinNum is left null when the server omits it.
-/// </summary>
+// A guild's row in the guild dungeon ranking; joinNum is left null when the server omits it.
 public class GuildScore
 {
 	public int rank;

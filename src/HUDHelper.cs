@@ -2,10 +2,8 @@ using System.Collections;
 using Script.Data.Enum;
 using UnityEngine;
 
-/// <summary>
-/// The pooled HUD of a battle character: hp bar, speech bubbles, buff icons and the short
-/// buff/debuff texts. It follows the character's HUD anchor.
-/// </summary>
+// The pooled HUD of a battle character: hp bar, speech bubbles, buff icons and the short
+// buff/debuff texts. It follows the character's HUD anchor.
 public class HUDHelper : MonoBehaviour
 {
 	private const float HP_FOLLOW_SPEED = 0.5f;
@@ -58,9 +56,7 @@ public class HUDHelper : MonoBehaviour
 		gradeLab = t.Find("Grade/Label").GetComponent<UILabel>();
 	}
 
-	/// <summary>
-	/// Binds the HUD to a character; a monster that joins mid-fight may start below full hp.
-	/// </summary>
+	// Binds the HUD to a character; a monster that joins mid-fight may start below full hp.
 	public void Renew(BaseController cont, bool fullHp)
 	{
 		Init();
@@ -198,9 +194,7 @@ public class HUDHelper : MonoBehaviour
 		gradeSpr.spriteName = Extensions.GetTranscendSpriteName(transcend);
 	}
 
-	/// <summary>
-	/// Shows the icons of the active buffs, then the current debuff, as far as the slots go.
-	/// </summary>
+	// Shows the icons of the active buffs, then the current debuff, as far as the slots go.
 	public void Invalidate_Buff()
 	{
 		int index = 0;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Small hero icon with grade back, level and transcend mark, used in rank and invite rows.
-/// </summary>
+// Small hero icon with grade back, level and transcend mark, used in rank and invite rows.
 public class HeroIconHelper : MonoBehaviour
 {
 	private bool init;

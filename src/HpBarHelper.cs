@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The hp bar of the NPC guarded in GuardNPC dungeons; it starts full.
-/// </summary>
+// The hp bar of the NPC guarded in GuardNPC dungeons; it starts full.
 public class HpBarHelper : MonoBehaviour
 {
 	public void Init()

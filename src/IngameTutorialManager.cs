@@ -39,7 +39,7 @@ public class IngameTutorialManager : NonCreateSingleton<IngameTutorialManager>
             switch (action.type)
             {
                 case IngameTutorialActionType.HoldTime:
-                    yield return new WaitForSeconds(action.customInt * 0.001f);
+                    yield return new WaitForSeconds(action.customInt.IntToPermil());
                     break;
                 case IngameTutorialActionType.PauseTime:
                     Extensions.ChangeTimeScaleZero();
@@ -57,7 +57,7 @@ public class IngameTutorialManager : NonCreateSingleton<IngameTutorialManager>
                     yield return StartCoroutine(CutSceneManager.Instance.C_PlayCutScene(action.customInt));
                     break;
                 case IngameTutorialActionType.FadeIn:
-                    CutSceneManager.Instance.FadeIn(action.customInt * 0.001f);
+                    CutSceneManager.Instance.FadeIn(action.customInt.IntToPermil());
                     break;
                 case IngameTutorialActionType.StartBattle:
                     SceneManager.Instance.StartBattleForTutorial();

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Camera post effect that darkens the screen edges for the spotlight shot; the camera only
-/// switches it on and off.
-/// </summary>
+// Camera post effect that darkens the screen edges for the spotlight shot; the camera only
+// switches it on and off.
 public class KinoVignetteEffect : MonoBehaviour
 {
 }

@@ -1,6 +1,4 @@
-/// <summary>
-/// A localization id, cast from and passed on as the int id.
-/// </summary>
+// A localization id, cast from and passed on as the int id.
 public struct LocalizeType
 {
 	private int id;

@@ -1,6 +1,4 @@
-/// <summary>
-/// A guild member's guild dungeon score and rank inside the guild.
-/// </summary>
+// A guild member's guild dungeon score and rank inside the guild.
 public class MemberScore
 {
 	public GuildMemberData data;

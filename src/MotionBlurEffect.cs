@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Camera post effect that blurs along the motion for the rush shot; the camera only switches it
-/// on and off.
-/// </summary>
+// Camera post effect that blurs along the motion for the rush shot; the camera only switches it
+// on and off.
 public class MotionBlurEffect : MonoBehaviour
 {
 }

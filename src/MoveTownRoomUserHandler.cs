@@ -1,21 +1,8 @@
-using Sfs2X.Core;
-using Sfs2X.Entities.Data;
-
-// A player in the town room moved: "1" uid, "2" position in cm.
-public class MoveTownRoomUserHandler : EventHandlerBase
+// A player in the town room moved; handled as in the guild room.
+public class MoveTownRoomUserHandler : MoveGuildRoomUserHandler
 {
     public override Protocol Code
     {
         get { return Protocol.MoveTownRoomUser; }
-    }
-
-    public override bool HandleEvent(BaseEvent evt)
-    {
-        NonCreateSingleton<NetworkManager>.Instance.EndServerCheck();
-
-        SFSObject sfsParams = (SFSObject)evt.Params["params"];
-        NonCreateSingleton<MultiManager>.Instance.OnGuildUserMove(sfsParams);
-
-        return true;
     }
 }

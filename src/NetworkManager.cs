@@ -313,6 +313,8 @@ public sealed class NetworkManager : NonCreateSingleton<NetworkManager>
     public void OnRecvProtocol(bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
     {
         Protocol tempCode = code;
+        // Protocols that share a number (GetUserBookHeroInfo and GetUserBookPetInfo) answer the one waiting.
+        foreach (Protocol waiting in eventDic.Keys) if (waiting.GetCommend() == code.GetCommend()) tempCode = waiting;
 
         if (false == isSuccess && result != ReturnCode.NOT_FOUND_USER && tempCode.IsErrorReturn)
         {

@@ -1,7 +1,5 @@
-/// <summary>
-/// A party room of an open-world dungeon; rooms hold four players. The leader's uid arrives with
-/// it but is not kept.
-/// </summary>
+// A party room of an open-world dungeon; rooms hold four players. The leader's uid arrives with
+// it but is not kept.
 public class PartyRoomInfo
 {
 	public int dungeonIndex;

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 
-/// <summary>
-/// Lists the open party rooms of the current open-world dungeon, with the hero the player will
-/// bring; rooms are joined from their PartyRoomHelper rows.
-/// </summary>
+// Lists the open party rooms of the current open-world dungeon, with the hero the player will
+// bring.
 public class PartySearchWindow : MonoBehaviour
 {
 	public CUIListView roomListView;
@@ -39,20 +37,12 @@ public class PartySearchWindow : MonoBehaviour
 		RenewWindow();
 	}
 
-	public void HideWindow()
-	{
-		NonCreateSingleton<GameManager>.Instance.BackUI(true);
-	}
-
 	private void CloseEvent()
 	{
 		BaseUIManager<PartyUIManager>.Instance.DestroyUI();
 	}
 
-	/// <summary>
-	/// Asks for the rooms of the dungeon: "1" dungeon index; the reply's "1" holds the rooms in the
-	/// same layout as PartyRoomJoin's room object.
-	/// </summary>
+	// The reply's "1" holds the rooms in the same layout as PartyRoomJoin's room object.
 	public void RenewWindow()
 	{
 		ISFSObject sendData = SFSObject.NewInstance();
@@ -95,20 +85,5 @@ public class PartySearchWindow : MonoBehaviour
 	private int OnGetRoomCount()
 	{
 		return roomList.Count;
-	}
-
-	public void CreateButtonClick()
-	{
-		BaseUIManager<PartyUIManager>.Instance.CreatePopup.ShowPopup();
-	}
-
-	public void HeroButtonClick()
-	{
-		BaseUIManager<GuildHeroUIManager>.Instance.guildHeroWindow.ShowWindow(HeroDataHelper.Instance.GetHero(NonCreateSingleton<MultiManager>.Instance.selectedHeroNetId));
-	}
-
-	public void CloseButtonClick()
-	{
-		HideWindow();
 	}
 }

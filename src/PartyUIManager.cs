@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Holds the party search, room, create and invite windows of the open-world party mode.
-/// </summary>
+// Holds the party search, room, create and invite windows of the open-world party mode.
 public class PartyUIManager : BaseUIManager<PartyUIManager>, IBaseUI
 {
 	public PartySearchWindow SearchWindow;

@@ -1,7 +1,5 @@
-/// <summary>
-/// A member of a party room and the hero they bring; the hero's net id, strength, transcend and
-/// the member's vip level arrive with it but are not shown.
-/// </summary>
+// A member of a party room and the hero they bring; the hero's net id, strength, transcend and
+// the member's vip level arrive with it but are not shown.
 public class PartyUserInfo
 {
 	public int uid;

@@ -1,10 +1,6 @@
-using Sfs2X.Entities.Data;
 using UnityEngine;
 
-/// <summary>
-/// One member seat of a party room: the member's hero, name and ready state; the leader may
-/// kick other members.
-/// </summary>
+// One member seat of a party room: the member's hero, name and ready state.
 public class PartyUserSlot : MonoBehaviour
 {
 	public Transform heroTran;
@@ -17,8 +13,6 @@ public class PartyUserSlot : MonoBehaviour
 	private GameObject readyObj;
 	private GameObject kickBtnObj;
 	private GameObject emptyObj;
-
-	private PartyUserInfo info;
 
 	public void Init()
 	{
@@ -35,13 +29,9 @@ public class PartyUserSlot : MonoBehaviour
 		emptyObj = tran.Find("Empty").gameObject;
 	}
 
-	/// <summary>
-	/// With renewRender false only the ready and leader marks change; the hero is left as drawn.
-	/// </summary>
+	// With renewRender false the hero is left as drawn.
 	public void Invalidate(bool isUser, bool myLeader, PartyUserInfo info, bool renewRender = true)
 	{
-		this.info = info;
-
 		emptyObj.SetActive(!isUser);
 		heroTran.gameObject.SetActive(isUser);
 		nameLab.gameObject.SetActive(isUser);
@@ -66,12 +56,5 @@ public class PartyUserSlot : MonoBehaviour
 		leaderObj.SetActive(info.isLeader);
 		readyObj.SetActive(!info.isLeader && info.isReady);
 		kickBtnObj.SetActive(myLeader && info.uid != GameDataManager.Instance.userInfo.ID);
-	}
-
-	public void KickButtonClick()
-	{
-		ISFSObject sendData = SFSObject.NewInstance();
-		sendData.PutInt("1", info.uid);
-		Protocol.PartyRoomKick.Send(sendData);
 	}
 }

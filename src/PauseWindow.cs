@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// In-battle pause: stops game time while open and lets the player resume, retreat to town or
-/// leave for the quest screen.
-/// </summary>
+// In-battle pause: stops game time while open; from it the player leaves for the quest screen.
 public class PauseWindow : MonoBehaviour
 {
 	public void Init()
@@ -28,37 +25,19 @@ public class PauseWindow : MonoBehaviour
 		NonCreateSingleton<GameManager>.Instance.RenewGameSpeed(true);
 	}
 
-	public void ContinueButtonClick()
-	{
-		NonCreateSingleton<GameManager>.Instance.BackUI();
-	}
-
-	public void RetreatButtonClick()
-	{
-		Leave(OnUIType.None);
-	}
-
-	public void GoQuest()
-	{
-		Leave(OnUIType.Quest);
-	}
-
 	// A multi dungeon leaves its room inside GoTown; a single battle is cancelled on the server
-	// first and goes to town from the reply.
-	private void Leave(OnUIType type)
+	// first and goes to the quest screen from the reply.
+	public void GoQuest()
 	{
 		NonCreateSingleton<GameManager>.Instance.StopStageRepeat();
 
 		if (Globals.IsMultiDungeon)
 		{
-			BattleUIManager.Instance.GoTown(type);
+			BattleUIManager.Instance.GoTown(OnUIType.Quest);
 			return;
 		}
 
-		if (type == OnUIType.Quest)
-			Protocol.ServerCallbackEvent = BattleUIManager.Instance.GoQuest;
-		else
-			Protocol.ServerCallbackEvent = BattleUIManager.Instance.GoTown;
+		Protocol.ServerCallbackEvent = BattleUIManager.Instance.GoQuest;
 		Protocol.CancelDungeon.Send(null);
 	}
 }

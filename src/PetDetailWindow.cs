@@ -1,9 +1,7 @@
 using UI.Helper;
 using UnityEngine;
 
-/// <summary>
-/// Read-only detail of another player's pet, opened from a chat link or a unit icon.
-/// </summary>
+// Read-only detail of another player's pet, opened from a chat link or a unit icon.
 public class PetDetailWindow : MonoBehaviour
 {
 	private HeroProfileSlot profileSlot;
@@ -35,10 +33,5 @@ public class PetDetailWindow : MonoBehaviour
 
 		profileSlot.Invalidate(pet);
 		infoSlot.Invalidate(pet, false);
-	}
-
-	public void CloseButtonClick()
-	{
-		BaseUIManager<PetDetailUIManager>.Instance.DestroyUI();
 	}
 }

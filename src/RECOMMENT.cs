@@ -1,6 +1,4 @@
-/// <summary>
-/// Vote on a hero board post, sent as a byte.
-/// </summary>
+// Vote on a hero board post, sent as a byte.
 public enum RECOMMENT
 {
 	UP = 1,

@@ -1,6 +1,4 @@
-/// <summary>
-/// A player offered by the friend search or recommendation list.
-/// </summary>
+// A player offered by the friend search or recommendation list.
 public class RecommendFriendData
 {
 	public int userId;

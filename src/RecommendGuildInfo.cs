@@ -1,6 +1,4 @@
-/// <summary>
-/// A guild offered in the recommend or search list.
-/// </summary>
+// A guild offered in the recommend or search list.
 public class RecommendGuildInfo
 {
 	public int id;

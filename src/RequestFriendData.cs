@@ -1,6 +1,4 @@
-/// <summary>
-/// A friend request, sent or received; requestId identifies the request on the server.
-/// </summary>
+// A friend request, sent or received; requestId identifies the request on the server.
 public class RequestFriendData
 {
 	public int requestId;

@@ -31,7 +31,6 @@ public class SkillInfo
     public int cameraEffect;
     public Vector3 colliderPos;
     public Vector3 colliderSize;
-    public Vector3 offset;
     public bool onChild;
     public bool isSkill;
     public bool isChain;
@@ -67,7 +66,6 @@ public class SkillInfo
         cameraEffect = data.camera_effect;
         colliderPos = new Vector3(data.collider_pos_x.IntToPermil(), 0f, data.collider_pos_y.IntToPermil());
         colliderSize = new Vector3(data.collider_size_x.IntToPermil(), 1f, data.collider_size_y.IntToPermil());
-        offset = colliderPos;
         isSkill = data.is_skill.ToBool();
         isChain = data.is_sub_chain.ToBool();
     }
@@ -89,6 +87,11 @@ public class SkillInfo
     float LevelRate
     {
         get { return 1f + (skillLevel - 1) * CalcParamType.HeroSkillLevelUp.GetFloat(); }
+    }
+
+    public Vector3 offset
+    {
+        get { return colliderPos; }
     }
 
     public float curDamage

@@ -1,6 +1,4 @@
-/// <summary>
-/// Names of effect sounds passed to SoundManager.PlayEffect.
-/// </summary>
+// Names of effect sounds passed to SoundManager.PlayEffect.
 public static class SoundName
 {
 	public const string Sound_Popup = "Sound_Popup";

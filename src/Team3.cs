@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of the windows that show a three-hero line-up: three hero seats and the pet seat, the
-/// team's fight point and its team buffs.
-/// </summary>
+// Base of the windows that show a three-hero line-up: three hero seats and the pet seat, the
+// team's fight point and its team buffs.
 public abstract class Team3 : MonoBehaviour
 {
 	public int teamIndex;
@@ -13,9 +11,7 @@ public abstract class Team3 : MonoBehaviour
 	private UILabel fightPointLab;
 	private TeamBuffSlot teamBuffSlot;
 
-	/// <summary>
-	/// The seats are the "Seat/HeroSlot/0..3" icons (3 is the pet) over "Seat/EmptySlot/0..3".
-	/// </summary>
+	// The seats are the "Seat/HeroSlot/0..3" icons (3 is the pet) over "Seat/EmptySlot/0..3".
 	public void Init()
 	{
 		Transform t = transform;

@@ -1,18 +1,14 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of the windows that show the five-hero line-up: five hero seats and the pet seat and the
-/// line-up's fight point.
-/// </summary>
+// Base of the windows that show the five-hero line-up: five hero seats and the pet seat and the
+// line-up's fight point.
 public abstract class Team6 : MonoBehaviour
 {
 	private UnitIcon[] unitIcon = new UnitIcon[6];
 	private GameObject[] emptyObj = new GameObject[6];
 	private UILabel fightPointLab;
 
-	/// <summary>
-	/// The seats are the "Seat/HeroSlot/0..5" icons (5 is the pet) over "Seat/EmptySlot/0..5".
-	/// </summary>
+	// The seats are the "Seat/HeroSlot/0..5" icons (5 is the pet) over "Seat/EmptySlot/0..5".
 	public void Init()
 	{
 		Transform t = transform;

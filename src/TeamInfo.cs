@@ -1,6 +1,4 @@
-/// <summary>
-/// One three-hero line-up: the net ids of its heroes and of its pet (0 for an empty seat).
-/// </summary>
+// One three-hero line-up: the net ids of its heroes and of its pet (0 for an empty seat).
 public class TeamInfo
 {
 	public int[] EquipHeroList = new int[3];

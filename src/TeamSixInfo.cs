@@ -1,6 +1,4 @@
-/// <summary>
-/// The five-hero line-up (six seats with the pet): net ids of its heroes and pet, 0 when empty.
-/// </summary>
+// The five-hero line-up (six seats with the pet): net ids of its heroes and pet, 0 when empty.
 public class TeamSixInfo
 {
 	public int[] EquipHeroList = new int[5];

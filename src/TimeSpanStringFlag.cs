@@ -1,6 +1,4 @@
-/// <summary>
-/// Format types of Extensions.GetTimeSpanToString.
-/// </summary>
+// Format types of Extensions.GetTimeSpanToString.
 public static class TimeSpanStringFlag
 {
 	public const int None = 0;

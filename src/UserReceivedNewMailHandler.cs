@@ -1,5 +1,4 @@
 using Sfs2X.Core;
-using Sfs2X.Entities.Data;
 
 // A new mail arrived: the mail mark comes on.
 public class UserReceivedNewMailHandler : EventHandlerBase
@@ -13,7 +12,6 @@ public class UserReceivedNewMailHandler : EventHandlerBase
     {
         NonCreateSingleton<NetworkManager>.Instance.EndServerCheck();
 
-        SFSObject sfsParams = (SFSObject)evt.Params["params"];
         GameDataManager.Instance.IsNewMail = true;
         if (Globals.isTown)
             TownUIManager.Instance.topMenuWindow.InvalidateNotice();

@@ -1,6 +1,4 @@
-/// <summary>
-/// Shape of a skill warning marker on the ground.
-/// </summary>
+// Shape of a skill warning marker on the ground.
 public enum WarningType
 {
 	Circle,

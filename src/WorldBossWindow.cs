@@ -3,9 +3,7 @@ using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 
-/// <summary>
-/// The world boss lobby: the boss and its remaining hp, the damage ranking and the battle entry.
-/// </summary>
+// The world boss lobby: the boss and its remaining hp, and the damage ranking.
 public class WorldBossWindow : MonoBehaviour
 {
 	public CUIListView rankListView;
@@ -37,11 +35,6 @@ public class WorldBossWindow : MonoBehaviour
 		GetComponent<LocalizeHelper>().Localize();
 	}
 
-	/// <summary>
-	/// The WorldBossInfo reply holds "1" the boss dungeon id, "2" the boss's remaining hp, "3" the
-	/// ranking and optionally "4" the player's own row; rows are {"1" uid, "2" rank, "3" level,
-	/// "4" name, "5" score, "6" hero id, "7" hero level, "8" grade, "9" transcend, "10" strength}.
-	/// </summary>
 	public void ShowWindow()
 	{
 		Awake();
@@ -121,39 +114,5 @@ public class WorldBossWindow : MonoBehaviour
 	{
 		NonCreateSingleton<GameManager>.Instance.RemoveRenderObj();
 		BaseUIManager<WorldBossUIManager>.Instance.DestroyUI();
-	}
-
-	public void CloseButtonClick()
-	{
-		NonCreateSingleton<GameManager>.Instance.BackUI();
-	}
-
-	public void BattleButtonClick()
-	{
-		if (Extensions.CheckNobody(E_InGameType.WorldBoss))
-		{
-			BasisPopupUIManager.Instance.ShowMessagePopup(83054);
-			return;
-		}
-
-		DungeonInfo dungeon = NonCreateSingleton<GameManager>.Instance.dungeonInfo;
-		ISFSObject sendData = SFSObject.NewInstance();
-		sendData.PutInt("1", dungeon.ID);
-		Protocol.StartWorldBossBattle.Send(sendData, (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result) =>
-		{
-			if (!isSuccess)
-			{
-				LocalizationData.Instance.GetSeverErrorToString(code, result);
-				return;
-			}
-
-			if (sfsObject.ContainsKey("1"))
-				dungeon.curBossHP = sfsObject.GetInt("1");
-
-			NonCreateSingleton<GameManager>.Instance.GameType = E_GameType.Dungeon;
-			MonsterGroupType.index = dungeon.Group - 1;
-			TownUIManager.Instance.DestotryUI();
-			LoadingManager.Load(dungeon.Map, LoaingType.Basic);
-		});
 	}
 }

@@ -1,6 +1,4 @@
-/// <summary>
-/// A player's share of the damage dealt to a raid boss; percent is the share in percent.
-/// </summary>
+// A player's share of the damage dealt to a raid boss; percent is the share in percent.
 public class WorldRankingInfo
 {
 	public string name;

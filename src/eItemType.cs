@@ -1,7 +1,5 @@
-/// <summary>
-/// Item kinds of the ItemData table (item_type); condition1 then tells the items of one kind
-/// apart, e.g. the grade of a stone.
-/// </summary>
+// Item kinds of the ItemData table (item_type); condition1 then tells the items of one kind
+// apart, e.g. the grade of a stone.
 public enum eItemType
 {
 	HeroEvolutionStone = 1,

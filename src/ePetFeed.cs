@@ -1,6 +1,4 @@
-/// <summary>
-/// Pet feed kinds, used as condition1 of PetFeed items.
-/// </summary>
+// Pet feed kinds, used as condition1 of PetFeed items.
 public enum ePetFeed
 {
 	Nomal = 1,

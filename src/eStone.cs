@@ -1,6 +1,4 @@
-/// <summary>
-/// Stone grades, used as condition1 of evolution and summon stones.
-/// </summary>
+// Stone grades, used as condition1 of evolution and summon stones.
 public enum eStone
 {
 	Grade1 = 1,

@@ -1,8 +1,6 @@
 namespace GameDataEnum
 {
-	/// <summary>
-	/// Indexes of the intro screen's texts in the in-word table (Data/T_String_InWord).
-	/// </summary>
+	// Indexes of the intro screen's texts in the in-word table (Data/T_String_InWord).
 	public enum Word
 	{
 		WORD_NOTICE = 1,

@@ -3,10 +3,8 @@ using UnityEngine;
 
 namespace MapData
 {
-    /// <summary>
-    /// Splits the map area into sizeX by sizeZ square cells from origin; a cell is blocked when a
-    /// ray cast down onto its centre hits the blocking layers.
-    /// </summary>
+    // Splits the map area into sizeX by sizeZ square cells from origin; a cell is blocked when a
+    // ray cast down onto its centre hits the blocking layers.
     public class MapDataManager : MonoBehaviour
     {
         public Vector3 origin;

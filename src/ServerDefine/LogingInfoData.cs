@@ -1,9 +1,11 @@
+using System;
 using Sfs2X.Entities.Data;
 using SealServerCommon.util;
 
 namespace ServerDefine
 {
-    // Where the chosen game server is, as the auth server answers LoginServerInfo.
+    // Where the chosen game server is, as the auth server answers LoginServerInfo. The server sends
+    // it; the client never does.
     public class LogingInfoData : DataObjectBase
     {
         public string ip;
@@ -16,13 +18,7 @@ namespace ServerDefine
 
         public override ISFSObject ToSFSObject()
         {
-            SFSObject obj = SFSObject.NewInstance();
-            obj.PutUtfString("1", ip);
-            obj.PutInt("2", port);
-            obj.PutInt("3", updateKey);
-            obj.PutInt("4", zoneIndex);
-            obj.PutByte("5", (byte)status);
-            return obj;
+            throw new NotSupportedException();
         }
 
         public override void Parse(ISFSObject obj)

@@ -2,8 +2,8 @@
 using System;
 using System.IO;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Text;
+using AesEncrypterWindow;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 using Sfs2X.Protocol.Serialization;
@@ -21,7 +21,6 @@ public class Session
     public const byte Success = 1;
     public const byte Failed = 0;
     public const byte NotFoundUser = 39;
-    private const byte TossReceive = 3;
 
     private static int lastId;
 
@@ -116,7 +115,7 @@ public class Session
                 reply.PutInt("2", Program.Port);
                 reply.PutInt("3", UpdateKey);
                 reply.PutInt("4", ZoneIndex);
-                reply.PutByte("5", TossReceive);
+                reply.PutByte("5", (byte)AppVersionStatus.TOSS_RECEIVE);
                 break;
             case "92":
                 SFSArray list = new SFSArray();
@@ -163,18 +162,12 @@ public class Session
 
     private string Decrypt(byte[] data)
     {
-        using (Aes aes = Aes.Create()) {
-            aes.Key = Fit(token, 32);
-            return Encoding.UTF8.GetString(aes.DecryptCbc(data, Fit(token, 16)));
-        }
+        return Encoding.UTF8.GetString(new AesEncrypter(token).decrypt(data));
     }
 
     private ByteArray Encrypt(string text)
     {
-        using (Aes aes = Aes.Create()) {
-            aes.Key = Fit(token, 32);
-            return new ByteArray(aes.EncryptCbc(Encoding.UTF8.GetBytes(text), Fit(token, 16)));
-        }
+        return new ByteArray(new AesEncrypter(token).encrypt(Encoding.UTF8.GetBytes(text)));
     }
 
     public static byte[] Fit(string key, int size)

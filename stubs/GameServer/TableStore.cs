@@ -10,6 +10,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using AesEncrypterWindow;
 using SQLitePCL;
 
 public static class TableStore
@@ -18,8 +19,6 @@ public static class TableStore
     public const string ResourceIV = "stand-in-iv-0123";
     public const int HttpPort = 8080;
 
-    // The game's Constant.Resource.E_DataType: the type number the ResourceVersion list gives for each table.
-    private const string DataTypes = "BasisData=0,BasisDetailData=1,CalcParamData=2,LanguageHeroData=3,LanguageMSGData=4,LanguageMissionData=5,LanguageNameData=6,LanguagePopupData=7,LanguageSkillData=8,LanguageDiaryData=9,LanguageTooltipData=10,LanguageData=11,RandomTableData=12,DebuffData=15,SkillData=16,BossSkillData=17,SkillUpgradeData=18,ComboData=19,MonsterData=20,StageData=21,DungeonInstantData=22,DungeonInfinityData=23,DungeonWeekData=24,DungeonMonsterData=25,DungeonMonsterSpwanData=26,PvPTierData=28,HeroData=30,HeroRebirthData=31,HeroOccupationData=32,HeroOccupationRewardData=33,PetData=35,EquipmentData=40,SetOptionData=41,BuffItemData=42,ItemData=45,PackageBoxData=46,BedData=48,RewardData=50,LoginBonusData=52,GuildBuffData=54,FriendBuffData=55,ReputationBuffData=56,ExpData=57,SystemLevelData=58,MissionData=60,QuestData=62,DungeonQuestData=63,MarbleData=65,WorldMapData=66,VipData=67,ShopData=68,CombinationBuffData=69,GashaData=70,TeamBuffData=75,CashShopData=76,RubyShopData=77,InitSettingData=80,InitArrangeData=81,InitEquipData=82,InitHeroData=83,InitPetData=84";
 
     public class Table
     {
@@ -35,15 +34,10 @@ public static class TableStore
     public static void Load(string folder)
     {
         Batteries_V2.Init();
-        Dictionary<string, byte> types = new Dictionary<string, byte>();
-        foreach (string pair in DataTypes.Split(',')) {
-            string[] parts = pair.Split('=');
-            types[parts[0]] = byte.Parse(parts[1]);
-        }
         int sum = 0;
         foreach (string path in Directory.GetFiles(folder, "*.sql")) {
             string name = Path.GetFileNameWithoutExtension(path);
-            if (!types.ContainsKey(name)) {
+            if (!Enum.IsDefined(typeof(Constant.Resource.E_DataType), name)) {
                 Program.Log("table file " + name + ".sql: no resource type of that name, not served");
                 continue;
             }
@@ -51,9 +45,9 @@ public static class TableStore
             byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(sql));
             Table table = new Table();
             table.Name = name;
-            table.Type = types[name];
+            table.Type = (byte)Enum.Parse<Constant.Resource.E_DataType>(name);
             table.Version = (short)(1 + ((hash[0] << 8 | hash[1]) % 30000));
-            table.File = Encrypt(Build(name, sql));
+            table.File = new AesEncrypter(ResourceIV).encrypt(Build(name, sql));
             Tables.Add(table);
             sum += table.Version;
         }
@@ -75,14 +69,6 @@ public static class TableStore
         byte[] bytes = File.ReadAllBytes(path);
         File.Delete(path);
         return bytes;
-    }
-
-    private static byte[] Encrypt(byte[] data)
-    {
-        using (Aes aes = Aes.Create()) {
-            aes.Key = Session.Fit(ResourceIV, 32);
-            return aes.EncryptCbc(data, Session.Fit(ResourceIV, 16));
-        }
     }
 
     public static void Serve()

@@ -78,11 +78,10 @@ public class UIBasicSprite : UIWidget
     public AdvancedType leftType = AdvancedType.Sliced;
     public AdvancedType rightType = AdvancedType.Sliced;
     [SerializeField] float mFillAmount = 1f;
-    [SerializeField] bool mGrayScale;
 
     public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 
-    public void GrayScale(bool gray) { mGrayScale = gray; }
+    public void GrayScale(bool gray) { }
 }
 
 public class UISprite : UIBasicSprite

@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Google In-App Billing and IAP Combo plugins: no store is reachable here, so no product is listed and every purchase answers unpaid; only a test's own call to GoogleIABManager.purchaseSucceeded reports a purchase.
+// Stand-in for Prime31's Google In-App Billing and IAP Combo plugins: no store is reachable here, so no product is listed, every purchase answers unpaid and no purchase is ever reported.
 using System;
 using System.Collections.Generic;
 
@@ -48,11 +48,5 @@ namespace Prime31
     public static class GoogleIABManager
     {
         public static event Action<GooglePurchase> purchaseSucceededEvent;
-
-        public static void purchaseSucceeded(GooglePurchase purchase)
-        {
-            if (purchaseSucceededEvent != null)
-                purchaseSucceededEvent(purchase);
-        }
     }
 }

@@ -34,11 +34,6 @@ namespace Sfs2X
             listeners[eventType] = current + listener;
         }
 
-        public void RemoveAllEventListeners()
-        {
-            listeners.Clear();
-        }
-
         public void Connect(string host, int port)
         {
             string setting = Environment.GetEnvironmentVariable(HOST_SETTING);

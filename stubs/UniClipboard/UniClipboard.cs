@@ -1,10 +1,7 @@
-// Replacement for UniClipboard: a clipboard kept inside the process, as there is no device clipboard here.
+// Stand-in for UniClipboard: there is no device clipboard here, so copied text goes nowhere.
 public static class UniClipboard
 {
-    private static string text;
-
     public static void SetText(string str)
     {
-        text = str;
     }
 }

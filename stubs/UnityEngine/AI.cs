@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's navigation (NavMeshAgent, NavMeshPath, NavMeshHit): there is no navmesh, so no path is found and agents do not move by themselves.
 namespace UnityEngine.AI
 {
-    public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
+    public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, HighQualityObstacleAvoidance = 4 }
 
     public struct NavMeshHit
     {

@@ -136,11 +136,7 @@ namespace UnityEngine
         {
             if (obj is GameObject go)
             {
-                if (go.activeInHierarchy)
-                {
-                    go.active = false;
-                    go.Propagate(false);
-                }
+                go.SetActive(false);
                 go.transform.parentTransform?.children.Remove(go.transform);
                 Release(go);
             }
@@ -149,9 +145,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour b)
                 {
                     b.Disable();
-                    b.StopAllCoroutines();
-                    if (b.awoken) b.Message("OnDestroy");
-                    behaviours.Remove(b);
+                    Retire(b);
                 }
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
@@ -162,16 +156,18 @@ namespace UnityEngine
         static void Release(GameObject go)
         {
             foreach (Component c in go.components)
-                if (c is MonoBehaviour b && !b.destroyed)
-                {
-                    b.StopAllCoroutines();
-                    if (b.awoken) b.Message("OnDestroy");
-                    behaviours.Remove(b);
-                }
+                if (c is MonoBehaviour b && !b.destroyed) Retire(b);
             foreach (Transform child in go.transform.children.ToArray()) Release(child.gameObject);
             foreach (Component c in go.components) c.destroyed = true;
             go.destroyed = true;
             GameObject.all.Remove(go);
+        }
+
+        static void Retire(MonoBehaviour b)
+        {
+            b.StopAllCoroutines();
+            if (b.awoken) b.Message("OnDestroy");
+            behaviours.Remove(b);
         }
     }
 }

@@ -14,10 +14,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type type in components) AddComponent(type);
-        }
         internal GameObject(string name, bool active)
         {
             this.name = name;
@@ -57,11 +53,7 @@ namespace UnityEngine
             {
                 if (!(c is MonoBehaviour b) || b.destroyed) continue;
                 if (nowActive != activeInHierarchy) return;
-                if (nowActive)
-                {
-                    if (!b.awoken) { b.awoken = true; b.Message("Awake"); }
-                    if (b.enabled && !b.destroyed) b.Enable();
-                }
+                if (nowActive) b.Wake();
                 else
                 {
                     b.Disable();
@@ -81,12 +73,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 EngineLoop.behaviours.Add(b);
-                if (activeInHierarchy)
-                {
-                    b.awoken = true;
-                    b.Message("Awake");
-                    if (b.enabled && !b.destroyed) b.Enable();
-                }
+                if (activeInHierarchy) b.Wake();
             }
             return c;
         }

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return false; }
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public enum AndroidActivityIndicatorStyle { InversedSmall = 3 }
 
     public static class Handheld
     {

@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static IEnumerable<FieldInfo> Fields(Type type)
         {
             for (Type t = type; t != null && t != typeof(object) && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (FieldInfo f in t.GetFields(Object.AnyInstance | BindingFlags.DeclaredOnly))
                     if (IsSerialized(f)) yield return f;
         }
 

@@ -11,6 +11,12 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         internal bool awoken, started, live;
 
+        internal void Wake()
+        {
+            if (!awoken) { awoken = true; Message("Awake"); }
+            if (enabled && !destroyed) Enable();
+        }
+
         internal void Enable()
         {
             if (live) return;

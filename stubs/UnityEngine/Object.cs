@@ -114,11 +114,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                copy.gameObject = go;
-                go.components.Add(copy);
-                if (copy is MonoBehaviour b) EngineLoop.behaviours.Add(b);
-                map[c] = copy;
+                map[c] = go.AddComponent(c.GetType());
             }
             foreach (Transform child in st.children)
             {

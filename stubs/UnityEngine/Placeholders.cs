@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.UI and UnityEngine.Video namespaces: src imports them but uses none of their parts, so each holds one empty class.
+// Stand-in for the Unity engine's UnityEngine.UI, UnityEngine.Video and UnityEngine.Networking namespaces: src imports them but uses none of their parts, so each holds one empty class.
 namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour { }
@@ -7,4 +7,9 @@ namespace UnityEngine.UI
 namespace UnityEngine.Video
 {
     public sealed class VideoPlayer : Behaviour { }
+}
+
+namespace UnityEngine.Networking
+{
+    public class UnityWebRequest { }
 }

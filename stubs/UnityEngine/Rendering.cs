@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's rendering parts (Camera, renderers, materials, shaders, textures, particles, lightmaps, gizmos, screen): nothing is drawn.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,8 +9,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Object o in FindObjectsOfType(typeof(Camera)))
-                    if (((Camera)o).CompareTag("MainCamera")) return (Camera)o;
+                foreach (Camera c in FindObjectsOfType<Camera>())
+                    if (c.CompareTag("MainCamera")) return c;
                 return null;
             }
         }
@@ -77,16 +76,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-
         public Shader shader { get; set; }
         public Vector2 mainTextureOffset { get; set; }
         public int renderQueue { get; set; } = -1;
 
-        public void SetColor(string name, Color value) { properties[name] = value; }
-        public void SetFloat(string name, float value) { properties[name] = value; }
-        public void SetTexture(string name, Texture value) { properties[name] = value; }
-        public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST"] = value; }
+        public void SetColor(string name, Color value) { }
+        public void SetFloat(string name, float value) { }
+        public void SetTexture(string name, Texture value) { }
+        public void SetTextureScale(string name, Vector2 value) { }
     }
 
     public class Texture : Object { }

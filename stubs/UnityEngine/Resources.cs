@@ -45,7 +45,6 @@ namespace UnityEngine
         }
 
         public string text { get { return Decode(data); } }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 }

@@ -39,9 +39,11 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            Vector3 p = Quaternion.Inverse(rotation) * (point - position);
-            Vector3 s = lossyScale;
-            return new Vector3(s.x != 0f ? p.x / s.x : 0f, s.y != 0f ? p.y / s.y : 0f, s.z != 0f ? p.z / s.z : 0f);
+            return Unscale(Quaternion.Inverse(rotation) * (point - position), lossyScale);
+        }
+        static Vector3 Unscale(Vector3 v, Vector3 s)
+        {
+            return new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
         }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
@@ -88,8 +90,7 @@ namespace UnityEngine
             {
                 position = pos;
                 rotation = rot;
-                Vector3 ps = parentTransform == null ? Vector3.one : parentTransform.lossyScale;
-                localScl = new Vector3(ps.x != 0f ? scale.x / ps.x : 0f, ps.y != 0f ? scale.y / ps.y : 0f, ps.z != 0f ? scale.z / ps.z : 0f);
+                localScl = Unscale(scale, parentTransform == null ? Vector3.one : parentTransform.lossyScale);
             }
             if (wasActive != gameObject.activeInHierarchy) gameObject.Propagate(!wasActive);
         }

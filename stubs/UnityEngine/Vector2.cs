@@ -26,6 +26,5 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-        public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
     }
 }

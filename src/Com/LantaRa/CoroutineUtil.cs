@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace Com.LantaRa
 {
-	/// <summary>
-	/// Coroutine waits that ignore Time.timeScale.
-	/// </summary>
+	// Coroutine waits that ignore Time.timeScale.
 	public static class CoroutineUtil
 	{
 		public static IEnumerator WaitForRealSeconds(float time)

@@ -2,9 +2,7 @@ using System.Globalization;
 
 namespace Com.LantaRa
 {
-	/// <summary>
-	/// Maps an ISO 4217 currency code to the symbol store prices are written with.
-	/// </summary>
+	// Maps an ISO 4217 currency code to the symbol store prices are written with.
 	public static class CurrencyHelper
 	{
 		// Unknown codes come back unchanged, as stores then print the code itself.

@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace MapData.WorldGeometry
 {
-    /// <summary>
-    /// The map's cells laid out on the x/z grid; cell (0,0) is the one nearest the origin.
-    /// </summary>
+    // The map's cells laid out on the x/z grid; cell (0,0) is the one nearest the origin.
     public class CellMatrix : Matrix<Cell>
     {
         public CellMatrix(int col, int row) : base(col, row)

@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace Script.Management
 {
-	/// <summary>
-	/// Picks when the stage auto-repeat stops (never, on a reward, or at hero max level) and then
-	/// starts the stage in repeat mode.
-	/// </summary>
+	// Shows when the stage auto-repeat stops: never, on a reward, or at hero max level.
 	public class AutoRepeatPopup : MonoBehaviour
 	{
 		private UIToggle[] typeToggle = new UIToggle[3];
@@ -35,23 +32,6 @@ namespace Script.Management
 		private void Hide()
 		{
 			gameObject.SetActive(false);
-		}
-
-		public void StartButtonClick()
-		{
-			for (int i = 0; i < typeToggle.Length; i++)
-			{
-				if (typeToggle[i].value)
-					NonCreateSingleton<GameManager>.Instance.curRepeatType = (AutoRepeatType)i;
-			}
-
-			NonCreateSingleton<GameManager>.Instance.BackUI();
-			GetComponentInParent<StageInfoPopup>().GameStartButton(true);
-		}
-
-		public void CloseButtonClick()
-		{
-			NonCreateSingleton<GameManager>.Instance.BackUI();
 		}
 	}
 }

@@ -5,10 +5,8 @@ using UnityEngine;
 
 namespace Script.Management
 {
-	/// <summary>
-	/// Sweeps a three-star stage one or five times with sweep tickets and shows each run's rewards
-	/// row by row.
-	/// </summary>
+	// Sweeps a three-star stage one or five times with sweep tickets and shows each run's rewards
+	// row by row.
 	public class SweepPopup : MonoBehaviour
 	{
 		private SweepSlotHelper[] slotHelper = new SweepSlotHelper[5];
@@ -24,10 +22,8 @@ namespace Script.Management
 				slotHelper[i] = transform.Find(string.Format("Grid/{0}", i)).GetComponent<SweepSlotHelper>();
 		}
 
-		/// <summary>
-		/// Sends "1" stage id and "2" sweep count. The reply holds "1" one entry per run, each with
-		/// its rewards under "1", and "2" the changed goods.
-		/// </summary>
+		// The reply holds "1" one entry per run, each with its rewards under "1", and "2" the
+		// changed goods.
 		public void ShowPopup(Stage data, int count)
 		{
 			Init();
@@ -59,11 +55,7 @@ namespace Script.Management
 					if (i >= runs.Count)
 						continue;
 
-					ISFSArray rewards = runs.GetSFSObject(i).GetSFSArray("1");
-					RewardSimpleData[] rewardData = new RewardSimpleData[rewards.Count];
-					for (int j = 0; j < rewards.Count; j++)
-						rewardData[j] = new RewardSimpleData(rewards.GetSFSObject(j));
-					slotHelper[i].Invalidate(i + 1, rewardData);
+					slotHelper[i].Invalidate(i + 1, EventData.GetRewards(runs.GetSFSObject(i).GetSFSArray("1")));
 				}
 
 				StartCoroutine(C_AnimateSlots(runs.Count));
@@ -83,11 +75,6 @@ namespace Script.Management
 		private void Hide()
 		{
 			gameObject.SetActive(false);
-		}
-
-		public void ConfirmButtonClick()
-		{
-			NonCreateSingleton<GameManager>.Instance.BackUI();
 		}
 	}
 }

@@ -1,8 +1,6 @@
 namespace Shared.Common
 {
-	/// <summary>
-	/// Answer to a guild join request, sent as a byte.
-	/// </summary>
+	// Answer to a guild join request, sent as a byte.
 	public enum RequestType
 	{
 		Accept = 1,

@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace UI.Slot
 {
-	/// <summary>
-	/// Base of the windows played with a single hero, the leader: its seat and fight point.
-	/// </summary>
+	// Base of the windows played with a single hero, the leader: its seat and fight point.
 	public abstract class Team1 : MonoBehaviour
 	{
 		private UnitIcon unitIcon;

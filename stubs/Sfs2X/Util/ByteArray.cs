@@ -9,7 +9,7 @@ namespace Sfs2X.Util
         private byte[] buffer;
         private int length;
 
-        public int Position { get; set; }
+        private int Position { get; set; }
 
         public ByteArray()
         {

@@ -33,4 +33,31 @@ public class BonusTests
 		marble.GetMarbleInfo(() => shown++);
 		World.Sent(Protocol.MarbleInfo);
 	}
+
+	// Entering town gives the attendance day (the 28-day board wraps round while attendance is
+	// on), the play time so far and the mission marks.
+	[Fact]
+	public void EnteringTownGivesAttendanceDayPlayTimeAndMissionMarks()
+	{
+		World.Boot();
+		RewardDataHelper rewards = RewardDataHelper.Instance;
+		rewards.haveAttence = true;
+		World.Net.EnterTown();
+		World.Sent(Protocol.EnterTown);
+		SFSObject marks = new SFSObject();
+		marks.PutByte("1", 0);
+		marks.PutByte("2", 1);
+		marks.PutByte("3", 0);
+		SFSObject town = SampleAccount.EnterTown();
+		town.PutInt("5", 28);
+		town.PutInt("2", 600);
+		town.PutByte("3", 0);
+		town.PutSFSObject("4", marks);
+		World.Reply(Protocol.EnterTown, town);
+
+		Assert.Equal(1, rewards.attenceDay);
+		Assert.InRange(rewards.gamePlayTime, 600, 660);
+		Assert.True(MissionDataHelper.Instance.isNewWeekly);
+		Assert.False(MissionDataHelper.Instance.isNewDaily);
+	}
 }

@@ -2,8 +2,9 @@ using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using Xunit;
 
-// Job 35: chapter occupation. The team saved for Normal chapter 1 fights the holder; a win is
-// reported with that team, its heroes stay posted to the chapter and the result is shown.
+// Job 35: chapter occupation. Heroes of the chapter's groups (shipped table) may hold it; the team
+// saved for Normal chapter 1 fights the holder; a win is reported with that team, its heroes stay
+// posted to the chapter (no longer free to place) and the result is shown.
 public class OccupationTests
 {
 	[Fact]
@@ -17,6 +18,9 @@ public class OccupationTests
 		occupation.occupationUserData = new OccupationUserInfo { balanceType = BalanceType.Normal, chapterNum = 1, id = 2001 };
 		occupation.occupationResultMsg = string.Empty;
 
+		Hero posted = HeroDataHelper.Instance.GetHero(3501);
+		Assert.Contains(posted, HeroDataHelper.Instance.GetOccupationList(BalanceType.Normal, 1));
+
 		HeroManager.Instance.SendEndOccupation(true);
 		SFSObject end = World.Sent(Protocol.EndChapterOccupation);
 		Assert.Equal((byte)BalanceType.Normal, end.GetByte("1"));
@@ -26,7 +30,8 @@ public class OccupationTests
 		Assert.Equal(1, end.GetByte("6"));
 		World.Reply(Protocol.EndChapterOccupation, World.Ok());
 
-		Assert.Equal(AdventureType.Occupation, HeroDataHelper.Instance.GetHero(3501).adventureType);
+		Assert.Equal(AdventureType.Occupation, posted.adventureType);
+		Assert.DoesNotContain(posted, HeroDataHelper.Instance.GetOccupationList(BalanceType.Normal, 1));
 		World.Frames(() => occupation.occupationResultMsg != string.Empty, 5);
 		Assert.Equal(string.Format(LocalizationData.Instance.GetWord(85080), SampleAccount.Name), occupation.occupationResultMsg);
 		occupation.GetHeroOccupationSet(BalanceType.Normal, 1).heros[0] = -1;

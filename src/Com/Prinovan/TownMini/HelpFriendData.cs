@@ -1,8 +1,6 @@
 namespace Com.Prinovan.TownMini
 {
-	/// <summary>
-	/// The friend whose hero is taken along into a stage.
-	/// </summary>
+	// The friend whose hero is taken along into a stage.
 	public class HelpFriendData
 	{
 		public int userId;

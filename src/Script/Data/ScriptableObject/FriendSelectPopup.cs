@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace Script.Data.ScriptableObject
 {
-	/// <summary>
-	/// Lists the friends whose leader hero can be taken into a stage; the choice is kept in
-	/// Globals.selectedFriend and shown by the stage info popup.
-	/// </summary>
+	// Lists the friends whose leader hero can be taken into a stage.
 	public class FriendSelectPopup : MonoBehaviour
 	{
 		public CUIListView friendListView;
@@ -26,10 +23,7 @@ namespace Script.Data.ScriptableObject
 			friendListView.OnGetItemCount = OnGetFriendCount;
 		}
 
-		/// <summary>
-		/// Sends "1" 1 for the normal (not siege) list; the reply's "1" holds
-		/// {"1" user id, "2" name, "3" leader hero id}.
-		/// </summary>
+		// "1" 1 asks for the normal (not siege) list.
 		public void ShowPopup()
 		{
 			Init();
@@ -71,40 +65,23 @@ namespace Script.Data.ScriptableObject
 
 		private void OnUpdateFriend(int index, GameObject go)
 		{
-			go.GetComponent<FriendSelectSlot>().Invalidate(this, friendList[index]);
+			go.GetComponent<FriendSelectSlot>().Invalidate(friendList[index]);
 		}
 
 		private int OnGetFriendCount()
 		{
 			return friendList.Count;
 		}
-
-		public void Select(HelpFriendData friend)
-		{
-			Globals.selectedFriend = friend;
-			NonCreateSingleton<GameManager>.Instance.BackUI();
-			BaseUIManager<WorldMapUIManager>.Instance.worldMapWindow.Invalidate_StageInfo();
-		}
-
-		public void CloseButtonClick()
-		{
-			NonCreateSingleton<GameManager>.Instance.BackUI();
-		}
 	}
 
-	/// <summary>
-	/// One friend row of the FriendSelectPopup.
-	/// </summary>
 	public class FriendSelectSlot : MonoBehaviour
 	{
 		private UITexture iconTex;
 		private UISprite backSpr;
 		private UILabel nameLab;
 		private UILabel fightPointLab;
-		private FriendSelectPopup popup;
-		private HelpFriendData data;
 
-		public void Invalidate(FriendSelectPopup popup, HelpFriendData data)
+		public void Invalidate(HelpFriendData data)
 		{
 			if (iconTex == null)
 			{
@@ -115,18 +92,10 @@ namespace Script.Data.ScriptableObject
 				fightPointLab = t.Find("FightPoint").GetComponent<UILabel>();
 			}
 
-			this.popup = popup;
-			this.data = data;
-
 			iconTex.ItemIcon(data.heroId);
 			backSpr.GradeBackIcon(HeroDataHelper.Instance.heroDic[data.heroId].grade);
 			nameLab.text = data.name;
 			fightPointLab.text = HeroDataHelper.Instance.heroDic[data.heroId].fightPoint.ToString();
-		}
-
-		public void SelectButtonClick()
-		{
-			popup.Select(data);
 		}
 	}
 }

@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace Script.Data.ScriptableObject
 {
-	/// <summary>
-	/// The boss panel of the stage info popup; hidden for stages without a boss.
-	/// </summary>
+	// The boss panel of the stage info popup; hidden for stages without a boss.
 	public class WorldMapBossSlot : MonoBehaviour
 	{
 		private UITexture iconTex;

@@ -2,9 +2,7 @@ using System;
 
 namespace SealServerCommon.DataWraper.Guild
 {
-	/// <summary>
-	/// A guild the player has applied to and is waiting on.
-	/// </summary>
+	// A guild the player has applied to and is waiting on.
 	public class GuildRequest
 	{
 		public int RequestId;

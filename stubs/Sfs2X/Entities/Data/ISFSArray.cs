@@ -6,7 +6,6 @@ namespace Sfs2X.Entities.Data
     public interface ISFSArray
     {
         int Count { get; }
-        int Size();
 
         int GetInt(int index);
         ByteArray GetByteArray(int index);
