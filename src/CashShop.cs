@@ -31,7 +31,7 @@ public class CashShop
     {
         get
         {
-            IAPProduct product = NonCreateSingleton<IAPManager>.Instance == null ? null : NonCreateSingleton<IAPManager>.Instance.GetPriece(google_product_id);
+            IAPProduct product = NonCreateSingleton<IAPManager>.Instance.GetPriece(google_product_id);
             return product != null ? product.price : "$" + cost_usd.ToString("0.00", CultureInfo.InvariantCulture);
         }
     }

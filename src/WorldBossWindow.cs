@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 

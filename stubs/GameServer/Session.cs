@@ -41,7 +41,7 @@ public class Session
         Log("connected from " + client.Client.RemoteEndPoint);
         SFSObject handshake = new SFSObject();
         handshake.PutBool("success", true);
-        Send(SFSEvent.CONNECTION, handshake, token);
+        Send(stream, SFSEvent.CONNECTION, handshake, token);
         try {
             SFSObject message;
             while ((message = DefaultSFSDataSerializer.ReadFrame(stream)) != null) {
@@ -91,7 +91,7 @@ public class Session
         Log("login of " + userName + " to zone " + zoneName);
         SFSObject args = new SFSObject();
         args.PutSFSObject("data", data);
-        Send(SFSEvent.LOGIN, args, null);
+        Send(stream, SFSEvent.LOGIN, args, null);
     }
 
     private void LoginError(string userName, string reason, byte code)
@@ -99,38 +99,21 @@ public class Session
         Log("login of " + userName + " refused: " + reason);
         SFSObject error = new SFSObject();
         error.PutUtfString("errorMessage", code.ToString());
-        Send(SFSEvent.LOGIN_ERROR, error, null);
+        Send(stream, SFSEvent.LOGIN_ERROR, error, null);
     }
 
     private void Extension(string cmd, ISFSObject parameters)
     {
-        SFSObject reply = new SFSObject();
+        SFSObject reply;
         switch (cmd) {
             case "3":
                 return;
             case "5":
                 Log("LoginServerInfo for " + Decrypt(Convert.FromBase64String(parameters.GetUtfString("1"))) + ", server " + parameters.GetByte("2"));
-                reply.PutByte("0", Success);
-                reply.PutUtfString("1", Program.Host);
-                reply.PutInt("2", Program.Port);
-                reply.PutInt("3", UpdateKey);
-                reply.PutInt("4", ZoneIndex);
-                reply.PutByte("5", (byte)AppVersionStatus.TOSS_RECEIVE);
+                reply = ServerInfo(Program.Host, Program.Port);
                 break;
             case "92":
-                SFSArray list = new SFSArray();
-                foreach (TableStore.Table table in TableStore.Tables) {
-                    SFSObject entry = new SFSObject();
-                    entry.PutByte("1", table.Type);
-                    entry.PutShort("2", table.Version);
-                    entry.PutByte("3", 0);
-                    list.AddSFSObject(entry);
-                }
-                reply.PutByte("0", Success);
-                reply.PutByteArray("1", Encrypt(TableStore.ResourceKey));
-                reply.PutByteArray("2", Encrypt(TableStore.ResourceIV));
-                reply.PutShort("3", TableStore.ResourceVersion);
-                reply.PutSFSArray("4", list);
+                reply = ResourceVersion(token);
                 break;
             case "8":
                 reply = SampleAccount.LoginUserInfo();
@@ -146,10 +129,41 @@ public class Session
         SFSObject args = new SFSObject();
         args.PutUtfString("cmd", cmd);
         args.PutSFSObject("params", reply);
-        Send(SFSEvent.EXTENSION_RESPONSE, args, null);
+        Send(stream, SFSEvent.EXTENSION_RESPONSE, args, null);
     }
 
-    private void Send(string type, SFSObject parameters, string sessionToken)
+    public static SFSObject ServerInfo(string host, int port)
+    {
+        SFSObject reply = new SFSObject();
+        reply.PutByte("0", Success);
+        reply.PutUtfString("1", host);
+        reply.PutInt("2", port);
+        reply.PutInt("3", UpdateKey);
+        reply.PutInt("4", ZoneIndex);
+        reply.PutByte("5", (byte)AppVersionStatus.TOSS_RECEIVE);
+        return reply;
+    }
+
+    public static SFSObject ResourceVersion(string sessionToken)
+    {
+        SFSArray list = new SFSArray();
+        foreach (TableStore.Table table in TableStore.Tables) {
+            SFSObject entry = new SFSObject();
+            entry.PutByte("1", table.Type);
+            entry.PutShort("2", table.Version);
+            entry.PutByte("3", 0);
+            list.AddSFSObject(entry);
+        }
+        SFSObject reply = new SFSObject();
+        reply.PutByte("0", Success);
+        reply.PutByteArray("1", Encrypt(sessionToken, TableStore.ResourceKey));
+        reply.PutByteArray("2", Encrypt(sessionToken, TableStore.ResourceIV));
+        reply.PutShort("3", TableStore.ResourceVersion);
+        reply.PutSFSArray("4", list);
+        return reply;
+    }
+
+    public static void Send(NetworkStream stream, string type, SFSObject parameters, string sessionToken)
     {
         SFSObject message = new SFSObject();
         message.PutUtfString("t", type);
@@ -165,17 +179,9 @@ public class Session
         return Encoding.UTF8.GetString(new AesEncrypter(token).decrypt(data));
     }
 
-    private ByteArray Encrypt(string text)
+    private static ByteArray Encrypt(string sessionToken, string text)
     {
-        return new ByteArray(new AesEncrypter(token).encrypt(Encoding.UTF8.GetBytes(text)));
-    }
-
-    public static byte[] Fit(string key, int size)
-    {
-        byte[] result = new byte[size];
-        byte[] bytes = Encoding.UTF8.GetBytes(key);
-        Array.Copy(bytes, result, Math.Min(size, bytes.Length));
-        return result;
+        return new ByteArray(new AesEncrypter(sessionToken).encrypt(Encoding.UTF8.GetBytes(text)));
     }
 
     private void Log(string message)

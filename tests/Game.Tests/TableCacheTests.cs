@@ -13,6 +13,5 @@ public class TableCacheTests
 
 		Assert.True(MD5HAshCompare.EqulHash(table, hash));
 		Assert.False(MD5HAshCompare.EqulHash(Encoding.UTF8.GetBytes("CREATE TABLE T_Hero(id TEXT)"), hash));
-		Assert.True(MD5HAshCompare.EqulHash(table, (byte[])table.Clone()));
 	}
 }

@@ -5,14 +5,11 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 using Sfs2X.Protocol.Serialization;
-using Sfs2X.Util;
 using ServerDefine;
 using UnityEngine;
 using Xunit;
@@ -92,13 +89,7 @@ public static class World
 	// What AuthConnector does with the LoginServerInfo reply, pointed at this test server.
 	static void Connect()
 	{
-		SFSObject where = new SFSObject();
-		where.PutUtfString("1", "127.0.0.1");
-		where.PutInt("2", Port);
-		where.PutInt("3", 1);
-		where.PutInt("4", 1);
-		where.PutByte("5", (byte)AppVersionStatus.TOSS_RECEIVE);
-		LogingInfoData info = new LogingInfoData(where);
+		LogingInfoData info = new LogingInfoData(Session.ServerInfo("127.0.0.1", Port));
 		Net.mServerInfo.UserEmail = "tester@example.org";
 		Net.mServerInfo.SetData(info);
 		Net.CurrentConnectionState = ConnectionState.None;
@@ -111,7 +102,7 @@ public static class World
 		Token = Guid.NewGuid().ToString("N");
 		SFSObject hello = new SFSObject();
 		hello.PutBool("success", true);
-		Write(SFSEvent.CONNECTION, hello, Token);
+		Session.Send(link, SFSEvent.CONNECTION, hello, Token);
 		Assert.Equal("seal1", Take("login").GetUtfString("zoneName"));
 	}
 
@@ -122,7 +113,7 @@ public static class World
 	static void LoadTables()
 	{
 		TableStore.Load(Path.Combine(AppContext.BaseDirectory, "Tables"));
-		Write(SFSEvent.LOGIN, new SFSObject(), null);
+		Session.Send(link, SFSEvent.LOGIN, new SFSObject(), null);
 		Pump();
 		ResourceVersion();
 		HttpListener http = new HttpListener();
@@ -176,21 +167,7 @@ public static class World
 	public static SFSObject ResourceVersion()
 	{
 		SFSObject asked = Sent(Protocol.ResourceVersion);
-		SFSArray list = new SFSArray();
-		foreach (TableStore.Table t in TableStore.Tables)
-		{
-			SFSObject e = new SFSObject();
-			e.PutByte("1", t.Type);
-			e.PutShort("2", t.Version);
-			e.PutByte("3", 0);
-			list.AddSFSObject(e);
-		}
-		SFSObject r = Ok();
-		r.PutByteArray("1", Seal(TableStore.ResourceKey));
-		r.PutByteArray("2", Seal(TableStore.ResourceIV));
-		r.PutShort("3", TableStore.ResourceVersion);
-		r.PutSFSArray("4", list);
-		Reply(Protocol.ResourceVersion, r);
+		Reply(Protocol.ResourceVersion, Session.ResourceVersion(Token));
 		return asked;
 	}
 
@@ -203,28 +180,9 @@ public static class World
 		return port;
 	}
 
-	static ByteArray Seal(string text)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Session.Fit(Token, 32);
-			return new ByteArray(aes.EncryptCbc(Encoding.UTF8.GetBytes(text), Session.Fit(Token, 16)));
-		}
-	}
-
 	public static SmartFox Sfs(ConnectorBase connector)
 	{
 		return (SmartFox)typeof(ConnectorBase).GetField("sfs2x", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connector);
-	}
-
-	static void Write(string type, SFSObject p, string token)
-	{
-		SFSObject m = new SFSObject();
-		m.PutUtfString("t", type);
-		m.PutSFSObject("p", p);
-		if (token != null)
-			m.PutUtfString("tk", token);
-		DefaultSFSDataSerializer.WriteFrame(link, m);
 	}
 
 	static SFSObject Take(string type, string cmd = null)
@@ -257,7 +215,7 @@ public static class World
 		SFSObject p = new SFSObject();
 		p.PutUtfString("cmd", protocol.GetCommend().ToString());
 		p.PutSFSObject("params", data);
-		Write(SFSEvent.EXTENSION_RESPONSE, p, null);
+		Session.Send(link, SFSEvent.EXTENSION_RESPONSE, p, null);
 		return Pump();
 	}
 
@@ -267,7 +225,7 @@ public static class World
 	{
 		Exception thrown = null;
 		synced = false;
-		Write("sync", new SFSObject(), null);
+		Session.Send(link, "sync", new SFSObject(), null);
 		DateTime end = DateTime.Now.AddSeconds(5);
 		while (!synced && DateTime.Now < end)
 		{

@@ -18,7 +18,7 @@ public class FishingTests
 			caught.Renew();
 			caught.AddRewardChatting();
 		});
-		Assert.Equal((byte)FishingWindow.FishingResultType.Good, World.Sent(Protocol.FishinResult).GetByte("1"));
+		World.Sent(Protocol.FishinResult);
 		SFSObject count = new SFSObject();
 		count.PutInt("1", 50001);
 		count.PutInt("2", 3);

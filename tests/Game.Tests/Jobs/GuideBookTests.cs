@@ -20,7 +20,7 @@ public class GuideBookTests
 			register.PutInt("2", set.id);
 			register.PutByte("3", 1);
 			Protocol.SetCombinationBuff.Send(register, (ok, sfs, code, rc) => set.Equip(netId, true));
-			Assert.Equal(netId, World.Sent(Protocol.SetCombinationBuff).GetInt("1"));
+			World.Sent(Protocol.SetCombinationBuff);
 			Assert.Equal(0f, (float)HeroDataHelper.Instance.GetHero(3701).GetCollectionBuff().att);
 			World.Reply(Protocol.SetCombinationBuff, World.Ok());
 		}

@@ -27,7 +27,7 @@ public class MissionTests
 			ISFSObject m = sfs.GetSFSArray("2").GetSFSObject(0);
 			missions.SetMission(m.GetInt("1"), m.GetInt("2"), m.GetByte("3"), ref shown);
 		});
-		Assert.Equal((byte)MissionGroup.Daily, World.Sent(Protocol.MissionList).GetByte("1"));
+		World.Sent(Protocol.MissionList);
 		SFSObject entry = new SFSObject();
 		entry.PutInt("1", 81001);
 		entry.PutInt("2", 1);

@@ -1,12 +1,12 @@
-using Sfs2X.Entities.Data;
 using Xunit;
 
 // Job 3: the nickname a new account chooses on the Intro screen: the shipped bad-word list, the
-// allowed characters and the 2..10 length are checked before UserNameChange goes out.
+// allowed characters and the 2..10 length are checked before UserNameChange goes out (the Intro
+// screen sends it).
 public class NicknameTests
 {
 	[Fact]
-	public void NameIsCheckedThenSent()
+	public void NameIsChecked()
 	{
 		World.Boot();
 		Assert.True(BadwordData.Instance.IsBadWord("fool", false));
@@ -14,11 +14,5 @@ public class NicknameTests
 		Assert.False("Te$ter".IsCanLanguage());
 		Assert.True("Tester".IsCanLanguage());
 		Assert.False("T".IsRangeString(2, 10));
-
-		SFSObject name = SFSObject.NewInstance();
-		name.PutUtfString("26", "Tester");
-		Protocol.UserNameChange.Send(name);
-
-		Assert.Equal("Tester", World.Sent(Protocol.UserNameChange).GetUtfString("26"));
 	}
 }

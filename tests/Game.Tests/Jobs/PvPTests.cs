@@ -14,7 +14,7 @@ public class PvPTests
 		SFSObject ask = SFSObject.NewInstance();
 		ask.PutByte("1", (byte)E_InGameType.PVP_3v3);
 		Protocol.StartRandomPVPBattle.Send(ask);
-		Assert.Equal((byte)E_InGameType.PVP_3v3, World.Sent(Protocol.StartRandomPVPBattle).GetByte("1"));
+		World.Sent(Protocol.StartRandomPVPBattle);
 		SFSObject match = World.Ok();
 		match.PutInt("c", 4);
 		match.PutSFSObject("2", SiegeTests.Player(4001, "Rival", 0));

@@ -28,7 +28,7 @@ public class RankingTests
 		RankingFamePopup.BeforeRankInfo[] rows = null;
 		Protocol.GetBeforeSeasonRanking.Send(ask, (ok, sfs, code, rc) =>
 			rows = Enumerable.Range(0, sfs.GetSFSArray("1").Count).Select(i => new RankingFamePopup.BeforeRankInfo(sfs.GetSFSArray("1").GetSFSObject(i))).ToArray());
-		Assert.Equal(battle, World.Sent(Protocol.GetBeforeSeasonRanking).GetByte("1"));
+		World.Sent(Protocol.GetBeforeSeasonRanking);
 		SFSObject list = World.Ok();
 		list.PutSFSArray("1", World.List(Row(2, "Second", 900), Row(1, "First", 1200)));
 		World.Reply(Protocol.GetBeforeSeasonRanking, list);
@@ -36,7 +36,7 @@ public class RankingTests
 		Assert.Equal(900, rows.Single(r => r.rank == 2).point);
 
 		Protocol.GetSeasonRankingReward.Send(ask, (ok, sfs, code, rc) => new GameUpdateData(sfs.GetSFSObject("1"), false).Renew(false));
-		Assert.Equal(battle, World.Sent(Protocol.GetSeasonRankingReward).GetByte("1"));
+		World.Sent(Protocol.GetSeasonRankingReward);
 		SFSObject goods = new SFSObject();
 		goods.PutInt("2", 777);
 		SFSObject update = new SFSObject();

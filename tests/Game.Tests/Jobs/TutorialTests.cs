@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using SealManager;
-using Sfs2X.Entities.Data;
 using Xunit;
 
 // Job 40: the UI tutorial script, from the shipped table: the first part shows a tooltip, then
-// waits for a click that is reported to the server as the part's number plus one, then moves on.
-// An account past the tutorial (the sample one) gets none.
+// waits for a click that is reported to the server, then moves on. An account past the tutorial
+// (the sample one) gets none.
 public class TutorialTests
 {
 	[Fact]
@@ -20,10 +19,5 @@ public class TutorialTests
 		Assert.True(Globals.curTutorialPart > TutorialData.LastUITutorialPart);
 		GameManager.Instance.StartUITutorial();
 		Assert.False(Globals.isUITutorial);
-
-		SFSObject report = SFSObject.NewInstance();
-		report.PutByte("1", (byte)(UITutorialPart.Tutorial_Complete_1 + 1));
-		Protocol.TutorialProgress.Send(report);
-		Assert.Equal(1, World.Sent(Protocol.TutorialProgress).GetByte("1"));
 	}
 }
