@@ -30,4 +30,18 @@ public class GuideBookTests
 		set.EquipId.Clear();
 		CombinationBuffDataHelper.Instance.CheckHeroCollection();
 	}
+
+	// The hero book and the pet book share request number 231: the reply answers the one waiting.
+	[Fact]
+	public void PetBookReplyReachesPetRequest()
+	{
+		World.Boot();
+		bool answered = false;
+		SFSObject pets = SFSObject.NewInstance();
+		pets.PutByte("1", 1);
+		Protocol.GetUserBookPetInfo.Send(pets, (ok, sfs, code, rc) => answered = ok);
+		World.Sent(Protocol.GetUserBookPetInfo);
+		World.Reply(Protocol.GetUserBookPetInfo, World.Ok());
+		Assert.True(answered);
+	}
 }
