@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Script.Data.Enum;
 
@@ -6,6 +7,7 @@ public class CombinationBuff
     public int id;
     public CombinationType combinationType;
     public int openLevel;
+    // The five slots of the set; 0 marks a slot the set does not use.
     public int[] needId;
     public E_StatType buffType;
     public int buffValue;
@@ -13,7 +15,7 @@ public class CombinationBuff
 
     public bool isCompleted
     {
-        get { return EquipId.Count >= needId.Length; }
+        get { return EquipId.Count >= Array.FindAll(needId, id => id != 0).Length; }
     }
 
     public bool IsEquip(int netId)

@@ -33,11 +33,7 @@ public class CombinationBuffDataHelper
             buff.id = list[i].id;
             buff.combinationType = (CombinationType)list[i].combination_type;
             buff.openLevel = list[i].open_level;
-            List<int> need = new List<int>();
-            int[] ids = { list[i].need_obj_01_id, list[i].need_obj_02_id, list[i].need_obj_03_id, list[i].need_obj_04_id, list[i].need_obj_05_id };
-            for (int j = 0; j < ids.Length; j++)
-                if (ids[j] != 0) need.Add(ids[j]);
-            buff.needId = need.ToArray();
+            buff.needId = new int[] { list[i].need_obj_01_id, list[i].need_obj_02_id, list[i].need_obj_03_id, list[i].need_obj_04_id, list[i].need_obj_05_id };
             buff.buffType = (E_StatType)list[i].buff_type;
             buff.buffValue = list[i].buff_value;
             combinationBuff.Add(buff.id, buff);

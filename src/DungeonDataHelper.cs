@@ -76,10 +76,12 @@ public class DungeonDataHelper
                 info.NameCode = row.id;
                 info.IngameType = E_InGameType.InfiniteTower;
                 info.DungeonType = E_DungeonType.AttackWave;
+                info.Map = SceneName.INFINITY_TOWER;
                 info.Level = row.dungeon_level;
                 info.Time = row.dungeon_time;
                 info.playTime = row.dungeon_time;
                 info.Ticket = row.ticket;
+                info.limitFightPoint = row.need_fight_point;
                 info.CameraInit = row.camera_init;
                 info.CameraEnding = row.camera_end;
                 info.StageLevelPoint = row.level_point;
@@ -101,6 +103,7 @@ public class DungeonDataHelper
                 info.NameCode = row.id;
                 info.IngameType = E_InGameType.Weekly;
                 info.DungeonType = (E_DungeonType)row.dungeon_type;
+                info.Map = "WeeK_" + info.DungeonType;
                 info.Level = row.dungeon_level;
                 info.Time = row.dungeon_time;
                 info.playTime = row.dungeon_time;

@@ -48,7 +48,7 @@ public class EnemyBattle
             int index = Array.IndexOf(COLLECTION_STATS, buff.buffType);
             if (buff.combinationType != CombinationType.Hero || index < 0)
                 continue;
-            if (Array.TrueForAll(buff.needId, id => Array.Exists(heroList, h => h.Data.index == id)))
+            if (Array.TrueForAll(buff.needId, id => id == 0 || Array.Exists(heroList, h => h.Data.index == id)))
                 CollecttionbuffValue[index] += buff.buffValue;
         }
     }

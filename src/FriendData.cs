@@ -14,7 +14,11 @@ public class FriendData
 	public int rewardCount;
 	public bool isOnline;
 	public DateTime logOutTime;
-	public bool isSendHonor;
+	// A heart can be sent once the send cooldown (honorTime) has passed.
+	public bool isSendHonor
+	{
+		get { return honorTime < NonCreateSingleton<GameKeyManager>.Instance.CurTime; }
+	}
 	public byte honorState;
 	public DateTime honorTime;
 	public string lineId;

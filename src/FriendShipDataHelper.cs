@@ -100,7 +100,6 @@ public class FriendShipDataHelper
                 data.isOnline = obj.GetBool("9");
                 data.logOutTime = obj.GetLong("10").ToDateTime();
                 data.honorState = obj.GetByte("11");
-                data.isSendHonor = data.honorState != 0;
                 data.honorTime = obj.GetLong("12").ToDateTime();
                 friendList.Add(data);
                 if (data.type != 0)

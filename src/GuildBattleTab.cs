@@ -78,7 +78,7 @@ public class GuildBattleTab : MonoBehaviour
 		{
 			this.guildBattleData.enemyWin,
 			this.localHelper.GetWord(0),
-			this.guildBattleData.enemyWin,
+			this.guildBattleData.enemyLose,
 			this.localHelper.GetWord(1)
 		});
 		int @int = BasisType.GUILD_BATTLE_PLAY_MAX.GetInt(-1);

@@ -14,8 +14,9 @@ using Sfs2X.Entities.Data;
 // "26" guild {"1" id, "2" level, "3" name (utf)} (absent = none), "27" combiBuffs [{"1" id,
 // "2" int[]}], "28" teamBuffs [{"1" buffId, "2" level}], "29" int[3] seven-day count, reward
 // taken, ruby, "30" questId, "31" questCount, "32" int[3] summon gauges, "33" serverAccountId,
-// "34" serverAccountKey (utf), "35" noticeUrl [{"1" utf}], "36" int[] updateContents, "37" spoonRewardLevel,
-// "38" lastNameChangedTime, "39" fishingExp, "40" int[4] guild, battle, social, open world point.
+// "34" serverAccountKey (utf), "35" noticeUrl [{"1" utf}], "36" int[] updateContents, "37" bytes
+// of the sponsor levels whose reward was taken, "38" lastNameChangedTime, "39" fishingExp,
+// "40" int[4] guild, battle, social, open world point.
 public class LoginUserInfoData
 {
     public class FreePick
@@ -77,7 +78,7 @@ public class LoginUserInfoData
     public string serverAccountKey;
     public string[] noticeUrl;
     public int[] updateContents;
-    public int spoonRewardLevel;
+    public byte[] spoonRewardLevel;
     public DateTime lastNameChangedTime;
     public int fishingExp;
     public int guildPoint;
@@ -155,7 +156,7 @@ public class LoginUserInfoData
         for (int i = 0; i < arr.Count; i++)
             noticeUrl[i] = arr.GetSFSObject(i).GetUtfString("1");
         updateContents = obj.GetIntArray("36");
-        spoonRewardLevel = obj.GetInt("37");
+        spoonRewardLevel = obj.GetByteArray("37").Bytes;
         lastNameChangedTime = obj.GetLong("38").ToDateTime();
         fishingExp = obj.GetInt("39");
         int[] points = obj.GetIntArray("40");

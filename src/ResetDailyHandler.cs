@@ -3,7 +3,7 @@ using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 
 // The daily reset passed: daily missions start over, and the weekly ones too when "1" is true;
-// the marble board is asked again.
+// the next reset times move on and the marble board is asked again.
 public class ResetDailyHandler : EventHandlerBase
 {
     public override Protocol Code
@@ -17,8 +17,12 @@ public class ResetDailyHandler : EventHandlerBase
 
         SFSObject sfsParams = (SFSObject)evt.Params["params"];
         MissionDataHelper.Instance.ResetMission(MissionGroup.Daily);
+        GameKeyManager.Instance.ResetServerHour();
         if (sfsParams.GetBool("1"))
+        {
             MissionDataHelper.Instance.ResetMission(MissionGroup.Weekly);
+            GameKeyManager.Instance.ResetServerDayOfWeek();
+        }
         MarbleDataHelper.Instance.ResetDaily();
         if (Globals.isTown)
             TownUIManager.Instance.topMenuWindow.InvalidateNotice();

@@ -2,6 +2,7 @@
 // Its user info follows the keys of the game's LoginUserInfoData.
 using System;
 using Sfs2X.Entities.Data;
+using Sfs2X.Util;
 
 public static class SampleAccount
 {
@@ -71,7 +72,7 @@ public static class SampleAccount
         info.PutUtfString("34", AccountKey);
         info.PutSFSArray("35", new SFSArray());
         info.PutIntArray("36", new int[0]);
-        info.PutInt("37", 0);
+        info.PutByteArray("37", new ByteArray());
         info.PutLong("38", 0);
         info.PutInt("39", 0);
         info.PutIntArray("40", new int[4]);

@@ -60,4 +60,38 @@ public class BonusTests
 		Assert.True(MissionDataHelper.Instance.isNewWeekly);
 		Assert.False(MissionDataHelper.Instance.isNewDaily);
 	}
+
+	// The bonus window's consume tab: the GetGameEventList reply is stored under the tab's value
+	// as an evenTab, and the consume slots read it back under evenTab.ConsumeEvent.
+	[Fact]
+	public void ConsumeEventListReachesTheConsumeSlots()
+	{
+		World.Boot();
+		SFSObject ask = SFSObject.NewInstance();
+		ask.PutByte("1", (byte)BonusTab.ConsumeEvent);
+		Protocol.GetGameEventList.Send(ask, (ok, sfs, code, rc) => EventDataHelper.Instance.SetEventData((evenTab)BonusTab.ConsumeEvent, sfs.GetSFSArray("1")));
+		Assert.Equal(3, World.Sent(Protocol.GetGameEventList).GetByte("1"));
+		SFSObject step = new SFSObject();
+		step.PutInt("1", 500);
+		step.PutSFSArray("2", World.List(World.Reward(RewardDataType.Ruby, 0, 50)));
+		SFSObject ev = new SFSObject();
+		ev.PutInt("1", 9);
+		ev.PutByte("2", 0);
+		ev.PutLong("3", 0);
+		ev.PutLong("4", GameKeyManager.Instance.CurTime.AddDays(3).ConvertToUnixTimestamp());
+		ev.PutUtfString("5", "Spend");
+		ev.PutUtfString("6", "");
+		ev.PutUtfString("7", "");
+		ev.PutInt("8", 1);
+		ev.PutSFSArray("10", World.List(step));
+		ev.PutInt("11", 120);
+		ev.PutInt("12", 0);
+		SFSObject reply = World.Ok();
+		reply.PutSFSArray("1", World.List(ev));
+		World.Reply(Protocol.GetGameEventList, reply);
+
+		MissionEventData consume = (MissionEventData)EventDataHelper.Instance.GetEventData(evenTab.ConsumeEvent);
+		Assert.Equal(500, consume.eventList[0].completeCount);
+		Assert.Equal(1, EventDataHelper.Instance.GetCount(evenTab.ConsumeEvent));
+	}
 }

@@ -2,7 +2,7 @@ using Script.Data.Enum;
 using Xunit;
 
 // Job 14: the daily dungeon: clearing level 1 of a daily dungeon from the shipped table makes its
-// next level current, with that level's full boss HP, as the daily list then shows.
+// next level current, with that level's full boss HP, as the daily list then shows, in its scene.
 public class DailyDungeonTests
 {
 	[Fact]
@@ -24,5 +24,7 @@ public class DailyDungeonTests
 		game.LoadDailyDungeonData(() => { });
 		Assert.Equal(2, game.dailyDungeonData[1].level);
 		Assert.Equal(next.BossHp, game.dailyDungeonData[1].bossHp);
+		// The daily helper loads the dungeon's map, which must be one of the game's scenes.
+		Assert.True(System.Enum.IsDefined(typeof(SceneType), next.Map));
 	}
 }

@@ -2,7 +2,8 @@ using Sfs2X.Entities.Data;
 using Xunit;
 
 // Job 26: friends. The friend list with a special friend of 30 hours, whose buff comes from the
-// shipped friendship tiers (the 48-hour tier), raised once the server pairs him by Bluetooth.
+// shipped friendship tiers (the 48-hour tier), raised once the server pairs him by Bluetooth;
+// a heart can be sent to a friend whose send cooldown is over.
 public class FriendTests
 {
 	static SFSObject Friend(int id, byte special, bool online, long since)
@@ -38,6 +39,11 @@ public class FriendTests
 
 		Assert.Equal(2, friends.friendList.Count);
 		Assert.Equal(2001, Assert.Single(friends.GetOnlineFriendList()).userId);
+		// A heart can go to him again: his send cooldown ("12") ended 30 hours ago; once sent, the
+		// friend row's cooldown runs again.
+		Assert.True(friends.friendList[0].isSendHonor);
+		friends.friendList[0].honorTime = GameKeyManager.Instance.CurTime.AddHours(1);
+		Assert.False(friends.friendList[0].isSendHonor);
 		Assert.Equal(0.02f, friends.GetSpecailFriendBuff(FriendType.Couple), 4);
 		Assert.Equal(0f, friends.GetSpecailFriendBuff(FriendType.Mento));
 

@@ -1,4 +1,5 @@
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
 // Job 37: collection buffs from the shipped table. Each gear piece of a set is registered with the
@@ -43,5 +44,48 @@ public class GuideBookTests
 		World.Sent(Protocol.GetUserBookPetInfo);
 		World.Reply(Protocol.GetUserBookPetInfo, World.Ok());
 		Assert.True(answered);
+	}
+
+	// The collection window's row of a gear set has five slots; those the set does not use (id 0
+	// in the table) are hidden.
+	[Fact]
+	public void SetRowHidesTheSlotsTheSetDoesNotUse()
+	{
+		World.Boot();
+		GameObject row = new GameObject("Set");
+		foreach (string path in new[] { "CollectionOff/Title", "CollectionOff/Buff", "CollectionOn/Title", "CollectionOn/Buff", "Rock/Label" })
+			Child(row, path).AddComponent<UILabel>();
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject slot = Child(row, "Grid/" + i);
+			Child(slot, "Icon").AddComponent<UITexture>();
+			Child(slot, "Name").AddComponent<UILabel>();
+			Child(slot, "Mask").AddComponent<UISprite>();
+			foreach (string name in new[] { "Delete", "EquipButton", "Help" })
+				Child(slot, name);
+			slot.AddComponent<CollectionIconHelper>();
+		}
+		CombinationBuff set = CombinationBuffDataHelper.Instance.combinationBuff[1];
+		set.EquipId.Clear();
+		row.AddComponent<EquipCombinationHelper>().Init(set);
+		Assert.True(row.transform.Find("Grid/1").gameObject.activeSelf);
+		Assert.False(row.transform.Find("Grid/2").gameObject.activeSelf);
+		Assert.False(set.isCompleted);
+	}
+
+	static GameObject Child(GameObject parent, string path)
+	{
+		Transform at = parent.transform;
+		foreach (string name in path.Split('/'))
+		{
+			Transform next = at.Find(name);
+			if (next == null)
+			{
+				next = new GameObject(name).transform;
+				next.parent = at;
+			}
+			at = next;
+		}
+		return at.gameObject;
 	}
 }

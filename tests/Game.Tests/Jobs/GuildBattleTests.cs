@@ -1,14 +1,13 @@
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
 // Job 24: guild battle. The guild's info names the matched rival guild; the battle's end is
 // reported with the result and both guilds.
 public class GuildBattleTests
 {
-	[Fact]
-	public void RivalIsMatchedThenResultReported()
+	static SFSObject Rival()
 	{
-		World.Boot();
 		SFSObject rival = new SFSObject();
 		rival.PutInt("1", 88);
 		rival.PutUtfString("2", "Walruses");
@@ -17,7 +16,14 @@ public class GuildBattleTests
 		rival.PutInt("5", 10);
 		rival.PutInt("6", 4);
 		rival.PutByte("7", 1);
-		GuildTests.Load(rival);
+		return rival;
+	}
+
+	[Fact]
+	public void RivalIsMatchedThenResultReported()
+	{
+		World.Boot();
+		GuildTests.Load(Rival());
 		GuildData guild = GuildData.Instance;
 		Assert.True(guild.isMatching);
 		Assert.Equal("Walruses", guild.guildBattleData.enemyName);
@@ -28,5 +34,34 @@ public class GuildBattleTests
 		Assert.True(end.GetBool("1"));
 		Assert.Equal(88, end.GetInt("2"));
 		Assert.Equal(77, end.GetInt("3"));
+	}
+
+	// The guild window's battle tab shows the rival's wins and losses (its words are not loaded
+	// here, so only the numbers remain).
+	[Fact]
+	public void BattleTabShowsTheRivalsRecord()
+	{
+		World.Boot();
+		GuildTests.Load(Rival());
+		GameObject tab = new GameObject("GuildBattleTab");
+		foreach (string path in new[] { "Ally/Texture", "Ally/Level", "Ally/Name", "Ally/Score", "Enemy/Texture", "Enemy/Level", "Enemy/Name", "Enemy/Score", "Button/Label" })
+		{
+			string[] names = path.Split('/');
+			Transform side = tab.transform.Find(names[0]);
+			if (side == null)
+			{
+				side = new GameObject(names[0]).transform;
+				side.parent = tab.transform;
+			}
+			GameObject leaf = new GameObject(names[1]);
+			leaf.transform.parent = side;
+			if (names[1] == "Texture")
+				leaf.AddComponent<UITexture>();
+			else
+				leaf.AddComponent<UILabel>();
+		}
+		tab.AddComponent<LocalizeHelper>().varLocalIndex = new int[0];
+		tab.AddComponent<GuildBattleTab>().Invalidate();
+		Assert.Equal("10 4", tab.transform.Find("Enemy/Score").GetComponent<UILabel>().text);
 	}
 }

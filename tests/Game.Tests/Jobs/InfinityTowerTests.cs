@@ -3,7 +3,7 @@ using Script.Data.Enum;
 using Xunit;
 
 // Job 16: the infinity tower: clearing a floor below the top one reached changes nothing; clearing
-// the top floor opens the next (floors from the shipped tower table).
+// the top floor opens the next (floors from the shipped tower table), played in the tower's scene.
 public class InfinityTowerTests
 {
 	static void Clear(int floor)
@@ -32,5 +32,11 @@ public class InfinityTowerTests
 		Clear(2);
 		Assert.Equal(3, game.challengeModeInfo.infinityDungeonLevel);
 		Assert.Equal(3, GameDataManager.Instance.GetStatData(GameStatKey.DUNGEON_INFINITE_CURRENT_LEVEL));
+		Assert.Equal(SceneName.INFINITY_TOWER, game.dungeonInfo.Map);
+		// The tower window lets in the floor whose id is 52000 plus the current level, with a team
+		// of at least that floor's fight point.
+		DungeonInfo next = DungeonDataHelper.Instance.dungeonInfiniteDic[3];
+		Assert.Equal(52000 + game.challengeModeInfo.infinityDungeonLevel, next.ID);
+		Assert.Equal(1500, next.limitFightPoint);
 	}
 }

@@ -1,4 +1,5 @@
 using Sfs2X.Entities.Data;
+using Sfs2X.Util;
 using Xunit;
 
 // Job 12: shops: the seven-day ruby card (claimed once a day, the server pays and counts down) and
@@ -33,5 +34,20 @@ public class ShopTests
 		signed.PutUtfString("1", "payload-1");
 		World.Reply(Protocol.GenerateDeveloperPayload, signed);
 		Assert.Equal("payload-1", payload);
+	}
+
+	// The sponsor levels whose special reward was taken come with the user info, so the sponsor
+	// shop masks each of them.
+	[Fact]
+	public void SponsorRewardsTakenComeWithUserInfo()
+	{
+		World.Boot();
+		SFSObject info = SampleAccount.LoginUserInfo();
+		info.PutByteArray("37", new ByteArray(new byte[] { 1, 3 }));
+		new LoginUserInfoData(info).Renew();
+
+		Assert.True(GameManager.Instance.IsCompleteSpoonReward(1));
+		Assert.False(GameManager.Instance.IsCompleteSpoonReward(2));
+		Assert.True(GameManager.Instance.IsCompleteSpoonReward(3));
 	}
 }

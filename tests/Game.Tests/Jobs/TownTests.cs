@@ -57,4 +57,21 @@ public class TownTests
 		Assert.Equal(-2.5f, neighbour.z, 3);
 		Assert.Equal(20020, MultiManager.Instance.MultiCharDatas[2002].heroNetId);
 	}
+
+	// The daily reset pushed by the server moves the next reset times on: a day, and a week when
+	// the weekly reset passed too.
+	[Fact]
+	public void DailyResetMovesNextResetTimes()
+	{
+		World.Boot();
+		GameKeyManager keys = GameKeyManager.Instance;
+		System.DateTime day = keys.ServerResetHour;
+		System.DateTime week = keys.ServerResetDayOfWeek;
+		SFSObject reset = new SFSObject();
+		reset.PutBool("1", true);
+		World.Reply(Protocol.ResetDaily, reset);
+
+		Assert.Equal(day.AddDays(1), keys.ServerResetHour);
+		Assert.Equal(week.AddDays(7), keys.ServerResetDayOfWeek);
+	}
 }

@@ -3,7 +3,7 @@ using Script.Data.Enum;
 using Xunit;
 
 // Job 15: the weekly dungeon: the challenge info names the week, and clearing the current level of
-// that day's dungeon (shipped table) opens the next level.
+// that day's dungeon (shipped table: a time attack) opens the next level; the scene is its kind's.
 public class WeekDungeonTests
 {
 	[Fact]
@@ -21,6 +21,7 @@ public class WeekDungeonTests
 
 		game.GameType = E_GameType.Dungeon;
 		game.dungeonInfo = DungeonDataHelper.Instance.GetWeekDungeonData(game.challengeModeInfo.GetWeekNum(), 1);
+		Assert.Equal(SceneName.WEEK_DUNGEON7, game.dungeonInfo.Map);
 		game.SendEndDungeon(true);
 		Assert.Equal(game.dungeonInfo.ID, World.Sent(Protocol.ExitDungeon).GetInt("1"));
 		World.Reply(Protocol.ExitDungeon, World.Ok());
