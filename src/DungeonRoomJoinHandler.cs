@@ -30,6 +30,7 @@ public class DungeonRoomJoinHandler : EventHandlerBase
             multi.curRandomSeed = multi.firstRandomSeed;
             multi.isInOpenWorld = true;
             multi.InitMonsterDataInOpenWorld();
+            DungeonQuestDataHelper.Instance.InitDungeonQuest();
             game.InitMultiUserDic();
             game.myUserDungeonIndex = sfsParams.GetShort("3");
         }

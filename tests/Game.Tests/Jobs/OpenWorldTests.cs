@@ -52,4 +52,28 @@ public class OpenWorldTests
 		Assert.True(multi.ContainUidInParty(SampleAccount.UserId));
 		multi.ClearPartyMember();
 	}
+
+	// The player's own entry into an open-world room starts the room's quest list, which the
+	// scene's quest NPCs read as it opens; a quest the server hands over later (as the quest
+	// popup adds a follow-up quest) is then offered by its NPC. (The scene load after the entry
+	// needs the town screen, a prefab, so its failure is not looked at.)
+	[Fact]
+	public void OwnEntryStartsTheQuestList()
+	{
+		World.Boot();
+		SFSObject joined = World.Ok();
+		joined.PutInt("1", 7);
+		joined.PutInt("2", 1234);
+		joined.PutShort("3", 1);
+		joined.PutSFSArray("4", new SFSArray());
+		World.Reply(Protocol.DungeonRoomJoin, joined);
+		MultiManager.Instance.isInOpenWorld = false;
+
+		SFSObject quest = new SFSObject();
+		quest.PutInt("1", 1);
+		quest.PutInt("2", 0);
+		quest.PutByte("3", (byte)DungeonQuestState.IsAcceptable);
+		DungeonQuestDataHelper.Instance.AddDungeonQuest(quest);
+		Assert.Equal(1, DungeonQuestDataHelper.Instance.GetCurrentQuestFromNpcId(90001).id);
+	}
 }
