@@ -205,8 +205,26 @@ public class MissionDataHelper
 		return 0;
 	}
 
+	// Counts progress of the mission with that ID, or adds to it (isSet sets it). A cleared step of a
+	// group hands on to the next step, as in ClearMission. Only isOver keeps a count past the goal,
+	// for steps that carry it on; reaching the goal raises the group's new flag. Unknown IDs are ignored.
 	public void AddMission(MissionID type, int count = 1, bool isOver = false, bool isSet = false)
 	{
+		int id = (int)type;
+		if(missionDic.ContainsKey(id) == false)
+			return;
+		while(missionDic[id].State >= 2 && missionDic[id].isGroup && missionDic.ContainsKey(id+1) && missionDic[id+1].group == missionDic[id].group)
+			id++;
+
+		Mission mission = missionDic[id];
+		if(mission.State >= 2)
+			return;
+		bool reached = mission.CompleteNum >= mission.value;
+		mission.CompleteNum = isSet ? count : mission.CompleteNum + count;
+		if(isOver == false && mission.CompleteNum > mission.value)
+			mission.CompleteNum = mission.value;
+		if(reached == false && mission.CompleteNum >= mission.value)
+			CompleteMission(id);
 	}
 
 	/// <summary>

@@ -1,3 +1,6 @@
 CREATE TABLE "MissionData" (id INTEGER NOT NULL, icon_no INTEGER NOT NULL, mission_type TINYINT NOT NULL, group_no TINYINT NOT NULL, list TINYINT NOT NULL, point SMALLINT NOT NULL, clear_type TINYINT NOT NULL, clear_option TEXT NOT NULL, value INTEGER NOT NULL, mission_parent TEXT NOT NULL, reward_id1 INTEGER NOT NULL, reward_count1 INTEGER NOT NULL, reward_type1 TINYINT NOT NULL, reward_option1 TINYINT NOT NULL, reward_id2 INTEGER NOT NULL, reward_count2 INTEGER NOT NULL, reward_type2 TINYINT NOT NULL, reward_option2 TINYINT NOT NULL, reward_id3 INTEGER NOT NULL, reward_count3 INTEGER NOT NULL, reward_type3 TINYINT NOT NULL, reward_option3 TINYINT NOT NULL, PRIMARY KEY (id));
 INSERT INTO "MissionData" VALUES (81001, 1, 1, 1, 1, 10, 1, '1', 1, '0', 49001, 500, 6, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "MissionData" VALUES (81002, 2, 3, 1, 2, 20, 2, '1', 1, '0', 49002, 50, 7, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "MissionData" VALUES (70104, 3, 1, 2, 1, 10, 1, '1', 2, '0', 49001, 500, 6, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "MissionData" VALUES (70316, 4, 3, 3, 1, 20, 1, '1', 1, '0', 49002, 50, 7, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "MissionData" VALUES (70317, 4, 3, 3, 2, 20, 1, '1', 3, '0', 49002, 50, 7, 0, 0, 0, 0, 0, 0, 0, 0, 0);

@@ -64,4 +64,25 @@ public class MissionTests
 		Assert.False(missions.isNewDaily);
 		Assert.Equal(2, missions.missionDic[81002].State);
 	}
+
+	// Progress counted on the client: a daily mission stops at its goal and marks its tab; an
+	// achievement step counts past its goal, and once cleared its group's next step takes the count.
+	[Fact]
+	public void ProgressCountsToTheGoalAndMovesAlongTheGroup()
+	{
+		World.Boot();
+		MissionDataHelper missions = MissionDataHelper.Instance;
+		missions.isNewDaily = false;
+		missions.AddMission(MissionID.StrengthEquip);
+		Assert.False(missions.isNewDaily);
+		missions.AddMission(MissionID.StrengthEquip, 5);
+		Assert.True(missions.isNewDaily);
+		Assert.Equal(2, missions.missionDic[70104].CompleteNum);
+
+		missions.AddMission(MissionID.HeroMaxStrength, 2, true);
+		Assert.Equal(2, missions.missionDic[70316].CompleteNum);
+		missions.ClearMission(70316);
+		missions.AddMission(MissionID.HeroMaxStrength, 1, true);
+		Assert.Equal(3, missions.missionDic[70317].CompleteNum);
+	}
 }
