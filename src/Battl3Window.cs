@@ -568,6 +568,8 @@ public class Battl3Window : Team3
 
     public void TabButtonClick(string _index)
     {
+        curTabType = Constant.ToEnum<TabType>(int.Parse(_index));
+        Invalidate_Tab();
     }
 
     void Invalidate_Tab()

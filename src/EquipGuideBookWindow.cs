@@ -219,6 +219,7 @@ public class EquipGuideBookWindow : MonoBehaviour
 
 	public void HideWindow()
 	{
+		base.gameObject.SetActive(false);
 	}
 
 	public void CloseButtonClick()

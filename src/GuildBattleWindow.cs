@@ -369,6 +369,7 @@ public class GuildBattleWindow : MonoBehaviour
 	// 던전 버튼 이벤트
 	public void DungeonButtonClick()
 	{
+		BaseUIManager<GuildUIManager>.Instance.guildWindow.ShowWindow(GuildTab.Dungeon);
 	}
 	
 	// 길드 대결 버튼 이벤트

@@ -264,6 +264,7 @@ public class InfinityTowerWindow : Team3
 
     public void ShopButton()
     {
+        BaseUIManager<PointShopUIManager>.Instance.specialShopWindow.ShowWindow(ShopType.Dungeon);
     }
 
     // =============================================================           

@@ -35,6 +35,7 @@ public class JoinStateWindow : MonoBehaviour {
     }
 
     public void ShowWindow() {
+        gameObject.SetActive(true);
     }
     public void HideWindow() {
         gameObject.SetActive(false);

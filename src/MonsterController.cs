@@ -460,7 +460,10 @@ public class MonsterController : BaseController, IAnimatable, IDebuffable, IBuff
             buffCont.SetActiveAntiDebuff(active);
     }
 
-    public override void ApplyCooltimeRemove() { }
+    public override void ApplyCooltimeRemove()
+    {
+        motionCont.SkillCooltimeRemove();
+    }
 
     public override int GetIndex()
     {

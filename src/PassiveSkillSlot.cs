@@ -68,10 +68,18 @@ public class PassiveSkillSlot : MonoBehaviour
 
 	public void SKillInfoShow1()
 	{
+		BaseUIManager<PopupUIManager>.Instance.skillInfoWindow.ShowUI((int)this.mHero.Data.fixPassiveSKill, this.mHero.Data.fixPassiveSKillWord, this.mHero, 1, false);
 	}
 
 	public void SKillInfoShow2()
 	{
+		// As in Invalidate, id 0 means no added passive: there is no skill to look up.
+		if (this.mHero.addPassiveSkill == 0)
+		{
+			return;
+		}
+		SkillInfo info = SkillDataManager.Instance.GetSkill((int)this.mHero.addPassiveSkill, 1);
+		BaseUIManager<PopupUIManager>.Instance.skillInfoWindow.ShowUI((int)this.mHero.addPassiveSkill, info.skillDescIndex, this.mHero, 1, false);
 	}
 
 	public void SkillInfoHide()

@@ -245,7 +245,7 @@ public class TopMenuWindow : MonoBehaviour
 
     public void ShowUserInfoButton()
     {
-
+        BaseUIManager<UserInfoUIManager>.Instance.userInfoWindow.ShowWindow();
     }
 
     public void ShowReputationButton()

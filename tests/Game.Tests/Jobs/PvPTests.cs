@@ -1,6 +1,7 @@
 using System.Linq;
 using Sfs2X.Entities.Data;
 using Script.Data.Enum;
+using UnityEngine;
 using Xunit;
 
 // Job 19: PvP 3v3: a random match brings the opponent, the finished battle brings the points, and
@@ -36,5 +37,45 @@ public class PvPTests
 
 		Assert.Equal(25, GameDataManager.Instance.deltaPoint);
 		Assert.Equal(TierType.Bronse, PvPTierDataHelper.Instance.GetTier(1500));
+	}
+
+	// The 3v3 screen's Record tab shows its panel and asks the server for the 3v3 match history.
+	[Fact]
+	public void RecordTabAsksForTheHistory()
+	{
+		World.Boot();
+		GameObject root = new GameObject("Battl3Window");
+		foreach (string path in new[] { "Seat/HeroSlot/0", "Seat/HeroSlot/1", "Seat/HeroSlot/2", "Seat/HeroSlot/3", "Seat/EmptySlot/0",
+			"Seat/EmptySlot/1", "Seat/EmptySlot/2", "Seat/EmptySlot/3", "Seat/Fight/FightPoint", "Seat/TeamBuff", "Combat/MySlot", "Record",
+			"Tier/Season", "Tier/Icon", "Victory/Tier", "Victory/Point", "Victory/Continuity", "Victory/Ratio", "Center/BattleCount",
+			"Center/RewardButton/Mask" })
+			Child(root, path);
+		root.AddComponent<LocalizeHelper>().varLocalIndex = new int[0];
+		root.SetActive(false);
+		Battl3Window window = root.AddComponent<Battl3Window>();
+		window.combatListView = Child(root, "Combat/List").AddComponent<CUIListView>();
+		window.recordListView = Child(root, "Record/List").AddComponent<CUIListView>();
+		root.SetActive(true);
+
+		window.TabButtonClick("1");
+		Assert.Equal(6, World.Sent(Protocol.PvPHistory).GetByte("1"));
+		Assert.True(root.transform.Find("Record").gameObject.activeSelf);
+		Assert.False(root.transform.Find("Combat").gameObject.activeSelf);
+	}
+
+	static GameObject Child(GameObject parent, string path)
+	{
+		Transform at = parent.transform;
+		foreach (string name in path.Split('/'))
+		{
+			Transform next = at.Find(name);
+			if (next == null)
+			{
+				next = new GameObject(name).transform;
+				next.parent = at;
+			}
+			at = next;
+		}
+		return at.gameObject;
 	}
 }

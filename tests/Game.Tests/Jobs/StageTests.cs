@@ -1,6 +1,9 @@
 using Script.Data;
+using Script.Data.DNData;
 using Script.Data.Enum;
 using Sfs2X.Entities.Data;
+using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 // Job 13: a story stage from the shipped stage table: entering it, clearing it (stars and the
@@ -44,5 +47,30 @@ public class StageTests
 		Assert.Equal(0, World.Sent(Protocol.ExitDungeon).GetInt("3"));
 		World.Reply(Protocol.ExitDungeon, World.Ok());
 		Assert.Equal(3, stage.Rank);
+	}
+
+	// A cooltime assist skill reaching a monster (monsters cast assist skills on each other) makes
+	// its skills ready again, as the monster AI reads them.
+	[Fact]
+	public void CooltimeAssistReadiesMonsterSkills()
+	{
+		World.Boot();
+		SkillData data = new SkillData();
+		data.skill_type = (byte)SkillType.Assist;
+		data.assist_skill_type = (byte)AssistSkillType.Cooltime;
+		AssistSkillInfo cooltime = (AssistSkillInfo)SkillInfo.Create(data);
+		GameObject go = new GameObject("Monster");
+		go.SetActive(false);
+		new GameObject("Anchors").transform.parent = go.transform;
+		go.AddComponent<NavMeshAgent>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<MotionController>();
+		MonsterController monster = go.AddComponent<MonsterController>();
+		go.SetActive(true);
+		monster.motionCont.SetSkillCooltime(1, 13f);
+
+		monster.ApplyAssistSkill(null, cooltime);
+		Assert.True(monster.GetSkillCooltime(1) <= Time.time);
+		Object.DestroyImmediate(go);
 	}
 }
