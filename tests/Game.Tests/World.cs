@@ -313,4 +313,21 @@ public static class World
 		o.PutByte("0", 1);
 		return o;
 	}
+
+	// The object at a path under a screen's root, made where the prefab would have it.
+	public static GameObject Child(GameObject parent, string path)
+	{
+		Transform at = parent.transform;
+		foreach (string name in path.Split('/'))
+		{
+			Transform next = at.Find(name);
+			if (next == null)
+			{
+				next = new GameObject(name).transform;
+				next.parent = at;
+			}
+			at = next;
+		}
+		return at.gameObject;
+	}
 }

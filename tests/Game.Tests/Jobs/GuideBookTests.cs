@@ -54,15 +54,15 @@ public class GuideBookTests
 		World.Boot();
 		GameObject row = new GameObject("Set");
 		foreach (string path in new[] { "CollectionOff/Title", "CollectionOff/Buff", "CollectionOn/Title", "CollectionOn/Buff", "Rock/Label" })
-			Child(row, path).AddComponent<UILabel>();
+			World.Child(row, path).AddComponent<UILabel>();
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject slot = Child(row, "Grid/" + i);
-			Child(slot, "Icon").AddComponent<UITexture>();
-			Child(slot, "Name").AddComponent<UILabel>();
-			Child(slot, "Mask").AddComponent<UISprite>();
+			GameObject slot = World.Child(row, "Grid/" + i);
+			World.Child(slot, "Icon").AddComponent<UITexture>();
+			World.Child(slot, "Name").AddComponent<UILabel>();
+			World.Child(slot, "Mask").AddComponent<UISprite>();
 			foreach (string name in new[] { "Delete", "EquipButton", "Help" })
-				Child(slot, name);
+				World.Child(slot, name);
 			slot.AddComponent<CollectionIconHelper>();
 		}
 		CombinationBuff set = CombinationBuffDataHelper.Instance.combinationBuff[1];
@@ -71,21 +71,5 @@ public class GuideBookTests
 		Assert.True(row.transform.Find("Grid/1").gameObject.activeSelf);
 		Assert.False(row.transform.Find("Grid/2").gameObject.activeSelf);
 		Assert.False(set.isCompleted);
-	}
-
-	static GameObject Child(GameObject parent, string path)
-	{
-		Transform at = parent.transform;
-		foreach (string name in path.Split('/'))
-		{
-			Transform next = at.Find(name);
-			if (next == null)
-			{
-				next = new GameObject(name).transform;
-				next.parent = at;
-			}
-			at = next;
-		}
-		return at.gameObject;
 	}
 }

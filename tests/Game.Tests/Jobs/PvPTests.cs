@@ -49,33 +49,17 @@ public class PvPTests
 			"Seat/EmptySlot/1", "Seat/EmptySlot/2", "Seat/EmptySlot/3", "Seat/Fight/FightPoint", "Seat/TeamBuff", "Combat/MySlot", "Record",
 			"Tier/Season", "Tier/Icon", "Victory/Tier", "Victory/Point", "Victory/Continuity", "Victory/Ratio", "Center/BattleCount",
 			"Center/RewardButton/Mask" })
-			Child(root, path);
+			World.Child(root, path);
 		root.AddComponent<LocalizeHelper>().varLocalIndex = new int[0];
 		root.SetActive(false);
 		Battl3Window window = root.AddComponent<Battl3Window>();
-		window.combatListView = Child(root, "Combat/List").AddComponent<CUIListView>();
-		window.recordListView = Child(root, "Record/List").AddComponent<CUIListView>();
+		window.combatListView = World.Child(root, "Combat/List").AddComponent<CUIListView>();
+		window.recordListView = World.Child(root, "Record/List").AddComponent<CUIListView>();
 		root.SetActive(true);
 
 		window.TabButtonClick("1");
 		Assert.Equal(6, World.Sent(Protocol.PvPHistory).GetByte("1"));
 		Assert.True(root.transform.Find("Record").gameObject.activeSelf);
 		Assert.False(root.transform.Find("Combat").gameObject.activeSelf);
-	}
-
-	static GameObject Child(GameObject parent, string path)
-	{
-		Transform at = parent.transform;
-		foreach (string name in path.Split('/'))
-		{
-			Transform next = at.Find(name);
-			if (next == null)
-			{
-				next = new GameObject(name).transform;
-				next.parent = at;
-			}
-			at = next;
-		}
-		return at.gameObject;
 	}
 }
