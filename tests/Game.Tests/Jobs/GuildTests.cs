@@ -44,7 +44,7 @@ public class GuildTests
 	}
 
 	// GetMyGuildInfo as the guild screens ask it; rival: the matched guild ("3"), or null.
-	public static void Load(SFSObject rival)
+	internal static void Load(SFSObject rival)
 	{
 		bool loaded = false;
 		GuildData.Instance.GetGuildInfo(() => loaded = true);
