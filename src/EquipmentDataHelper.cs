@@ -128,10 +128,14 @@ public class EquipmentDataHelper : MonoBehaviour
         return equipment;
     }
 
+    // A worn piece also takes its slot on its hero, when the hero is owned.
     public void AddEquipment(Equipment equipment)
     {
         equipment.RenewFinalStat();
         haveEquipDic[equipment.NetID] = equipment;
+        Hero hero = equipment.isEquip ? HeroDataHelper.Instance.GetHero(equipment.HeroId) : null;
+        if (hero != null)
+            hero.equipment[(int)equipment.Data.Parts] = equipment;
     }
 
     public void LoadServerData(Action callBack)

@@ -123,6 +123,7 @@ public class GameConnector : ConnectorBase {
 
         //서버이전
         EventHandlerTable.Add(Protocol.ChangeServerResult, new ServerChangeHandler());
+        EventHandlerTable.Add(Protocol.ReConnectServerInfo, new ReConnectServerInfoHandler());
 
         // 길드, 일반 방에서 채팅보내기
         EventHandlerTable.Add(Protocol.SendRoomChatting , new SendRoomChattingHandler());

@@ -20,12 +20,17 @@ public class InputLoginProcess : LoginProcessBase
 
     public override void Login()
     {
-        // An empty field does nothing and shows no message.
+        // An empty field does nothing and shows no message. Either early return frees the login
+        // buttons again, which LoginManager.Login has locked.
         if (IntroUIManager.Instance.introWindow.loginSlot.existIdInput.value.Equals(string.Empty))
+        {
+            LoginManager.Instance.isProcessing = false;
             return;
+        }
 
         if (!Extensions.CheckInputID(IntroUIManager.Instance.introWindow.loginSlot.existIdInput.value))
         {
+            LoginManager.Instance.isProcessing = false;
             BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow("영문, 숫자로 이루어진 아이디를 입력해주세요");
             return;
         }

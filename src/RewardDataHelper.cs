@@ -189,6 +189,10 @@ public class RewardDataHelper
             data.minute = list[i].login_min;
             data.reward[0] = new RewardSimpleData(Constant.ToEnum<RewardDataType>(list[i].reward_type1), list[i].reward_id1, list[i].reward_count1, (int)list[i].reward_option1,1);
             data.reward[1] = new RewardSimpleData(Constant.ToEnum<RewardDataType>(list[i].reward_type2), list[i].reward_id2, list[i].reward_count2, (int)list[i].reward_option2, 1);
+            data.rewardID1 = data.reward[0].RewardId;
+            data.num1 = data.reward[0].count;
+            data.rewardID2 = data.reward[1].RewardId;
+            data.num2 = data.reward[1].count;
 			if (data.type == E_LoginType.Login)
 			{
 				loginRewardDic.Add(list[i].id, data);

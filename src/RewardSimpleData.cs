@@ -108,11 +108,14 @@ public class RewardSimpleData : BaseSimpleData
         }
     }
 
-    // The hero a hero reward gives, as a fresh hero of the reward's grade and level.
+    // The hero a hero reward gives, as a fresh hero of the reward's grade and level; null for
+    // any other reward.
     public Hero RewardHero
     {
         get
         {
+            if (type != RewardDataType.Hero)
+                return null;
             Hero hero = new Hero();
             hero.ID = RewardId;
             hero.SetHeroData(RewardId);

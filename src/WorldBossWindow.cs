@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 
@@ -97,6 +98,45 @@ public class WorldBossWindow : MonoBehaviour
 	public void RenderMonster()
 	{
 		NonCreateSingleton<GameManager>.Instance.RenderMonster(boss.prefabName);
+	}
+
+	// The fight with the team on the hero screen's current line-up; the server's "c" is the
+	// random-table index that the end (110) echoes back.
+	public void BattleStartButtonClick()
+	{
+		if (Extensions.CheckNobody(E_InGameType.WorldBoss))
+		{
+			BasisPopupUIManager.Instance.ShowMessagePopup(83054);
+			return;
+		}
+
+		DungeonInfo dungeon = NonCreateSingleton<GameManager>.Instance.dungeonInfo;
+		ISFSObject sendData = SFSObject.NewInstance();
+		sendData.PutInt("1", dungeon.ID);
+		Protocol.StartWorldBossBattle.Send(sendData, (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result) =>
+		{
+			if (!isSuccess)
+			{
+				LocalizationData.Instance.GetSeverErrorToString(code, result);
+				return;
+			}
+
+			if (sfsObject.ContainsKey("c"))
+				NonCreateSingleton<GameManager>.Instance.randomIndex = sfsObject.GetInt("c");
+
+			NonCreateSingleton<GameManager>.Instance.GameType = E_GameType.Dungeon;
+			TownUIManager.Instance.DestotryUI();
+			MonsterGroupType.index = dungeon.Group - 1;
+			LoadingManager.Load(dungeon.Map);
+		});
+	}
+
+	// The hero screen comes back to this window (HeroWindow) when it closes.
+	public void HeroChangeButton()
+	{
+		NonCreateSingleton<GameManager>.Instance.BackUI(false);
+		gameObject.SetActive(false);
+		BaseUIManager<HeroUIManager>.Instance.window.ShowUI(GameDataManager.Instance.userInfo.teamIndex);
 	}
 
 	private void OnUpdateRank(int index, GameObject go)

@@ -616,6 +616,15 @@ public class WorldMapWindow : MonoBehaviour
 		starRewardSlot.Invalidate(MapID, balanceType);
 	}
 
+	// The star gauge's button lists the chapter's three star rewards and which are taken.
+	public void StarRewardButtonClick()
+	{
+		WorldMap[] worldMaps = new WorldMap[3];
+		for (int i = 0; i < 3; i++)
+			worldMaps[i] = WorldMapDataHelper.Instance.GetWorldMapInfo(balanceType, MapID + 1, i);
+		stageRewardPopup.Invaildate(worldMaps);
+	}
+
 	public GameObject GetSelectIcon(SelectIconType sit, out Vector3 pos, out Vector3 localScale)
 	{
 		GameObject gameObject = null;

@@ -1,5 +1,6 @@
 using Script.Data;
 using Script.Data.Enum;
+using Sfs2X.Entities.Data;
 using UI.Helper;
 using UnityEngine;
 
@@ -15,6 +16,9 @@ namespace SimpleQuest
 		private RewardIconHelper[] rewardHelper = new RewardIconHelper[3];
 		private UILabel[] needStarLab = new UILabel[3];
 		private GameObject[] getBtnObj = new GameObject[3];
+		private WorldMap[] worldMaps = new WorldMap[3];
+		private int mapID;
+		private BalanceType balance;
 
 		private void Init()
 		{
@@ -37,9 +41,10 @@ namespace SimpleQuest
 		public void Invalidate(int mapID, BalanceType balance)
 		{
 			Init();
+			this.mapID = mapID;
+			this.balance = balance;
 
 			int star = StageDataHelper.Instance.GetTotalStarByChapter(balance, mapID + 1);
-			WorldMap[] worldMaps = new WorldMap[3];
 			for (int i = 0; i < 3; i++)
 			{
 				worldMaps[i] = WorldMapDataHelper.Instance.GetWorldMapInfo(balance, mapID + 1, i);
@@ -52,6 +57,29 @@ namespace SimpleQuest
 			int maxStar = worldMaps[2].getStar;
 			starLab.text = string.Format("{0}/{1}", star, maxStar);
 			starSdr.value = Mathf.Clamp01((float)star / maxStar);
+		}
+
+		// _index is the tier (0 to 2) whose GetButton was pressed; 99 names the tier by its row id, and
+		// the reply's "1" is the reward paid.
+		public void GetButtonClick(string _index)
+		{
+			WorldMap worldMap = worldMaps[int.Parse(_index)];
+			ISFSObject sendData = SFSObject.NewInstance();
+			sendData.PutInt("1", worldMap.id);
+			Protocol.GetChpaterClearReward.Send(sendData, (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result) =>
+			{
+				if (!isSuccess)
+				{
+					LocalizationData.Instance.GetSeverErrorToString(code, result);
+					return;
+				}
+
+				GameUpdateData data = new GameUpdateData(sfsObject.GetSFSObject("1"));
+				data.Renew();
+				data.ShowRewardPopup();
+				worldMap.isGetItem = true;
+				Invalidate(mapID, balance);
+			});
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Replacement for the SmartFoxServer 2X client's Sfs2X.SmartFox: one TCP link to the server, framed by DefaultSFSDataSerializer; a reader thread queues the server's events and ProcessEvents delivers them on the caller's thread (a listener that throws is logged, and the next events still go out). The environment variable GAME_SERVER_HOST, when set, replaces every host given to Connect.
+// Replacement for the SmartFoxServer 2X client's Sfs2X.SmartFox: one TCP link to the server, framed by DefaultSFSDataSerializer; a reader thread queues the server's events and ProcessEvents delivers them on the caller's thread (what a listener throws leaves ProcessEvents to its caller; the events after it wait for the next call). The environment variable GAME_SERVER_HOST, when set, replaces every host given to Connect.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -123,11 +123,7 @@ namespace Sfs2X
                 EventListenerDelegate listener;
                 if (!listeners.TryGetValue(evt.Type, out listener))
                     continue;
-                try {
-                    listener(evt);
-                } catch (Exception e) {
-                    Logger.Info("the listener of " + evt.Type + " failed: " + e);
-                }
+                listener(evt);
             }
         }
 

@@ -70,7 +70,7 @@ public static class World
 				camera.AddComponent<Camera>();
 				camera.transform.parent = root.transform;
 			}
-			foreach (Type t in new[] { typeof(NetworkManager), typeof(GameManager), typeof(IAPManager), typeof(OptionManager), typeof(AssetBundleManager),
+			foreach (Type t in new[] { typeof(BaseManager), typeof(NetworkManager), typeof(GameManager), typeof(IAPManager), typeof(OptionManager), typeof(AssetBundleManager),
 				typeof(PushManager), typeof(SoundManager), typeof(LoginManager), typeof(AdbrixManager), typeof(GameKeyManager), typeof(MultiManager),
 				typeof(HeroManager), typeof(PetManager), typeof(ChattingManager), typeof(EffectManager), typeof(FacebookManager), typeof(GameCenterDataManager),
 				typeof(PermissionManager), typeof(AchievementManager), typeof(GlobalBuffManager), typeof(AndroidKeyboard), typeof(GameInit) })
@@ -80,6 +80,13 @@ public static class World
 			listener.Start();
 			Sfs(Net.GameServerConnector).AddEventListener("sync", e => synced = true);
 			Connect();
+			// A listener's exception ends the connector's own event coroutine, as in Unity; one is
+			// thrown there now, so that from here on Step handles the events and returns what throws.
+			bool stopped = false;
+			Sfs(Net.GameServerConnector).AddEventListener("stop", e => { stopped = true; throw new OperationCanceledException(); });
+			Session.Send(link, "stop", new SFSObject(), null);
+			for (DateTime end = DateTime.Now.AddSeconds(5); !stopped && DateTime.Now < end; )
+				EngineLoop.Step();
 			LoadTables();
 		}
 	}

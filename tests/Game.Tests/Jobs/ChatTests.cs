@@ -28,11 +28,11 @@ public class ChatTests
 		chat.InputChat("hello all");
 		Assert.Equal("hello all", World.Sent(Protocol.SendChattingMessage).GetUtfString("1"));
 
-		World.Reply(Protocol.SendChattingMessage, Line(2001, "Rival", "hi there"));
+		Assert.Null(World.Reply(Protocol.SendChattingMessage, Line(2001, "Rival", "hi there")));
 		Assert.Equal("hi there", chat.channelChatList[0].text);
 		Assert.Equal(2001, chat.IsUserId("Rival"));
 		chat.isNewWisper = false;
-		World.Reply(Protocol.ReceiveWisperChat, Line(2002, "Friend", "psst"));
+		Assert.Null(World.Reply(Protocol.ReceiveWisperChat, Line(2002, "Friend", "psst")));
 		Assert.Equal("psst", chat.wisperChatList[0].text);
 		Assert.True(chat.isNewWisper);
 
@@ -40,7 +40,7 @@ public class ChatTests
 		chat.chatBlockDic = new Dictionary<int, ChatBlock>();
 		chat.InitBlock();
 		Assert.Equal("Rival", chat.chatBlockDic[2001].userName);
-		World.Reply(Protocol.SendChattingMessage, Line(2001, "Rival", "spam"));
+		Assert.Null(World.Reply(Protocol.SendChattingMessage, Line(2001, "Rival", "spam")));
 		Assert.Equal("hi there", chat.channelChatList[0].text);
 		chat.ClearBlockUser();
 	}
@@ -64,18 +64,18 @@ public class ChatTests
 	{
 		World.Boot();
 		ChattingManager chat = ChattingManager.Instance;
-		World.Reply(Protocol.SendChattingMessage, Line(2003, "Rude", "you fool"));
+		Assert.Null(World.Reply(Protocol.SendChattingMessage, Line(2003, "Rude", "you fool")));
 		Assert.Equal("you \u2661\u2661", chat.channelChatList[0].text);
 
 		OptionManager.Instance.OnSystemMessage = true;
-		World.Reply(Protocol.ReceiveAlaramaMessage, Obtained(2004, "Lucky", 60001));
+		Assert.Null(World.Reply(Protocol.ReceiveAlaramaMessage, Obtained(2004, "Lucky", 60001)));
 		ChatInfo line = chat.townChatList[0];
 		Assert.Equal("Lucky", line.nickname);
 		Assert.Equal(60001, (int)chat.GetEquipLink(line.linkId).ID);
 		Assert.Same(line, chat.channelChatList[0]);
 
 		OptionManager.Instance.OnSystemMessage = false;
-		World.Reply(Protocol.ReceiveAlaramaMessage, Obtained(2005, "Quiet", 60001));
+		Assert.Null(World.Reply(Protocol.ReceiveAlaramaMessage, Obtained(2005, "Quiet", 60001)));
 		OptionManager.Instance.OnSystemMessage = true;
 		Assert.Same(line, chat.townChatList[0]);
 	}

@@ -2,7 +2,8 @@ using Script.Data.Enum;
 using Xunit;
 
 // Job 14: the daily dungeon: clearing level 1 of a daily dungeon from the shipped table makes its
-// next level current, with that level's full boss HP, as the daily list then shows, in its scene.
+// next level current, with that level's full boss HP, as the daily list then shows, open at the
+// hours the shipped settings give, in its scene.
 public class DailyDungeonTests
 {
 	[Fact]
@@ -17,6 +18,8 @@ public class DailyDungeonTests
 		Sfs2X.Entities.Data.SFSObject end = World.Sent(Protocol.ExitDungeon);
 		Assert.Equal(game.dungeonInfo.ID, end.GetInt("1"));
 		Assert.Equal((byte)E_InGameType.Daily, end.GetByte("2"));
+		// The reply then opens the battle's result window, which the battle scene holds and this
+		// test doesn't build, so what that part throws is not asserted.
 		World.Reply(Protocol.ExitDungeon, World.Ok());
 
 		DungeonInfo next = DungeonDataHelper.Instance.GetDailyDungeonInfo(1, 2);
@@ -24,6 +27,7 @@ public class DailyDungeonTests
 		game.LoadDailyDungeonData(() => { });
 		Assert.Equal(2, game.dailyDungeonData[1].level);
 		Assert.Equal(next.BossHp, game.dailyDungeonData[1].bossHp);
+		Assert.True(game.dailyDungeonData[1].open);
 		// The daily helper loads the dungeon's map, which must be one of the game's scenes.
 		Assert.True(System.Enum.IsDefined(typeof(SceneType), next.Map));
 	}

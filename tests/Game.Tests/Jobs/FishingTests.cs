@@ -1,37 +1,43 @@
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
-// Job 32: fishing. A catch is reported with its grade; the server's answer adds the fish to the
-// items and, for normal fishing, to the chat's system lines.
+// Job 32: fishing. A normal cast on the fishing screen fills its gauge over the shipped fishing
+// delay, then reports the catch to the server. (The server's answer ends the town hero's fishing
+// animation, whose rod is an engine asset this build doesn't hold, so it isn't delivered here.)
 public class FishingTests
 {
 	[Fact]
-	public void CatchIsPaidAndAnnounced()
+	public void CastFillsTheGaugeThenReportsTheCatch()
 	{
 		World.Boot();
-		OptionManager.Instance.OnSystemMessage = true;
-		SFSObject result = SFSObject.NewInstance();
-		result.PutByte("1", (byte)FishingWindow.FishingResultType.Good);
-		Protocol.FishinResult.Send(result, (ok, sfs, code, rc) =>
-		{
-			GameUpdateData caught = new GameUpdateData(sfs.GetSFSObject("1"), false);
-			caught.Renew();
-			caught.AddRewardChatting();
-		});
-		World.Sent(Protocol.FishinResult);
-		SFSObject count = new SFSObject();
-		count.PutInt("1", 50001);
-		count.PutInt("2", 3);
-		SFSObject update = new SFSObject();
-		update.PutSFSArray("1", World.List(World.Reward(RewardDataType.Item, 50001, 1)));
-		update.PutSFSArray("5", World.List(count));
-		SFSObject reply = World.Ok();
-		reply.PutSFSObject("1", update);
-		World.Reply(Protocol.FishinResult, reply);
+		SFSObject bait = new SFSObject();
+		bait.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.Bait, 0).ID);
+		bait.PutInt("2", 2);
+		World.Give("5", bait);
 
-		Assert.Equal(3, ItemDataHelper.Instance.GetItem(50001));
-		ChatInfo line = ChattingManager.Instance.townChatList[0];
-		Assert.Equal(SystemChatType.Item, line.systemChatType);
-		Assert.Equal(50001, line.index);
+		GameObject root = new GameObject("FishingWindow");
+		root.SetActive(false);
+		foreach (string path in new[] { "Bottom/StartButton", "Bottom/StopButton", "Effect", "Bottom/Gauge/AdArea", "TopAnchor/NormalFishingButton/On",
+			"TopAnchor/AdvencedFishingButton/On" })
+			World.Child(root, path);
+		Screens.Add<UILabel>(root, "TopAnchor/Lure/Label", "Bottom/Gauge/Pivot/Anim/AdResult");
+		Screens.Add<Animation>(root, "Bottom/Anim", "Bottom/Gauge/Pivot/Anim");
+		Screens.Add<UISprite>(root, "TopAnchor/InvenBtn/New");
+		Screens.Gauge(root, "Bottom/Gauge/Bar");
+		UISliderExtention gauge = root.transform.Find("Bottom/Gauge/Bar").GetComponent<UISliderExtention>();
+		GameObject inven = World.Child(root, "Inven");
+		Screens.Words(inven);
+		inven.AddComponent<FishingInvenSlot>().invenListView = World.Child(inven, "List").AddComponent<CUIListView>();
+		FishingWindow window = root.AddComponent<FishingWindow>();
+		root.SetActive(true);
+		window.Init();
+
+		window.StartFishingButton();
+		World.Frames(() => false, 1f);
+		Assert.InRange(gauge.value, 0.05f, 0.5f);
+		Assert.DoesNotContain(Protocol.FishinResult, World.Net.SentCommendList);
+		Assert.Equal((byte)FishingWindow.FishingResultType.Normal, World.Sent(Protocol.FishinResult).GetByte("1"));
+		Assert.Equal(1f, gauge.value);
 	}
 }

@@ -15,14 +15,14 @@ public class FriendlyDuelTests
 		challenge.PutUtfString("1", "Buddy");
 		challenge.PutInt("2", 77);
 		challenge.PutInt("3", 15);
-		World.Reply(Protocol.PVPFriendlyReceive, challenge);
+		Assert.Null(World.Reply(Protocol.PVPFriendlyReceive, challenge));
 		Assert.Equal(77, Globals.friendBattleMatchId);
 
 		SFSObject match = new SFSObject();
 		match.PutSFSObject("1", SiegeTests.Player(SampleAccount.UserId, "Tester", 0));
 		match.PutSFSObject("2", SiegeTests.Player(5001, "Buddy", 1));
 		match.PutInt("3", DungeonDataHelper.Instance.dungeonInstantDic.Values.First(d => d.IngameType == E_InGameType.PVP_5v5).ID);
-		World.Reply(Protocol.PVPFriendlyMatch, match);
+		Assert.Null(World.Reply(Protocol.PVPFriendlyMatch, match));
 
 		Assert.Equal("Buddy", GameDataManager.Instance.enemyFriend.nickname);
 		GameManager game = GameManager.Instance;

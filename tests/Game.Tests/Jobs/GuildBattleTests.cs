@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 24: guild battle. The guild's info names the matched rival guild; the battle's end is
-// reported with the result and both guilds.
+// reported with the result, the opponent and the rival guild.
 public class GuildBattleTests
 {
 	static SFSObject Rival()
@@ -29,11 +29,13 @@ public class GuildBattleTests
 		Assert.Equal("Walruses", guild.guildBattleData.enemyName);
 		Assert.Equal(1, guild.guildBattleData.battleCount);
 
-		GameManager.Instance.SendEndGuildBattle(true, guild.guildBattleData.enemyId, guild.guildInfoData.id);
+		// As the result window reports it: the opponent's user and the rival guild.
+		GameDataManager.Instance.enemyUser.userId = 5001;
+		GameManager.Instance.SendEndGuildBattle(true, GameDataManager.Instance.enemyUser.userId, guild.guildBattleData.enemyId);
 		SFSObject end = World.Sent(Protocol.FinishGuildBattle);
 		Assert.True(end.GetBool("1"));
-		Assert.Equal(88, end.GetInt("2"));
-		Assert.Equal(77, end.GetInt("3"));
+		Assert.Equal(5001, end.GetInt("2"));
+		Assert.Equal(88, end.GetInt("3"));
 	}
 
 	// The guild window's battle tab shows the rival's wins and losses (its words are not loaded

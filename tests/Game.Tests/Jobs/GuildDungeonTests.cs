@@ -1,8 +1,11 @@
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
-// Job 25: guild dungeon. Its info ranks the members' scores; a wave's score, once the server takes
-// it, is added to the player's own and the ranking is redone.
+// Job 25: guild dungeon, through the guild dungeon panel. It loads the guild, then the dungeon's
+// info: today's dungeon from the shipped table (its boss and recommended fight point) and the
+// members' scores, ranked; a wave's score, once the server takes it, moves the player up. Once the
+// day's plays are used up the enter button refuses.
 public class GuildDungeonTests
 {
 	static SFSObject Score(int member, int score)
@@ -14,26 +17,48 @@ public class GuildDungeonTests
 	}
 
 	[Fact]
-	public void ScoresAreRankedAndAWaveMovesThePlayerUp()
+	public void PanelShowsTodaysDungeonAndRefusesPastThePlayLimit()
 	{
 		World.Boot();
-		GuildTests.Load(null);
-		GuildData guild = GuildData.Instance;
-		Protocol.GetGuildDungeonInfo.Send(null, (ok, sfs, code, rc) => guild.SetGuildDungeonInfo(sfs));
+		GameObject panel = new GameObject("Dungeon");
+		Screens.Add<UILabel>(panel, "EnterButton/State", "EnterButton/Free", "EnterButton/Ruby/Label", "EnterButton/Label", "Boss/Count", "Boss/Score",
+			"Boss/Title/Name", "Boss/Info1", "Boss/Info2", "FightPoint/Label", "Element/Label");
+		Screens.Add<UITexture>(panel, "Boss/Icon/Texture");
+		Screens.Add<UISprite>(panel, "Element/Sprite");
+		World.Child(panel, "EnterButton/Mask");
+		World.Child(panel, "ElementPopup");
+		Screens.Words(panel);
+		GuildDungeonHelper dungeon = panel.AddComponent<GuildDungeonHelper>();
+
+		dungeon.Invaildate();
+		World.Sent(Protocol.GetMyGuildInfo);
+		SFSObject guild = World.Ok();
+		guild.PutSFSObject("1", GuildTests.Info(77, 3, SampleAccount.UserId));
+		guild.PutSFSArray("2", World.List(GuildTests.Member(SampleAccount.UserId, true), GuildTests.Member(2001, true)));
+		Assert.Null(World.Reply(Protocol.GetMyGuildInfo, guild));
 		World.Sent(Protocol.GetGuildDungeonInfo);
 		SFSObject info = World.Ok();
-		info.PutInt("1", 57800);
-		info.PutByte("2", 1);
+		info.PutInt("1", 57601);
+		info.PutByte("2", (byte)Script.Data.Enum.BasisType.GUILD_DUNGEON_MAX_PLAY_NUM.GetInt());
 		info.PutBool("3", true);
 		info.PutLong("4", 0);
 		info.PutBool("5", false);
 		info.PutSFSArray("6", World.List(Score(SampleAccount.UserId, 120), Score(2001, 300), Score(9999, 50)));
-		World.Reply(Protocol.GetGuildDungeonInfo, info);
+		Assert.Null(World.Reply(Protocol.GetGuildDungeonInfo, info));
 
-		Assert.Equal(420, guild.guildDungeonInfo.totalScore.Value);
-		Assert.Equal(2, guild.GetMyScore().rank);
-		guild.AddGuildDungeonScore(200);
-		Assert.Equal(1, guild.GetMyScore().rank);
-		Assert.Equal(620, guild.guildDungeonInfo.totalScore.Value);
+		DungeonInfo today = GameManager.Instance.dungeonInfo;
+		Assert.Equal(E_InGameType.GuildDungeon, today.IngameType);
+		Assert.Contains(today.recommendFightPoint.ToString(), panel.transform.Find("FightPoint/Label").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizationData.Instance.GetWord(MonsterDataHelper.Instance.monsterDic[today.bossId].nameCode), panel.transform.Find("Boss/Title/Name").GetComponent<UILabel>().text);
+		Assert.Equal("120", panel.transform.Find("Boss/Score").GetComponent<UILabel>().text);
+		GuildData data = GuildData.Instance;
+		Assert.Equal(420, data.guildDungeonInfo.totalScore.Value);
+		Assert.Equal(2, data.GetMyScore().rank);
+		data.AddGuildDungeonScore(200);
+		Assert.Equal(1, data.GetMyScore().rank);
+
+		UILabel message = Screens.Message();
+		dungeon.EnterButton();
+		Assert.Equal(Screens.Word(1), message.text);
 	}
 }

@@ -1,7 +1,10 @@
+using Script.Data.Enum;
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
-// Job 22: the player's guild as the guild screens load it (info, members and today's attendance),
+// Job 22: founding a guild on the create tab, refused below the shipped shekel cost and sent at
+// it; the player's guild as the guild screens load it (info, members and today's attendance),
 // then a change of the guild's info pushed by the server.
 public class GuildTests
 {
@@ -54,8 +57,45 @@ public class GuildTests
 		reply.PutSFSArray("2", World.List(Member(SampleAccount.UserId, false), Member(2001, true), Member(2002, true)));
 		if (rival != null)
 			reply.PutSFSObject("3", rival);
-		World.Reply(Protocol.GetMyGuildInfo, reply);
+		Assert.Null(World.Reply(Protocol.GetMyGuildInfo, reply));
 		Assert.True(loaded);
+	}
+
+	[Fact]
+	public void CreateTabChargesTheShippedCost()
+	{
+		World.Boot();
+		GameObject root = new GameObject("Create");
+		Screens.Add<UITexture>(root, "Icon", "Cost");
+		Screens.Add<UIInput>(root, "Name");
+		Screens.Add<UILabel>(root, "Cost/Cost");
+		for (int i = 0; i < 20; i++)
+		{
+			Screens.Add<UITexture>(root, "ScrollBg/Scroll/Grid/" + i + "/Icon");
+			Screens.Add<UISprite>(root, "ScrollBg/Scroll/Grid/" + i + "/Select");
+		}
+		Screens.Words(root);
+		GuildCreateTab tab = root.AddComponent<GuildCreateTab>();
+		tab.Init();
+		tab.ShowWindow();
+		int cost = int.Parse(root.transform.Find("Cost/Cost").GetComponent<UILabel>().text);
+		Assert.InRange(cost, 1, 10000);
+		root.transform.Find("Name").GetComponent<UIInput>().value = "Seals";
+
+		GameObject refusal = PetTests.Refusal();
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost - 1);
+		tab.CreateButtonClick();
+		Assert.True(refusal.activeSelf);
+		Assert.DoesNotContain(Protocol.CreateGuild, World.Net.SentCommendList);
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost);
+		tab.CreateButtonClick();
+		Assert.Equal("Seals", World.Sent(Protocol.CreateGuild).GetUtfString("1"));
+		SFSObject made = World.Ok();
+		made.PutInt("1", 77);
+		made.PutInt("2", 0);
+		Assert.Null(World.Reply(Protocol.CreateGuild, made));
+		Assert.Equal(0, GameDataManager.Instance.userInfo.Shekel);
+		World.Sent(Protocol.GetMyGuildInfo);
 	}
 
 	[Fact]
@@ -72,7 +112,7 @@ public class GuildTests
 
 		SFSObject push = new SFSObject();
 		push.PutSFSObject("1", Info(77, 4, 2001));
-		World.Reply(Protocol.ChangeGuildInfo, push);
+		Assert.Null(World.Reply(Protocol.ChangeGuildInfo, push));
 		Assert.Equal(4, guild.guildInfoData.level);
 		Assert.False(guild.guildInfoData.isMaster);
 	}

@@ -1,10 +1,51 @@
+using Script.Data.Enum;
 using Sfs2X.Entities.Data;
+using UI.HeroSelection;
+using UnityEngine;
 using Xunit;
 
-// Job 7: hero growth, here its last step: dissolving a hero, which the server answers with the hero
-// removed and the rewards paid.
+// Job 7: hero growth: queuing upgrade stones on a hero's upgrade panel, which previews the strength
+// and gold from the shipped settings and sends the stones, and dissolving a hero, which the server
+// answers with the hero removed and the rewards paid.
 public class HeroGrowthTests
 {
+	[Fact]
+	public void UpgradePanelPreviewsAndSendsTheStones()
+	{
+		World.Boot();
+		World.Give("2", World.Hero(702, World.HeroId(0)));
+		int stone = ItemDataHelper.Instance.GetItemData(eItemType.HeroUpgradeStone, 3).ID;
+		SFSObject owned = new SFSObject();
+		owned.PutInt("1", stone);
+		owned.PutInt("2", 3);
+		World.Give("5", owned);
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, 10000);
+
+		GameObject root = new GameObject("ConsolidationSlot");
+		Screens.Add<UILabel>(root, "Bottom/Strength/Before", "Bottom/Strength/After", "Bottom/Gold/AntiGold", "Bottom/GaugeBack/Progress",
+			"ResultPopup/BaseTitle", "ResultPopup/NextTitle");
+		Screens.Add<UISlider>(root, "Bottom/GaugeBack/Gauge");
+		for (int i = 0; i < 6; i++)
+			Screens.Add<UILabel>(root, "Grid/" + i + "/Count/Label", "ResultPopup/StatInfo/" + i + "/Name", "ResultPopup/StatInfo/" + i + "/Stat",
+				"ResultPopup/StatInfo/" + i + "/Plus");
+		World.Child(root, "Bottom/ConsolidationButton/Mask");
+		Screens.Words(root);
+		ConsolidationSlot panel = root.AddComponent<ConsolidationSlot>();
+		panel.Invalidate(HeroDataHelper.Instance.GetHero(702));
+
+		// The third stone kind gives 100 exp, one strength level of a grade-3 hero, for 300 gold.
+		panel.AddUpgradeStone("2");
+		panel.AddUpgradeStone("2");
+		Assert.Equal("+2", root.transform.Find("Bottom/Strength/After").GetComponent<UILabel>().text);
+		Assert.Equal("600", root.transform.Find("Bottom/Gold/AntiGold").GetComponent<UILabel>().text);
+		panel.ConsolidationHeroButtonClilck();
+		SFSObject sent = World.Sent(Protocol.HeroUpgrade);
+		Assert.Equal(702, sent.GetInt("1"));
+		ISFSObject stones = sent.GetSFSArray("2").GetSFSObject(0);
+		Assert.Equal(stone, stones.GetInt("1"));
+		Assert.Equal(2, stones.GetInt("2"));
+	}
+
 	[Fact]
 	public void DissolvedHeroIsRemovedAndPaid()
 	{
@@ -21,6 +62,8 @@ public class HeroGrowthTests
 		result.PutSFSObject("9", goods);
 		SFSObject reply = World.Ok();
 		reply.PutSFSArray("1", World.List(result));
+		// The reply then shows the dissolve result over the hero screen, which this test doesn't
+		// build, so what that part throws is not asserted.
 		World.Reply(Protocol.HeroDecompose, reply);
 
 		Assert.False(HeroDataHelper.Instance.IsContainsKey(701));

@@ -1,23 +1,44 @@
 using System.Linq;
 using Sfs2X.Entities.Data;
 using Sfs2X.Util;
+using UnityEngine;
 using Xunit;
 
-// Job 6: the hero list (packed records from the server, their data from the shipped hero table)
-// and an automatic 3-hero team: the strongest heroes, one of each kind, seated once the server
-// accepts the setting.
+// Job 6: the hero list (packed records from the server, their data from the shipped hero table),
+// drawn as hero cards whose fight point follows level, grade and strength and whose mark shows a
+// hero ready to evolve, and an automatic 3-hero team: the strongest heroes, one of each kind,
+// seated once the server accepts the setting.
 public class HeroTeamTests
 {
-	static ByteArray Record(int netId, int heroId, short level)
+	static ByteArray Record(int netId, int heroId, short level, byte grade, byte strength)
 	{
 		ByteArray b = new ByteArray();
 		b.WriteInt(netId);
 		b.WriteInt(heroId);
 		b.WriteShort(level);
-		b.WriteByte(3);
-		for (int i = 0; i < 4; i++)
+		b.WriteByte(grade);
+		b.WriteByte(strength);
+		for (int i = 0; i < 3; i++)
 			b.WriteByte(0);
 		return b;
+	}
+
+	// A hero card of the hero list, with its fight point and its mark; returns the mark.
+	static GameObject Card(Hero hero, out string fightPoint)
+	{
+		GameObject card = new GameObject("UnitIconSlot");
+		Screens.Add<UISprite>(card, "Back", "Element", "Element/BattleStyle", "Grade/0", "Grade/1", "Grade/2", "Grade/3", "Grade/4", "Grade/5");
+		Screens.Add<UITexture>(card, "Icon");
+		Screens.Add<UILabel>(card, "Name", "Name/Label", "Level", "TransLevel", "Band1/Label", "FightPoint/Label");
+		Screens.Add<UIGrid>(card, "Grade");
+		foreach (string path in new[] { "Leader", "Select", "New" })
+			World.Child(card, path);
+		UnitIconSlot slot = card.AddComponent<UnitIconSlot>();
+		slot.haveNew = true;
+		slot.haveFightPoint = true;
+		slot.InvalidateHero(hero);
+		fightPoint = card.transform.Find("FightPoint/Label").GetComponent<UILabel>().text;
+		return card.transform.Find("New").gameObject;
 	}
 
 	[Fact]
@@ -29,21 +50,30 @@ public class HeroTeamTests
 		World.Sent(Protocol.GetHeroList);
 		SFSObject list = World.Ok();
 		SFSArray heroes = new SFSArray();
-		heroes.AddByteArray(Record(601, World.HeroId(0), 5));
-		heroes.AddByteArray(Record(602, World.HeroId(0), 20));
-		heroes.AddByteArray(Record(603, World.HeroId(1), 5));
-		heroes.AddByteArray(Record(604, World.HeroId(2), 5));
+		heroes.AddByteArray(Record(601, World.HeroId(0), 1, 3, 0));
+		heroes.AddByteArray(Record(602, World.HeroId(0), 3, 3, 5));
+		heroes.AddByteArray(Record(603, World.HeroId(1), 1, 2, 0));
+		heroes.AddByteArray(Record(604, World.HeroId(2), 1, 3, 0));
 		list.PutSFSArray("1", heroes);
-		World.Reply(Protocol.GetHeroList, list);
+		Assert.Null(World.Reply(Protocol.GetHeroList, list));
 		Assert.True(loaded);
-		Assert.Equal(20, (int)HeroDataHelper.Instance.GetHero(602).curLevel);
+
+		// The hero screen renews every hero's fight point before it draws them. 602 is at the
+		// level and strength caps, with two other grade-3 heroes to evolve with.
+		HeroDataHelper.Instance.RenewFightPointOfAllHero();
+		string weak, strong, lowGrade;
+		Assert.False(Card(HeroDataHelper.Instance.GetHero(601), out weak).activeSelf);
+		Assert.True(Card(HeroDataHelper.Instance.GetHero(602), out strong).activeSelf);
+		Card(HeroDataHelper.Instance.GetHero(603), out lowGrade);
+		Assert.True(int.Parse(strong) > int.Parse(weak));
+		Assert.True(int.Parse(weak) > int.Parse(lowGrade));
 
 		HeroDataHelper.Instance.SetAutoSeat3(1, () => { });
 		SFSObject setting = (SFSObject)World.Sent(Protocol.ChangeHeroSetting).GetSFSObject("6");
 		int[] seats = setting.GetIntArray("2").Take(3).ToArray();
 		Assert.Equal(1, setting.GetByte("1"));
 		Assert.Equal(3, seats.Select(n => (int)HeroDataHelper.Instance.GetHero(n).ID).Distinct().Count());
-		World.Reply(Protocol.ChangeHeroSetting, World.Ok());
+		Assert.Null(World.Reply(Protocol.ChangeHeroSetting, World.Ok()));
 
 		Assert.Equal(seats, GameDataManager.Instance.userInfo.GetTeamInfo(1).EquipHeroList.Take(3).ToArray());
 		Assert.All(seats, n => Assert.True(HeroDataHelper.Instance.GetHero(n).isSeat3));

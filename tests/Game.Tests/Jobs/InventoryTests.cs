@@ -30,7 +30,7 @@ public class InventoryTests
 		SFSObject reply = World.Ok();
 		reply.PutSFSObject("1", update);
 		reply.PutSFSObject("2", buff);
-		World.Reply(Protocol.UseBuffItem, reply);
+		Assert.Null(World.Reply(Protocol.UseBuffItem, reply));
 
 		Assert.Equal(1, ItemDataHelper.Instance.GetItem(buffItem));
 		IngameBuffInfo started = GameDataManager.Instance.curIngameBuffs.Find(b => b.itemId == buffItem);

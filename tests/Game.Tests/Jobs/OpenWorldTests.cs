@@ -24,7 +24,7 @@ public class OpenWorldTests
 		user.PutSFSArray("6", World.List(hero));
 		SFSObject push = new SFSObject();
 		push.PutSFSArray("4", World.List(user));
-		World.Reply(Protocol.DungeonRoomJoin, push);
+		Assert.Null(World.Reply(Protocol.DungeonRoomJoin, push));
 
 		NetworkUserInfo ally = game.multiUsersDic[2001];
 		Assert.Equal("Ally", ally.nickname);
@@ -46,7 +46,7 @@ public class OpenWorldTests
 		multi.AddPartyMember(new PartyUserInfo(2001, "Ally", 2, 10005, 3, 10, 0, 0, 800, false, true, 0));
 		SFSObject left = new SFSObject();
 		left.PutInt("1", 2001);
-		World.Reply(Protocol.PartyRoomOut, left);
+		Assert.Null(World.Reply(Protocol.PartyRoomOut, left));
 
 		Assert.False(multi.ContainUidInParty(2001));
 		Assert.True(multi.ContainUidInParty(SampleAccount.UserId));

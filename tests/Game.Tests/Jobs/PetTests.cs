@@ -1,14 +1,54 @@
 using System.Linq;
 using Sfs2X.Entities.Data;
 using Sfs2X.Util;
+using UnityEngine;
+using Script.Data.Enum;
 using Xunit;
 
-// Job 9: pets: the owned pets (packed records, data from the shipped pet table) and dissolving one,
-// answered with the pet removed and its reward items.
+// Job 9: pets: the owned pets (packed records, data from the shipped pet table), the evolution
+// panel feeding a pet up to its grade's exp cap and refusing to evolve it without the gold, and
+// dissolving one, answered with the pet removed and its reward items.
 public class PetTests
 {
+	// The shared pop-up host's confirmation window, where a refused step shows its message; hidden.
+	internal static GameObject Refusal()
+	{
+		Screens.Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.confirmationWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "ConfirmationWindow");
+			Screens.Add<UILabel>(made, "Title", "Info");
+			host.confirmationWindow = made.AddComponent<ConfirmationWindow>();
+		}
+		host.confirmationWindow.gameObject.SetActive(false);
+		return host.confirmationWindow.gameObject;
+	}
+
+	// The panel as the pet screen holds it, not shown (its hold-to-feed loop runs while shown).
+	static PetEvolutionSlot Panel()
+	{
+		GameObject root = new GameObject("PetEvolutionSlot");
+		root.SetActive(false);
+		E_StatType[] stats = { E_StatType.HP, E_StatType.Att, E_StatType.Dex, E_StatType.Hit, E_StatType.Avoid, E_StatType.Speed };
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject stat = World.Child(root, "BuffStat/" + i);
+			Screens.Gauge(stat, "Gage");
+			Screens.Add<UILabel>(stat, "Gage/Label", "Label");
+			stat.AddComponent<PetBuffStatSlot>().buffType = stats[i];
+		}
+		Screens.Gauge(root, "Exp/Gage");
+		Screens.Add<UILabel>(root, "Exp/Gage/Label", "Feed/GoodPoint0/Label", "Feed/GoodPoint1/Label", "Bottom/GoodPoint/Label");
+		Screens.Add<UISprite>(root, "Bottom/GoodPoint/Icon");
+		foreach (string path in new[] { "Bottom/EvolutionBtn/Button/Mask", "Feed/Max/Normal", "Feed/Max/Rare", "Exp/ExpEffect" })
+			World.Child(root, path);
+		World.Child(root, "Bottom/GoodPoint").AddComponent<GoodPointSlot>();
+		return root.AddComponent<PetEvolutionSlot>();
+	}
+
 	[Fact]
-	public void PetListThenDissolve()
+	public void PetListFeedEvolveThenDissolve()
 	{
 		World.Boot();
 		int pet = PetDataHelper.Instance.petDic.Keys.Min();
@@ -17,13 +57,39 @@ public class PetTests
 		ByteArray b = new ByteArray();
 		b.WriteInt(901);
 		b.WriteInt(pet);
-		b.WriteInt(0);
+		b.WriteInt(300);
 		SFSArray pets = new SFSArray();
 		pets.AddByteArray(b);
 		SFSObject list = World.Ok();
 		list.PutSFSArray("1", pets);
-		World.Reply(Protocol.GetPetList, list);
-		Assert.Equal(pet, (int)PetDataHelper.Instance.GetPet(901).ID);
+		Assert.Null(World.Reply(Protocol.GetPetList, list));
+		Pet mine = PetDataHelper.Instance.GetPet(901);
+		Assert.Equal(pet, (int)mine.ID);
+
+		// 20 normal feeds held; the max button sends only what the grade's exp cap still takes.
+		SFSObject feeds = new SFSObject();
+		feeds.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.PetFeed, 1).ID);
+		feeds.PutInt("2", 20);
+		World.Give("5", feeds);
+		PetEvolutionSlot panel = Panel();
+		panel.Invalidate(mine);
+		panel.NormalFeedMaxButton();
+		SFSObject fed = World.Sent(Protocol.UpgradePet);
+		Assert.Equal(901, fed.GetInt("1"));
+		// Grade 1's cap is 1000 exp and a normal feed gives 100: 7 feeds from 300.
+		Assert.Equal(7, fed.GetInt("3"));
+
+		// Evolving costs gold, within what a new account holds.
+		int cost = mine.GetEvolutionCoin();
+		Assert.InRange(cost, 1, 1000);
+		GameObject refusal = Refusal();
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost - 1);
+		panel.EvolutionButton();
+		Assert.True(refusal.activeSelf);
+		Assert.DoesNotContain(Protocol.EvolutePet, World.Net.SentCommendList);
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost);
+		panel.EvolutionButton();
+		Assert.Equal(901, World.Sent(Protocol.EvolutePet).GetInt("1"));
 
 		PetDataHelper.Instance.DissolvePet(new[] { 901 });
 		Assert.Equal(new[] { 901 }, World.Sent(Protocol.DecomposePet).GetIntArray("1"));
@@ -35,6 +101,8 @@ public class PetTests
 		result.PutSFSArray("5", World.List(item));
 		SFSObject reply = World.Ok();
 		reply.PutSFSArray("1", World.List(result));
+		// The reply then shows the dissolve result over the pet screen, which this test doesn't
+		// build, so what that part throws is not asserted.
 		World.Reply(Protocol.DecomposePet, reply);
 
 		Assert.Null(PetDataHelper.Instance.GetPet(901));

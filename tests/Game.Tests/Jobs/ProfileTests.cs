@@ -18,7 +18,7 @@ public class ProfileTests
 		title.PutInt("1", 2);
 		titles.AddSFSObject(title);
 		reply.PutSFSArray("1", titles);
-		World.Reply(Protocol.GetTitleList, reply);
+		Assert.Null(World.Reply(Protocol.GetTitleList, reply));
 		ReputationDataHelper.Instance.LoadData(() => calls++);
 
 		Assert.Equal(2, calls);
@@ -27,7 +27,7 @@ public class ProfileTests
 
 		SFSObject levelUp = new SFSObject();
 		levelUp.PutInt("1", 11);
-		World.Reply(Protocol.UserLevelUp, levelUp);
+		Assert.Null(World.Reply(Protocol.UserLevelUp, levelUp));
 		Assert.Equal(11, GameDataManager.Instance.userInfo.Level);
 	}
 }

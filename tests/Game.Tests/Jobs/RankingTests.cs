@@ -1,11 +1,81 @@
-using System.Linq;
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
-// Job 21: season ranking. Last season's list of one category as RankingFamePopup asks for it (its
-// rows read by the popup's own BeforeRankInfo), then that category's reward claimed.
+// Job 21: season ranking, on the ranking board. The board shows this season's rank in each
+// category and marks the hall-of-fame tab while a category's last-season reward waits; that
+// category's hall of fame lists last season's players with the player's reward from the shipped
+// table, where it is claimed. The reward tab lists the shipped season rewards by rank.
 public class RankingTests
 {
+	// A player's rank: the rank mark or number, the leader hero, the name and the score.
+	static GameObject Card(GameObject parent, string path)
+	{
+		GameObject card = World.Child(parent, path);
+		Screens.Add<UISprite>(card, "Rank/Icon");
+		Screens.Add<UILabel>(card, "Rank/Label", "Name", "Value");
+		Screens.Add<UITexture>(card, "Profile");
+		return card;
+	}
+
+	static RankingBoardWindow Open()
+	{
+		World.Boot();
+		Screens.Town();
+		if (!RankingBoardUIManager.IsInstance)
+		{
+			GameObject ui = Screens.Prefab("RankingBoard UI");
+			GameObject board = World.Child(ui, "RankingBoardWindow");
+			for (int i = 0; i < 3; i++)
+			{
+				Screens.Add<UILabel>(board, "Tab/Grid/" + i + "/Label");
+				Screens.Add<UISprite>(board, "Tab/Grid/" + i + "/On");
+			}
+			World.Child(board, "Tab/Grid/1/New");
+			Screens.Add<UILabel>(board, "Bg/Season", "Bg/Timer");
+			for (int i = 0; i < 6; i++)
+				foreach (string table in new[] { "Main/Ranking/Table/", "Main/Fame/Table/" })
+				{
+					Screens.Add<UILabel>(board, table + i + "/Title", table + i + "/Rank");
+					Screens.Add<UISprite>(board, table + i + "/Icon");
+					World.Child(board, table + i + "/New");
+				}
+			for (int i = 0; i < 12; i++)
+				Screens.Add<UILabel>(board, "Main/Reward/Grid/" + i + "/Rank", "Main/Reward/Grid/" + i + "/Count");
+			Screens.Words(board);
+			board.AddComponent<RankingBoardWindow>();
+			foreach (string name in new[] { "RankingDescPopup", "RankingFamePopup" })
+			{
+				GameObject popup = World.Child(ui, name);
+				popup.SetActive(false);
+				Screens.Add<UILabel>(popup, "Bg/Window/Label");
+				Card(popup, "MyRank");
+				Screens.Words(popup);
+			}
+			GameObject fame = World.Child(ui, "RankingFamePopup");
+			Screens.RewardIcon(fame, "MyRank/Reward");
+			World.Child(fame, "MyRank/ReceiveBtn/Mask");
+			Card(fame, "TopRank/Slot").AddComponent<RankingFameHelper>();
+			Screens.Add<UILabel>(fame, "TopRank/Desc/Name", "TopRank/Desc/Ment1", "TopRank/Desc/Ment2");
+			GameObject row = Card(fame, "Row");
+			row.SetActive(false);
+			row.AddComponent<RankingFameHelper>();
+			ui.transform.Find("RankingDescPopup").gameObject.AddComponent<RankingDescPopup>().rankingListView = World.Child(ui, "RankingDescPopup/List").AddComponent<CUIListView>();
+			RankingFamePopup popupPrefab = fame.AddComponent<RankingFamePopup>();
+			popupPrefab.rankingListView = World.Child(fame, "List").AddComponent<CUIListView>();
+			popupPrefab.rankingListView.m_Item = row;
+			ui.AddComponent<RankingBoardUIManager>();
+		}
+		return RankingBoardUIManager.Instance.rankingBoardWindow;
+	}
+
+	static SFSObject Category(RankingBoardWindow.RankingType type)
+	{
+		SFSObject o = new SFSObject();
+		o.PutByte("1", (byte)((int)type + 1));
+		return o;
+	}
+
 	static SFSObject Row(byte rank, string name, int point)
 	{
 		SFSObject o = new SFSObject();
@@ -13,37 +83,64 @@ public class RankingTests
 		o.PutUtfString("2", name);
 		o.PutInt("3", 0);
 		o.PutInt("4", 30);
-		o.PutInt("5", 10001);
+		o.PutInt("5", World.HeroId(0));
 		o.PutInt("6", point);
 		return o;
 	}
 
 	[Fact]
-	public void LastSeasonListThenRewardClaim()
+	public void BoardThenHallOfFameClaimThenRewardTab()
 	{
-		World.Boot();
-		byte battle = (byte)((int)RankingBoardWindow.RankingType.Battle + 1);
-		SFSObject ask = SFSObject.NewInstance();
-		ask.PutByte("1", battle);
-		RankingFamePopup.BeforeRankInfo[] rows = null;
-		Protocol.GetBeforeSeasonRanking.Send(ask, (ok, sfs, code, rc) =>
-			rows = Enumerable.Range(0, sfs.GetSFSArray("1").Count).Select(i => new RankingFamePopup.BeforeRankInfo(sfs.GetSFSArray("1").GetSFSObject(i))).ToArray());
-		World.Sent(Protocol.GetBeforeSeasonRanking);
-		SFSObject list = World.Ok();
-		list.PutSFSArray("1", World.List(Row(2, "Second", 900), Row(1, "First", 1200)));
-		World.Reply(Protocol.GetBeforeSeasonRanking, list);
-		Assert.Equal("First", rows.Single(r => r.rank == 1).name);
-		Assert.Equal(900, rows.Single(r => r.rank == 2).point);
+		RankingBoardWindow board = Open();
+		board.ShowWindow();
+		World.Sent(Protocol.GetSeasonRankingInfo);
+		SFSObject mine = Category(RankingBoardWindow.RankingType.Battle);
+		mine.PutLong("2", 12);
+		mine.PutDouble("3", 1500);
+		SFSObject season = World.Ok();
+		season.PutInt("1", 5);
+		season.PutLong("2", GameKeyManager.Instance.CurTime.AddDays(3).ConvertToUnixTimestamp());
+		season.PutSFSArray("3", World.List(mine));
+		season.PutSFSArray("4", World.List(Category(RankingBoardWindow.RankingType.Battle)));
+		Assert.Null(World.Reply(Protocol.GetSeasonRankingInfo, season));
+		Assert.StartsWith("12 ", board.transform.Find("Main/Ranking/Table/4/Rank").GetComponent<UILabel>().text);
+		GameObject waiting = board.transform.Find("Tab/Grid/1/New").gameObject;
+		Assert.True(waiting.activeSelf);
 
-		Protocol.GetSeasonRankingReward.Send(ask, (ok, sfs, code, rc) => new GameUpdateData(sfs.GetSFSObject("1"), false).Renew(false));
-		World.Sent(Protocol.GetSeasonRankingReward);
-		SFSObject goods = new SFSObject();
-		goods.PutInt("2", 777);
-		SFSObject update = new SFSObject();
-		update.PutSFSObject("9", goods);
-		SFSObject reply = World.Ok();
-		reply.PutSFSObject("1", update);
-		World.Reply(Protocol.GetSeasonRankingReward, reply);
-		Assert.Equal(777, GameDataManager.Instance.userInfo.Ruby);
+		board.TabButtonClick("1");
+		World.Sent(Protocol.GetBeforeSeasonRankingInfo);
+		SFSObject last = Category(RankingBoardWindow.RankingType.Battle);
+		last.PutByte("2", 3);
+		last.PutInt("3", 900);
+		SFSObject fame = World.Ok();
+		fame.PutSFSArray("1", World.List(last));
+		Assert.Null(World.Reply(Protocol.GetBeforeSeasonRankingInfo, fame));
+		// The player's leader hero, whom the hall of fame shows (the sample account has no heroes).
+		World.Give("2", World.Hero(2101, World.HeroId(0)));
+		SFSObject leader = World.Ok();
+		leader.PutInt("1", 2101);
+		Assert.Null(World.Reply(Protocol.SetLeaderHero, leader));
+		board.FameButtonClick("4");
+		Assert.Equal(5, World.Sent(Protocol.GetBeforeSeasonRanking).GetByte("1"));
+		SFSObject list = World.Ok();
+		list.PutSFSArray("1", World.List(Row(2, "Second", 1200), Row(1, "First", 1500), Row(3, SampleAccount.Name, 900)));
+		Assert.Null(World.Reply(Protocol.GetBeforeSeasonRanking, list));
+		RankingFamePopup popup = RankingBoardUIManager.Instance.rankingFamePopup;
+		Assert.Equal("Lv.30 First", popup.transform.Find("TopRank/Slot/Name").GetComponent<UILabel>().text);
+		Assert.Equal("600", popup.transform.Find("MyRank/Reward/Count").GetComponent<UILabel>().text);
+
+		Screens.RewardPopup();
+		popup.ReceiveButtonClick();
+		Assert.Equal(5, World.Sent(Protocol.GetSeasonRankingReward).GetByte("1"));
+		int rubies = GameDataManager.Instance.userInfo.Ruby;
+		Assert.Null(World.Reply(Protocol.GetSeasonRankingReward, MailTests.Claimed(600)));
+		Assert.Equal(rubies + 600, GameDataManager.Instance.userInfo.Ruby);
+		Assert.False(waiting.activeSelf);
+
+		board.TabButtonClick("2");
+		Transform rewards = board.transform.Find("Main/Reward/Grid");
+		Assert.Equal("1000", rewards.Find("0/Count").GetComponent<UILabel>().text);
+		Assert.DoesNotContain("~", rewards.Find("0/Rank").GetComponent<UILabel>().text);
+		Assert.StartsWith("4~10", rewards.Find("3/Rank").GetComponent<UILabel>().text);
 	}
 }

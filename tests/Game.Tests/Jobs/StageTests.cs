@@ -1,13 +1,16 @@
 using Script.Data;
 using Script.Data.DNData;
 using Script.Data.Enum;
+using Script.Data.ScriptableObject;
+using SimpleQuest;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
 // Job 13: a story stage from the shipped stage table: entering it, clearing it (stars and the
-// rewards the server pays), then failing it (no stars).
+// rewards the server pays), then failing it (no stars); taking a chapter's star reward; a friend's
+// hero picked from the friend list goes with the stage.
 public class StageTests
 {
 	[Fact]
@@ -47,6 +50,106 @@ public class StageTests
 		Assert.Equal(0, World.Sent(Protocol.ExitDungeon).GetInt("3"));
 		World.Reply(Protocol.ExitDungeon, World.Ok());
 		Assert.Equal(3, stage.Rank);
+	}
+
+	// The world map screen, its window not yet shown.
+	static WorldMapWindow WorldMap()
+	{
+		if (!WorldMapUIManager.IsInstance)
+		{
+			GameObject window = World.Child(Screens.Prefab("WorldMap UI"), "WorldMapWindow");
+			window.SetActive(false);
+			window.AddComponent<WorldMapWindow>();
+			window.transform.parent.gameObject.AddComponent<WorldMapUIManager>();
+		}
+		return WorldMapUIManager.Instance.worldMapWindow;
+	}
+
+	// With 3 stars in chapter 1 its first star reward can be taken: the button sends that tier
+	// (99), the reply pays it, and the tier is marked taken; the world map's star reward lists the
+	// chapter's tiers.
+	[Fact]
+	public void StarRewardTaken()
+	{
+		World.Boot();
+		GameObject gauge = new GameObject("StarReward");
+		Screens.Add<UILabel>(gauge, "Star/Label");
+		Screens.Add<UISlider>(gauge, "Gauge");
+		for (int i = 0; i < 3; i++)
+		{
+			Screens.RewardIcon(gauge, "Reward" + i);
+			Screens.Add<UILabel>(gauge, "Reward" + i + "/Star");
+			World.Child(gauge, "Reward" + i + "/GetButton");
+		}
+		StarRewardSlot slot = gauge.AddComponent<StarRewardSlot>();
+		StageDataHelper.Instance.GetStageByID(1101).Rank = 3;
+		slot.Invalidate(0, BalanceType.Normal);
+		GameObject button = gauge.transform.Find("Reward0/GetButton").gameObject;
+		Assert.True(button.activeSelf);
+
+		slot.GetButtonClick("0");
+		WorldMap tier = WorldMapDataHelper.Instance.GetWorldMapInfo(BalanceType.Normal, 1, 0);
+		Assert.Equal(tier.id, World.Sent(Protocol.GetChpaterClearReward).GetInt("1"));
+		SFSObject goods = new SFSObject();
+		goods.PutInt("2", 520);
+		SFSObject update = new SFSObject();
+		update.PutSFSObject("9", goods);
+		SFSObject paid = World.Ok();
+		paid.PutSFSObject("1", update);
+		Assert.Null(World.Reply(Protocol.GetChpaterClearReward, paid));
+		Assert.True(tier.isGetItem);
+		Assert.False(button.activeSelf);
+		Assert.Equal(520, GameDataManager.Instance.userInfo.Ruby);
+
+		WorldMapWindow map = WorldMap();
+		GameObject list = World.Child(map.gameObject, "StageRewardPopup");
+		list.SetActive(false);
+		for (int i = 0; i < 3; i++)
+			Screens.RewardIcon(list, "Reward" + i);
+		Screens.Words(list);
+		map.stageRewardPopup = list.AddComponent<StageRewardPopup>();
+		map.StarRewardButtonClick();
+		Assert.True(list.activeSelf);
+	}
+
+	// The friend list (142) fills the stage's friend popup; a click on a friend's slot closes it
+	// and the stage's entry (as the stage info's start sends it) takes that friend, whose hero the
+	// server then sends.
+	[Fact]
+	public void FriendSlotGoesWithTheStage()
+	{
+		World.Boot();
+		WorldMap();
+		GameObject window = new GameObject("FriendSelectPopup");
+		window.SetActive(false);
+		GameObject row = World.Child(window, "Slot");
+		row.SetActive(false);
+		Screens.Add<UITexture>(row, "Icon");
+		Screens.Add<UISprite>(row, "Icon/Back");
+		Screens.Add<UILabel>(row, "Name", "FightPoint");
+		row.AddComponent<FriendSelectSlot>();
+		FriendSelectPopup popup = window.AddComponent<FriendSelectPopup>();
+		popup.friendListView = World.Child(window, "List").AddComponent<CUIListView>();
+		popup.friendListView.m_Item = row;
+		popup.ShowPopup();
+		Assert.Equal(1, World.Sent(Protocol.GetSimpleFriendList).GetByte("1"));
+		SFSObject friend = new SFSObject();
+		friend.PutInt("1", 2001);
+		friend.PutUtfString("2", "Helper");
+		friend.PutInt("3", World.HeroId(0));
+		SFSObject friends = World.Ok();
+		friends.PutSFSArray("1", World.List(friend));
+		Assert.Null(World.Reply(Protocol.GetSimpleFriendList, friends));
+
+		popup.friendListView.GetComponentInChildren<FriendSelectSlot>().SlotButtonClick();
+		Assert.False(window.activeSelf);
+		GameManager.Instance.SendEnterDungeon(E_InGameType.Stage, 1101, Globals.selectedFriend.userId);
+		Assert.Equal(2001, World.Sent(Protocol.EnterDungeon).GetInt("3"));
+		SFSObject entered = World.Ok();
+		entered.PutSFSObject("2", World.Hero(2001, World.HeroId(0)));
+		Assert.Null(World.Reply(Protocol.EnterDungeon, entered));
+		Assert.Equal(World.HeroId(0), GameManager.Instance.friendData.heroId);
+		Globals.selectedFriend = null;
 	}
 
 	// A cooltime assist skill reaching a monster (monsters cast assist skills on each other) makes

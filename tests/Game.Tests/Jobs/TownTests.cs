@@ -2,8 +2,8 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Util;
 using Xunit;
 
-// Job 4: entering town (its badges and flags) and the town's shared room: the room snapshot, then
-// another player joining it, pushed by the server.
+// Job 4: entering town, which the town screen asks for as it shows (its badges and flags), and the
+// town's shared room: the room snapshot, then another player joining it, pushed by the server.
 public class TownTests
 {
 	static SFSObject Player(int id, string name)
@@ -30,12 +30,15 @@ public class TownTests
 	public void TownFlagsThenRoomSnapshotAndJoin()
 	{
 		World.Boot();
-		World.Net.EnterTown();
+		Screens.Town();
+		// A return to town: the day's notices and attendance (the bonus job) showed at the first entry.
+		NoticeUIManager.isNoticeOnShow = true;
+		TownUIManager.Instance.townWindow.SetActive(true);
 		World.Sent(Protocol.EnterTown);
 		SFSObject town = SampleAccount.EnterTown();
 		town.PutByte("6", 1);
 		town.PutByte("8", 1);
-		World.Reply(Protocol.EnterTown, town);
+		Assert.Null(World.Reply(Protocol.EnterTown, town));
 		Assert.True(GameDataManager.Instance.IsNewMail);
 		Assert.True(FriendShipDataHelper.Instance.isNewFriendRequest);
 
@@ -47,6 +50,8 @@ public class TownTests
 		SFSArray users = new SFSArray();
 		users.AddSFSObject(Player(2001, "Neighbour"));
 		room.PutSFSArray("3", users);
+		// Each player's character is then built from the player bundles, engine assets that are not
+		// here, so what that throws is not looked at.
 		World.Reply(Protocol.EnterTownRoom, room);
 		SFSObject join = new SFSObject();
 		join.PutSFSObject("1", Player(2002, "Visitor"));
@@ -56,6 +61,8 @@ public class TownTests
 		Assert.Equal("Neighbour", neighbour.name);
 		Assert.Equal(-2.5f, neighbour.z, 3);
 		Assert.Equal(20020, MultiManager.Instance.MultiCharDatas[2002].heroNetId);
+		MultiManager.Instance.ClearMultiChar();
+		TownUIManager.Instance.townWindow.gameObject.SetActive(false);
 	}
 
 	// The daily reset pushed by the server moves the next reset times on: a day, and a week when
@@ -69,7 +76,7 @@ public class TownTests
 		System.DateTime week = keys.ServerResetDayOfWeek;
 		SFSObject reset = new SFSObject();
 		reset.PutBool("1", true);
-		World.Reply(Protocol.ResetDaily, reset);
+		Assert.Null(World.Reply(Protocol.ResetDaily, reset));
 
 		Assert.Equal(day.AddDays(1), keys.ServerResetHour);
 		Assert.Equal(week.AddDays(7), keys.ServerResetDayOfWeek);

@@ -1,23 +1,72 @@
-using System.Collections.Generic;
-using SealManager;
+using UnityEngine;
 using Xunit;
 
-// Job 40: the UI tutorial script, from the shipped table: the first part shows a tooltip, then
-// waits for a click that is reported to the server, then moves on. An account past the tutorial
+// Job 40: the UI tutorial from the shipped script, on the tutorial screen. The first part shows a
+// tooltip, waits for a click in its area, reports it to the server (TutorialProgress) and moves on
+// to the next part, whose end closes the screen and is reported too. An account past the tutorial
 // (the sample one) gets none.
 public class TutorialTests
 {
+	// The tutorial screen's prefab: mask, tooltip, click area with its hints and anchors, mini
+	// tooltip and indicators; and the UI root's camera.
+	static void Screen()
+	{
+		GameObject window = World.Child(Screens.Prefab("Tutorial UI"), "TutorialWindow");
+		Screens.Add<UISprite>(window, "Mask", "Area/Select");
+		Screens.Add<UILabel>(window, "Bottom/Tooltip/Label", "Bottom/MiniTooltip/Label");
+		World.Child(window, "Bottom/Tooltip/Label").AddComponent<TypewriterEffect>();
+		foreach (string path in new[] { "UnclickMask", "Bottom/Tooltip/Icon0", "Bottom/Tooltip/Icon1", "Indicate/0", "Indicate/1" })
+			World.Child(window, path);
+		Screens.Add<UIViewport>(window, "Area/Camera");
+		Screens.Add<UIWidget>(window, "Area/Hand");
+		foreach (string corner in new[] { "TopLeft", "TopRight", "BottomLeft", "BottomRight" })
+			Screens.Add<UILabel>(window, "Area/Hand/Hint/" + corner + "/Label");
+		foreach (string anchor in new[] { "AreaAnchor", "ClickAnchor" })
+			foreach (string side in new[] { "Center", "Top", "Bottom" })
+				foreach (string corner in new[] { "TopLeft", "BottomRight" })
+					World.Child(window, "Area/" + anchor + "/" + side + "/" + corner);
+		Screens.Add<MiniTooltipSlot>(window, "Bottom/MiniTooltip");
+		Screens.Words(window);
+		window.AddComponent<TutorialWindow>();
+		window.transform.parent.gameObject.AddComponent<TutorialUIManager>();
+		if (UIBase.UIROOT.transform.Find("Camera") == null)
+			World.Child(UIBase.UIROOT, "Camera").AddComponent<Camera>();
+	}
+
 	[Fact]
-	public void FirstPartScriptAndItsReport()
+	public void FirstPartIsPlayedAndReported()
 	{
 		World.Boot();
-		List<UITutorialAction> part = TutorialData.Instance.GetUITutorialListFromPart(UITutorialPart.Tutorial_Complete_1);
-		Assert.Equal(new[] { UITutorialActionType.SetActiveToolTip, UITutorialActionType.ClickArea, UITutorialActionType.NextTutorial }, part.ConvertAll(a => a.type).ToArray());
-		Assert.Equal(80001, part[0].tooltipStrIdx);
-		Assert.False(part[0].sendServer);
-		Assert.True(part[1].sendServer);
-		Assert.True(Globals.curTutorialPart > TutorialData.LastUITutorialPart);
+		Screen();
+		// The HUD, which places the click area on the screen.
+		GameObject hud = new GameObject("HUD");
+		hud.AddComponent<HUDManager>();
+		UITutorialPart past = Globals.curTutorialPart;
 		GameManager.Instance.StartUITutorial();
+		Assert.False(TutorialUIManager.IsInstance);
+
+		Globals.curTutorialPart = UITutorialPart.Tutorial_Complete_1;
+		GameManager.Instance.StartUITutorial();
+		TutorialWindow window = TutorialUIManager.Instance.tutorialWindow;
+		Transform tooltip = window.transform.Find("Bottom/Tooltip");
+		Assert.True(tooltip.gameObject.activeSelf);
+		Assert.Equal(LocalizationData.Instance.GetString(80001), tooltip.Find("Label").GetComponent<UILabel>().text);
+		World.Frames(() => false, 0.6f);
+		window.ToolTipButtonClick();
+		World.Frames(() => Globals.isUITutorialClick);
+		Assert.True(window.transform.Find("Area").gameObject.activeSelf);
+		// The tap inside the click area, which NGUI's touch handling reports.
+		Globals.isUITutorialClick = false;
+		Assert.Equal(1, World.Sent(Protocol.TutorialProgress).GetByte("1"));
+
+		Assert.Equal(UITutorialPart.Hero_Summon_1, Globals.curTutorialPart);
+		Assert.True(tooltip.gameObject.activeSelf);
+		World.Frames(() => false, 0.6f);
+		window.ToolTipButtonClick();
+		Assert.Equal(2, World.Sent(Protocol.TutorialProgress).GetByte("1"));
 		Assert.False(Globals.isUITutorial);
+		Assert.False(TutorialUIManager.IsInstance);
+		Globals.curTutorialPart = past;
+		Object.Destroy(hud);
 	}
 }

@@ -63,6 +63,15 @@ namespace Script.Data.ScriptableObject
 			gameObject.SetActive(false);
 		}
 
+		// The friend's leader hero goes with the stage's team (EnterDungeon's "3"); the stage info
+		// shows it once this popup is closed.
+		public void SelectFriend(HelpFriendData friend)
+		{
+			Globals.selectedFriend = friend;
+			NonCreateSingleton<GameManager>.Instance.BackUI();
+			BaseUIManager<WorldMapUIManager>.Instance.worldMapWindow.Invalidate_StageInfo();
+		}
+
 		private void OnUpdateFriend(int index, GameObject go)
 		{
 			go.GetComponent<FriendSelectSlot>().Invalidate(friendList[index]);
@@ -80,9 +89,11 @@ namespace Script.Data.ScriptableObject
 		private UISprite backSpr;
 		private UILabel nameLab;
 		private UILabel fightPointLab;
+		private HelpFriendData data;
 
 		public void Invalidate(HelpFriendData data)
 		{
+			this.data = data;
 			if (iconTex == null)
 			{
 				Transform t = transform;
@@ -96,6 +107,11 @@ namespace Script.Data.ScriptableObject
 			backSpr.GradeBackIcon(HeroDataHelper.Instance.heroDic[data.heroId].grade);
 			nameLab.text = data.name;
 			fightPointLab.text = HeroDataHelper.Instance.heroDic[data.heroId].fightPoint.ToString();
+		}
+
+		public void SlotButtonClick()
+		{
+			GetComponentInParent<FriendSelectPopup>().SelectFriend(data);
 		}
 	}
 }

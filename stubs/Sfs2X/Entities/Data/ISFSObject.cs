@@ -31,6 +31,7 @@ namespace Sfs2X.Entities.Data
         void PutInt(string key, int val);
         void PutLong(string key, long val);
         void PutFloat(string key, float val);
+        void PutDouble(string key, double val);
         void PutUtfString(string key, string val);
         void PutByteArray(string key, ByteArray val);
         void PutShortArray(string key, short[] val);

@@ -69,6 +69,7 @@ namespace Sfs2X.Entities.Data
         public void PutInt(string key, int val) { data[key] = val; }
         public void PutLong(string key, long val) { data[key] = val; }
         public void PutFloat(string key, float val) { data[key] = val; }
+        public void PutDouble(string key, double val) { data[key] = val; }
         public void PutUtfString(string key, string val) { data[key] = val; }
         public void PutByteArray(string key, ByteArray val) { data[key] = val; }
         public void PutShortArray(string key, short[] val) { data[key] = val; }
