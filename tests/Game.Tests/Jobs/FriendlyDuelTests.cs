@@ -21,7 +21,7 @@ public class FriendlyDuelTests
 		SFSObject match = new SFSObject();
 		match.PutSFSObject("1", SiegeTests.Player(SampleAccount.UserId, "Tester", 0));
 		match.PutSFSObject("2", SiegeTests.Player(5001, "Buddy", 1));
-		match.PutInt("3", DungeonDataHelper.Instance.dungeonInstantDic.Values.First(d => d.IngameType == E_InGameType.PVP_5v5).ID);
+		match.PutInt("3", DungeonDataHelper.Instance.dungeonInstantDic.Values.First(d => d.IngameType == E_InGameType.PVPFriendly).ID);
 		Assert.Null(World.Reply(Protocol.PVPFriendlyMatch, match));
 
 		Assert.Equal("Buddy", GameDataManager.Instance.enemyFriend.nickname);
