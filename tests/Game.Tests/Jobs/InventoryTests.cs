@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
+using Script.Data.Enum;
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
 // Job 11: items and buff items: using a buff item spends it and starts its buff, whose kind comes
-// from the shipped buff-item table.
+// from the shipped buff-item table. A full inventory's notice offers more slots: its buy button
+// opens the ruby price confirmation with the shipped popup texts, and buying sends the request and
+// takes the server's new size.
 public class InventoryTests
 {
 	[Fact]
@@ -35,5 +39,41 @@ public class InventoryTests
 		Assert.Equal(1, ItemDataHelper.Instance.GetItem(buffItem));
 		IngameBuffInfo started = GameDataManager.Instance.curIngameBuffs.Find(b => b.itemId == buffItem);
 		Assert.True(started.onBuff);
+	}
+
+	[Fact]
+	public void FullInventoryNoticeBuysMoreSlots()
+	{
+		World.Boot();
+		Screens.Town();
+		Screens.Message();
+		GameObject host = Screens.RewardPopup().transform.parent.gameObject;
+		GameObject full = World.Child(host, "InvenFullNotiPopup");
+		Screens.Add<UILabel>(full, "Window/Label", "Inner/Label", "GoBtn/Button/Label");
+		Screens.Words(full);
+		InvenFullNotiPopup notice = full.AddComponent<InvenFullNotiPopup>();
+		notice.Init();
+		GameObject buy = World.Child(host, "DirectBuyWindow");
+		Screens.Add<UILabel>(buy, "Title", "Message", "GoodsPoint/Label");
+		Screens.Add<UITexture>(buy, "GoodsPoint/Icon");
+		World.Child(buy, "GoodsPoint").AddComponent<GoodPointSlot>();
+		Screens.Words(buy);
+		// The shared popups' host is built with its reward window only (Screens.RewardPopup); the
+		// price confirmation is set where its Init would keep it.
+		typeof(PopupUIManager).GetProperty("directBuyWindow").SetValue(PopupUIManager.Instance, buy.AddComponent<DirectBuyWindow>());
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Dia, 1000);
+		int size = HeroDataHelper.Instance.MaxCount;
+
+		notice.ShowPopup(RewardDataType.Hero);
+		Assert.False(string.IsNullOrEmpty(full.transform.Find("Window/Label").GetComponent<UILabel>().text));
+		notice.InvenButton();
+		Assert.False(string.IsNullOrEmpty(buy.transform.Find("Title").GetComponent<UILabel>().text));
+		Assert.Equal(string.Format(LocalizationData.Instance.GetPopupWord(90005).info, BasisType.INVENTORY_ADD_COUNT.GetInt(1)), buy.transform.Find("Message").GetComponent<UILabel>().text);
+		PopupUIManager.Instance.directBuyWindow.BuyButton();
+		Assert.Equal(1, World.Sent(Protocol.AddInvenSlot).GetByte("1"));
+		SFSObject reply = World.Ok();
+		reply.PutInt("2", size + 10);
+		Assert.Null(World.Reply(Protocol.AddInvenSlot, reply));
+		Assert.Equal(size + 10, HeroDataHelper.Instance.MaxCount);
 	}
 }
