@@ -2,10 +2,12 @@ CREATE TABLE "DungeonInstantData" (id INTEGER NOT NULL, dungeon_level SMALLINT N
 INSERT INTO "DungeonInstantData" VALUES (57001, 1, 5, 'Dungeon_DarkLab', 1, 0, 1, 5, 50034, 1, 0, 180, 0, 0, 96001, 96002, 90004, 90005, 40002, 20, 10000, 1, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 1000, 2);
 INSERT INTO "DungeonInstantData" VALUES (57002, 2, 5, 'Dungeon_DarkLab', 1, 0, 1, 5, 50034, 1, 0, 180, 0, 0, 96001, 96002, 90004, 90005, 40002, 20, 20000, 1, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 2000, 2);
 INSERT INTO "DungeonInstantData" VALUES (57800, 1, 0, 'GuildBattle', 1, 0, 3, 0, 0, 0, 0, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
-INSERT INTO "DungeonInstantData" VALUES (57980, 1, 0, 'Battle3', 1, 0, 6, 0, 0, 0, 0, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
-INSERT INTO "DungeonInstantData" VALUES (57990, 1, 0, 'Battle6', 1, 0, 7, 0, 0, 0, 0, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
-INSERT INTO "DungeonInstantData" VALUES (57700, 1, 5, 'World_Ome', 1, 0, 5, 0, 0, 0, 0, 180, 30, 10, 96001, 96002, 0, 0, 40002, 20, 10000000, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 3000, 0);
+INSERT INTO "DungeonInstantData" VALUES (57980, 1, 0, 'Battle3', 1, 0, 6, 0, 0, 0, 0, 300, 0, 0, 0, 0, 91081, 91082, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
+INSERT INTO "DungeonInstantData" VALUES (57990, 1, 0, 'Battle6', 1, 0, 7, 0, 0, 0, 0, 300, 0, 0, 0, 0, 91083, 91084, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
+INSERT INTO "DungeonInstantData" VALUES (57700, 1, 5, 'World_Ome', 1, 0, 5, 0, 0, 0, 0, 180, 30, 10, 96001, 96002, 0, 0, 40003, 20, 10000000, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 3000, 0);
+INSERT INTO "DungeonInstantData" VALUES (58001, 1, 0, 'openworld_Lv1', 1, 0, 11, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
 INSERT INTO "DungeonInstantData" VALUES (58002, 1, 0, 'Occupation', 1, 0, 12, 0, 0, 0, 0, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
+INSERT INTO "DungeonInstantData" VALUES (58003, 1, 0, 'openworld00_1', 1, 0, 11, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 0, 0);
 INSERT INTO "DungeonInstantData" VALUES (57501, 1, 5, 'SiegeAttack', 1, 0, 2, 8, 49003, 1, 0, 300, 0, 0, 96001, 96002, 0, 0, 40002, 20, 30000, 0, 1000, 1000, 1000, 1000, 1000, 1000, 0, 0, 2000, 2);
 INSERT INTO "DungeonInstantData" VALUES (57502, 2, 5, 'SiegeAttack', 2, 0, 2, 8, 49003, 2, 0, 300, 0, 0, 96001, 96002, 0, 0, 40002, 30, 60000, 0, 1500, 1500, 1500, 1000, 1000, 1000, 0, 0, 4000, 2);
 INSERT INTO "DungeonInstantData" VALUES (57503, 3, 5, 'SiegeAttack', 3, 0, 2, 8, 49003, 3, 0, 300, 0, 0, 96001, 96002, 0, 0, 40002, 40, 120000, 0, 2000, 2000, 2000, 1000, 1000, 1000, 0, 0, 8000, 2);

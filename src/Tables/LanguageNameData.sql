@@ -24,6 +24,7 @@ INSERT INTO "LanguageNameData" VALUES (11001, 'Pup', 'Pup', 'Pup', 'Pup', 'Pup',
 INSERT INTO "LanguageNameData" VALUES (11002, 'Hound', 'Hound', 'Hound', 'Hound', 'Hound', 'Hound', 'Hound');
 INSERT INTO "LanguageNameData" VALUES (40001, 'Slime', 'Slime', 'Slime', 'Slime', 'Slime', 'Slime', 'Slime');
 INSERT INTO "LanguageNameData" VALUES (40002, 'Slime King', 'Slime King', 'Slime King', 'Slime King', 'Slime King', 'Slime King', 'Slime King');
+INSERT INTO "LanguageNameData" VALUES (40003, 'Magma Titan', 'Magma Titan', 'Magma Titan', 'Magma Titan', 'Magma Titan', 'Magma Titan', 'Magma Titan');
 INSERT INTO "LanguageNameData" VALUES (84948, 'N84948', 'N84948', 'N84948', 'N84948', 'N84948', 'N84948', 'N84948');
 INSERT INTO "LanguageNameData" VALUES (84950, 'N84950', 'N84950', 'N84950', 'N84950', 'N84950', 'N84950', 'N84950');
 INSERT INTO "LanguageNameData" VALUES (84951, 'N84951', 'N84951', 'N84951', 'N84951', 'N84951', 'N84951', 'N84951');
