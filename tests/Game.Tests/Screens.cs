@@ -63,14 +63,15 @@ public static class Screens
 
 		GameObject window = World.Child(town, "TownWindow");
 		window.SetActive(false);
-		foreach (string path in new[] { "TopMenu/WorldBoss", "RightMenu/FirstPayment", "FishingButton", "LeftMenu/Quest/Reward", "LeftMenu/Quest/Ing",
+		foreach (string path in new[] { "TopMenu/WorldBoss", "RightMenu/FirstPayment", "FishingButton", "LeftMenu/Quest/Ing",
 			"LeftMenu/Quest/Complete", "RightMenu/Button_Summon/New", "RightMenu/Achieve_1/New", "RightMenu/Achieve_2/New", "RightMenu/SecretShop/Time",
 			"LeftMenu/Window/Button/New", "LeftMenu/Window/Button/Arrow", "LeftMenu/Window/Grid/0/New", "LeftMenu/Window/Grid/1/New",
 			"LeftMenu/Window/Grid/4/New", "LeftMenu/Window/Grid/5/New" })
 			World.Child(window, path);
 		foreach (string button in new[] { "Hero", "Trade", "Inven", "Mission", "Adventure" })
 			World.Child(window, "BottomMenu/Left/" + button + "/New");
-		World.Child(window, "LeftMenu/Quest").AddComponent<SimpleQuestSlot>();
+		RewardIcon(window, "LeftMenu/Quest/Reward");
+		World.Child(window, "LeftMenu/Quest").AddComponent<SimpleQuestSlot>().haveComplete = true;
 		Words(window);
 
 		TownUIManager manager = town.AddComponent<TownUIManager>();
@@ -152,6 +153,183 @@ public static class Screens
 			typeof(BaseUIManager<PopupUIManager>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, manager);
 		}
 		return PopupUIManager.Instance.rewardNotificationScrollWindow;
+	}
+
+	// The battle screen, where the end of a battle shows its result: its windows with the parts
+	// their Init looks up, the fail window with what it fills at once. The clear window fills its
+	// parts three seconds after it opens and the battle HUD is the battle's own; neither is built.
+	// A test leaves it as the battle's exit does, with DestroyUI.
+	public static void Battle()
+	{
+		if (AssetBundleManager.Instance.BundleObjList.ContainsKey("battle ui"))
+			return;
+		GameObject ui = Prefab("Battle UI");
+		string[] hero = { "Icon", "Back", "Level", "Gauge/Bar", "Gauge/Label", "TweenPos/LevelUp", "MaxEffect" };
+		GameObject clear = World.Child(ui, "StageClearWindow");
+		Paths(clear, "Window/SystemLevel/Level", "Window/SystemLevel/Gauge/Bar", "Window/SystemLevel/Gauge/Label", "Window/Boss/Label", "Window/Boss/Gauge/Bar",
+			"Window/Boss/Gauge/Label", "Window/Boss/Score", "Window/TopAnchor/Timer/Label", "Window/Victory", "Window/Defeat", "Window/Result", "Window/Star/Star1",
+			"Window/Star/Star2", "Window/Star/Star3", "Window/Button/Grid/1/Icon", "Window/Button/Grid/1/Count", "Window/Button/Grid/2/Icon", "Window/Button/Grid/2/Count",
+			"Window/BattleWin/Continuity", "Window/BattleWin/WinPoint", "Window/BattleWin/ContinuityPoint", "Window/BattleWin/ThreatPoint", "Window/BattleWin/TotalPoint",
+			"Window/BattleWin/NextBattle", "Window/BattleWin/Anim", "Window/BattleLose/Continuity", "Window/BattleLose/TotalPoint", "Window/BattleLose/WinHoldBtn/Count",
+			"Window/BattleLose/NextBattle", "Window/BattleLose/Anim");
+		Add<UILabel>(clear, "Window/Hero/Label", "Window/Reward/Label");
+		for (int i = 0; i < 6; i++)
+		{
+			if (i < 5)
+				Part<ResultHeroIconHelper>(clear, "Window/Hero/Grid/" + i, hero);
+			if (i < 4)
+				Paths(clear, "Window/Reward/Grid/" + i, "Window/Button/Grid/" + i + "/Label");
+			Part<DamageIconSlot>(clear, "Window/Damage/Grid/" + i, "Icon", "Back", "Level", "Gauge/Bar", "Score", "Die");
+		}
+		Words(clear);
+		clear.AddComponent<StageClearWindow>();
+
+		GameObject fail = World.Child(ui, "StageFailWindow");
+		Add<UILabel>(fail, "Window/Back/Label", "Window/Button/Grid/0/Label", "Window/Button/Grid/1/Label", "Window/Button/Grid/1/Count");
+		Add<UISprite>(fail, "Window/Button/Grid/1/Icon");
+		Add<UIGrid>(fail, "Window/Button/Grid");
+		Add<Animation>(fail, "Window/Defeat");
+		Add<UITexture>(fail, "Window/Defeat/Title/Star");
+		Words(fail);
+		fail.AddComponent<StageFailWindow>();
+
+		World.Child(ui, "BattleWindow");
+		Add<PauseWindow>(ui, "PauseWindow");
+		Part<FocusWindow>(ui, "FocusWindow", "Focus", "Flash");
+		Add<UISprite>(ui, "EliteBossTitleWindow/Back");
+		Part<EliteBossTitleWindow>(ui, "EliteBossTitleWindow", "Back/Label");
+		Part<BattleCameraEffect>(ui, "CameraEffect", "FocusEffect");
+		foreach (string name in new[] { "RepeatResultPopup", "DailyRepeatResultPopup" })
+		{
+			GameObject repeat = World.Child(ui, name);
+			Paths(repeat, "Window/Enegy/Icon", "Window/Enegy/Count", "Window/Button/StopBtn", "Window/Button/OkBtn");
+			for (int i = 0; i < 5; i++)
+				Part<ResultHeroIconHelper>(repeat, "Window/Hero/HeroGrid/" + i, hero);
+			for (int i = 0; i < 4; i++)
+				RewardIcon(repeat, "Window/Reward/RewardGrid/" + i);
+			Words(repeat);
+		}
+		World.Child(ui, "RepeatResultPopup").AddComponent<UI.InGame.RepeatResultPopup>();
+		World.Child(ui, "DailyRepeatResultPopup").AddComponent<DailyRepeatResultPopup>();
+		GameObject battleRepeat = World.Child(ui, "BattleRepeatResultPopup");
+		Paths(battleRepeat, "Window/Hero/Grid/0", "Window/Hero/Grid/1", "Window/Hero/Grid/2", "Window/Point/ObtainPoint", "Window/Point/TotalPoint", "Window/Point/Ratio",
+			"Window/Button/StopBtn", "Window/Button/OkBtn");
+		Words(battleRepeat);
+		battleRepeat.AddComponent<UI.InGame.BattleRepeatResultPopup>();
+
+		GameObject quest = World.Child(ui, "DungeonQuestWindow");
+		Part<UI.InGame.DungeonQuestPopup>(quest, "QuestPopup", "Title", "Info", "Message", "Reward/0", "Reward/1", "Reward/2", "AcceptBtn", "GiveupBtn", "GoBtn",
+			"CompleteBtn", "Count");
+		Part<UI.InGame.DungeonQuestList>(quest, "QuestList", "Grid/0/Info", "Grid/0/Complete", "Grid/0/Effect", "Grid/1/Info", "Grid/1/Complete", "Grid/1/Effect",
+			"Grid/2/Info", "Grid/2/Complete", "Grid/2/Effect");
+		GameObject meter = World.Child(quest, "BossMeterList");
+		foreach (string slot in new[] { "Window/Grid/0", "Window/Grid/1", "Window/Grid/2", "Window/My/0" })
+			Paths(meter, slot + "/Rank/Shadow", slot + "/Name", slot + "/Score");
+		meter.AddComponent<BossMeterList>();
+		OpenWorldInvenSlot inventory = Part<OpenWorldInvenSlot>(quest, "Inventory", "Reward/Grid/0/Count", "Reward/Grid/1/Count", "Reward/Grid/2/Count");
+		inventory.invenListView = World.Child(quest, "Inventory/List").AddComponent<CUIListView>();
+		GameObject boss = World.Child(quest, "BossInfoPopup");
+		Paths(boss, "Tab/0/Btn/On", "Tab/1/Btn/On", "Tab/2/Btn/On", "Main/0/Red/Time", "Main/0/Blue/Time", "Main/2/Grid/0", "Main/2/Grid/1", "Main/2/Grid/2",
+			"Main/2/Grid/3");
+		for (int i = 0; i < 15; i++)
+			Paths(boss, "Main/1/Scroll/Red/Grid/" + i, "Main/1/Scroll/Blue/Grid/" + i);
+		boss.AddComponent<OpenWorldBossInfoPopup>();
+		Words(quest);
+		quest.AddComponent<DungeonQuestWindow>();
+		GameObject openWorld = World.Child(ui, "OpenworldResultWindow");
+		Paths(openWorld, "DescPopup", "Window/Time/Label");
+		Add<ParticleSystemHelper>(openWorld, "Window/Effect");
+		openWorld.AddComponent<OpenworldResultWindow>().openworldResultListView = World.Child(openWorld, "List").AddComponent<CUIListView>();
+		ui.AddComponent<BattleUIManager>();
+	}
+
+	// The hero screen, which the town's hero button opens: its tabs, counters, team seats (drop
+	// slots without their info panel), team buff and a list of hero or pet cards.
+	public static void Hero()
+	{
+		if (AssetBundleManager.Instance.BundleObjList.ContainsKey("hero ui"))
+			return;
+		GameObject window = World.Child(Prefab("Hero UI"), "Window");
+		Paths(window, "BottomAnchor/Inner/Tab/0/On", "BottomAnchor/Inner/Tab/1/On", "BottomAnchor/Inner/Tab/1/New", "BottomAnchor/Inner/Grade/On", "BottomAnchor/Inner/Level/On",
+			"BottomAnchor/Inner/UnEquipButton", "BottomAnchor/Inner/AutoButton", "BottomAnchor/Inner/BuyPetButton", "CenterAnchor/Seat3/SelectHero", "CenterAnchor/Seat3/SelectPet",
+			"TopAnchor/TeamButtons/0/On", "TopAnchor/TeamButtons/1/On", "TopAnchor/TeamButtons/2/On", "TopAnchor/TeamButtons/3/On");
+		Add<UILabel>(window, "BottomAnchor/Inner/Count/Label", "TopAnchor/TeamTitle/Label", "TopAnchor/FightPoint/Point", "BottomAnchor/Drag/lblEmpty");
+		Add<UISprite>(window, "TopAnchor/EquipButton/New");
+		Add<DropSlot>(window, "CenterAnchor/Seat3/Pet", "CenterAnchor/Seat5/Pet");
+		for (int i = 0; i < 5; i++)
+		{
+			if (i < 3)
+				World.Child(window, "CenterAnchor/Seat3/Hero/" + i).AddComponent<DropSlot>();
+			World.Child(window, "CenterAnchor/Seat5/Hero/" + i).AddComponent<DropSlot>();
+		}
+		TeamBuff(window, "BottomAnchor/Buff");
+		Words(window);
+		HeroWindow screen = window.AddComponent<HeroWindow>();
+		screen.listView = World.Child(window, "BottomAnchor/Drag/List").AddComponent<CUIListView>();
+		screen.listItem = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject card = World.Child(window, "Card" + i);
+			Add<UISprite>(card, "Back", "Element", "Element/BattleStyle", "Grade/0", "Grade/1", "Grade/2", "Grade/3", "Grade/4", "Grade/5");
+			Add<UITexture>(card, "Icon");
+			Add<UILabel>(card, "Name", "Name/Label", "Level", "TransLevel", "Band1/Label");
+			Add<UIGrid>(card, "Grade");
+			Add<UISlider>(card, "Gage");
+			Paths(card, "Leader", "Select", "Band0");
+			Words(card);
+			UnitIconSlot slot = card.AddComponent<UnitIconSlot>();
+			slot.haveBand = true;
+			slot.iconType = (Script.Data.Enum.E_UnitIconType)i;
+			screen.listItem[i] = card;
+		}
+		window.transform.parent.gameObject.AddComponent<HeroUIManager>();
+	}
+
+	// A team's buff row: the battle style and element marks of its three heroes and the two stats.
+	public static void TeamBuff(GameObject parent, string path)
+	{
+		GameObject buff = World.Child(parent, path);
+		for (int i = 0; i < 3; i++)
+			Add<UISprite>(buff, "BattleStyle/" + i, "BattleStyle/" + i + "/Icon", "Element/" + i);
+		Add<UILabel>(buff, "BattleStyle/Stat", "Element/Stat");
+		buff.AddComponent<TeamBuffSlot>();
+	}
+
+	// The shared popups' dissolve result window, a row for each unit dissolved.
+	public static void DissolveResult()
+	{
+		RewardPopup();
+		PopupUIManager host = PopupUIManager.Instance;
+		if (host.dissolveResultWindow != null)
+			return;
+		GameObject window = World.Child(host.gameObject, "DissolveResultWindow");
+		window.SetActive(false);
+		GameObject row = World.Child(window, "Row");
+		Add<UILabel>(row, "Name");
+		for (int i = 0; i < 4; i++)
+			RewardIcon(row, "Reward/" + i);
+		row.AddComponent<UI.Helper.DissolveResultHelper>();
+		Words(window);
+		DissolveResultWindow popup = window.AddComponent<DissolveResultWindow>();
+		popup.dissolveResultListView = World.Child(window, "List").AddComponent<CUIListView>();
+		popup.dissolveResultListView.m_Item = row;
+		popup.Init();
+		typeof(PopupUIManager).GetProperty("dissolveResultWindow").SetValue(host, popup);
+	}
+
+	// Empty objects at these paths, where a screen only looks its parts up.
+	static void Paths(GameObject parent, params string[] paths)
+	{
+		foreach (string path in paths)
+			World.Child(parent, path);
+	}
+
+	// A part with its component, and the children its Init looks up.
+	static T Part<T>(GameObject parent, string path, params string[] children) where T : Component
+	{
+		GameObject part = World.Child(parent, path);
+		Paths(part, children);
+		return part.AddComponent<T>();
 	}
 
 	// One component T at each path.

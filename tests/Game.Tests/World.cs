@@ -75,6 +75,8 @@ public static class World
 				typeof(HeroManager), typeof(PetManager), typeof(ChattingManager), typeof(EffectManager), typeof(FacebookManager), typeof(GameCenterDataManager),
 				typeof(PermissionManager), typeof(AchievementManager), typeof(GlobalBuffManager), typeof(AndroidKeyboard), typeof(GameInit) })
 				root.AddComponent(t);
+			// The scene's GameManager holds a slot for each seat's hero preview.
+			root.GetComponent<GameManager>().seatRender = new GameObject[5];
 			Net = NetworkManager.Instance;
 			listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();

@@ -10,6 +10,7 @@ public class DailyDungeonTests
 	public void ClearMovesToNextLevel()
 	{
 		World.Boot();
+		Screens.Battle();
 		GameManager game = GameManager.Instance;
 		game.GameType = E_GameType.Dungeon;
 		game.dungeonInfo = DungeonDataHelper.Instance.GetDailyDungeonInfo(1, 1);
@@ -18,9 +19,8 @@ public class DailyDungeonTests
 		Sfs2X.Entities.Data.SFSObject end = World.Sent(Protocol.ExitDungeon);
 		Assert.Equal(game.dungeonInfo.ID, end.GetInt("1"));
 		Assert.Equal((byte)E_InGameType.Daily, end.GetByte("2"));
-		// The reply then opens the battle's result window, which the battle scene holds and this
-		// test doesn't build, so what that part throws is not asserted.
-		World.Reply(Protocol.ExitDungeon, World.Ok());
+		Assert.Null(World.Reply(Protocol.ExitDungeon, World.Ok()));
+		BattleUIManager.Instance.DestroyUI();
 
 		DungeonInfo next = DungeonDataHelper.Instance.GetDailyDungeonInfo(1, 2);
 		Assert.Equal(next.ID, GameDataManager.Instance.GetStatData(GameStatKey.DUNGEON_DAILY_CUR_DUNGEON_INDEX1));

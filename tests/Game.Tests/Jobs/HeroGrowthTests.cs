@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 // Job 7: hero growth: queuing upgrade stones on a hero's upgrade panel, which previews the strength
-// and gold from the shipped settings and sends the stones, and dissolving a hero, which the server
-// answers with the hero removed and the rewards paid.
+// and gold from the shipped settings and sends the stones, and dissolving a hero from the hero
+// screen, which the server answers with the hero removed and the rewards paid, shown in the
+// dissolve result.
 public class HeroGrowthTests
 {
 	[Fact]
@@ -51,6 +52,10 @@ public class HeroGrowthTests
 	{
 		World.Boot();
 		World.Give("2", World.Hero(701, World.HeroId(1)));
+		Screens.Town();
+		Screens.Hero();
+		Screens.DissolveResult();
+		TownUIManager.Instance.townWindow.HeroButtonClick();
 
 		HeroDataHelper.Instance.DissolveHero(new[] { 701 });
 		Assert.Equal(new[] { 701 }, World.Sent(Protocol.HeroDecompose).GetIntArray("1"));
@@ -62,11 +67,12 @@ public class HeroGrowthTests
 		result.PutSFSObject("9", goods);
 		SFSObject reply = World.Ok();
 		reply.PutSFSArray("1", World.List(result));
-		// The reply then shows the dissolve result over the hero screen, which this test doesn't
-		// build, so what that part throws is not asserted.
-		World.Reply(Protocol.HeroDecompose, reply);
+		Assert.Null(World.Reply(Protocol.HeroDecompose, reply));
 
 		Assert.False(HeroDataHelper.Instance.IsContainsKey(701));
 		Assert.Equal(10500, GameDataManager.Instance.userInfo.Shekel);
+		Assert.True(PopupUIManager.Instance.dissolveResultWindow.gameObject.activeSelf);
+		GameManager.Instance.BackUI();
+		GameManager.Instance.BackUI();
 	}
 }

@@ -46,6 +46,8 @@ public class HeroTeamTests
 	{
 		World.Boot();
 		bool loaded = false;
+		// The roster not yet fetched, as at the hero screen's first opening.
+		HeroDataHelper.Instance.isReceiveData = false;
 		HeroDataHelper.Instance.LoadServerData(() => loaded = true);
 		World.Sent(Protocol.GetHeroList);
 		SFSObject list = World.Ok();

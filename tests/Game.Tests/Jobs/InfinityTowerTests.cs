@@ -13,9 +13,8 @@ public class InfinityTowerTests
 		GameManager.Instance.dungeonInfo = DungeonDataHelper.Instance.dungeonInfiniteDic[floor];
 		GameManager.Instance.SendEndDungeon(true);
 		Assert.Equal(1, World.Sent(Protocol.ExitDungeon).GetInt("3"));
-		// The tower's state is kept first; the result is then shown on the battle scene's screens,
-		// which are not built here, so what that throws is not asserted.
-		World.Reply(Protocol.ExitDungeon, World.Ok());
+		Assert.Null(World.Reply(Protocol.ExitDungeon, World.Ok()));
+		BattleUIManager.Instance.DestroyUI();
 	}
 
 	// The floor reached, kept in the player's stats, read when the challenge menu asks its info
@@ -49,11 +48,7 @@ public class InfinityTowerTests
 				seat.AddComponent<UnitIcon>();
 				World.Child(window, "Seat/EmptySlot/" + i);
 			}
-			GameObject buff = World.Child(window, "Seat/TeamBuff");
-			for (int i = 0; i < 3; i++)
-				Screens.Add<UISprite>(buff, "BattleStyle/" + i, "BattleStyle/" + i + "/Icon", "Element/" + i);
-			Screens.Add<UILabel>(buff, "BattleStyle/Stat", "Element/Stat");
-			buff.AddComponent<TeamBuffSlot>();
+			Screens.TeamBuff(window, "Seat/TeamBuff");
 			Screens.Add<UILabel>(window, "Seat/Fight/FightPoint", "EnterButton/Cost");
 			World.Child(window, "EnterButton/Mask");
 			World.Child(window, "RepeatButton/Mask");
@@ -102,6 +97,7 @@ public class InfinityTowerTests
 	public void OnlyTheTopFloorAdvances()
 	{
 		World.Boot();
+		Screens.Battle();
 		GameManager game = GameManager.Instance;
 		Reached(2);
 		game.GameType = E_GameType.Dungeon;

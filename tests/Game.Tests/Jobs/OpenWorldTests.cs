@@ -1,8 +1,9 @@
 using Sfs2X.Entities.Data;
 using Xunit;
 
-// Job 36: open world and parties. Another player joining the room is pushed with his heroes; he is
-// listed among the room's players, his hero marked as his and not the player's own.
+// Job 36: open world and parties. The player's own entry from town loads the open-world scene;
+// another player joining the room is pushed with his heroes; he is listed among the room's players,
+// his hero marked as his and not the player's own.
 public class OpenWorldTests
 {
 	[Fact]
@@ -53,20 +54,23 @@ public class OpenWorldTests
 		multi.ClearPartyMember();
 	}
 
-	// The player's own entry into an open-world room starts the room's quest list, which the
-	// scene's quest NPCs read as it opens; a quest the server hands over later (as the quest
-	// popup adds a follow-up quest) is then offered by its NPC. (The scene load after the entry
-	// needs the town screen, a prefab, so its failure is not looked at.)
+	// The player's own entry into an open-world room, from town, loads its scene and starts the
+	// room's quest list, which the scene's quest NPCs read as it opens; a quest the server hands
+	// over later (as the quest popup adds a follow-up quest) is then offered by its NPC.
 	[Fact]
 	public void OwnEntryStartsTheQuestList()
 	{
 		World.Boot();
+		Screens.Town();
+		Screens.Loading();
 		SFSObject joined = World.Ok();
 		joined.PutInt("1", 7);
 		joined.PutInt("2", 1234);
 		joined.PutShort("3", 1);
 		joined.PutSFSArray("4", new SFSArray());
-		World.Reply(Protocol.DungeonRoomJoin, joined);
+		Assert.Null(World.Reply(Protocol.DungeonRoomJoin, joined));
+		World.Frames(() => !LoadingManager.IsLoading);
+		Assert.StartsWith("openworld_Lv", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		MultiManager.Instance.isInOpenWorld = false;
 
 		SFSObject quest = new SFSObject();

@@ -7,7 +7,8 @@ using Xunit;
 
 // Job 9: pets: the owned pets (packed records, data from the shipped pet table), the evolution
 // panel feeding a pet up to its grade's exp cap and refusing to evolve it without the gold, and
-// dissolving one, answered with the pet removed and its reward items.
+// dissolving one from the hero screen's pet tab, answered with the pet removed and its reward
+// items, shown in the dissolve result.
 public class PetTests
 {
 	// The shared pop-up host's confirmation window, where a refused step shows its message; hidden.
@@ -23,6 +24,22 @@ public class PetTests
 		}
 		host.confirmationWindow.gameObject.SetActive(false);
 		return host.confirmationWindow.gameObject;
+	}
+
+	// Its select window, where a step refused for want of gold or rubies offers the shop; hidden.
+	internal static SelectWindow ShopOffer()
+	{
+		Screens.Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.selectWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "SelectWindow");
+			Screens.Add<UILabel>(made, "Title", "Info", "Warning");
+			made.AddComponent<UIPanel>();
+			host.selectWindow = made.AddComponent<SelectWindow>();
+		}
+		host.selectWindow.gameObject.SetActive(false);
+		return host.selectWindow;
 	}
 
 	// The panel as the pet screen holds it, not shown (its hold-to-feed loop runs while shown).
@@ -82,15 +99,21 @@ public class PetTests
 		// Evolving costs gold, within what a new account holds.
 		int cost = mine.GetEvolutionCoin();
 		Assert.InRange(cost, 1, 1000);
-		GameObject refusal = Refusal();
+		SelectWindow refusal = ShopOffer();
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost - 1);
 		panel.EvolutionButton();
-		Assert.True(refusal.activeSelf);
+		Assert.True(refusal.gameObject.activeSelf);
+		refusal.NoButtonClick();
 		Assert.DoesNotContain(Protocol.EvolutePet, World.Net.SentCommendList);
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost);
 		panel.EvolutionButton();
 		Assert.Equal(901, World.Sent(Protocol.EvolutePet).GetInt("1"));
 
+		Screens.Town();
+		Screens.Hero();
+		Screens.DissolveResult();
+		TownUIManager.Instance.townWindow.HeroButtonClick();
+		HeroUIManager.Instance.window.PetTabButton();
 		PetDataHelper.Instance.DissolvePet(new[] { 901 });
 		Assert.Equal(new[] { 901 }, World.Sent(Protocol.DecomposePet).GetIntArray("1"));
 		SFSObject result = new SFSObject();
@@ -101,11 +124,12 @@ public class PetTests
 		result.PutSFSArray("5", World.List(item));
 		SFSObject reply = World.Ok();
 		reply.PutSFSArray("1", World.List(result));
-		// The reply then shows the dissolve result over the pet screen, which this test doesn't
-		// build, so what that part throws is not asserted.
-		World.Reply(Protocol.DecomposePet, reply);
+		Assert.Null(World.Reply(Protocol.DecomposePet, reply));
 
 		Assert.Null(PetDataHelper.Instance.GetPet(901));
 		Assert.Equal(3, ItemDataHelper.Instance.GetItem(50006));
+		Assert.True(PopupUIManager.Instance.dissolveResultWindow.gameObject.activeSelf);
+		GameManager.Instance.BackUI();
+		GameManager.Instance.BackUI();
 	}
 }

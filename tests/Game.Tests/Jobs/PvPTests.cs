@@ -91,9 +91,9 @@ public class PvPTests
 		Assert.Equal(RandomTableDataHelper.Instance.randomArr[4], end.GetInt("r"));
 		SFSObject result = World.Ok();
 		result.PutInt("1", 25);
-		// The reply then opens the battle's result window, which the battle scene holds and this
-		// test doesn't build, so what that part throws is not asserted.
-		World.Reply(Protocol.FinishPVPBattle, result);
+		Screens.Battle();
+		Assert.Null(World.Reply(Protocol.FinishPVPBattle, result));
+		BattleUIManager.Instance.DestroyUI();
 
 		Assert.Equal(25, GameDataManager.Instance.deltaPoint);
 		Assert.Equal(TierType.Bronse, PvPTierDataHelper.Instance.GetTier(1500));

@@ -17,6 +17,7 @@ public class StageTests
 	public void EnterClearWithStarsThenFail()
 	{
 		World.Boot();
+		Screens.Battle();
 		GameManager game = GameManager.Instance;
 		Stage stage = StageDataHelper.Instance.GetStageByID(1101);
 		GameDataManager.Instance.userInfo.CurrentMaxStage = 1101;
@@ -29,7 +30,7 @@ public class StageTests
 		Assert.Equal(1101, enter.GetInt("2"));
 		SFSObject entered = World.Ok();
 		entered.PutInt("c", 2);
-		World.Reply(Protocol.EnterDungeon, entered);
+		Assert.Null(World.Reply(Protocol.EnterDungeon, entered));
 
 		game.SendEndDungeon(true);
 		SFSObject end = World.Sent(Protocol.ExitDungeon);
@@ -42,13 +43,15 @@ public class StageTests
 		update.PutSFSObject("9", goods);
 		SFSObject cleared = World.Ok();
 		cleared.PutSFSObject("1", update);
-		World.Reply(Protocol.ExitDungeon, cleared);
+		Assert.Null(World.Reply(Protocol.ExitDungeon, cleared));
+		BattleUIManager.Instance.DestroyUI();
 		Assert.Equal(3, stage.Rank);
 		Assert.Equal(20000, GameDataManager.Instance.userInfo.Shekel);
 
 		game.SendEndDungeon(false);
 		Assert.Equal(0, World.Sent(Protocol.ExitDungeon).GetInt("3"));
-		World.Reply(Protocol.ExitDungeon, World.Ok());
+		Assert.Null(World.Reply(Protocol.ExitDungeon, World.Ok()));
+		BattleUIManager.Instance.DestroyUI();
 		Assert.Equal(3, stage.Rank);
 	}
 
@@ -110,6 +113,7 @@ public class StageTests
 		map.stageRewardPopup = list.AddComponent<StageRewardPopup>();
 		map.StarRewardButtonClick();
 		Assert.True(list.activeSelf);
+		WorldMapUIManager.Instance.DestroyUI(false);
 	}
 
 	// The friend list (142) fills the stage's friend popup; a click on a friend's slot closes it
@@ -150,6 +154,7 @@ public class StageTests
 		Assert.Null(World.Reply(Protocol.EnterDungeon, entered));
 		Assert.Equal(World.HeroId(0), GameManager.Instance.friendData.heroId);
 		Globals.selectedFriend = null;
+		WorldMapUIManager.Instance.DestroyUI(false);
 	}
 
 	// A cooltime assist skill reaching a monster (monsters cast assist skills on each other) makes

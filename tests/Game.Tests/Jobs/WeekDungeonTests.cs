@@ -10,13 +10,14 @@ public class WeekDungeonTests
 	public void ClearingCurrentLevelOpensNext()
 	{
 		World.Boot();
+		Screens.Battle();
 		GameManager game = GameManager.Instance;
 		GameDataManager.Instance.SetStatData(GameStatKey.DUNGEON_WEEKLY_CLEAR_LEVEL, 1);
 		game.LoadChallengeData(() => { });
 		World.Sent(Protocol.ChallengeModeInfo);
 		SFSObject info = World.Ok();
 		info.PutByte("1", 1);
-		World.Reply(Protocol.ChallengeModeInfo, info);
+		Assert.Null(World.Reply(Protocol.ChallengeModeInfo, info));
 		Assert.Equal(1, game.challengeModeInfo.GetWeekNum());
 
 		game.GameType = E_GameType.Dungeon;
@@ -24,7 +25,8 @@ public class WeekDungeonTests
 		Assert.Equal(SceneName.WEEK_DUNGEON7, game.dungeonInfo.Map);
 		game.SendEndDungeon(true);
 		Assert.Equal(game.dungeonInfo.ID, World.Sent(Protocol.ExitDungeon).GetInt("1"));
-		World.Reply(Protocol.ExitDungeon, World.Ok());
+		Assert.Null(World.Reply(Protocol.ExitDungeon, World.Ok()));
+		BattleUIManager.Instance.DestroyUI();
 
 		Assert.Equal(2, game.challengeModeInfo.weekDungeonLevel);
 		Assert.Equal(2, GameDataManager.Instance.GetStatData(GameStatKey.DUNGEON_WEEKLY_CLEAR_LEVEL));

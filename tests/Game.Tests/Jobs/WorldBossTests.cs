@@ -72,8 +72,9 @@ public class WorldBossTests
 		reply.PutInt("2", 12345);
 		reply.PutInt("3", 99999);
 		reply.PutSFSObject("4", update);
-		// The result then goes to the battle screen (the "Battle UI" prefab), which isn't built here.
-		World.Reply(Protocol.EndWorldBossBattle, reply);
+		Screens.Battle();
+		Assert.Null(World.Reply(Protocol.EndWorldBossBattle, reply));
+		BattleUIManager.Instance.DestroyUI();
 
 		Assert.Equal(777, GameDataManager.Instance.userInfo.Ruby);
 	}
