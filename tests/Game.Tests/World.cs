@@ -40,10 +40,14 @@ public static class World
 		{
 			if (booted)
 			{
+				// A frame passes between tests, so what the last one closed is gone.
+				EngineLoop.Step();
 				if (!Net.GameServerConnector.isConnceted() || Net.GameServerConnector.ConnectPort != Port)
 					Connect();
 				Net.eventDic.Clear();
 				Net.SentCommendList.Clear();
+				// Screens a test left open are not on the back stack of the next.
+				GameManager.Instance.ClearUI();
 				while (frames.TryTake(out _)) { }
 				return;
 			}

@@ -8,9 +8,19 @@ using Xunit;
 // (shipped table) may hold it; the window opened on a held chapter loads the roster and the saved
 // team's details, and its challenge button starts the fight with that team against the holder on
 // the occupation dungeon's map. A win is reported with that team, its heroes stay posted to the
-// chapter (no longer free to place) and the result is shown.
+// chapter (no longer free to place) and the result is shown back in town.
 public class OccupationTests
 {
+	// The result is shown, then the battle screen takes the player back to town.
+	static void BackInTown(string result)
+	{
+		World.Frames(() => HeroOccupationDataHelper.Instance.occupationResultMsg != string.Empty, 5);
+		Assert.Equal(result, HeroOccupationDataHelper.Instance.occupationResultMsg);
+		World.Frames(() => !LoadingManager.IsLoading);
+		Assert.Equal("Lobby_Town_RE", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		BattleUIManager.Instance.DestroyUI();
+	}
+
 	// Hero 3501 as the server lists it: net id, hero, level, grade, strength, transcendence, level
 	// break and adventure.
 	static ByteArray Hero()
@@ -30,6 +40,7 @@ public class OccupationTests
 		World.Boot();
 		Screens.Town();
 		Screens.Loading();
+		Screens.Battle();
 		if (!OccupationUIManager.IsInstance)
 		{
 			GameObject window = World.Child(Screens.Prefab("Occupation UI"), "Window");
@@ -114,8 +125,7 @@ public class OccupationTests
 
 		Assert.Equal(AdventureType.Occupation, posted.adventureType);
 		Assert.DoesNotContain(posted, HeroDataHelper.Instance.GetOccupationList(BalanceType.Normal, 1));
-		World.Frames(() => occupation.occupationResultMsg != string.Empty, 5);
-		Assert.Equal(string.Format(LocalizationData.Instance.GetWord(85080), SampleAccount.Name), occupation.occupationResultMsg);
+		BackInTown(string.Format(LocalizationData.Instance.GetWord(85080), SampleAccount.Name));
 		occupation.GetHeroOccupationSet(BalanceType.Normal, 1).heros[0] = -1;
 	}
 
@@ -124,6 +134,8 @@ public class OccupationTests
 	public void LostChapterPostsNoOne()
 	{
 		World.Boot();
+		Screens.Loading();
+		Screens.Battle();
 		World.Give("2", World.Hero(3502, 10005));
 		HeroOccupationDataHelper occupation = HeroOccupationDataHelper.Instance;
 		occupation.GetHeroOccupationSet(BalanceType.Normal, 2).heros[0] = 3502;
@@ -135,8 +147,7 @@ public class OccupationTests
 		Assert.Null(World.Reply(Protocol.EndChapterOccupation, World.Ok()));
 
 		Assert.Equal(AdventureType.NONE, HeroDataHelper.Instance.GetHero(3502).adventureType);
-		World.Frames(() => occupation.occupationResultMsg != string.Empty, 5);
-		Assert.Equal(LocalizationData.Instance.GetWord(85128), occupation.occupationResultMsg);
+		BackInTown(LocalizationData.Instance.GetWord(85128));
 		occupation.GetHeroOccupationSet(BalanceType.Normal, 2).heros[0] = -1;
 	}
 }
