@@ -332,6 +332,32 @@ public static class Screens
 		return part.AddComponent<T>();
 	}
 
+	// The shared pop-up host's confirmation window, where a refused step shows its message; hidden.
+	public static GameObject Refusal()
+	{
+		Screens.Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.confirmationWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "ConfirmationWindow");
+			Screens.Add<UILabel>(made, "Title", "Info");
+			host.confirmationWindow = made.AddComponent<ConfirmationWindow>();
+		}
+		host.confirmationWindow.gameObject.SetActive(false);
+		return host.confirmationWindow.gameObject;
+	}
+
+	// Tab button i of a screen's tab grid: its on sprite, label and, where it has one, new mark.
+	public static void Tab(GameObject window, int i, bool haveNew)
+	{
+		string tab = "TabGrid/" + i;
+		Add<UISprite>(window, tab + "/On");
+		if (haveNew)
+			Add<UISprite>(window, tab + "/New");
+		Add<UILabel>(window, tab + "/Label");
+		World.Child(window, tab).AddComponent<UI.Helper.TabButtonHelper>().haveNew = haveNew;
+	}
+
 	// One component T at each path.
 	public static void Add<T>(GameObject parent, params string[] paths) where T : Component
 	{

@@ -42,11 +42,7 @@ public class BonusTests
 	static void Tabs(GameObject window, int count)
 	{
 		for (int i = 0; i < count; i++)
-		{
-			Screens.Add<UISprite>(window, "TabGrid/" + i + "/On");
-			Screens.Add<UILabel>(window, "TabGrid/" + i + "/Label");
-			World.Child(window, "TabGrid/" + i).AddComponent<UI.Helper.TabButtonHelper>();
-		}
+			Screens.Tab(window, i, false);
 	}
 
 	// The attendance board's prefab; the game makes its copy when it opens the board.

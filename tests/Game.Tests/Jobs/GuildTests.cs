@@ -82,7 +82,7 @@ public class GuildTests
 		Assert.InRange(cost, 1, 10000);
 		root.transform.Find("Name").GetComponent<UIInput>().value = "Seals";
 
-		GameObject refusal = PetTests.Refusal();
+		GameObject refusal = Screens.Refusal();
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost - 1);
 		tab.CreateButtonClick();
 		Assert.True(refusal.activeSelf);

@@ -14,11 +14,7 @@ public class MailTests
 		{
 			GameObject window = World.Child(Screens.Prefab("Gift UI"), "GiftWindow");
 			for (int i = 0; i < 3; i++)
-			{
-				Screens.Add<UISprite>(window, "TabGrid/" + i + "/On", "TabGrid/" + i + "/New");
-				Screens.Add<UILabel>(window, "TabGrid/" + i + "/Label");
-				World.Child(window, "TabGrid/" + i).AddComponent<UI.Helper.TabButtonHelper>().haveNew = true;
-			}
+				Screens.Tab(window, i, true);
 			World.Child(window, "ItemCount/AllBtn");
 			Screens.Add<UILabel>(window, "ItemCount/Count");
 			Screens.Add<UISprite>(window, "ItemCount/Bg");

@@ -17,9 +17,7 @@ public class MissionTests
 			GameObject window = World.Child(Screens.Prefab("Mission UI"), "MissionWindow");
 			for (int i = 0; i < 3; i++)
 			{
-				Screens.Add<UISprite>(window, "TabGrid/" + i + "/On", "TabGrid/" + i + "/New");
-				Screens.Add<UILabel>(window, "TabGrid/" + i + "/Label");
-				World.Child(window, "TabGrid/" + i).AddComponent<UI.Helper.TabButtonHelper>().haveNew = true;
+				Screens.Tab(window, i, true);
 				GameObject bar = World.Child(window, "Complete/RewardGrid/" + i);
 				Screens.RewardIcon(bar, "Reward");
 				Screens.Add<UILabel>(bar, "Name");

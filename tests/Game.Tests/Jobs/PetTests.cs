@@ -11,21 +11,6 @@ using Xunit;
 // items, shown in the dissolve result.
 public class PetTests
 {
-	// The shared pop-up host's confirmation window, where a refused step shows its message; hidden.
-	internal static GameObject Refusal()
-	{
-		Screens.Message();
-		BasisPopupUIManager host = BasisPopupUIManager.Instance;
-		if (host.confirmationWindow == null)
-		{
-			GameObject made = World.Child(host.gameObject, "ConfirmationWindow");
-			Screens.Add<UILabel>(made, "Title", "Info");
-			host.confirmationWindow = made.AddComponent<ConfirmationWindow>();
-		}
-		host.confirmationWindow.gameObject.SetActive(false);
-		return host.confirmationWindow.gameObject;
-	}
-
 	// Its select window, where a step refused for want of gold or rubies offers the shop; hidden.
 	internal static SelectWindow ShopOffer()
 	{

@@ -112,7 +112,7 @@ public class PvPTests
 		int price = int.Parse(root.transform.Find("Cost").GetComponent<UILabel>().text.Substring(1));
 		Assert.InRange(price, 1, 100);
 
-		GameObject refusal = PetTests.Refusal();
+		GameObject refusal = Screens.Refusal();
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Dia, price - 1);
 		popup.KeepButtonClick();
 		Assert.True(refusal.activeSelf);

@@ -84,21 +84,14 @@ public class WorldBossTests
 	public void EmptyTeamCannotStart()
 	{
 		WorldBossWindow lobby = Lobby();
-		Screens.Message();
-		BasisPopupUIManager popups = BasisPopupUIManager.Instance;
-		if (popups.confirmationWindow == null)
-		{
-			GameObject window = World.Child(popups.gameObject, "ConfirmationWindow");
-			Screens.Add<UILabel>(window, "Title", "Info");
-			popups.confirmationWindow = window.AddComponent<ConfirmationWindow>();
-		}
+		GameObject refusal = Screens.Refusal();
 		TeamInfo team = GameDataManager.Instance.userInfo.GetTeamInfo();
 		int[] heroes = team.EquipHeroList;
 		team.EquipHeroList = new int[3];
 
 		lobby.BattleStartButtonClick();
 		team.EquipHeroList = heroes;
-		Assert.Equal(LocalizationData.Instance.GetPopupWord(83054).info, popups.confirmationWindow.transform.Find("Info").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizationData.Instance.GetPopupWord(83054).info, refusal.transform.Find("Info").GetComponent<UILabel>().text);
 		Assert.DoesNotContain(Protocol.StartWorldBossBattle, World.Net.SentCommendList);
 	}
 }
