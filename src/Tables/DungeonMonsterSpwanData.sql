@@ -1,2 +1,3 @@
 CREATE TABLE "DungeonMonsterSpwanData" (id INTEGER NOT NULL, dungeon_id INTEGER NOT NULL, zone SMALLINT NOT NULL, zone_type TINYINT NOT NULL, spwan_y INTEGER NOT NULL, top_x INTEGER NOT NULL, top_z INTEGER NOT NULL, bottom_x INTEGER NOT NULL, bottom_z INTEGER NOT NULL, monster_count INTEGER NOT NULL, scene_no TINYINT NOT NULL, PRIMARY KEY (id));
-INSERT INTO "DungeonMonsterSpwanData" VALUES (59101, 57001, 1, 1, 0, -5000, 5000, 5000, -5000, 5, 1);
+INSERT INTO "DungeonMonsterSpwanData" VALUES (59101, 58001, 1, 1, 0, -5000, 5000, 5000, -5000, 5, 1);
+INSERT INTO "DungeonMonsterSpwanData" VALUES (59102, 58001, 1, 2, 0, -5000, 5000, 5000, -5000, 5, 1);

@@ -70,7 +70,7 @@ public class OpenWorldTests
 		joined.PutSFSArray("4", new SFSArray());
 		Assert.Null(World.Reply(Protocol.DungeonRoomJoin, joined));
 		World.Frames(() => !LoadingManager.IsLoading);
-		Assert.StartsWith("openworld_Lv", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal("openworld_Lv1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		MultiManager.Instance.isInOpenWorld = false;
 
 		SFSObject quest = new SFSObject();
