@@ -31,9 +31,7 @@ INSERT INTO "LanguageNameData" VALUES (84951, 'N84951', 'N84951', 'N84951', 'N84
 INSERT INTO "LanguageNameData" VALUES (85155, 'N85155', 'N85155', 'N85155', 'N85155', 'N85155', 'N85155', 'N85155');
 INSERT INTO "LanguageNameData" VALUES (85156, 'N85156', 'N85156', 'N85156', 'N85156', 'N85156', 'N85156', 'N85156');
 INSERT INTO "LanguageNameData" VALUES (85157, 'N85157', 'N85157', 'N85157', 'N85157', 'N85157', 'N85157', 'N85157');
-INSERT INTO "LanguageNameData" VALUES (1101, '1-1', '1-1', '1-1', '1-1', '1-1', '1-1', '1-1');
-INSERT INTO "LanguageNameData" VALUES (1102, '1-2', '1-2', '1-2', '1-2', '1-2', '1-2', '1-2');
-INSERT INTO "LanguageNameData" VALUES (1103, '1-3', '1-3', '1-3', '1-3', '1-3', '1-3', '1-3');
+INSERT INTO "LanguageNameData" VALUES (85392, '{0} 클리어! 다음 챕터가 열렸습니다.', '{0} cleared! The next chapter is open.', '{0} cleared! The next chapter is open.', '{0} cleared! The next chapter is open.', '{0} cleared! The next chapter is open.', '{0} cleared! The next chapter is open.', '{0} cleared! The next chapter is open.');
 INSERT INTO "LanguageNameData" VALUES (85200, '부족 보너스 미적용', 'No class bonus', 'No class bonus', 'No class bonus', 'No class bonus', 'No class bonus', 'No class bonus');
 INSERT INTO "LanguageNameData" VALUES (85201, '속성 보너스 미적용', 'No element bonus', 'No element bonus', 'No element bonus', 'No element bonus', 'No element bonus', 'No element bonus');
 INSERT INTO "LanguageNameData" VALUES (57501, '공성전 초급', 'Siege: Novice', 'Siege: Novice', 'Siege: Novice', 'Siege: Novice', 'Siege: Novice', 'Siege: Novice');

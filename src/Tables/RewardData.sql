@@ -1,7 +1,4 @@
 CREATE TABLE "RewardData" (id INTEGER NOT NULL, reward_category SMALLINT NOT NULL, condition1 INTEGER NOT NULL, condition2 INTEGER NOT NULL, reward_type TINYINT NOT NULL, reward_id INTEGER NOT NULL, reward_option TINYINT NOT NULL, num INTEGER NOT NULL, reward_type1 TINYINT NOT NULL, reward_id1 INTEGER NOT NULL, reward_option1 TINYINT NOT NULL, num1 INTEGER NOT NULL, rate1 INTEGER NOT NULL, reward_type2 TINYINT NOT NULL, reward_id2 INTEGER NOT NULL, reward_option2 TINYINT NOT NULL, num2 INTEGER NOT NULL, rate2 INTEGER NOT NULL, reward_type3 TINYINT NOT NULL, reward_id3 INTEGER NOT NULL, reward_option3 TINYINT NOT NULL, num3 INTEGER NOT NULL, rate3 INTEGER NOT NULL, PRIMARY KEY (id));
-INSERT INTO "RewardData" VALUES (90001, 21, 1, 0, 6, 49001, 0, 100, 4, 60001, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-INSERT INTO "RewardData" VALUES (90002, 21, 2, 0, 6, 49001, 0, 200, 4, 60002, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-INSERT INTO "RewardData" VALUES (90003, 21, 3, 0, 6, 49001, 0, 300, 4, 60003, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90004, 0, 57000, 1, 6, 49001, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90005, 0, 57000, 2, 7, 49002, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90011, 16, 1, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
@@ -9,6 +6,16 @@ INSERT INTO "RewardData" VALUES (90012, 16, 2, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0
 INSERT INTO "RewardData" VALUES (90013, 16, 3, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90014, 16, 4, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90015, 16, 5, 0, 7, 49002, 0, 50, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90021, 21, 1, 0, 6, 49001, 0, 100, 4, 60001, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90022, 21, 2, 0, 6, 49001, 0, 200, 4, 60002, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90023, 21, 3, 0, 6, 49001, 0, 300, 4, 60003, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90024, 21, 4, 0, 6, 49001, 0, 400, 4, 60004, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90025, 21, 5, 0, 6, 49001, 0, 500, 4, 60001, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90026, 21, 6, 0, 6, 49001, 0, 600, 4, 60002, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90027, 21, 7, 0, 6, 49001, 0, 700, 4, 60003, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90028, 21, 8, 0, 6, 49001, 0, 800, 4, 60004, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90029, 21, 9, 0, 6, 49001, 0, 900, 4, 60001, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "RewardData" VALUES (90030, 21, 10, 0, 6, 49001, 0, 1000, 4, 60002, 0, 1, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90101, 1, 1, 0, 6, 49001, 0, 1000, 5, 49090, 0, 1, 1000, 5, 50002, 0, 2, 1000, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90102, 1, 2, 0, 6, 49001, 0, 2000, 5, 49090, 0, 2, 1000, 5, 50002, 0, 4, 1000, 0, 0, 0, 0, 0);
 INSERT INTO "RewardData" VALUES (90103, 1, 3, 0, 6, 49001, 0, 3000, 5, 49090, 0, 3, 1000, 5, 50002, 0, 6, 1000, 0, 0, 0, 0, 0);

@@ -76,7 +76,7 @@ public class InfinityTowerTests
 		World.Give("2", World.Hero(3501, 10005));
 		UserInfo user = GameDataManager.Instance.userInfo;
 		user.GetTeamInfo().EquipHeroList = new[] { 3501, 0, 0 };
-		user.CurrentMaxStage = 1103;
+		user.CurrentMaxStage = 3;
 		GameKeyManager.Instance.HonorPoint = 50;
 		PlayerPrefs.SetInt("TUTORIAL_INFINITY", 1);
 		Reached(1);

@@ -70,7 +70,7 @@ public class OccupationTests
 		}
 		HeroOccupationDataHelper occupation = HeroOccupationDataHelper.Instance;
 		occupation.GetHeroOccupationSet(BalanceType.Normal, 1).heros[0] = 3501;
-		GameManager.Instance.stage = Script.Data.StageDataHelper.Instance.GetStageByID(1101);
+		GameManager.Instance.stage = Script.Data.StageDataHelper.Instance.GetStageByID(1);
 		HeroDataHelper.Instance.isReceiveData = false;
 		// The holder of the chapter, as the world map's chapter list keeps it.
 		occupation.occupationUserData = new OccupationUserInfo { balanceType = BalanceType.Normal, chapterNum = 1, id = 2001, name = "Holder" };

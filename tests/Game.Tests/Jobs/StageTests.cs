@@ -8,9 +8,10 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// Job 13: a story stage from the shipped stage table: entering it, clearing it (stars and the
-// rewards the server pays), then failing it (no stars); taking a chapter's star reward; a friend's
-// hero picked from the friend list goes with the stage.
+// Job 13: a story stage from the shipped stage table: entering the next one, the last of chapter 1,
+// clearing it (stars, the rewards the server pays, the chapter-end notice), then failing it (no
+// stars); taking a chapter's star reward; a friend's hero picked from the friend list goes with the
+// stage.
 public class StageTests
 {
 	[Fact]
@@ -18,16 +19,17 @@ public class StageTests
 	{
 		World.Boot();
 		Screens.Battle();
+		UILabel notice = Notice();
 		GameManager game = GameManager.Instance;
-		Stage stage = StageDataHelper.Instance.GetStageByID(1101);
-		GameDataManager.Instance.userInfo.CurrentMaxStage = 1101;
+		Stage stage = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 10);
+		GameDataManager.Instance.userInfo.CurrentMaxStage = 9;
 		game.GameType = E_GameType.Stage;
 		game.stage = stage;
 
-		game.SendEnterDungeon(E_InGameType.Stage, 1101);
+		game.SendEnterDungeon(E_InGameType.Stage, stage.ID);
 		SFSObject enter = World.Sent(Protocol.EnterDungeon);
 		Assert.Equal((byte)E_InGameType.Stage, enter.GetByte("1"));
-		Assert.Equal(1101, enter.GetInt("2"));
+		Assert.Equal(10, enter.GetInt("2"));
 		SFSObject entered = World.Ok();
 		entered.PutInt("c", 2);
 		Assert.Null(World.Reply(Protocol.EnterDungeon, entered));
@@ -47,12 +49,28 @@ public class StageTests
 		BattleUIManager.Instance.DestroyUI();
 		Assert.Equal(3, stage.Rank);
 		Assert.Equal(20000, GameDataManager.Instance.userInfo.Shekel);
+		Assert.Equal(10, GameDataManager.Instance.userInfo.CurrentMaxStage);
+		Assert.Contains(LocalizationData.Instance.GetWord(50001), notice.text);
 
 		game.SendEndDungeon(false);
 		Assert.Equal(0, World.Sent(Protocol.ExitDungeon).GetInt("3"));
 		Assert.Null(World.Reply(Protocol.ExitDungeon, World.Ok()));
 		BattleUIManager.Instance.DestroyUI();
 		Assert.Equal(3, stage.Rank);
+	}
+
+	// The shared pop-up host's notice window; returns the label it shows its message in.
+	static UILabel Notice()
+	{
+		Screens.Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.noticeMessageWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "NoticeMessageWindow");
+			Screens.Add<UILabel>(made, "Info");
+			host.noticeMessageWindow = made.AddComponent<NoticeMessageWindow>();
+		}
+		return host.noticeMessageWindow.transform.Find("Info").GetComponent<UILabel>();
 	}
 
 	// The world map screen, its window not yet shown.
@@ -68,7 +86,7 @@ public class StageTests
 		return WorldMapUIManager.Instance.worldMapWindow;
 	}
 
-	// With 3 stars in chapter 1 its first star reward can be taken: the button sends that tier
+	// With 12 stars in chapter 1 its first star reward can be taken: the button sends that tier
 	// (99), the reply pays it, and the tier is marked taken; the world map's star reward lists the
 	// chapter's tiers.
 	[Fact]
@@ -85,7 +103,8 @@ public class StageTests
 			World.Child(gauge, "Reward" + i + "/GetButton");
 		}
 		StarRewardSlot slot = gauge.AddComponent<StarRewardSlot>();
-		StageDataHelper.Instance.GetStageByID(1101).Rank = 3;
+		for (int id = 1; id <= 4; id++)
+			StageDataHelper.Instance.GetStageByID(id).Rank = 3;
 		slot.Invalidate(0, BalanceType.Normal);
 		GameObject button = gauge.transform.Find("Reward0/GetButton").gameObject;
 		Assert.True(button.activeSelf);
@@ -147,7 +166,7 @@ public class StageTests
 
 		popup.friendListView.GetComponentInChildren<FriendSelectSlot>().SlotButtonClick();
 		Assert.False(window.activeSelf);
-		GameManager.Instance.SendEnterDungeon(E_InGameType.Stage, 1101, Globals.selectedFriend.userId);
+		GameManager.Instance.SendEnterDungeon(E_InGameType.Stage, 1, Globals.selectedFriend.userId);
 		Assert.Equal(2001, World.Sent(Protocol.EnterDungeon).GetInt("3"));
 		SFSObject entered = World.Ok();
 		entered.PutSFSObject("2", World.Hero(2001, World.HeroId(0)));
