@@ -1,2 +1,3 @@
 CREATE TABLE "GashaData" (id INTEGER NOT NULL, gasha_type TINYINT NOT NULL, desc_01 INTEGER NOT NULL, desc_02 INTEGER NOT NULL, desc_03 INTEGER NOT NULL, group_no TINYINT NOT NULL, need_reward_type TINYINT NOT NULL, need_reward_num INTEGER NOT NULL, random_box_id INTEGER NOT NULL, random_box_conut INTEGER NOT NULL, bonus_random_box_id INTEGER NOT NULL, bonus_rand_box_conut INTEGER NOT NULL, order_no INTEGER NOT NULL, event_icon_no TINYINT NOT NULL, PRIMARY KEY (id));
 INSERT INTO "GashaData" VALUES (1, 1, 85001, 0, 0, 1, 7, 300, 1, 1, 0, 0, 1, 0);
+INSERT INTO "GashaData" VALUES (2, 1, 85001, 0, 0, 1, 7, 3000, 1, 10, 0, 0, 2, 0);

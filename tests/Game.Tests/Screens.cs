@@ -317,6 +317,29 @@ public static class Screens
 		typeof(PopupUIManager).GetProperty("dissolveResultWindow").SetValue(host, popup);
 	}
 
+	// The shared popups' reveal window for a hero, pet or gear obtained, hidden until shown.
+	public static ObtainWindow Obtain()
+	{
+		RewardPopup();
+		PopupUIManager host = PopupUIManager.Instance;
+		if (host.obtainWindow != null)
+			return host.obtainWindow;
+		GameObject window = World.Child(host.gameObject, "ObtainWindow");
+		window.SetActive(false);
+		Add<ParticleSystemHelper>(window, "Cha_Enchant", "Cha_Transcendence", "Cha_LevelTranscendence", "Cha_Evolution", "ObtainNormal", "ObtainRare");
+		Paths(window, "TimeLineButton", "Window/Target/Hero");
+		Add<UILabel>(window, "Window/Target/Info/Name", "Window/Label", "Window/Title/Label");
+		Add<UIGrid>(window, "Window/Target/Info/StarGrid");
+		for (int i = 0; i < 6; i++)
+			Add<UISprite>(window, "Window/Target/Info/StarGrid/" + i);
+		Add<UITexture>(window, "Window/Target/Item/Icon");
+		Add<UISprite>(window, "Window/Target/Item/Back", "Window/Target/Info/Element", "Window/Target/Info/Element/BattleStyle");
+		Words(window);
+		host.obtainWindow = window.AddComponent<ObtainWindow>();
+		host.obtainWindow.Init();
+		return host.obtainWindow;
+	}
+
 	// Empty objects at these paths, where a screen only looks its parts up.
 	static void Paths(GameObject parent, params string[] paths)
 	{
@@ -345,6 +368,22 @@ public static class Screens
 		}
 		host.confirmationWindow.gameObject.SetActive(false);
 		return host.confirmationWindow.gameObject;
+	}
+
+	// The shared pop-up host's yes/no window: a purchase's confirmation, or the shop it offers when the player is short; hidden.
+	public static SelectWindow ShopOffer()
+	{
+		Screens.Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.selectWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "SelectWindow");
+			Screens.Add<UILabel>(made, "Title", "Info", "Warning");
+			made.AddComponent<UIPanel>();
+			host.selectWindow = made.AddComponent<SelectWindow>();
+		}
+		host.selectWindow.gameObject.SetActive(false);
+		return host.selectWindow;
 	}
 
 	// Tab button i of a screen's tab grid: its on sprite, label and, where it has one, new mark.

@@ -11,22 +11,6 @@ using Xunit;
 // items, shown in the dissolve result.
 public class PetTests
 {
-	// Its select window, where a step refused for want of gold or rubies offers the shop; hidden.
-	internal static SelectWindow ShopOffer()
-	{
-		Screens.Message();
-		BasisPopupUIManager host = BasisPopupUIManager.Instance;
-		if (host.selectWindow == null)
-		{
-			GameObject made = World.Child(host.gameObject, "SelectWindow");
-			Screens.Add<UILabel>(made, "Title", "Info", "Warning");
-			made.AddComponent<UIPanel>();
-			host.selectWindow = made.AddComponent<SelectWindow>();
-		}
-		host.selectWindow.gameObject.SetActive(false);
-		return host.selectWindow;
-	}
-
 	// The panel as the pet screen holds it, not shown (its hold-to-feed loop runs while shown).
 	static PetEvolutionSlot Panel()
 	{
@@ -84,7 +68,7 @@ public class PetTests
 		// Evolving costs gold, within what a new account holds.
 		int cost = mine.GetEvolutionCoin();
 		Assert.InRange(cost, 1, 1000);
-		SelectWindow refusal = ShopOffer();
+		SelectWindow refusal = Screens.ShopOffer();
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, cost - 1);
 		panel.EvolutionButton();
 		Assert.True(refusal.gameObject.activeSelf);

@@ -5,7 +5,8 @@ using Xunit;
 
 // Job 12: shops: the seven-day ruby card on the ruby package screen (claimed once a day, the server
 // pays and counts down, the tab then shows it claimed) and the first step of a store purchase, the
-// payload the server signs for it.
+// payload the server signs for it; an honor pack bought with rubies from the shop's honor tab, as the
+// top menu's honor button opens it (refused with the ruby shop offer while short).
 public class ShopTests
 {
 	// The ruby package screen as the town's ruby event button opens it: the seven-day card tab and
@@ -83,6 +84,82 @@ public class ShopTests
 		signed.PutUtfString("1", "payload-1");
 		Assert.Null(World.Reply(Protocol.GenerateDeveloperPayload, signed));
 		Assert.Equal("payload-1", payload);
+	}
+
+	// The ruby shop screen: the six tabs over the item shop list (one product slot), the ruby and
+	// sponsor tabs and the sponsor gauge.
+	static RubyShopWindow RubyShop()
+	{
+		if (!AssetBundleManager.Instance.BundleObjList.ContainsKey("rubyshop ui"))
+		{
+			GameObject window = World.Child(Screens.Prefab("RubyShop UI"), "RubyShopWindow");
+			World.Child(window, "RubyShop").AddComponent<UI.Shop.RubyShopSlot>();
+			World.Child(window, "Sponser").AddComponent<UI.Shop.SponserSlot>();
+			GameObject slot = World.Child(window, "ItemShop/Slot");
+			Screens.Add<UITexture>(slot, "Icon", "Price/Icon");
+			Screens.Add<UILabel>(slot, "Name", "Price/lblAmount", "Price/lblBonusAmount", "Price/lblCost");
+			foreach (string path in new[] { "Hot", "Best", "Help" })
+				World.Child(slot, path);
+			Screens.Words(slot);
+			slot.AddComponent<UI.Shop.ItemShopHelper>();
+			UI.Shop.ItemShopSlot items = World.Child(window, "ItemShop").AddComponent<UI.Shop.ItemShopSlot>();
+			items.listView = World.Child(window, "ItemShop/List").AddComponent<CUIListView>();
+			items.listView.m_Item = slot;
+			Screens.Add<UILabel>(window, "Spoon/Label", "Spoon/Gage/Label", "Spoon/Next", "Spoon/Gage/Next");
+			Screens.Gauge(window, "Spoon/Gage");
+			for (int i = 0; i < 6; i++)
+			{
+				Screens.Add<UISprite>(window, "Spoon/Icon/" + i);
+				Screens.Tab(window, i, false);
+			}
+			Screens.Words(window);
+			window.AddComponent<RubyShopWindow>();
+			window.transform.parent.gameObject.AddComponent<RubyShopUIManager>();
+		}
+		TownUIManager.Instance.topMenuWindow.AddSocialButtonClick();
+		return RubyShopUIManager.Instance.rubyShopWindow;
+	}
+
+	[Fact]
+	public void HonorBoughtWithRubies()
+	{
+		World.Boot();
+		Screens.Town();
+		Screens.Spinner();
+		Screens.RewardPopup();
+		SelectWindow popup = Screens.ShopOffer();
+		UI.Shop.ItemShopHelper honor = RubyShop().transform.Find("ItemShop/List").GetComponentInChildren<UI.Shop.ItemShopHelper>();
+		Assert.Equal("20", honor.transform.Find("Price/lblCost").GetComponent<UILabel>().text);
+
+		GameDataManager.Instance.userInfo.Ruby = 19;
+		honor.BuyButtonClick();
+		Assert.Equal(LocalizationData.Instance.GetPopupWord(83056).info, popup.transform.Find("Info").GetComponent<UILabel>().text);
+		popup.NoButtonClick();
+		Assert.DoesNotContain(Protocol.RubyShopBuyProduct, World.Net.SentCommendList);
+		GameDataManager.Instance.userInfo.Ruby = 100;
+		honor.BuyButtonClick();
+		popup.YesButtonClick();
+		SFSObject asked = World.Sent(Protocol.RubyShopBuyProduct);
+		Assert.Equal(2, asked.GetInt("1"));
+		Assert.Equal((byte)ShopType.Honor, asked.GetByte("2"));
+		SFSObject goods = new SFSObject();
+		goods.PutInt("2", 80);
+		SFSObject points = new SFSObject();
+		points.PutInt("1", 50);
+		points.PutLong("2", GameKeyManager.Instance.CurTime.ConvertToUnixTimestamp());
+		SFSObject update = new SFSObject();
+		update.PutSFSArray("1", World.List(World.Reward(RewardDataType.Honer, 49004, 50)));
+		update.PutSFSObject("9", goods);
+		update.PutSFSObject("16", points);
+		SFSObject reply = World.Ok();
+		reply.PutSFSObject("1", update);
+		Assert.Null(World.Reply(Protocol.RubyShopBuyProduct, reply));
+
+		Assert.Equal(80, GameDataManager.Instance.userInfo.Ruby);
+		Assert.Equal(50, GameKeyManager.Instance.GetHonorPoint());
+		Assert.True(PopupUIManager.Instance.rewardNotificationScrollWindow.gameObject.activeSelf);
+		GameManager.Instance.BackUI();
+		GameManager.Instance.BackUI();
 	}
 
 	// The sponsor levels whose special reward was taken come with the user info, so the sponsor

@@ -3,11 +3,95 @@ using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
-// Job 10: summon: the summon-stone packages from the shipped gasha table, and the weekly hero of
-// the summon gate, asked once and kept until its week ends. The summon gate window shows the three
-// grades of summon stone held; a stone added by holding its button is injected into the gauge.
+// Job 10: summon: the summon-stone packages from the shipped gasha table, a pair to a banner of the
+// summon screen; a banner's single draw for rubies is refused while the player has too few, and
+// the reply's hero is owned, the rubies spent and the hero revealed. The weekly hero of the summon gate is asked once and kept until its week ends. The
+// summon gate window shows the three grades of summon stone held; a stone added by holding its
+// button is injected into the gauge.
 public class SummonTests
 {
+	// The summon screen, its banner list and the results popup it makes as it opens.
+	static SummonBanner OpenSummon()
+	{
+		World.Boot();
+		Screens.Town();
+		if (!AssetBundleManager.Instance.BundleObjList.ContainsKey("summon ui"))
+		{
+			GameObject window = World.Child(Screens.Prefab("Summon UI"), "Window");
+			Screens.Add<UITexture>(window, "SummonGateTab/Gage");
+			Screens.Add<UILabel>(window, "SummonGateTab/Gage/Label");
+			World.Child(window, "SummonGateTab/Gage/sptComplete");
+			for (int i = 0; i < 5; i++)
+				World.Child(window, "SummonGateTab/Gage/Grade/" + i + "/sptStar/Effect");
+			for (int i = 0; i < 4; i++)
+				World.Child(window, "SummonGateTab/Gage/Grade/" + i + "/sptComplete");
+			Screens.Words(window);
+			SummonWindow screen = window.AddComponent<SummonWindow>();
+			GameObject banner = World.Child(window, "Banner");
+			banner.SetActive(false);
+			banner.AddComponent<UITexture>();
+			Screens.Add<UILabel>(banner, "lblDesc", "RubySummon/lblTitle", "RubySummon/lblSubTitle");
+			foreach (string button in new[] { "RubySummon/sptButton1/", "RubySummon/sptButton2/" })
+			{
+				Screens.Add<UILabel>(banner, button + "lblDesc", button + "lblCount");
+				Screens.Add<UISprite>(banner, button + "sptGoods");
+				World.Child(banner, button + "Sale");
+			}
+			World.Child(banner, "NormalSummon");
+			World.Child(banner, "Event");
+			banner.AddComponent<SummonBanner>();
+			screen.listView = World.Child(window, "List").AddComponent<CUIListView>();
+			screen.listView.m_Item = banner;
+			window.transform.parent.gameObject.AddComponent<SummonUIManager>();
+
+			GameObject popup = Screens.Prefab("SummonPopup UI");
+			foreach (string path in new[] { "Window/OneSummon/0", "Window/TenSummon/Effect", "Window/EquipEffect", "Window/Buttons/Button_Confirm", "Window/Buttons/Button_AllOpen" })
+				World.Child(popup, path);
+			World.Child(popup, "Window/OneSummon").SetActive(false);
+			World.Child(popup, "Window/TenSummon").SetActive(false);
+			World.Child(popup, "Window/OneSummon/0").AddComponent<SummonHeroSlot>();
+			for (int i = 0; i < 10; i++)
+				World.Child(popup, "Window/TenSummon/" + i).AddComponent<SummonHeroSlot>();
+			Screens.Add<ParticleSortLayerChanger>(popup, "Window/TenSummon/Effect", "Window/EquipEffect");
+			Screens.Words(popup);
+			popup.AddComponent<SummonPopupUIManager>();
+		}
+		TownUIManager.Instance.townWindow.SummonButtonClick();
+		return SummonUIManager.Instance.Window.listView.transform.GetChild(0).GetComponent<SummonBanner>();
+	}
+
+	[Fact]
+	public void BannerDrawsAHeroForRubies()
+	{
+		SummonBanner banner = OpenSummon();
+		SelectWindow select = Screens.ShopOffer();
+		ObtainWindow reveal = Screens.Obtain();
+		GameDataManager.Instance.userInfo.Ruby = 299;
+		banner.SummonType1();
+		Assert.Equal(LocalizationData.Instance.GetPopupWord(83056).info, select.transform.Find("Info").GetComponent<UILabel>().text);
+		select.NoButtonClick();
+		Assert.DoesNotContain(Protocol.Gasha, World.Net.SentCommendList);
+
+		GameDataManager.Instance.userInfo.Ruby = 300;
+		banner.SummonType1();
+		select.YesButtonClick();
+		Assert.Equal(1, World.Sent(Protocol.Gasha).GetInt("1"));
+		int heroId = World.HeroId(0);
+		SFSObject goods = new SFSObject();
+		goods.PutInt("2", 0);
+		SFSObject update = new SFSObject();
+		update.PutSFSArray("2", World.List(World.Hero(7001, heroId)));
+		update.PutSFSObject("9", goods);
+		SFSObject reply = World.Ok();
+		reply.PutSFSObject("1", update);
+		Assert.Null(World.Reply(Protocol.Gasha, reply));
+
+		Assert.Equal(heroId, (int)HeroDataHelper.Instance.GetHero(7001).ID);
+		Assert.Equal(0, (int)GameDataManager.Instance.userInfo.Ruby);
+		Assert.True(reveal.gameObject.activeSelf);
+		Assert.Equal(ObtainPopupType.Summon, reveal.type);
+	}
+
 	static SummonGateWindow Open()
 	{
 		World.Boot();
