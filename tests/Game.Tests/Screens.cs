@@ -9,6 +9,9 @@ public static class Screens
 {
 	static readonly GameObject bundle = Bundle();
 
+	// Made before any helper runs, so the UI root is there for those that don't use the bundle.
+	static Screens() { }
+
 	static GameObject Bundle()
 	{
 		// Both outlast a scene change, as the UI root and the bundle's assets do.

@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Job 22: founding a guild on the create tab, refused below the shipped shekel cost and sent at
-// it; the player's guild as the guild screens load it (info, members and today's attendance),
+// it; the player's guild as the guild screens load it (info, members and today's attendance), the
+// attendance popup with its level's shipped rewards and the buff tab with each buff's next level,
 // then a change of the guild's info pushed by the server.
 public class GuildTests
 {
@@ -109,6 +110,47 @@ public class GuildTests
 		Assert.False(guild.isMatching);
 		Assert.Equal(2, guild.CurrentAttendanceCount);
 		Assert.False(guild.MineMemberData.onAttendance);
+
+		GameObject attendance = new GameObject("AttendancePopup");
+		Screens.Add<UILabel>(attendance, "Inner1/Label", "Inner2/Day");
+		World.Child(attendance, "Inner2/RewardBtn/Mask");
+		World.Child(attendance, "Inner3/AttendanceBtn/Mask");
+		for (int i = 0; i < 15; i++)
+		{
+			if (i < 3)
+			{
+				Screens.RewardIcon(attendance, "Inner2/Reward" + i);
+				Screens.Add<UITexture>(attendance, "Inner3/Reward" + i + "/Icon");
+				Screens.Add<UISprite>(attendance, "Inner3/Reward" + i + "/Check");
+				Screens.Add<UILabel>(attendance, "Inner3/Reward" + i + "/Label");
+			}
+			Screens.Add<UISprite>(attendance, "Inner3/Grid/" + i);
+		}
+		Screens.Words(attendance);
+		GuildAttendancePopup popup = attendance.AddComponent<GuildAttendancePopup>();
+		popup.Init();
+		popup.ShowWindow();
+		Assert.Equal("X80", attendance.transform.Find("Inner3/Reward0/Label").GetComponent<UILabel>().text);
+		Assert.Equal("X240", attendance.transform.Find("Inner3/Reward2/Label").GetComponent<UILabel>().text);
+
+		GameObject contribute = new GameObject("Contribute");
+		for (int i = 0; i < 4; i++)
+		{
+			Screens.Add<UITexture>(contribute, "Grid/" + i + "/Icon/Icon");
+			Screens.Add<UILabel>(contribute, "Grid/" + i + "/Name", "Grid/" + i + "/Stat", "Grid/" + i + "/UpgradeBtn/Point");
+			World.Child(contribute, "Grid/" + i + "/UpgradeBtn/Mask");
+		}
+		Screens.Words(contribute);
+		GuildContributeTab tab = contribute.AddComponent<GuildContributeTab>();
+		tab.Init();
+		tab.ShowWindow();
+		World.Sent(Protocol.GetGuildBuffInfo);
+		SFSObject buffs = World.Ok();
+		buffs.PutIntArray("1", new[] { 2, 6, 11, 20 });
+		Assert.Null(World.Reply(Protocol.GetGuildBuffInfo, buffs));
+		Assert.EndsWith("4% > [AAFF00]6%[-]", contribute.transform.Find("Grid/0/Stat").GetComponent<UILabel>().text);
+		Assert.Contains("300", contribute.transform.Find("Grid/0/UpgradeBtn/Point").GetComponent<UILabel>().text);
+		Assert.Equal(string.Empty, contribute.transform.Find("Grid/3/UpgradeBtn/Point").GetComponent<UILabel>().text);
 
 		SFSObject push = new SFSObject();
 		push.PutSFSObject("1", Info(77, 4, 2001));

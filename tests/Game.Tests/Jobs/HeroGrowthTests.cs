@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Job 7: hero growth: queuing upgrade stones on a hero's upgrade panel, which previews the strength
-// and gold from the shipped settings and sends the stones, and dissolving a hero from the hero
+// and gold from the shipped settings and sends the stones, the transcendence panel's element stone
+// and request, the evolution list's evolution stones, and dissolving a hero from the hero
 // screen, which the server answers with the hero removed and the rewards paid, shown in the
 // dissolve result.
 public class HeroGrowthTests
@@ -45,6 +46,66 @@ public class HeroGrowthTests
 		ISFSObject stones = sent.GetSFSArray("2").GetSFSObject(0);
 		Assert.Equal(stone, stones.GetInt("1"));
 		Assert.Equal(2, stones.GetInt("2"));
+
+		// The transcendence panel asks for the stone of the hero's element, owned against needed,
+		// and sends the hero once the player confirms.
+		Hero hero = HeroDataHelper.Instance.GetHero(702);
+		SFSObject elementStones = new SFSObject();
+		elementStones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.TranscendenceStone, (int)hero.Data.elementType).ID);
+		elementStones.PutInt("2", 20);
+		World.Give("5", elementStones);
+		GameObject trans = new GameObject("TranscendenceSlot");
+		Screens.Add<UISprite>(trans, "Bottom/Cost/Stone");
+		Screens.Add<UILabel>(trans, "Bottom/Cost/Stone/Label", "Bottom/Cost/Gold/Label", "Bottom/SynthesisButton/Label", "BaseTitle", "NextTitle");
+		for (int i = 0; i < 6; i++)
+			Screens.Add<UILabel>(trans, "StatInfo/" + i + "/Name", "StatInfo/" + i + "/Stat", "StatInfo/" + i + "/Plus");
+		for (int i = 0; i < 5; i++)
+		{
+			Screens.Add<UILabel>(trans, "StoneGrid/" + i + "/Label");
+			Screens.Add<UISprite>(trans, "StoneGrid/" + i + "/Icon");
+			World.Child(trans, "StoneGrid/" + i + "/On");
+		}
+		World.Child(trans, "Bottom/SynthesisButton/Mask");
+		World.Child(trans, "Next");
+		Screens.Words(trans);
+		TranscendenceSlot transPanel = trans.AddComponent<TranscendenceSlot>();
+		transPanel.Invalidate(hero);
+		Assert.Equal("[FFD400]20[-][FFFFFF]/20[-]", trans.transform.Find("Bottom/Cost/Stone/Label").GetComponent<UILabel>().text);
+		SelectWindow confirm = Screens.ShopOffer();
+		transPanel.TranscendHeroButtonClick();
+		confirm.YesButtonClick();
+		Assert.Equal(702, World.Sent(Protocol.HeroTranscend).GetInt("1"));
+		// The stones spent, as the server's answer counts them.
+		elementStones.PutInt("2", 0);
+		World.Give("5", elementStones);
+
+		// The evolution list of a grade-3 hero, open over its hero screen, offers each grade-3
+		// evolution stone owned as a material.
+		SFSObject evolutionStones = new SFSObject();
+		evolutionStones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.HeroEvolutionStone, 3).ID);
+		evolutionStones.PutInt("2", 2);
+		World.Give("5", evolutionStones);
+		GameObject selection = new GameObject("Hero Selection UI");
+		World.Child(selection, "Window").SetActive(false);
+		HeroSelectionUIManager selectionScreen = selection.AddComponent<HeroSelectionUIManager>();
+		selectionScreen.heroSelectionWindow = World.Child(selection, "Window").AddComponent<HeroSelectionWindow>();
+		selectionScreen.heroSelectionWindow.hero = hero;
+		System.Reflection.FieldInfo open = typeof(BaseUIManager<HeroSelectionUIManager>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		open.SetValue(null, selectionScreen);
+		GameObject evolution = new GameObject("UnitList");
+		evolution.SetActive(false);
+		Screens.Words(evolution);
+		Screens.UnitIcon(evolution, "Item");
+		UnitList list = evolution.AddComponent<UnitList>();
+		list.unitListType = UnitLists.Evolution;
+		list.haveTab = list.haveSort = false;
+		list.ItemList = World.Child(evolution, "List").AddComponent<CUIListView>();
+		list.ItemList.m_Item = evolution.transform.Find("Item").gameObject;
+		// The roster fetched when the hero screen opened.
+		HeroDataHelper.Instance.isReceiveData = true;
+		list.HeroInit();
+		open.SetValue(null, null);
+		Assert.Equal(2, list.OnGetHeroItemCount());
 	}
 
 	[Fact]

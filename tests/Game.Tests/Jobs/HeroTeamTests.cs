@@ -1,4 +1,5 @@
 using System.Linq;
+using Script.Data.Enum;
 using Sfs2X.Entities.Data;
 using Sfs2X.Util;
 using UnityEngine;
@@ -7,7 +8,7 @@ using Xunit;
 // Job 6: the hero list (packed records from the server, their data from the shipped hero table),
 // drawn as hero cards whose fight point follows level, grade and strength and whose mark shows a
 // hero ready to evolve, and an automatic 3-hero team: the strongest heroes, one of each kind,
-// seated once the server accepts the setting.
+// seated once the server accepts the setting; a team buff's level-up window with its stone cost.
 public class HeroTeamTests
 {
 	static ByteArray Record(int netId, int heroId, short level, byte grade, byte strength)
@@ -79,5 +80,40 @@ public class HeroTeamTests
 
 		Assert.Equal(seats, GameDataManager.Instance.userInfo.GetTeamInfo(1).EquipHeroList.Take(3).ToArray());
 		Assert.All(seats, n => Assert.True(HeroDataHelper.Instance.GetHero(n).isSeat3));
+
+		// The level-up window of the first class buff shows the class stones owned against needed
+		// and sends the buff.
+		SFSObject stones = new SFSObject();
+		stones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.TeamBuffUpgradeStone, eTeamBuffUpgradeStone.Class.ToInt()).ID);
+		stones.PutInt("2", 7);
+		World.Give("5", stones);
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, 10000);
+		TeamBuffLevelUpWindow window = LevelUpWindow();
+		window.ShowPopup(TeamBuffDataHelper.Instance.teamBuffDic[76001]);
+		Assert.Equal("[FFD400]7[-][FFFFFF]/5[-]", window.transform.Find("GoodPoint 0/Label").GetComponent<UILabel>().text);
+		window.LevelUpButton();
+		Assert.Equal(76001, World.Sent(Protocol.HeroTeamBuffLevelUp).GetInt("1"));
+		GameManager.Instance.BackUI();
+	}
+
+	// The shared popups' team buff level-up window: its class and element icons, title, effect,
+	// stone and gold costs and button mask; hidden until shown.
+	static TeamBuffLevelUpWindow LevelUpWindow()
+	{
+		Screens.RewardPopup();
+		PopupUIManager host = PopupUIManager.Instance;
+		if (host.teamBuffLevelUpWindow != null)
+			return host.teamBuffLevelUpWindow;
+		GameObject window = World.Child(host.gameObject, "TeamBuffLevelUpWindow");
+		window.SetActive(false);
+		for (int i = 0; i < 3; i++)
+			Screens.Add<UISprite>(window, "Class/Icon " + i, "Atrribute/Icon " + i);
+		Screens.Add<UILabel>(window, "Title", "Info", "GoodPoint 0/Label", "GoodPoint 1/Label");
+		Screens.Add<UITexture>(window, "GoodPoint 0/Icon", "GoodPoint 1/Icon");
+		Screens.Add<GoodPointSlot>(window, "GoodPoint 0", "GoodPoint 1");
+		foreach (string path in new[] { "ElementLevelUpEffect", "ClassLevelUpEffect", "Button/UpgradeButton/Mask" })
+			World.Child(window, path);
+		Screens.Words(window);
+		return host.teamBuffLevelUpWindow = window.AddComponent<TeamBuffLevelUpWindow>();
 	}
 }

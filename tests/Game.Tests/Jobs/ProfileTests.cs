@@ -1,8 +1,10 @@
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
 // Job 5: the player's titles (the owned ones come from the server, their effects from the shipped
-// table) and the account level pushed on a level-up.
+// table) and the account level pushed on a level-up, which the level reward list then marks clear
+// beside each level's shipped reward.
 public class ProfileTests
 {
 	[Fact]
@@ -29,5 +31,24 @@ public class ProfileTests
 		levelUp.PutInt("1", 11);
 		Assert.Null(World.Reply(Protocol.UserLevelUp, levelUp));
 		Assert.Equal(11, GameDataManager.Instance.userInfo.Level);
+
+		GameObject popup = new GameObject("LevelupRewardPopup");
+		GameObject row = World.Child(popup, "Row");
+		Screens.Add<UILabel>(row, "Level/Level", "Name");
+		Screens.Add<UISprite>(row, "Clear");
+		for (int i = 0; i < 3; i++)
+			Screens.RewardIcon(row, "RewardGrid/" + i);
+		Screens.Words(row);
+		row.AddComponent<LevelupRewardHelper>();
+		Screens.Words(popup);
+		UI.UserInfo.LevelupRewardPopup rewards = popup.AddComponent<UI.UserInfo.LevelupRewardPopup>();
+		rewards.levelListView = World.Child(popup, "List").AddComponent<CUIListView>();
+		rewards.levelListView.m_Item = row;
+		rewards.Init();
+		rewards.ShowWindow();
+		Transform list = rewards.levelListView.transform;
+		Assert.Equal(SystemLevelUpData.Instance.GetAllSystemLevelUp().Count, list.childCount);
+		Assert.True(list.GetChild(0).Find("Clear").GetComponent<UISprite>().enabled);
+		Assert.Equal("50", list.GetChild(0).Find("RewardGrid/0/Count").GetComponent<UILabel>().text);
 	}
 }

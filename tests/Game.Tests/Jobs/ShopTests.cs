@@ -5,8 +5,10 @@ using Xunit;
 
 // Job 12: shops: the seven-day ruby card on the ruby package screen (claimed once a day, the server
 // pays and counts down, the tab then shows it claimed) and the first step of a store purchase, the
-// payload the server signs for it; an honor pack bought with rubies from the shop's honor tab, as the
-// top menu's honor button opens it (refused with the ruby shop offer while short).
+// payload the server signs for it, with the first purchase's shipped rewards the town's first-payment
+// button shows; an honor pack bought with rubies from the shop's honor tab, as the top menu's honor
+// button opens it (refused with the ruby shop offer while short); the sponsor tab's shipped rewards
+// of each VIP level, masked where taken.
 public class ShopTests
 {
 	// The ruby package screen as the town's ruby event button opens it: the seven-day card tab and
@@ -84,6 +86,21 @@ public class ShopTests
 		signed.PutUtfString("1", "payload-1");
 		Assert.Null(World.Reply(Protocol.GenerateDeveloperPayload, signed));
 		Assert.Equal("payload-1", payload);
+
+		GameObject first = World.Child(Screens.Prefab("FirstPayment UI"), "FirstPaymentWindow");
+		for (int i = 0; i < 4; i++)
+			Screens.RewardIcon(first, "Reward/" + i);
+		Screens.Add<UILabel>(first, "ItemName");
+		World.Child(first, "ObtainButton/Mask");
+		Screens.Words(first);
+		first.AddComponent<FirstPaymentWindow>();
+		first.transform.parent.gameObject.AddComponent<FirstPaymentUIManager>();
+		TownUIManager.Instance.townWindow.FirstPaymentButtonClick();
+		FirstPaymentWindow window = FirstPaymentUIManager.Instance.firstPaymentWindow;
+		Assert.Equal("300", window.transform.Find("Reward/1/Count").GetComponent<UILabel>().text);
+		Assert.Equal(4, window.transform.Find("ItemName").GetComponent<UILabel>().text.Split('\n').Length);
+		Assert.True(window.transform.Find("ObtainButton/Mask").gameObject.activeSelf);
+		window.CloseButtonClick();
 	}
 
 	// The ruby shop screen: the six tabs over the item shop list (one product slot), the ruby and
@@ -94,7 +111,25 @@ public class ShopTests
 		{
 			GameObject window = World.Child(Screens.Prefab("RubyShop UI"), "RubyShopWindow");
 			World.Child(window, "RubyShop").AddComponent<UI.Shop.RubyShopSlot>();
-			World.Child(window, "Sponser").AddComponent<UI.Shop.SponserSlot>();
+			GameObject sponsor = World.Child(window, "Sponser");
+			Screens.Add<UILabel>(sponsor, "Left", "Center", "Right");
+			for (int i = 0; i < 5; i++)
+			{
+				Screens.Add<UISprite>(sponsor, "SpoonTab/" + i + "/On");
+				Screens.Add<UILabel>(sponsor, "SpoonTab/" + i + "/Label");
+				Screens.Add<UI.Helper.TabButtonHelper>(sponsor, "SpoonTab/" + i);
+			}
+			foreach (string reward in new[] { "SpecialReward", "DailyReward" })
+			{
+				for (int i = 0; i < (reward == "SpecialReward" ? 4 : 2); i++)
+				{
+					Screens.RewardIcon(sponsor, reward + "/Grid/" + i);
+					Screens.Add<UILabel>(sponsor, reward + "/Desc" + i);
+				}
+				World.Child(sponsor, reward + "/Button/Mask");
+			}
+			Screens.Words(sponsor);
+			sponsor.AddComponent<UI.Shop.SponserSlot>();
 			GameObject slot = World.Child(window, "ItemShop/Slot");
 			Screens.Add<UITexture>(slot, "Icon", "Price/Icon");
 			Screens.Add<UILabel>(slot, "Name", "Price/lblAmount", "Price/lblBonusAmount", "Price/lblCost");
@@ -163,17 +198,31 @@ public class ShopTests
 	}
 
 	// The sponsor levels whose special reward was taken come with the user info, so the sponsor
-	// shop masks each of them.
+	// shop masks each of them; its tab opens on the player's VIP level with that level's shipped
+	// special and daily rewards.
 	[Fact]
 	public void SponsorRewardsTakenComeWithUserInfo()
 	{
 		World.Boot();
+		Screens.Town();
 		SFSObject info = SampleAccount.LoginUserInfo();
 		info.PutByteArray("37", new ByteArray(new byte[] { 1, 3 }));
+		info.PutInt("23", 2);
+		info.PutInt("24", 500);
 		new LoginUserInfoData(info).Renew();
 
 		Assert.True(GameManager.Instance.IsCompleteSpoonReward(1));
 		Assert.False(GameManager.Instance.IsCompleteSpoonReward(2));
 		Assert.True(GameManager.Instance.IsCompleteSpoonReward(3));
+		RubyShop().TabButtonClick("5");
+		Transform sponsor = RubyShopUIManager.Instance.rubyShopWindow.transform.Find("Sponser");
+		GameObject taken = sponsor.Find("SpecialReward/Button/Mask").gameObject;
+		Assert.Equal("100", sponsor.Find("SpecialReward/Grid/0/Count").GetComponent<UILabel>().text);
+		Assert.Equal("4000", sponsor.Find("DailyReward/Grid/0/Count").GetComponent<UILabel>().text);
+		Assert.False(taken.activeSelf);
+		sponsor.GetComponent<UI.Shop.SponserSlot>().TabButtonClick("0");
+		Assert.Equal("50", sponsor.Find("SpecialReward/Grid/0/Count").GetComponent<UILabel>().text);
+		Assert.True(taken.activeSelf);
+		GameManager.Instance.BackUI();
 	}
 }

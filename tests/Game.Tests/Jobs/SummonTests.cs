@@ -90,6 +90,11 @@ public class SummonTests
 		Assert.Equal(0, (int)GameDataManager.Instance.userInfo.Ruby);
 		Assert.True(reveal.gameObject.activeSelf);
 		Assert.Equal(ObtainPopupType.Summon, reveal.type);
+		// The player taps through the reveal: a tap speeds its effect up, a tap after it closes it.
+		reveal.MaskButtonClick();
+		World.Frames(() => !GameManager.Instance.pauseBack);
+		reveal.MaskButtonClick();
+		Assert.False(reveal.gameObject.activeSelf);
 	}
 
 	static SummonGateWindow Open()
