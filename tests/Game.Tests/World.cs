@@ -10,6 +10,7 @@ using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 using Sfs2X.Protocol.Serialization;
+using Sfs2X.Util;
 using ServerDefine;
 using UnityEngine;
 using Xunit;
@@ -286,6 +287,21 @@ public static class World
 		o.PutByte("6", 0);
 		o.PutByte("7", 0);
 		return o;
+	}
+
+	// The server's answer to GetHeroInfo: the hero's packed record, as the hero list sends it,
+	// followed by its details (no learned skill).
+	public static void HeroDetail(ByteArray hero)
+	{
+		hero.WriteInt(0);
+		hero.WriteByte(1);
+		hero.WriteByte(1);
+		hero.WriteInt(0);
+		hero.WriteShort(0);
+		SFSObject detail = Ok();
+		detail.PutByteArray("1", hero);
+		detail.PutSFSArray("2", new SFSArray());
+		Assert.Null(Reply(Protocol.GetHeroInfo, detail));
 	}
 
 	// The i-th hero of the shipped hero table.

@@ -86,16 +86,7 @@ public class OccupationTests
 		Assert.NotEmpty(occupation.GetHeroOccupationList(BalanceType.Normal, 1));
 		Assert.Contains(posted, HeroDataHelper.Instance.GetOccupationList(BalanceType.Normal, 1));
 		Assert.Equal(3501, World.Sent(Protocol.GetHeroInfo).GetInt("1"));
-		ByteArray hero = Hero();
-		hero.WriteInt(0);
-		hero.WriteByte(1);
-		hero.WriteByte(1);
-		hero.WriteInt(0);
-		hero.WriteShort(0);
-		SFSObject detail = World.Ok();
-		detail.PutByteArray("1", hero);
-		detail.PutSFSArray("2", new SFSArray());
-		Assert.Null(World.Reply(Protocol.GetHeroInfo, detail));
+		World.HeroDetail(Hero());
 		UILabel fightPoint = OccupationUIManager.Instance.window.transform.Find("Seat/Fight/FightPoint").GetComponent<UILabel>();
 		World.Frames(() => !string.IsNullOrEmpty(fightPoint.text), 2);
 		Assert.Contains(((int)HeroOccupationDataHelper.Instance.GetOccupationFightPoint()).ToString(), fightPoint.text);

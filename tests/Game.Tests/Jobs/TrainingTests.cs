@@ -59,15 +59,7 @@ public class TrainingTests
 		b.WriteShort(5);
 		for (int i = 0; i < 5; i++)
 			b.WriteByte(0);
-		b.WriteInt(0);
-		b.WriteByte(1);
-		b.WriteByte(1);
-		b.WriteInt(0);
-		b.WriteShort(0);
-		SFSObject detail = World.Ok();
-		detail.PutByteArray("1", b);
-		detail.PutSFSArray("2", new SFSArray());
-		Assert.Null(World.Reply(Protocol.GetHeroInfo, detail));
+		World.HeroDetail(b);
 	}
 
 	[Fact]
