@@ -29,6 +29,7 @@ public class BuffItemDataHelper
             BuffItemInfo info = new BuffItemInfo();
             info.buff.buffType = (E_RepuType)list[i].buff_type;
             info.buff.buffStatType = (E_StatType)list[i].buff_stat_type;
+            info.buff.buffValue = list[i].buff_value.IntToPermil();
             buffItemDic.Add(list[i].id, info);
         }
     }

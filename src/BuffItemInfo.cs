@@ -6,6 +6,7 @@ public class BuffItemInfo
     {
         public E_RepuType buffType;
         public E_StatType buffStatType;
+        public float buffValue;
     }
 
     public Buff buff = new Buff();

@@ -67,7 +67,7 @@ public class DispatchAreaHelper : MonoBehaviour
         else
         {
             stateLab.text = string.Empty;
-            nameLab.text = Extensions.GetStageName(index);
+            nameLab.text = Extensions.GetStageName(index, -1);
         }
 
         // Chapter n is masked until CurrentMaxStage reaches n * 10. For example, area index 2

@@ -40,7 +40,7 @@ public class DispatchStartPopup : MonoBehaviour
 
     private void Invalidate()
     {
-        mainLab.text = string.Format(this.localHelper.GetWord(0), Extensions.GetStageName((index - 1)));
+        mainLab.text = string.Format(this.localHelper.GetWord(0), Extensions.GetStageName((index - 1), -1));
     }
 
     private void CloseEvent()

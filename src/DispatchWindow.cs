@@ -259,7 +259,7 @@ public class DispatchWindow : MonoBehaviour
                 curFightPoint += (int)hero.FightPoint;
             }
 
-            mapLab.text = string.Format(localHelper.GetWord(0), Extensions.GetStageName(selectedChapter - 1)); ;
+            mapLab.text = string.Format(localHelper.GetWord(0), Extensions.GetStageName(selectedChapter - 1, -1)); ;
 
             int stdFightPoint = BasisType.ADVENTURE_OPEN_FIGHT.GetInt(this.selectedChapter);
 
@@ -295,7 +295,7 @@ public class DispatchWindow : MonoBehaviour
                 curFightPoint += (int)selectedHero[i].FightPoint;
             }
 
-            mapLab.text = string.Format(localHelper.GetWord(0), Extensions.GetStageName(selectedChapter - 1)); ;
+            mapLab.text = string.Format(localHelper.GetWord(0), Extensions.GetStageName(selectedChapter - 1, -1)); ;
 
             int stdFightPoint = BasisType.ADVENTURE_OPEN_FIGHT.GetInt(this.selectedChapter);
             
@@ -505,7 +505,7 @@ public class DispatchWindow : MonoBehaviour
     {       
         if (!GoPossible)
         {
-            string msg = string.Format(LocalizationData.Instance.GetWord(85394), Extensions.GetStageName(selectedChapter - 1));
+            string msg = string.Format(LocalizationData.Instance.GetWord(85394), Extensions.GetStageName(selectedChapter - 1, -1));
             BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(msg);
             return;
         }

@@ -7,6 +7,7 @@ public class IngameBuffInfo : IIngameBuff
     public int itemId;
     public E_RepuType buffType;
     public E_StatType buffStatType;
+    public float buffValue;
     public DateTime endTime { get; private set; }
 
     // "1": the buff item's id, "2": when the buff ends (ms timestamp).
@@ -17,6 +18,7 @@ public class IngameBuffInfo : IIngameBuff
         BuffItemInfo info = BuffItemDataHelper.Instance.buffItemDic[ItemDataHelper.Instance.ItemDic[itemId].condition1];
         buffType = info.buff.buffType;
         buffStatType = info.buff.buffStatType;
+        buffValue = info.buff.buffValue;
     }
 
     public string name
@@ -26,7 +28,7 @@ public class IngameBuffInfo : IIngameBuff
 
     public string desc
     {
-        get { return StatTypeExtensions.ToString(buffType, buffStatType); }
+        get { return StatTypeExtensions.ToString(buffType, buffStatType, buffValue * 100); }
     }
 
     public string iconSpriteName

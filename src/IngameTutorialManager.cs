@@ -45,7 +45,7 @@ public class IngameTutorialManager : NonCreateSingleton<IngameTutorialManager>
                     Extensions.ChangeTimeScaleZero();
                     break;
                 case IngameTutorialActionType.ReleaseTime:
-                    Extensions.ChangeTimeScale(1.0f);
+                    NonCreateSingleton<GameManager>.Instance.RenewGameSpeed(true);
                     break;
                 case IngameTutorialActionType.CameraEvent:
                     NonCreateSingleton<CameraEventManager>.Instance.GameEvent(new List<int>() { action.customInt });

@@ -1,8 +1,8 @@
 using Sfs2X.Entities.Data;
 
 // One reward: what kind, which id, how many. Currency rewards without an id take the id of their
-// goods item, so they have an icon and a name. option is the grade of a hero, pet or equipment
-// reward.
+// goods item, so they have an icon and a name. option is the grade of a pet or equipment reward;
+// a hero or hero piece reward packs grade and transcend as grade * 10 + transcend (5 and 3: 53).
 public class RewardSimpleData : BaseSimpleData
 {
     public RewardDataType type;
@@ -76,7 +76,7 @@ public class RewardSimpleData : BaseSimpleData
             {
                 case RewardDataType.Hero:
                 case RewardDataType.Hero_Piece:
-                    return option > 0 ? option : HeroDataHelper.Instance.heroDic[RewardId].grade;
+                    return option > 0 ? option / 10 : HeroDataHelper.Instance.heroDic[RewardId].grade;
                 case RewardDataType.Pet:
                 case RewardDataType.Equipment:
                     return option;
@@ -87,7 +87,7 @@ public class RewardSimpleData : BaseSimpleData
 
     public int Transcend
     {
-        get { return 0; }
+        get { return type == RewardDataType.Hero || type == RewardDataType.Hero_Piece ? option % 10 : 0; }
     }
 
     public string Name

@@ -178,7 +178,7 @@ public class ShortcutWindow : MonoBehaviour {
 			// Chapter is 1-based for display but 0-based for the name lookup; balance is shifted
 			// by one to match the enum.
 			string chapter = string.Format("{0} {1}-{2} ({3})", 
-                Extensions.GetStageName(info.chapterId - 1), info.chapterId, info.stageId, 
+                Extensions.GetStageName(info.chapterId - 1, -1), info.chapterId, info.stageId, 
 				((BalanceType)(info.balanceId + 1)).ToString()); // 구체적인 스테이지 표시
 			string desc = string.Format(LocalizationData.Instance.GetWord(85343), chapter);
 

@@ -92,7 +92,7 @@ public class StageInfoPopup : MonoBehaviour
 
 		gameObject.SetActive(true);
 
-		stageTitleLab.text = string.Format("{0} {1}-{2} ({3})", (data.chapterNum - 1).GetStageName(), data.chapterNum, data.stageNum, data.balance);
+		stageTitleLab.text = string.Format("{0} {1}-{2} ({3})", Extensions.GetStageName(data.chapterNum - 1, -1), data.chapterNum, data.stageNum, data.balance);
 
 		for (int i = 0; i < 3; i++)
 		{
@@ -342,6 +342,8 @@ public class StageInfoPopup : MonoBehaviour
 	
 	public void GameStartButton(bool isRepeat = false)
 	{
+		if (isRepeat)
+			autoRepeatPopup.SetRepeatType();
 		// The checks run in this order: Hell power, hero space, equipment space, then entry count.
 		// The entry check comes last because it can open a paid reset dialog.
 		if(!CheckEnterHellModeFight() ) return;

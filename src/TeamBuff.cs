@@ -11,7 +11,7 @@ public class TeamBuff
 
     public float curBuffValue
     {
-        get { return buffValue * (1f + (buffLevel - 1) * CalcParamType.TeambuffLevelUp.GetFloat()); }
+        get { return buffValue.IntToPermil() * (1f + (buffLevel - 1) * CalcParamType.TeambuffLevelUp.GetFloat()); }
     }
 
     public int upgradePrice01

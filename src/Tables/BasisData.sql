@@ -40,7 +40,7 @@ INSERT INTO "BasisData" VALUES (82, 1, '20');
 INSERT INTO "BasisData" VALUES (83, 1, '10');
 INSERT INTO "BasisData" VALUES (84, 1, '100');
 INSERT INTO "BasisData" VALUES (89, 1, '60');
-INSERT INTO "BasisData" VALUES (91, 1, '3');
+INSERT INTO "BasisData" VALUES (91, 1, '30');
 INSERT INTO "BasisData" VALUES (93, 1, '50');
 INSERT INTO "BasisData" VALUES (94, 1, '60');
 INSERT INTO "BasisData" VALUES (97, 1, '20');

@@ -453,3 +453,14 @@ INSERT INTO "LanguageNameData" VALUES (113110, '{0} 계정 연동', '{0} Account
 INSERT INTO "LanguageNameData" VALUES (113111, '{0} 계정을 연동했습니다.', 'Your {0} account is linked.', 'Your {0} account is linked.', 'Your {0} account is linked.', 'Your {0} account is linked.', 'Your {0} account is linked.', 'Your {0} account is linked.');
 INSERT INTO "LanguageNameData" VALUES (113112, '{0} 계정을 연동하지 못했습니다.', 'Could not link the {0} account.', 'Could not link the {0} account.', 'Could not link the {0} account.', 'Could not link the {0} account.', 'Could not link the {0} account.', 'Could not link the {0} account.');
 INSERT INTO "LanguageNameData" VALUES (113113, '{0} 계정과 연동하시겠습니까?', 'Link your {0} account?', 'Link your {0} account?', 'Link your {0} account?', 'Link your {0} account?', 'Link your {0} account?', 'Link your {0} account?');
+INSERT INTO "LanguageNameData" VALUES (57001, '어둠의 연구소 1단계', 'Dark Lab Lv.1', 'Dark Lab Lv.1', 'Dark Lab Lv.1', 'Dark Lab Lv.1', 'Dark Lab Lv.1', 'Dark Lab Lv.1');
+INSERT INTO "LanguageNameData" VALUES (57002, '어둠의 연구소 2단계', 'Dark Lab Lv.2', 'Dark Lab Lv.2', 'Dark Lab Lv.2', 'Dark Lab Lv.2', 'Dark Lab Lv.2', 'Dark Lab Lv.2');
+INSERT INTO "LanguageNameData" VALUES (57101, '얼음 바위 1단계', 'Ice Stone Lv.1', 'Ice Stone Lv.1', 'Ice Stone Lv.1', 'Ice Stone Lv.1', 'Ice Stone Lv.1', 'Ice Stone Lv.1');
+INSERT INTO "LanguageNameData" VALUES (57102, '얼음 바위 2단계', 'Ice Stone Lv.2', 'Ice Stone Lv.2', 'Ice Stone Lv.2', 'Ice Stone Lv.2', 'Ice Stone Lv.2', 'Ice Stone Lv.2');
+INSERT INTO "LanguageNameData" VALUES (57201, '성소 1단계', 'Shrine Lv.1', 'Shrine Lv.1', 'Shrine Lv.1', 'Shrine Lv.1', 'Shrine Lv.1', 'Shrine Lv.1');
+INSERT INTO "LanguageNameData" VALUES (57202, '성소 2단계', 'Shrine Lv.2', 'Shrine Lv.2', 'Shrine Lv.2', 'Shrine Lv.2', 'Shrine Lv.2', 'Shrine Lv.2');
+INSERT INTO "LanguageNameData" VALUES (76001, '직업 조화', 'Class Harmony', 'Class Harmony', 'Class Harmony', 'Class Harmony', 'Class Harmony', 'Class Harmony');
+INSERT INTO "LanguageNameData" VALUES (76002, '속성 공명', 'Element Resonance', 'Element Resonance', 'Element Resonance', 'Element Resonance', 'Element Resonance', 'Element Resonance');
+INSERT INTO "LanguageNameData" VALUES (72001, '초보자', 'Novice', 'Novice', 'Novice', 'Novice', 'Novice', 'Novice');
+INSERT INTO "LanguageNameData" VALUES (72002, '숙련자', 'Adept', 'Adept', 'Adept', 'Adept', 'Adept', 'Adept');
+INSERT INTO "LanguageNameData" VALUES (72003, '달인', 'Master', 'Master', 'Master', 'Master', 'Master', 'Master');

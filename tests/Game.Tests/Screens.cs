@@ -58,6 +58,7 @@ public static class Screens
 		{
 			GameObject icon = World.Child(menu, "13_Buff/TopAnchor/Bar/Grid/" + i);
 			Add<UILabel>(icon, "Desc/Name", "Desc/Info", "Desc/Time");
+			icon.AddComponent<UISprite>();
 			icon.AddComponent<BattleBuffIconHelper>();
 		}
 		World.Child(menu, "13_Buff").SetActive(false);

@@ -29,6 +29,14 @@ namespace Script.Management
 				typeToggle[i].value = i == (int)NonCreateSingleton<GameManager>.Instance.curRepeatType;
 		}
 
+		// The toggle that is on is the repeat type that StageInfoPopup.GameStartButton(true) starts.
+		public void SetRepeatType()
+		{
+			for (int i = 0; i < typeToggle.Length; i++)
+				if (typeToggle[i].value)
+					NonCreateSingleton<GameManager>.Instance.curRepeatType = (AutoRepeatType)i;
+		}
+
 		private void Hide()
 		{
 			gameObject.SetActive(false);

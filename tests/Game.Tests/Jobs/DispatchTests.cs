@@ -104,6 +104,8 @@ public class DispatchTests
 		Assert.False(rewards.Find("3").gameObject.activeSelf);
 		// The area of the team still out counts down its return.
 		Assert.Equal("01:59", window.transform.Find("Area/Scroll/Grid/2/Name").GetComponent<UILabel>().text);
+		// An idle area shows its chapter's map name.
+		Assert.Equal(LocalizationData.Instance.GetWord(50001), window.transform.Find("Area/Scroll/Grid/0/Name").GetComponent<UILabel>().text);
 
 		window.SelectHero(3301, 0);
 		window.StartButtonClick();

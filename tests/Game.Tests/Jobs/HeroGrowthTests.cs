@@ -7,8 +7,9 @@ using Xunit;
 // Job 7: hero growth: queuing upgrade stones on a hero's upgrade panel, which previews the strength
 // and gold from the shipped settings and sends the stones, the transcendence panel's element stone
 // and request, the evolution list's evolution stones, and dissolving a hero from the hero
-// screen, which the server answers with the hero removed and the rewards paid, shown in the
-// dissolve result.
+// screen, whose confirmation lists the hero's rewards and which the server answers with the hero
+// removed and the rewards paid, shown in the dissolve result; the skill level-up an evolved,
+// transcended hero's card offers; stage exp raising a hero to the level cap.
 public class HeroGrowthTests
 {
 	[Fact]
@@ -118,6 +119,18 @@ public class HeroGrowthTests
 		Screens.DissolveResult();
 		TownUIManager.Instance.townWindow.HeroButtonClick();
 
+		// The hero screen's dissolve button asks first, listing the hero's gold and rubies.
+		Hero hero = HeroDataHelper.Instance.GetHero(701);
+		Transform confirm = DissolveConfirmation().transform;
+		GameObject selection = new GameObject("Window");
+		selection.SetActive(false);
+		HeroSelectionWindow heroScreen = selection.AddComponent<HeroSelectionWindow>();
+		heroScreen.hero = hero;
+		heroScreen.WalkingPapersButtonClick();
+		Assert.Equal(hero.GetDissolveGold().GetShortenMoney(), confirm.Find("Reward/0/Count").GetComponent<UILabel>().text);
+		Assert.Equal(hero.GetDissolveRuby().GetShortenMoney(), confirm.Find("Reward/1/Count").GetComponent<UILabel>().text);
+		PopupUIManager.Instance.dissolveWindow.CancelButtonClick();
+
 		HeroDataHelper.Instance.DissolveHero(new[] { 701 });
 		Assert.Equal(new[] { 701 }, World.Sent(Protocol.HeroDecompose).GetIntArray("1"));
 		SFSObject result = new SFSObject();
@@ -135,5 +148,80 @@ public class HeroGrowthTests
 		Assert.True(PopupUIManager.Instance.dissolveResultWindow.gameObject.activeSelf);
 		GameManager.Instance.BackUI();
 		GameManager.Instance.BackUI();
+	}
+
+	// The shared popups' dissolve confirmation: its four reward icons, check mark and warning.
+	static DissolveWindow DissolveConfirmation()
+	{
+		PopupUIManager host = PopupUIManager.Instance;
+		if (host.dissolveWindow != null)
+			return host.dissolveWindow;
+		GameObject window = World.Child(host.gameObject, "DissolveWindow");
+		for (int i = 0; i < 4; i++)
+			Screens.RewardIcon(window, "Reward/" + i);
+		Screens.Add<UISprite>(window, "Check/On");
+		Screens.Add<UILabel>(window, "Inner/Label");
+		Screens.Words(window);
+		host.dissolveWindow = window.AddComponent<DissolveWindow>();
+		host.dissolveWindow.Init();
+		return host.dissolveWindow;
+	}
+
+	[Fact]
+	public void EvolvedTranscendedHeroCardsOfferTheSkillUpgrade()
+	{
+		World.Boot();
+		SFSObject stones = new SFSObject();
+		stones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.HeroSkillUpgradeStone, 0).ID);
+		stones.PutInt("2", 1);
+		World.Give("5", stones);
+		// Heroes evolved to grades 4 to 6 and transcended once, their skills at level 1: the
+		// card's mark offers the skill level-up that one stone pays for.
+		for (int grade = 4; grade <= 6; grade++)
+		{
+			SFSObject evolved = World.Hero(710 + grade, World.HeroId(0));
+			evolved.PutByte("4", (byte)grade);
+			evolved.PutByte("6", 1);
+			World.Give("2", evolved);
+			GameObject card = new GameObject("UnitIconSlot");
+			Screens.Add<UISprite>(card, "Back", "Element", "Element/BattleStyle", "Grade/0", "Grade/1", "Grade/2", "Grade/3", "Grade/4", "Grade/5");
+			Screens.Add<UITexture>(card, "Icon");
+			Screens.Add<UILabel>(card, "Name", "Name/Label", "Level", "TransLevel", "Band1/Label");
+			Screens.Add<UIGrid>(card, "Grade");
+			foreach (string path in new[] { "Leader", "Select", "New" })
+				World.Child(card, path);
+			UnitIconSlot slot = card.AddComponent<UnitIconSlot>();
+			slot.haveNew = true;
+			slot.InvalidateHero(HeroDataHelper.Instance.GetHero(710 + grade));
+			Assert.True(card.transform.Find("New").gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void StageExpRaisesAHeroToTheLevelCap()
+	{
+		World.Boot();
+		World.Give("2", World.Hero(720, World.HeroId(2)));
+		Hero hero = HeroDataHelper.Instance.GetHero(720);
+		// A stage's hero exp, past what a grade-3 hero needs for the level cap.
+		GameManager.Instance.GameType = E_GameType.Stage;
+		SFSObject result = new SFSObject();
+		result.PutInt("12", 5000);
+		GameManager.Instance.SetGameResultData(new GameUpdateData(result));
+
+		// The stage clear window's hero icon fills its gauge level by level from the hero's exp.
+		GameObject icon = new GameObject("0");
+		Screens.Add<UITexture>(icon, "Icon");
+		Screens.Add<UISprite>(icon, "Back");
+		Screens.Add<UILabel>(icon, "Level", "Gauge/Label", "TweenPos/LevelUp");
+		Screens.Gauge(icon, "Gauge/Bar");
+		GameObject maxEffect = World.Child(icon, "MaxEffect");
+		ResultHeroIconHelper helper = icon.AddComponent<ResultHeroIconHelper>();
+		helper.Init();
+		helper.InvalidateWithAnim(hero);
+		World.Frames(() => maxEffect.activeSelf, 6);
+		Assert.True(maxEffect.activeSelf);
+		Assert.Equal(30, (int)hero.curLevel);
+		Assert.Equal("Lv.30", icon.transform.Find("Level").GetComponent<UILabel>().text);
 	}
 }

@@ -54,7 +54,7 @@ public class HeroTeamTests
 		SFSObject list = World.Ok();
 		SFSArray heroes = new SFSArray();
 		heroes.AddByteArray(Record(601, World.HeroId(0), 1, 3, 0));
-		heroes.AddByteArray(Record(602, World.HeroId(0), 3, 3, 5));
+		heroes.AddByteArray(Record(602, World.HeroId(0), 30, 3, 5));
 		heroes.AddByteArray(Record(603, World.HeroId(1), 1, 2, 0));
 		heroes.AddByteArray(Record(604, World.HeroId(2), 1, 3, 0));
 		list.PutSFSArray("1", heroes);
@@ -91,6 +91,8 @@ public class HeroTeamTests
 		TeamBuffLevelUpWindow window = LevelUpWindow();
 		window.ShowPopup(TeamBuffDataHelper.Instance.teamBuffDic[76001]);
 		Assert.Equal("[FFD400]7[-][FFFFFF]/5[-]", window.transform.Find("GoodPoint 0/Label").GetComponent<UILabel>().text);
+		// The buff's 50 per mille at level 1, and a tenth more at level 2.
+		Assert.Contains("[AAFF00]5%[-] [FFFFFF]▶[-] [AAFF00]5.5%[-]", window.transform.Find("Info").GetComponent<UILabel>().text);
 		window.LevelUpButton();
 		Assert.Equal(76001, World.Sent(Protocol.HeroTeamBuffLevelUp).GetInt("1"));
 		GameManager.Instance.BackUI();

@@ -39,6 +39,21 @@ public class InventoryTests
 		Assert.Equal(1, ItemDataHelper.Instance.GetItem(buffItem));
 		IngameBuffInfo started = GameDataManager.Instance.curIngameBuffs.Find(b => b.itemId == buffItem);
 		Assert.True(started.onBuff);
+
+		// The top menu's buff bar, opened, tells the buff with its value: the table's 100 per mille.
+		Screens.Town();
+		// Another job's screen may have left the top menu hidden.
+		TownUIManager.Instance.topMenuWindow.gameObject.SetActive(true);
+		GameObject bar = TownUIManager.Instance.topMenuWindow.transform.Find("TopMenu/13_Buff").gameObject;
+		bar.SetActive(true);
+		bar.GetComponent<BattleBuffSlot>().SlotButtonClick();
+		// A guild buff left on by another job comes first.
+		int slot = (GuildData.Instance.guildBuff.onBuff ? 1 : 0) + GameDataManager.Instance.curIngameBuffs.IndexOf(started);
+		UILabel info = bar.transform.Find("TopAnchor/Bar/Grid/" + slot + "/Desc/Info").GetComponent<UILabel>();
+		World.Frames(() => !string.IsNullOrEmpty(info.text));
+		Assert.Contains("+10%", info.text);
+		bar.GetComponent<BattleBuffSlot>().SlotButtonClick();
+		bar.SetActive(false);
 	}
 
 	[Fact]

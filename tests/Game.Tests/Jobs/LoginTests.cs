@@ -38,6 +38,10 @@ public class LoginTests
 		intro.GuestLoginButtonClick();
 		Assert.True(intro.transform.Find("Login/QuaroniaLoginWindow/GuestLoginConfirmPopup").gameObject.activeSelf);
 		intro.GuestLoginOk();
+		// Confirming before both boxes are ticked is refused with the terms' message.
+		UILabel refusal = Screens.Message();
+		provision.ProvisionConfirmButtonClick();
+		Assert.Equal("Please agree to both the terms of service and the privacy policy.", refusal.text);
 		provision.ProvisionAgreeButtonClick();
 		provision.PolicyAgreeButtonClick();
 		provision.ProvisionConfirmButtonClick();

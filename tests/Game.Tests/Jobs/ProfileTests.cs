@@ -17,15 +17,15 @@ public class ProfileTests
 		SFSObject reply = World.Ok();
 		SFSArray titles = new SFSArray();
 		SFSObject title = new SFSObject();
-		title.PutInt("1", 2);
+		title.PutInt("1", 72002);
 		titles.AddSFSObject(title);
 		reply.PutSFSArray("1", titles);
 		Assert.Null(World.Reply(Protocol.GetTitleList, reply));
 		ReputationDataHelper.Instance.LoadData(() => calls++);
 
 		Assert.Equal(2, calls);
-		Assert.Contains(2, ReputationDataHelper.Instance.haveReputationList);
-		Assert.NotNull(ReputationDataHelper.Instance.GetReputation(2));
+		Assert.Contains(72002, ReputationDataHelper.Instance.haveReputationList);
+		Assert.Equal("Adept", ReputationDataHelper.Instance.GetReputation(72002).Name);
 
 		SFSObject levelUp = new SFSObject();
 		levelUp.PutInt("1", 11);

@@ -6,8 +6,9 @@ using Xunit;
 
 // Job 19: PvP 3v3 on its screen: the challenge tab shows the free tickets against the shipped cap,
 // a random match brings the opponent and loads the battle, the finished battle brings the points,
-// and the points place the player in a tier of the shipped tier table. Keeping a win streak costs
-// the shipped ruby price and is refused below it; the record tab asks for the match history.
+// and the points place the player in a tier of the shipped tier table, whose seven tiers the help
+// button lists. Keeping a win streak costs the shipped ruby price and is refused below it; the
+// record tab asks for the match history.
 public class PvPTests
 {
 	// The 3v3 screen as its prefab holds it (its team seats, tabs, labels and own ranking row).
@@ -57,7 +58,7 @@ public class PvPTests
 		mine.PutInt("1", 12);
 		mine.PutByte("2", 2);
 		mine.PutLong("3", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-		mine.PutInt("4", 1500);
+		mine.PutInt("4", 2600);
 		mine.PutInt("5", 3);
 		mine.PutInt("6", 1);
 		mine.PutInt("7", 2);
@@ -70,6 +71,7 @@ public class PvPTests
 		Assert.Null(World.Reply(Protocol.GetBattleRanking, ranking));
 		// Two of the five free tickets, the next one due within the shipped refill time.
 		Assert.Contains(" 2/5 (", window.transform.Find("Center/BattleCount").GetComponent<UILabel>().text);
+		Assert.EndsWith(" " + TierType.Silver.GetTierName(), window.transform.Find("Victory/Tier").GetComponent<UILabel>().text);
 
 		window.RandomButtonClick();
 		Assert.Equal(6, World.Sent(Protocol.StartRandomPVPBattle).GetByte("1"));
@@ -120,6 +122,44 @@ public class PvPTests
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Dia, price);
 		popup.KeepButtonClick();
 		World.Sent(Protocol.ContinueWinCount);
+	}
+
+	// The help button lists the seven shipped tiers with the points each starts at.
+	[Fact]
+	public void HelpListsTheSevenTiers()
+	{
+		World.Boot();
+		if (!AssetBundleManager.Instance.BundleObjList.ContainsKey("battle3 ui"))
+		{
+			GameObject ui = Screens.Prefab("Battle3 UI");
+			World.Child(ui, "Battl3Window");
+			GameObject info = World.Child(ui, "RewardInfoPopup");
+			for (int i = 0; i < 7; i++)
+				foreach (string part in new[] { "Icon", "Name", "Count", "Reward0", "Reward1" })
+					World.Child(info, "ScrollBg/Scroll/Grid/" + i + "/" + part);
+			Screens.Words(info);
+			info.AddComponent<Battle3RewardInfoPopup>();
+			GameObject receive = World.Child(ui, "RewardReceivePopup");
+			foreach (string part in new[] { "Icon", "Tier", "Season", "Reward0", "Reward1" })
+				World.Child(receive, part);
+			Screens.Words(receive);
+			receive.AddComponent<Battle3RewardReceivePopup>();
+			GameObject help = World.Child(ui, "HelpWindow");
+			Screens.Add<UILabel>(help, "ScrollBack/Scroll/Label");
+			for (int i = 0; i < 7; i++)
+				Screens.Add<UILabel>(help, "Tier/Grid/" + i + "/Score", "Tier/Grid/" + i + "/Name");
+			Screens.Words(help);
+			help.AddComponent<BattleHelpWindow>();
+			ui.AddComponent<Battle3UIManager>();
+		}
+
+		Window().HelpButtonClick();
+		Transform grid = Battle3UIManager.Instance.helpPopup.transform.Find("Tier/Grid");
+		Assert.Equal("2000P", grid.Find("2/Score").GetComponent<UILabel>().text);
+		Assert.Equal("6000P", grid.Find("6/Score").GetComponent<UILabel>().text);
+		Assert.Equal(TierType.Challenger.GetTierName(), grid.Find("6/Name").GetComponent<UILabel>().text);
+		GameManager.Instance.BackUI();
+		Battle3UIManager.Instance.DestroyUI();
 	}
 
 	// The 3v3 screen's Record tab shows its panel and asks the server for the 3v3 match history.

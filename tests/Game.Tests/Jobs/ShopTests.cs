@@ -8,7 +8,7 @@ using Xunit;
 // payload the server signs for it, with the first purchase's shipped rewards the town's first-payment
 // button shows; an honor pack bought with rubies from the shop's honor tab, as the top menu's honor
 // button opens it (refused with the ruby shop offer while short); the sponsor tab's shipped rewards
-// of each VIP level, masked where taken.
+// of each VIP level, masked where taken, up to the top level; the ruby tab's packs.
 public class ShopTests
 {
 	// The ruby package screen as the town's ruby event button opens it: the seven-day card tab and
@@ -110,7 +110,16 @@ public class ShopTests
 		if (!AssetBundleManager.Instance.BundleObjList.ContainsKey("rubyshop ui"))
 		{
 			GameObject window = World.Child(Screens.Prefab("RubyShop UI"), "RubyShopWindow");
-			World.Child(window, "RubyShop").AddComponent<UI.Shop.RubyShopSlot>();
+			GameObject pack = World.Child(window, "RubyShop/Slot");
+			Screens.Add<UITexture>(pack, "Icon");
+			Screens.Add<UILabel>(pack, "Name", "Price/lblAmount", "Price/lblBonusAmount", "Price/lblCost", "DivisionButton/Label", "Exp");
+			foreach (string path in new[] { "Hot", "Best", "Button/Mask" })
+				World.Child(pack, path);
+			Screens.Words(pack);
+			pack.AddComponent<UI.Shop.RubyShopHelperL>();
+			UI.Shop.RubyShopSlot packs = World.Child(window, "RubyShop").AddComponent<UI.Shop.RubyShopSlot>();
+			packs.listView = World.Child(window, "RubyShop/List").AddComponent<CUIListView>();
+			packs.listView.m_Item = pack;
 			GameObject sponsor = World.Child(window, "Sponser");
 			Screens.Add<UILabel>(sponsor, "Left", "Center", "Right");
 			for (int i = 0; i < 5; i++)
@@ -223,6 +232,40 @@ public class ShopTests
 		sponsor.GetComponent<UI.Shop.SponserSlot>().TabButtonClick("0");
 		Assert.Equal("50", sponsor.Find("SpecialReward/Grid/0/Count").GetComponent<UILabel>().text);
 		Assert.True(taken.activeSelf);
+		// Level 4's tab measures the VIP exp against that level's.
+		sponsor.GetComponent<UI.Shop.SponserSlot>().TabButtonClick("3");
+		Assert.Equal("200", sponsor.Find("SpecialReward/Grid/0/Count").GetComponent<UILabel>().text);
+		Transform gauge = RubyShopUIManager.Instance.rubyShopWindow.transform.Find("Spoon/Gage/Label");
+		Assert.Equal("[FF2A00]500[-][FFFFFF]/2000[-]", gauge.GetComponent<UILabel>().text);
+		GameManager.Instance.BackUI();
+
+		// At the table's top level the gauge is full, and the sponsor tab opens on that level.
+		info.PutInt("23", 20);
+		info.PutInt("24", 500000);
+		new LoginUserInfoData(info).Renew();
+		RubyShopWindow window = RubyShop();
+		Assert.Equal("500000/500000", gauge.GetComponent<UILabel>().text);
+		window.TabButtonClick("5");
+		Assert.Equal("1000", sponsor.Find("SpecialReward/Grid/0/Count").GetComponent<UILabel>().text);
+		Assert.Equal(Screens.Word(0) + " Lv.20", window.transform.Find("Spoon/Next").GetComponent<UILabel>().text);
+		GameManager.Instance.BackUI();
+	}
+
+	// The ruby tab lists the shipped ruby packs, each with its rubies.
+	[Fact]
+	public void RubyTabListsThePacks()
+	{
+		World.Boot();
+		Screens.Town();
+		// The store prices, which the town scene asks for as it starts.
+		NonCreateSingleton<IAPManager>.Instance.SetPriece();
+		RubyShopWindow window = RubyShop();
+		window.TabButtonClick("0");
+		Transform list = window.transform.Find("RubyShop/List");
+		UI.Shop.RubyShopHelperL[] packs = list.GetComponentsInChildren<UI.Shop.RubyShopHelperL>();
+		Assert.Equal(6, packs.Length);
+		Assert.Equal("Ruby", packs[0].transform.Find("Name").GetComponent<UILabel>().text);
+		Assert.Equal("300 " + Screens.Word(0), packs[1].transform.Find("Price/lblAmount").GetComponent<UILabel>().text);
 		GameManager.Instance.BackUI();
 	}
 }

@@ -2,6 +2,7 @@ using Script.Data;
 using Script.Data.DNData;
 using Script.Data.Enum;
 using Script.Data.ScriptableObject;
+using Script.Management;
 using SimpleQuest;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -84,6 +85,78 @@ public class StageTests
 			window.transform.parent.gameObject.AddComponent<WorldMapUIManager>();
 		}
 		return WorldMapUIManager.Instance.worldMapWindow;
+	}
+
+	// The world map's stage info popup for a stage: title, stars, rewards, boss, team, friend,
+	// sweep and start parts, and its sweep, friend and auto-repeat popups.
+	static StageInfoPopup StageInfo(Stage stage)
+	{
+		GameObject popup = new GameObject("StageInfo");
+		popup.SetActive(false);
+		Screens.Add<UILabel>(popup, "Title", "Center/FightPoint/Label", "Center/FightPoint/Title", "Center/Back_Element/Label", "Left/Back_Hero/FightPoint/Label",
+			"Right/Back_Friend/Name", "Right/Back_Friend/FightPoint", "Right/Back_Sweep/Label", "Right/Button_Start/KeyCount", "Right/Button_Start/Label");
+		Screens.Add<UISprite>(popup, "StarGrid/0", "StarGrid/1", "StarGrid/2", "Center/Back_Element/Sprite", "Right/Back_Friend/Icon/Back");
+		Screens.Add<UITexture>(popup, "Right/Back_Friend/Icon");
+		for (int i = 0; i < 4; i++)
+		{
+			Screens.RewardIcon(popup, "Center/Back_Reward/Grid/" + i);
+			Screens.UnitIcon(popup, "Left/Back_Hero/HeroSlot/" + i);
+		}
+		GameObject boss = World.Child(popup, "Center/Back_Boss");
+		Screens.Add<UITexture>(boss, "Icon");
+		Screens.Add<UILabel>(boss, "Name", "Info1", "Info2");
+		boss.AddComponent<WorldMapBossSlot>();
+		foreach (string path in new[] { "Right/Button_One/Mask", "Right/Button_Five/Mask", "Right/Button_Repeat/Mask", "Right/Button_Start/Mask", "ElementPopup" })
+			World.Child(popup, path);
+		World.Child(popup, "SweepPopup").AddComponent<SweepPopup>();
+		World.Child(popup, "FriendSelectPopup").AddComponent<FriendSelectPopup>();
+		GameObject repeat = World.Child(popup, "AutoRepeatPopup");
+		Screens.Add<UIToggle>(repeat, "Type/0", "Type/1", "Type/2");
+		repeat.AddComponent<AutoRepeatPopup>();
+		Screens.Words(popup);
+		StageInfoPopup info = popup.AddComponent<StageInfoPopup>();
+		info.Invaildate(stage);
+		return info;
+	}
+
+	// The stage info of stage 1-2 names chapter 1's map before "1-2".
+	[Fact]
+	public void StageInfoTitleNamesTheMap()
+	{
+		World.Boot();
+		StageInfoPopup info = StageInfo(StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 2));
+		Assert.StartsWith(LocalizationData.Instance.GetWord(50001) + " 1-2 ", info.transform.Find("Title").GetComponent<UILabel>().text);
+	}
+
+	// The auto-repeat popup's choice "stop at hero max level" is the repeat that the stage info's
+	// repeat start begins.
+	[Fact]
+	public void AutoRepeatChoiceStartsTheRepeat()
+	{
+		World.Boot();
+		Stage stage = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 2);
+		stage.Rank = 3;
+		World.Give("2", World.Hero(1301, World.HeroId(0)));
+		TeamInfo team = GameDataManager.Instance.userInfo.GetTeamInfo();
+		int[] heroes = team.EquipHeroList;
+		team.EquipHeroList = new[] { 1301, 0, 0 };
+		GameKeyManager.Instance.SetKeyPoint(stage.Ticket);
+		StageInfoPopup info = StageInfo(stage);
+		info.AutoRepeatButton();
+		GameObject repeat = info.transform.Find("AutoRepeatPopup").gameObject;
+		Assert.True(repeat.activeSelf);
+		repeat.transform.Find("Type/0").GetComponent<UIToggle>().value = false;
+		repeat.transform.Find("Type/2").GetComponent<UIToggle>().value = true;
+
+		info.GameStartButton(true);
+		team.EquipHeroList = heroes;
+		Assert.Equal(stage.ID, World.Sent(Protocol.EnterDungeon).GetInt("2"));
+		Assert.True(GameManager.Instance.onStageRepeat);
+		Assert.Equal(AutoRepeatType.HeroMaxLevel, GameManager.Instance.curRepeatType);
+		// Once in, the popup's hook loads the chapter's scene, which is not played here.
+		Protocol.ServerCallbackEvent = null;
+		GameManager.Instance.StopStageRepeat();
+		GameManager.Instance.curRepeatType = AutoRepeatType.Infinite;
 	}
 
 	// With 12 stars in chapter 1 its first star reward can be taken: the button sends that tier
