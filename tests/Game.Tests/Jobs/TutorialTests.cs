@@ -53,7 +53,7 @@ public class TutorialTests
 		TutorialWindow window = TutorialUIManager.Instance.tutorialWindow;
 		Transform tooltip = window.transform.Find("Bottom/Tooltip");
 		Assert.True(tooltip.gameObject.activeSelf);
-		Assert.Equal(LocalizationData.Instance.GetString(80001), tooltip.Find("Label").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizationData.Instance.GetString(80100), tooltip.Find("Label").GetComponent<UILabel>().text);
 		World.Frames(() => false, 0.6f);
 		window.ToolTipButtonClick();
 		World.Frames(() => Globals.isUITutorialClick);
