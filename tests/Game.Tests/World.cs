@@ -310,6 +310,15 @@ public static class World
 		return HeroDataHelper.Instance.heroDic.Keys.OrderBy(k => k).ElementAt(i);
 	}
 
+	// An entry of the update block's item list ("5"): the item's id and the count now owned.
+	public static SFSObject Item(int itemId, int count)
+	{
+		SFSObject o = new SFSObject();
+		o.PutInt("1", itemId);
+		o.PutInt("2", count);
+		return o;
+	}
+
 	public static SFSObject Reward(RewardDataType type, int id, int count)
 	{
 		SFSObject o = new SFSObject();

@@ -11,10 +11,7 @@ public class FishingTests
 	public void CastFillsTheGaugeThenReportsTheCatch()
 	{
 		World.Boot();
-		SFSObject bait = new SFSObject();
-		bait.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.Bait, 0).ID);
-		bait.PutInt("2", 2);
-		World.Give("5", bait);
+		World.Give("5", World.Item(ItemDataHelper.Instance.GetItemData(eItemType.Bait, 0).ID, 2));
 
 		GameObject root = new GameObject("FishingWindow");
 		root.SetActive(false);

@@ -18,10 +18,7 @@ public class HeroGrowthTests
 		World.Boot();
 		World.Give("2", World.Hero(702, World.HeroId(0)));
 		int stone = ItemDataHelper.Instance.GetItemData(eItemType.HeroUpgradeStone, 3).ID;
-		SFSObject owned = new SFSObject();
-		owned.PutInt("1", stone);
-		owned.PutInt("2", 3);
-		World.Give("5", owned);
+		World.Give("5", World.Item(stone, 3));
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, 10000);
 
 		GameObject root = new GameObject("ConsolidationSlot");
@@ -51,10 +48,8 @@ public class HeroGrowthTests
 		// The transcendence panel asks for the stone of the hero's element, owned against needed,
 		// and sends the hero once the player confirms.
 		Hero hero = HeroDataHelper.Instance.GetHero(702);
-		SFSObject elementStones = new SFSObject();
-		elementStones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.TranscendenceStone, (int)hero.Data.elementType).ID);
-		elementStones.PutInt("2", 20);
-		World.Give("5", elementStones);
+		int elementStone = ItemDataHelper.Instance.GetItemData(eItemType.TranscendenceStone, (int)hero.Data.elementType).ID;
+		World.Give("5", World.Item(elementStone, 20));
 		GameObject trans = new GameObject("TranscendenceSlot");
 		Screens.Add<UISprite>(trans, "Bottom/Cost/Stone");
 		Screens.Add<UILabel>(trans, "Bottom/Cost/Stone/Label", "Bottom/Cost/Gold/Label", "Bottom/SynthesisButton/Label", "BaseTitle", "NextTitle");
@@ -77,15 +72,11 @@ public class HeroGrowthTests
 		confirm.YesButtonClick();
 		Assert.Equal(702, World.Sent(Protocol.HeroTranscend).GetInt("1"));
 		// The stones spent, as the server's answer counts them.
-		elementStones.PutInt("2", 0);
-		World.Give("5", elementStones);
+		World.Give("5", World.Item(elementStone, 0));
 
 		// The evolution list of a grade-3 hero, open over its hero screen, offers each grade-3
 		// evolution stone owned as a material.
-		SFSObject evolutionStones = new SFSObject();
-		evolutionStones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.HeroEvolutionStone, 3).ID);
-		evolutionStones.PutInt("2", 2);
-		World.Give("5", evolutionStones);
+		World.Give("5", World.Item(ItemDataHelper.Instance.GetItemData(eItemType.HeroEvolutionStone, 3).ID, 2));
 		GameObject selection = new GameObject("Hero Selection UI");
 		World.Child(selection, "Window").SetActive(false);
 		HeroSelectionUIManager selectionScreen = selection.AddComponent<HeroSelectionUIManager>();
@@ -171,10 +162,7 @@ public class HeroGrowthTests
 	public void EvolvedTranscendedHeroCardsOfferTheSkillUpgrade()
 	{
 		World.Boot();
-		SFSObject stones = new SFSObject();
-		stones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.HeroSkillUpgradeStone, 0).ID);
-		stones.PutInt("2", 1);
-		World.Give("5", stones);
+		World.Give("5", World.Item(ItemDataHelper.Instance.GetItemData(eItemType.HeroSkillUpgradeStone, 0).ID, 1));
 		// Heroes evolved to grades 4 to 6 and transcended once, their skills at level 1: the
 		// card's mark offers the skill level-up that one stone pays for.
 		for (int grade = 4; grade <= 6; grade++)

@@ -83,10 +83,7 @@ public class HeroTeamTests
 
 		// The level-up window of the first class buff shows the class stones owned against needed
 		// and sends the buff.
-		SFSObject stones = new SFSObject();
-		stones.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.TeamBuffUpgradeStone, eTeamBuffUpgradeStone.Class.ToInt()).ID);
-		stones.PutInt("2", 7);
-		World.Give("5", stones);
+		World.Give("5", World.Item(ItemDataHelper.Instance.GetItemData(eItemType.TeamBuffUpgradeStone, eTeamBuffUpgradeStone.Class.ToInt()).ID, 7));
 		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, 10000);
 		TeamBuffLevelUpWindow window = LevelUpWindow();
 		window.ShowPopup(TeamBuffDataHelper.Instance.teamBuffDic[76001]);

@@ -16,18 +16,12 @@ public class InventoryTests
 	{
 		World.Boot();
 		int buffItem = ItemDataHelper.Instance.ItemDic.Keys.First(ItemDataHelper.Instance.IsBuffItem);
-		SFSObject owned = new SFSObject();
-		owned.PutInt("1", buffItem);
-		owned.PutInt("2", 2);
-		World.Give("5", owned);
+		World.Give("5", World.Item(buffItem, 2));
 
 		GameDataManager.Instance.UseBuffItem(buffItem);
 		Assert.Equal(buffItem, World.Sent(Protocol.UseBuffItem).GetInt("1"));
-		SFSObject left = new SFSObject();
-		left.PutInt("1", buffItem);
-		left.PutInt("2", 1);
 		SFSObject update = new SFSObject();
-		update.PutSFSArray("5", World.List(left));
+		update.PutSFSArray("5", World.List(World.Item(buffItem, 1)));
 		SFSObject buff = new SFSObject();
 		buff.PutInt("1", buffItem);
 		buff.PutLong("2", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000L);

@@ -53,9 +53,7 @@ public class PetTests
 		Assert.Equal(pet, (int)mine.ID);
 
 		// 20 normal feeds held; the max button sends only what the grade's exp cap still takes.
-		SFSObject feeds = new SFSObject();
-		feeds.PutInt("1", ItemDataHelper.Instance.GetItemData(eItemType.PetFeed, 1).ID);
-		feeds.PutInt("2", 20);
+		SFSObject feeds = World.Item(ItemDataHelper.Instance.GetItemData(eItemType.PetFeed, 1).ID, 20);
 		World.Give("5", feeds);
 		PetEvolutionSlot panel = Panel();
 		panel.Invalidate(mine);
@@ -87,10 +85,7 @@ public class PetTests
 		Assert.Equal(new[] { 901 }, World.Sent(Protocol.DecomposePet).GetIntArray("1"));
 		SFSObject result = new SFSObject();
 		result.PutIntArray("8", new[] { 901 });
-		SFSObject item = new SFSObject();
-		item.PutInt("1", 50006);
-		item.PutInt("2", 3);
-		result.PutSFSArray("5", World.List(item));
+		result.PutSFSArray("5", World.List(World.Item(50006, 3)));
 		SFSObject reply = World.Ok();
 		reply.PutSFSArray("1", World.List(result));
 		Assert.Null(World.Reply(Protocol.DecomposePet, reply));

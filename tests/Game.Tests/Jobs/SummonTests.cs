@@ -128,10 +128,8 @@ public class SummonTests
 	public void HeldStoneIsInjectedIntoTheGauge()
 	{
 		SummonGateWindow window = Open();
-		SFSObject stones = new SFSObject();
-		stones.PutInt("1", ItemDataHelper.Instance.GetId(eItemType.SummonStone, 2));
-		stones.PutInt("2", 2);
-		World.Give("5", stones);
+		int stone = ItemDataHelper.Instance.GetId(eItemType.SummonStone, 2);
+		World.Give("5", World.Item(stone, 2));
 		GameDataManager.Instance.summon_gate_01_gauge = 0;
 		window.ShowWindow();
 		UILabel held = window.transform.Find("SummonTab/Right/Center/1/Count").GetComponent<UILabel>();
@@ -143,11 +141,10 @@ public class SummonTests
 		Assert.Equal("2[FF0000](-1)[-]", held.text);
 		window.InjectionButton();
 		SFSObject sent = World.Sent(Protocol.ChargeGashaGague).GetSFSArray("1").GetSFSObject(0) as SFSObject;
-		Assert.Equal(stones.GetInt("1"), sent.GetInt("1"));
+		Assert.Equal(stone, sent.GetInt("1"));
 		Assert.Equal(1, sent.GetInt("2"));
-		stones.PutInt("2", 1);
 		SFSObject update = new SFSObject();
-		update.PutSFSArray("5", World.List(stones));
+		update.PutSFSArray("5", World.List(World.Item(stone, 1)));
 		SFSObject reply = World.Ok();
 		reply.PutSFSObject("1", update);
 		reply.PutInt("2", 50);

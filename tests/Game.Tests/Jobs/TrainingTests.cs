@@ -67,10 +67,7 @@ public class TrainingTests
 	{
 		TrainingWindow window = Open();
 		World.Give("2", World.Hero(3402, 10005));
-		SFSObject scroll = new SFSObject();
-		scroll.PutInt("1", 49090);
-		scroll.PutInt("2", 1);
-		World.Give("5", scroll);
+		World.Give("5", World.Item(49090, 1));
 		GameDataManager.Instance.SetGoodsPoint(Script.Data.Enum.GoodsPointType.Shekel, 5000);
 		GameDataManager.Instance.haveBeforeTraining = false;
 		PlayerPrefs.SetInt("TUTORIAL_TRAINING", 1);
@@ -85,8 +82,7 @@ public class TrainingTests
 		SkillInfo trained = SkillDataManager.Instance.GetSkillListForTraining()[0];
 		Assert.IsType<PassiveSkillInfo>(trained);
 		SFSObject spent = new SFSObject();
-		scroll.PutInt("2", 0);
-		spent.PutSFSArray("5", World.List(scroll));
+		spent.PutSFSArray("5", World.List(World.Item(49090, 0)));
 		SFSObject reply = World.Ok();
 		reply.PutSFSObject("1", spent);
 		reply.PutInt("2", trained.index);
