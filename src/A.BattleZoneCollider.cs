@@ -12,16 +12,17 @@ public class BattleZoneCollider : MonoBehaviour
 
     void OnTriggerEnter(Collider c)
     {
-        playcont = c.gameObject.GetComponent<PlayerController>();
+        PlayerController pc = c.gameObject.GetComponent<PlayerController>();
 
-        if (playcont == null)
+        if (pc == null)
             return;
 
         // Only the locally owned player moves the camera, so other players crossing the zone leave
         // this client's view alone.
-        if(!playcont.multiCont.IsMine())
+        if(!pc.multiCont.IsMine())
               return;
 
+        playcont = pc;
         isUpdate = true;
 
         // 카메라 우측 변경
@@ -30,13 +31,15 @@ public class BattleZoneCollider : MonoBehaviour
 
     public void OnTriggerExit(Collider c)
     {
-        playcont = c.gameObject.GetComponent<PlayerController>();
+        PlayerController pc = c.gameObject.GetComponent<PlayerController>();
 
-        if (playcont == null)
+        if (pc == null)
             return;
 
-        if (!playcont.multiCont.IsMine())
+        if (!pc.multiCont.IsMine())
             return;
+
+        playcont = pc;
 
         isUpdate = false;
 
