@@ -158,6 +158,8 @@ public class AnimationController : MonoBehaviour
         if (baseCont.IsDie)
             return;
 
+        AnimationChange(AnimationClipType.Clear);
+
         if (_clearMark)
         {
             StartCoroutine(CPlayAnimation_Clear());
@@ -176,11 +178,12 @@ public class AnimationController : MonoBehaviour
     }
 
     /// <summary>
-    /// Bypasses the dead check and state tracking; idle is restored after one clip length through
+    /// Bypasses the dead check and records the Attack3 state; idle is restored after one clip length through
     /// Idle(true).
     /// </summary>
     public void PlayAnimation_Attack3()
     {
+        AnimationChange(AnimationClipType.Attack3);
         anim.CrossFade(Globals.Animation.ATTACK3_ANIM_NAME, 0f);
         StartCoroutine(C_PlayAnimation_Attack3());
     }
@@ -336,8 +339,8 @@ public class AnimationController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cycles attack clips 1, 2, 3, 1, ... per input. Speeds are truncated to int, so a speed below
-	/// 1 gives 0 and a divide by zero (inv becomes infinity). Example: a 1.2 s clip at speed 2
+	/// Cycles attack clips 1, 2, 3, 1, ... per input. Speeds are applied as given, fractions
+	/// included. Example: a 1.2 s clip at speed 2
 	/// waits 0.6 s.
 	/// </summary>
 	IEnumerator C_PlayAnimation_Combo(ComboInfo info)
@@ -345,10 +348,10 @@ public class AnimationController : MonoBehaviour
 		for (int i = 0; i < info.inputs.Length; i++)
 		{
 			// speeds must have at least as many entries as inputs.
-			float inv = 1f / (int)info.speeds[i];
+			float inv = 1f / (float)info.speeds[i];
 			int index = (i % 3) + 1;
 			AnimationState state = anim[GetComboName(index)];
-			state.speed = (int)info.speeds[i];
+			state.speed = (float)info.speeds[i];
 			anim.Stop();
 			anim.Play(state.name);
 			yield return new WaitForSeconds(state.length * inv);
