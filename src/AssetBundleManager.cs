@@ -85,6 +85,14 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
         BasisPopupUIManager.Instance.spinerWindow.ShowSpiner();
         IntroUIManager.Instance.introWindow.StartBundleMsg();
 		yield return StartCoroutine(AssetBundleManager.Instance.DownMaifest());
+		while (m_AssetBundleManifest == null)
+		{
+			while (Application.internetReachability == NetworkReachability.NotReachable)
+			{
+				yield return null;
+			}
+			yield return StartCoroutine(AssetBundleManager.Instance.DownMaifest());
+		}
 		yield return StartCoroutine(AssetBundleManager.Instance.DownBundle());
     }
 
@@ -96,6 +104,11 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
         using (WWW manifest = new WWW(BaseDownloadingURL + platformFolderForAssetBundles))
         {
             yield return manifest;
+
+            if (!string.IsNullOrEmpty(manifest.error) || manifest.assetBundle == null)
+            {
+                yield break;
+            }
 
             m_AssetBundleManifest = manifest.assetBundle.LoadAsset("AssetBundleManifest") as AssetBundleManifest;
             // Unload(false) drops the bundle but keeps the loaded manifest object alive.
@@ -148,9 +161,10 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
 
 				if (!string.IsNullOrEmpty(www.error))
 				{
-					// One failing cached bundle stops the whole coroutine: no prompt appears and
-					// down() never starts.
-					yield break;
+					// A failing cached bundle is moved to the download list instead.
+					downlist.Add(cashinglist[i]);
+					downProgress.Add(0.0f);
+					continue;
 				}
 
 				// Add throws on a duplicate name, so running DownBundle twice without
