@@ -94,6 +94,7 @@ namespace Assets.common
                 dataTable.AddRow(row);
             }
 
+            qr.Release();
             return dataTable;
         }
 
