@@ -158,6 +158,7 @@ public abstract class BaseController : MonoBehaviour
 	{
 		this.curScale = scale;
 		isDie = false;
+		isDamageFlash = false;
 		if (contType == ControllerType.Player)
 			battleZoneIndex = -1;
 
