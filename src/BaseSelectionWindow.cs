@@ -45,12 +45,12 @@ public abstract class BaseSelectionWindow : MonoBehaviour {
    int baseGrade { get { return selectionType == BaseSelectionType.Hero ? GetTempHero().Data.grade : GetTempPet().Data.grade; } }
    int curLevel { get { return (int)(selectionType == BaseSelectionType.Hero ? GetTempHero().curLevel : GetTempPet().curLevel); } }
    /// <summary>
-   /// isMaxLevel, curStrength and isMaxStrength read the temp hero even on a pet panel, so
-   /// GetTempHero must return a usable object there too.
+   /// isMaxLevel, curStrength and isMaxStrength read the temp hero or the temp pet according to
+   /// selectionType; Pet has no max flags, so the pet caps come from the shared basis limits.
    /// </summary>
-   bool isMaxLevel { get { return GetTempHero().isMaxLevel; } }
-   int curStrength { get { return (int)GetTempHero().curStrength; } }
-   bool isMaxStrength { get { return GetTempHero().isMaxStrength; } }
+   bool isMaxLevel { get { return selectionType == BaseSelectionType.Hero ? GetTempHero().isMaxLevel : (int)GetTempPet().curLevel >= Script.Data.Enum.BasisType.UNIT_MAX_LEVEL.GetInt(); } }
+   int curStrength { get { return (int)(selectionType == BaseSelectionType.Hero ? GetTempHero().curStrength : GetTempPet().curStrength); } }
+   bool isMaxStrength { get { return selectionType == BaseSelectionType.Hero ? GetTempHero().isMaxStrength : (int)GetTempPet().curStrength >= Script.Data.Enum.BasisType.HERO_UPGRADE_MAX.GetInt(); } }
    int curTranscend { get { return selectionType == BaseSelectionType.Hero ? (int)GetTempHero().curTranscend : (int)GetTempPet().curTranscend; } }
 
    /// <summary>
@@ -138,9 +138,9 @@ public abstract class BaseSelectionWindow : MonoBehaviour {
       // Uses the live objects, not the temp preview, so tab masks reflect the real unit and not
       // the stepped preview.
       bool isMaxGrade = selectionType == BaseSelectionType.Hero ? GetHero().curGrade == 6 : GetPet().curGrade == 6;      
-      bool isMaxStrength = GetHero().isMaxStrength;
-      bool isMaxLevel = GetHero().isMaxLevel;
-      bool isMaxTranscend = GetHero().isMaxTranscend;
+      bool isMaxStrength = selectionType == BaseSelectionType.Hero ? GetHero().isMaxStrength : (int)GetPet().curStrength >= Script.Data.Enum.BasisType.HERO_UPGRADE_MAX.GetInt();
+      bool isMaxLevel = selectionType == BaseSelectionType.Hero ? GetHero().isMaxLevel : (int)GetPet().curLevel >= Script.Data.Enum.BasisType.UNIT_MAX_LEVEL.GetInt();
+      bool isMaxTranscend = selectionType == BaseSelectionType.Hero ? GetHero().isMaxTranscend : (int)GetPet().curTranscend >= Script.Data.Enum.BasisType.TRANS_MAX_COUNT.GetInt();
 
       tabMaskObj[0].SetActive(isMaxStrength);
       tabMaskObj[1].SetActive(isMaxTranscend);
