@@ -98,6 +98,8 @@ public class BasisPopupUIManager : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
+        if (_instance != this)
+            return;
         _instance = null;
         NonCreateSingleton<NetworkManager>.Instance.OnLoadingStart -= spinerWindow.ShowSpiner;
         NonCreateSingleton<NetworkManager>.Instance.OnLoadingStop -= spinerWindow.HideSpiner;
