@@ -86,7 +86,7 @@ public class Battl6Window : Team6 {
 		Invalidate_Tab();
 		// Remaining free battles are clamped at 0, e.g. a free count of 5 with 7 battles played
 		// shows 0, not -2.
-		battleCountLab.text = string.Format("[FF7F00]{0}:[-] [FFD400]{1}[-][FFFFFF]/{2}[-]", localHelper.GetWord(0), Mathf.Max(0, Script.Data.Enum.BasisType.BATTLE6_FREE_COUNT.GetInt() - GameDataManager.Instance.GetStatData(GameStatKey.PVP_5v5_COUNT)), Script.Data.Enum.BasisType.MAX_3v3_WINNING_STREAK_POINT.GetInt());
+		battleCountLab.text = string.Format("[FF7F00]{0}:[-] [FFD400]{1}[-][FFFFFF]/{2}[-]", localHelper.GetWord(0), Mathf.Max(0, Script.Data.Enum.BasisType.BATTLE6_FREE_COUNT.GetInt() - GameDataManager.Instance.GetStatData(GameStatKey.PVP_5v5_COUNT)), Script.Data.Enum.BasisType.BATTLE6_FREE_COUNT.GetInt());
 	}
 
 	/// <summary>
@@ -251,7 +251,7 @@ public class Battl6Window : Team6 {
 
 	public void OnUpdateRecord(int index, GameObject go) {
 		CombatRecordHelper record = go.GetComponent<CombatRecordHelper>();
-		record.Invalidate(historyInfoList[index], E_InGameType.PVP_3v3);
+		record.Invalidate(historyInfoList[index], E_InGameType.PVP_5v5);
 	}
 	public int OnGetRecordCount() {
 		return historyInfoList.Count;
