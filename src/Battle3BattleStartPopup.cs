@@ -83,8 +83,8 @@ public class Battle3BattleStartPopup : MonoBehaviour
 
     IEnumerator StartBattle()
     {
-        // The game starts after two seconds even without a press, so pressing Start can also make
-        // StartGame run twice.
+        // The game starts after two seconds even without a press; pressing Start first cancels
+        // this wait.
         yield return new WaitForSeconds(2f);
         gameObject.SetActive(false);
         BaseUIManager<Battle3UIManager>.Instance.battl3Window.StartGame();
@@ -92,6 +92,8 @@ public class Battle3BattleStartPopup : MonoBehaviour
 
     public void StartButtonClick()
     {
+        StopAllCoroutines();
+        gameObject.SetActive(false);
         BaseUIManager<Battle3UIManager>.Instance.battl3Window.StartGame();
     }
 }
