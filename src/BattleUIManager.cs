@@ -151,12 +151,12 @@ public class BattleUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This does the same cleanup as goTown, but it leaves Globals.isPause and Globals.isTown
-    /// untouched.
+    /// This does the same cleanup as goTown, but it leaves Globals.isTown untouched.
     /// </summary>
     public void goGuildTown(OnUIType uiType)
     {
         NonCreateSingleton<HeroManager>.Instance.ResetStat();
+        Globals.isPause = false;
         Extensions.ChangeTimeScale(1f, false);
         NonCreateSingleton<HeroManager>.Instance.AllPlayerAI(false);
         NonCreateSingleton<HeroManager>.Instance.HeroMoveStop();
