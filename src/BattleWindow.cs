@@ -191,7 +191,7 @@ public class BattleWindow : MonoBehaviour
         {
             GetHeroHelper(pc.GetAllyType(), index).InvalidateDebuff(currDebuff, isReset);
             //외부출력용으로 그리기
-            if (Globals.IsNotActionDebuff(type))
+            if (Globals.IsNotActionDebuff(currDebuff))
             {
                 var inGametype = NonCreateSingleton<GameManager>.Instance.dungeonInfo.IngameType;
                 if (inGametype != E_InGameType.PVP_5v5 && inGametype != E_InGameType.Daily)
