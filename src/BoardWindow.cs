@@ -173,11 +173,11 @@ public class BoardWindow : MonoBehaviour
     /// </summary>
     private void TextCompleted(string result)
     {
+        inputInp.isSelected = false;
         if (result.Equals("submit") && !string.IsNullOrEmpty(inputInp.value))
             WriteButtonClick();
-
-        inputInp.isSelected = false;
-        inputInp.value = string.Empty;
+        else
+            inputInp.value = string.Empty;
         AndroidKeyboard.delegateTextChanged = null;
         AndroidKeyboard.delegateTextCompleted = null;
     }
@@ -263,8 +263,8 @@ public class BoardWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Appends the next page to the existing list. The page number is increased before sending and
-    /// is not rolled back if the request fails.
+    /// Appends the next page to the existing list. The page number is advanced only once the
+    /// request succeeds.
     /// </summary>
     public void NextPage()
     {
@@ -273,14 +273,15 @@ public class BoardWindow : MonoBehaviour
 
         if (isNextPage == false) return;
 
-        curPage++;
+        int nextPage = curPage + 1;
 
         ISFSObject msg = SFSObject.NewInstance();
-        msg.PutInt("1", curPage);
+        msg.PutInt("1", nextPage);
         Protocol.GetGuildBoardList.Send(msg, (isSuccess, sfsObject, code, result) =>
         {
             if (isSuccess)
             {
+                curPage = nextPage;
                 isNextPage = (sfsObject.GetByte("2") != 0);
 
                 ISFSArray array = sfsObject.GetSFSArray("1");
