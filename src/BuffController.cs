@@ -275,7 +275,7 @@ public class BuffController : MonoBehaviour
         {
             // Calling StopBuff again on an entry already stopped by a recast would subtract its
             // value twice, so that entry is skipped while buffActive is false.
-            if (Time.time > buffList[i].buffCooltime )
+            if (buffList[i].buffActive && Time.time > buffList[i].buffCooltime )
             {
                 StopBuff(buffList[i]);
                 InvalidateBuffEffect(buffList[i], false);
