@@ -133,7 +133,7 @@ public class BasisDataHelper
 
     public int GetInt(BasisType basisType)
     {
-        return isContainsKey(basisType) ? (int)basisDataDic[basisType] : default(int);
+        return isContainsKey(basisType) ? (int)System.Math.Max(int.MinValue, System.Math.Min(int.MaxValue, System.Convert.ToInt64(basisDataDic[basisType]))) : default(int);
     }
 
     public string GetString(BasisType basisType)

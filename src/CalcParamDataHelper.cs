@@ -105,7 +105,7 @@ public class CalcParamDataHelper
 
 		}
 
-		return isContainsKey(calcparamType) ? (int)CalcParamDic[calcparamType] : 0;
+		return isContainsKey(calcparamType) ? (int)Math.Max(int.MinValue, Math.Min(int.MaxValue, Convert.ToInt64(CalcParamDic[calcparamType]))) : 0;
 	}
 
 	public string GetString(Script.Data.Enum.CalcParamType calcparamType)
