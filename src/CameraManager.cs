@@ -282,6 +282,7 @@ public class CameraManager : MonoBehaviour {
 	/// 배틀존 후 처리(UI활성화 될때 가운데 영웅에 맞게 처리
 	/// </summary>
 	public void BattleZoneOut() {
+		StartCoroutine(C_BattleZoneOut());
 		offset = new Vector3(0, 0f, 0);
 		rotation = new Vector3(rotation.x, -90f, rotation.z);
 		isbattleFirst = false;
@@ -431,10 +432,12 @@ public class CameraManager : MonoBehaviour {
 		float invDuration = 1 / duration;
 
 		while (timer < 1) {
-			// If the target is lost mid-move the coroutine ends here without clearing the update
-			// lock or calling Complete, so the camera stays frozen until something calls
-			// SetCameraUpdateLock(false).
+			// If the target is lost mid-move the coroutine ends here, clearing the update lock and
+			// calling Complete so the camera is not left frozen.
 			if (targetTran == null) {
+				SetCameraUpdateLock(false);
+				if (Complete != null)
+					Complete(eventName);
 				yield break;
 			}
 
