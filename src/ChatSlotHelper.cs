@@ -61,7 +61,7 @@ public class ChatSlotHelper : MonoBehaviour {
         Extensions.SetSpoonSprite(sponserSpr, data.vipLevel, false);
 
         // Each chat type gets its own NGUI colour tag and bubble sprite. Types that match no
-        // branch keep the previous text and sprite of the reused row.
+        // branch use the channel colour and sprite.
         if (data.type == ChatType.Channel) {
             msgLab.text = string.Format("[CCCCCC]{0}[-]", data.text);
             messageSpr.spriteName = "ui_base_tooltip_008";
@@ -90,6 +90,10 @@ public class ChatSlotHelper : MonoBehaviour {
         else if (data.type == ChatType.Notice || data.type == ChatType.System) {
             msgLab.text = string.Format("[CC9966]{0}[-]", data.text);
             messageSpr.spriteName = "ui_base_tooltip_007";
+        }
+        else {
+            msgLab.text = string.Format("[CCCCCC]{0}[-]", data.text);
+            messageSpr.spriteName = "ui_base_tooltip_008";
         }
 
         // Rows at or past 630 wide are held at 630 and wrap by growing in height; shorter rows
