@@ -269,7 +269,7 @@ public class ChatWindow : MonoBehaviour
 	/// </summary>
 	public void NextNoti()
 	{
-		if (!isChanging && chatNoti.Count >= 1)
+		if (!isChanging && chatNoti != null && chatNoti.Count >= 1)
 		{
 			if (coNoti != null)
 			{
