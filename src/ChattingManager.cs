@@ -126,9 +126,9 @@ public class ChattingManager : NonCreateSingleton<ChattingManager>
                     , split[5]
                     , split[6]);
 
-                // split[2] must parse as an int, or int.Parse throws and the message is never
-                // added.
-                if (int.Parse(split[2]) == Globals.openWorldDungeon[0])
+                // A split[2] that does not parse as an int is treated as not matching.
+                int dungeonId;
+                if (int.TryParse(split[2], out dungeonId) && dungeonId == Globals.openWorldDungeon[0])
                     party = string.Format("[{0}]{1}", LocalizationData.Instance.GetWord(50001), party);
                 else
                     party = string.Format("[{0}]{1}", LocalizationData.Instance.GetWord(50011), party);
