@@ -390,7 +390,7 @@ public class CollectionIconHelper: MonoBehaviour
 				// Automatic pick: after sorting by HeroFightSort, the first hero that is neither
 				// equipped nor leader is placed.
 				heroList.Sort(new HeroFightSort());
-				tempHero = heroList.FirstOrDefault(x => !x.isEquip && !x.isLeaderOn);
+				tempHero = heroList.FirstOrDefault(x => !x.isEquip && !x.isLeaderOn && x.adventureType == Script.Data.Enum.AdventureType.NONE);
 				if (tempHero == null)
 				{
 					return;
