@@ -471,7 +471,7 @@ public class ConsolidationWindow : MonoBehaviour
 
     /// <summary>
     /// Plays the feeding effects, then sends the target and ingredient NetIDs; controls stay locked
-    /// unless the request succeeds.
+    /// until the server answers.
     /// </summary>
     IEnumerator C_Upgrade()
     {
@@ -567,6 +567,12 @@ public class ConsolidationWindow : MonoBehaviour
                     AchievementManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_ID");
                 }
             }
+            else
+            {
+                GameManager.Instance.pauseBack = false;
+                onButton = true;
+                Invalidate_Upgrade();
+            }
         });
     }
     public void StrengthSortButtonClick()
@@ -638,8 +644,13 @@ public class ConsolidationWindow : MonoBehaviour
         }
 
         int index = int.Parse(_index);
-        // Finds the matching row in the list and clears its flag; with no match this throws.
-        ingredientDataList.Find(x => x.NetID == curIngredientList[index].NetID).onIngredient = false;
+        // Finds the matching row in the list and clears its flag; the held item's flag is cleared too.
+        Equipment found = ingredientDataList.Find(x => x.NetID == curIngredientList[index].NetID);
+        if (found != null)
+        {
+            found.onIngredient = false;
+        }
+        curIngredientList[index].onIngredient = false;
         // With more than three rows the view is refreshed in place, otherwise it is rebuilt.
         if (ingredientDataList.Count > 3)
         {
