@@ -30,9 +30,8 @@ public class DSReadBuffer
 
     public char GetChar()
     {
-        // Reads a UTF-8 character of 1 to 4 bytes. This does not match DSWriteBuffer.writeChar,
-        // which writes a fixed 2 bytes.
-        return reader.ReadChar();
+        // Reads a fixed 2-byte character, matching DSWriteBuffer.writeChar.
+        return (char)reader.ReadUInt16();
     }
 
     public short GetShort()
