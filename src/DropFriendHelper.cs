@@ -387,8 +387,8 @@ public class DropFriendHelper : MonoBehaviour
                 return;
         }
 
-        // data is replaced before the server replies, so on failure the slot keeps the dropped
-        // friend without showing it.
+        // data is replaced before the server replies; on failure the previous data is restored.
+        var prevData = data;
         data = FriendToSpecial(go.GetComponent<FriendDataHelper>().data);
         data.Log();
 
@@ -434,6 +434,7 @@ public class DropFriendHelper : MonoBehaviour
             }
             else
             {
+                data = prevData;
                 LocalizationData.Instance.GetSeverErrorToString(code, result);
             }
         });
