@@ -197,7 +197,7 @@ public class DropSlot : UIDragDropItem
                 }
 
                 // Immediately select the new object and activate it
-                if (mTouch != null ? mTouch.pressed == ((prefab == null) ? gameObject : prefab) : false)
+                if (mTouch != null ? mTouch.pressed == gameObject : false)
                 {
                     mTouch.current = drob;
                     mTouch.pressed = drob;
