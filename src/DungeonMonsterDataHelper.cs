@@ -198,6 +198,7 @@ public class DungeonMonsterDataHelper
 
         int firstStart = -1;
         int firstDuration = 0;
+        DungeonMonsterInfoData firstDmid = null;
 
         int bossIndex1 = dungeonIndex == Globals.openWorldDungeon[0]
             ? Globals.openWorldBossIndex1[0] : Globals.openWorldBossIndex1[1];
@@ -221,7 +222,7 @@ public class DungeonMonsterDataHelper
                 {
                     firstStart = info.scheduleStart;
                     firstDuration = info.scheduleDuration;
-                    dmid = info;
+                    firstDmid = info;
                 }
                 int start = info.scheduleStart;
                 while (start < 1440)
@@ -260,6 +261,7 @@ public class DungeonMonsterDataHelper
         }
         //first
         duration = firstDuration;
+        dmid = firstDmid;
         curProgress = false;
         return firstStart;
     }
