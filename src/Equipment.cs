@@ -53,9 +53,13 @@ public class Equipment
 
     public Equipment DeepCopy()
     {
-        // The copy shares the statOptions and statValues arrays and the basicStat and FanalStat
-        // objects with the source, so changing one copy's stat changes the other's too.
+        // The copy gets its own statOptions and statValues arrays and its own basicStat and
+        // FanalStat objects, so changing one copy's stat leaves the other's alone.
         Equipment data = (Equipment)MemberwiseClone();
+        data.statOptions = (E_StatType[])statOptions.Clone();
+        data.statValues = (ObscuredInt[])statValues.Clone();
+        data.basicStat = basicStat.DeepCopy();
+        data.FanalStat = FanalStat.DeepCopy();
         return data;
     }
 
