@@ -112,7 +112,8 @@ public class FishingWindow : MonoBehaviour {
 
 	/// <summary>
 	/// Reports one catch to the server. On success it records the rewards and, in normal mode,
-	/// starts the next cast while bait remains. On failure fishing stops without a reward.
+	/// starts the next cast while bait remains and stop was not pressed meanwhile. On failure
+	/// fishing stops without a reward.
 	/// </summary>
 	void SendFishingResult(FishingResultType frt) {
 		var sfso = SFSObject.NewInstance();
@@ -151,7 +152,7 @@ public class FishingWindow : MonoBehaviour {
 				// Only normal mode chains casts automatically. In advanced mode the player has to
 				// press start again.
 				if (bait.GetItemCount() > 0) {	
-					if (curFishingType == FishingType.Normal) {
+					if (curFishingType == FishingType.Normal && isFishing) {
 						Start_NormalFishing();
 					}
 				} else {
