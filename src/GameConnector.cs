@@ -237,6 +237,10 @@ public class GameConnector : ConnectorBase {
             if (success) {
                 NonCreateSingleton<AdbrixManager>.Instance.FirstTimeExperience("GameServerConnectSuccess");
                 NonCreateSingleton<NetworkManager>.Instance.CurrentConnectionState = ConnectionState.InGameLogin;
+            } else {
+                NonCreateSingleton<NetworkManager>.Instance.isStay = false;
+                NonCreateSingleton<NetworkManager>.Instance.LoadingStop();
+                BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(error);
             }
         }
 
