@@ -242,6 +242,7 @@ public class GameKeyManager : NonCreateSingleton<GameKeyManager>
                 yield break;
             }
             ChargingTime = ChargingTime.AddSeconds(Script.Data.Enum.BasisType.KEY_COOLTIME.GetInt());
+            RemainingTime = ChargingTime - CurTime;
 
             yield return null;
         }
@@ -301,6 +302,7 @@ public class GameKeyManager : NonCreateSingleton<GameKeyManager>
             }
 
             honorChargingTime = honorChargingTime.AddSeconds(Script.Data.Enum.BasisType.HONOR_COOLTIME.GetInt());
+            honorRemainingTime = honorChargingTime - CurTime;
 
             yield return null;
         }
