@@ -1748,7 +1748,7 @@ public class GameManager : NonCreateSingleton<GameManager>
                 // before the rank is written below.
                 StageDataHelper.Instance.isFirstClear = StageDataHelper.Instance.GetStageByID(id).Rank == 0;
  
-                StageDataHelper.Instance.GetStageByID(stage.ID).Rank = rank;
+                if (rank > StageDataHelper.Instance.GetStageByID(stage.ID).Rank) StageDataHelper.Instance.GetStageByID(stage.ID).Rank = rank;
                 StageDataHelper.Instance.GetTotalStarByBalance();
 
                 if (stage.maxClearCount > 0){
