@@ -7,16 +7,17 @@ public class GuildBuffCollider : MonoBehaviour
 	void OnTriggerEnter(Collider c)
 	{
 		
-		playcont = c.gameObject.GetComponent<PlayerController>();
-		if(playcont == null)
+		PlayerController pc = c.gameObject.GetComponent<PlayerController>();
+		if(pc == null)
 		{
 			return;
 		}
 		// Only the locally owned player starts or stops the buff. Remote copies are ignored.
-		if(!playcont.multiCont.IsMine())
+		if(!pc.multiCont.IsMine())
 		{
 			return;
 		}
+		playcont = pc;
 		
 		// The stat type is narrowed to a byte, so its value must fit 0–255.
 		playcont.buffId = (byte)buffId;
@@ -25,7 +26,7 @@ public class GuildBuffCollider : MonoBehaviour
 
 	void OnTriggerExit(Collider c)
 	{
-		if(playcont == null)
+		if(playcont == null || c.gameObject.GetComponent<PlayerController>() != playcont)
 		{
 			return;
 		}
