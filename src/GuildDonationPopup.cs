@@ -148,8 +148,14 @@ public class GuildDonationPopup : MonoBehaviour
         sendObject.PutByte("1", (byte)(index + 1));
         Protocol.GuildContribute.Send(sendObject, (isSuccess, sfsObject, code, result) =>
         {
-            // The callback does not check isSuccess; whatever the reply, it adds points, raises
+            // A failed reply only releases the lock; a successful one adds points, raises
             // the count and releases the lock.
+            if (!isSuccess || sfsObject == null)
+            {
+                buttonLock = false;
+                return;
+            }
+
             if (sfsObject.ContainsKey("1"))
             {
                 GameUpdateData gameUpdateData = new GameUpdateData(sfsObject.GetSFSObject("1"), false);
