@@ -131,7 +131,6 @@ public class GuildJoinPopup : MonoBehaviour
 			{
 				if (isSuccess)
 				{
-					GuildData.Instance.guildInfoData.memberNum += (byte)count;
 					this.joinMemberList.Clear();
 					this.Invalidate();
 				}
