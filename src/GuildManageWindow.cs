@@ -165,13 +165,14 @@ public class GuildManageWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the field and both keyboard callbacks so later keyboard events no longer reach this
-	/// window.
+	/// Keeps the typed text in the field when submitted (clears it when cancelled) and clears both
+	/// keyboard callbacks so later keyboard events no longer reach this window.
 	/// </summary>
 	private void TextCompleted(string result)
 	{
 		this.inputInp.isSelected = false;
-		this.inputInp.value = string.Empty;
+		if (!result.Equals("submit"))
+			this.inputInp.value = string.Empty;
 		AndroidKeyboard.delegateTextChanged = null;
 		AndroidKeyboard.delegateTextCompleted = null;
 	}
