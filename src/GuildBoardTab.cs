@@ -112,14 +112,16 @@ public class GuildBoardTab : MonoBehaviour
 			return;
 		}
 		
-		curPage++;
+		// The page number is advanced only once the request succeeds.
+		int nextPage = curPage + 1;
 		
 		ISFSObject sfsObject = new SFSObject();
-		sfsObject.PutInt("1", curPage);
+		sfsObject.PutInt("1", nextPage);
 		
 		Protocol.GetGuildBoardList.Send(sfsObject, (bool isSuccess, SFSObject sfsObj, Protocol code, ReturnCode result) =>
 		{
 			if(isSuccess) {
+				curPage = nextPage;
 				isNextPage = sfsObj.GetByte("2") == 0 ? false : true;
 				GuildData.Instance.SetGuildBoardInfo(sfsObj.GetSFSArray("1"), false);
 				boardList = GuildData.Instance.guildBoardData;

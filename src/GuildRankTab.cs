@@ -113,15 +113,17 @@ public class GuildRankTab : MonoBehaviour
     {
         if ( !isNextPage ) { return; }
 
-        // The page number is advanced before the request, and the list is appended with false
+        // The page number is advanced only once the request succeeds (a refused one gets no callback,
+        // and Send drops a second request while one waits), and the list is appended with false
         // rather than replaced.
-        curPage++;
+        int nextPage = curPage + 1;
         SFSObject sendObj = SFSObject.NewInstance();
-        sendObj.PutInt("1", curPage);
+        sendObj.PutInt("1", nextPage);
         Protocol.GetGuildRanking.Send(sendObj, (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result) =>
         {
             if( isSuccess )
             {
+                curPage = nextPage;
                 isNextPage = sfsObject.GetByte("2").ToBool();
 
                 GuildData.Instance.SetGuildRankInfo(sfsObject.GetSFSArray("1"), false);
