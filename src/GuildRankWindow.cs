@@ -69,9 +69,10 @@ public class GuildRankWindow : MonoBehaviour
                     rankData.level = obj.GetInt("3");
                     rankData.point = obj.GetInt("4");
                     rankData.member = obj.GetByte("5");
-                    // The first page fills no master name and sets the emblem to 1 instead of
-                    // reading field "6".
-                    rankData.emblemId = 1; // 하드코딩
+                    // The first page reads the emblem from field "6" and the master name from
+                    // field "7", as later pages do.
+                    rankData.emblemId = obj.GetByte("6");
+                    rankData.masterName = obj.GetUtfString("7");
                     rankList.Add(rankData);
                     rankData.Log();
                 }
@@ -137,13 +138,16 @@ public class GuildRankWindow : MonoBehaviour
             return;
         }
 
-        curPage++;
+        // The page number is advanced only once the request succeeds (a refused one gets no
+        // callback, and Send drops a second request while one waits).
+        int nextPage = curPage + 1;
         SFSObject sendObj = SFSObject.NewInstance();
-        sendObj.PutInt("1", curPage);
+        sendObj.PutInt("1", nextPage);
         Protocol.GetGuildRanking.Send(sendObj, (bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result) =>
         {
             if( isSuccess )
             {
+                curPage = nextPage;
                 isNextPage = sfsObject.GetByte("2").ToBool();
 
                 ISFSArray arr = sfsObject.GetSFSArray("1");
