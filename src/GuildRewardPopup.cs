@@ -89,12 +89,11 @@ public class GuildRewardPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// The count is one less than the list, so the right list view shows indices 0 to Count-2; with
-    /// an empty list the count is -1.
+    /// The count matches the list, so the right list view shows indices 0 to Count-1.
     /// </summary>
     public int OnGetRightItemCount()
     {
-        return guildIndividualRankReward.Count - 1;
+        return guildIndividualRankReward.Count;
     }
 
     public void CloseButtonClick()
