@@ -848,7 +848,7 @@ public class HeroDataHelper {
             return result;
         } else {
             List<Hero> result = haveHeroDic.Values
-                .Where(h => h.NetID != target.NetID && h.Data.group_id == target.Data.group_id && !h.isEquipCollection && !h.isEquip && !h.isLeaderOn && !h.IsAdventure && h.IsEquipment)
+                .Where(h => h.NetID != target.NetID && h.Data.group_id == target.Data.group_id && !h.isEquipCollection && !h.isEquip && !h.isLeaderOn && !h.IsAdventure && !h.IsEquipment)
                 .OrderBy(h => h.FightPoint).ThenBy(h => h.Data.eClass.ToSortIndex()).ToList();
             return result;
         }
@@ -908,8 +908,6 @@ public class HeroDataHelper {
                 callback();
             }
         });
-
-        callback();
     }
 
     public void SetAutoSeat3(int teamIndex, System.Action callback) {
