@@ -99,7 +99,7 @@ public class HeroLevelTransWindow : MonoBehaviour
         {
             // Candidates must share the main hero's group and must be a different instance that is
             // not equipped, not in a collection and not a leader.
-            if (item.Value.Data.group_id != mHero.ID)
+            if (item.Value.Data.group_id != mHero.Data.group_id)
                 continue;
 
             if (item.Value.NetID == mHero.NetID)
