@@ -1114,7 +1114,7 @@ public class HeroManager : NonCreateSingleton<HeroManager>
 
             if (si.assistTargetType == AssistTargetType.Self)
             {
-                if (i == selfIndex)
+                if (pc.GetPlayerIndex() == selfIndex)
                     return pc.GetHpRatio() < Globals.HEAL_USE_HP_RATIO;
             }
             else
@@ -1140,7 +1140,7 @@ public class HeroManager : NonCreateSingleton<HeroManager>
 
             if (si.assistTargetType == AssistTargetType.Self)
             {
-                if (i == selfIndex)
+                if (pc.GetPlayerIndex() == selfIndex)
                     return pc.debuffCont.IsCurable();
             }
             else
