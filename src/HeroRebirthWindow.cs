@@ -213,8 +213,12 @@ public class HeroRebirthWindow : MonoBehaviour
         // Selections are cleared after the slot drawing above, which relied on renewList rather
         // than these values.
         if (renewList) {
-            for (int i = 0; i < selectedHeroNetId.Length; i++)
+            for (int i = 0; i < selectedHeroNetId.Length; i++) {
+                var hero = HeroDataHelper.Instance.GetHero(selectedHeroNetId[i]);
+                if (hero != null)
+                    hero.onIngredient = false;
                 selectedHeroNetId[i] = -1;
+            }
             ingredientHeroList = HeroDataHelper.Instance.GetRebirthHeroList(data);
             ingredientHeroList.Sort(IngredientDataSort.instance);
         }
@@ -258,8 +262,8 @@ public class HeroRebirthWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Validates the hero against the current recipe and places it in every slot whose group id
-    /// matches; callback runs on every path, including rejection.
+    /// Validates the hero against the current recipe and places it in the first empty slot whose
+    /// group id matches, or replaces the first matching one; callback runs on every path, including rejection.
     /// </summary>
     public void AddIngredient(Hero h, System.Action callback = null)
     {
@@ -291,6 +295,8 @@ public class HeroRebirthWindow : MonoBehaviour
             return;
         }
 
+        bool placed = System.Array.IndexOf(selectedHeroNetId, (int)h.NetID) != -1;
+        int replaceSlot = -1;
         for (int i = 0; i < data.needHeroId.Length; i++) {
             if (h.Data.group_id == data.needHeroId[i]) {
                 // This check already covers a low transcend, so the transcend-only branch below
@@ -308,14 +314,27 @@ public class HeroRebirthWindow : MonoBehaviour
                     return;
                 }
 
-                // A slot holds one hero; the previously chosen one is released before being
-                // replaced.
-                if (selectedHeroNetId[i] != -1)
-                    HeroDataHelper.Instance.GetHero(selectedHeroNetId[i]).onIngredient = false;
+                if (placed)
+                    break;
+                if (selectedHeroNetId[i] != -1) {
+                    if (replaceSlot == -1)
+                        replaceSlot = i;
+                    continue;
+                }
 
                 selectedHeroNetId[i] = (int)h.NetID;
                 h.onIngredient = true;
+                placed = true;
+                break;
             }
+        }
+
+        // A slot holds one hero; the previously chosen one is released before being
+        // replaced.
+        if (!placed && replaceSlot != -1) {
+            HeroDataHelper.Instance.GetHero(selectedHeroNetId[replaceSlot]).onIngredient = false;
+            selectedHeroNetId[replaceSlot] = (int)h.NetID;
+            h.onIngredient = true;
         }
 
         Invalidate_Mix(false);
