@@ -63,17 +63,17 @@ public class HeroSkillSlot : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes the description index from level 1 but passes the real level to the popup.
+    /// Takes the description index from the current skill level and passes that level to the popup.
     /// </summary>
     public void SKillInfoShow1()
     {
-        SkillInfo info = SkillDataManager.Instance.GetSkill((int)mHero.Data.firstSkill, 1);
+        SkillInfo info = SkillDataManager.Instance.GetSkill((int)mHero.Data.firstSkill, (int)mHero.skill1Level);
         PopupUIManager.Instance.skillInfoWindow.ShowUI((int)mHero.Data.firstSkill, info.skillDescIndex, mHero, (int)mHero.skill1Level, false);
     }
 
     public void SKillInfoShow2()
     {
-        SkillInfo info = SkillDataManager.Instance.GetSkill((int)mHero.Data.secondSkill, 1);
+        SkillInfo info = SkillDataManager.Instance.GetSkill((int)mHero.Data.secondSkill, (int)mHero.skill2Level);
         PopupUIManager.Instance.skillInfoWindow.ShowUI((int)mHero.Data.secondSkill, info.skillDescIndex, mHero, (int)mHero.skill2Level, false);
     }
 
