@@ -93,7 +93,7 @@ public class HeroSummonLottoTab : MonoBehaviour
     /// <summary>
     /// A value of -1 marks an empty slot in this array.
     /// </summary>
-    public int[] selectedHeroNetId = new int[4];
+    public int[] selectedHeroNetId = new int[] { -1, -1, -1, -1 };
     private LocalizeHelper localHelper;
 
     /// <summary>
@@ -313,7 +313,7 @@ public class HeroSummonLottoTab : MonoBehaviour
             }
 
             if (CallBack != null)
-                CallBack(true);
+                CallBack(StuffHero.Contains(mHero));
         }
 
         Invalidate(false);
@@ -367,6 +367,9 @@ public class HeroSummonLottoTab : MonoBehaviour
 
                 Protocol.GashaLottoHero.Send(sfsObject, (isSuccess, data, protocol, sfsResult) =>
                 {
+                    if (!isSuccess || data == null)
+                        return;
+
                     if (data.ContainsKey("1"))
                     {
                         GameUpdateData p = new GameUpdateData(data.GetSFSObject("1"));
