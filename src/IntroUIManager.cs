@@ -15,8 +15,8 @@ public class IntroUIManager : MonoBehaviour
             // has run on it.
             if (_instance == null)
             {
-                NGUITools.AddChild(UIBase.UIROOT, UIBase.GetUIPrefab("Intro UI"));
-                _instance = FindObjectOfType<IntroUIManager>();
+                GameObject ui = NGUITools.AddChild(UIBase.UIROOT, UIBase.GetUIPrefab("Intro UI"));
+                _instance = ui.GetComponentInChildren<IntroUIManager>();
                 _instance.Init();
             }
 
