@@ -31,7 +31,7 @@ public class IntroWindow : MonoBehaviour
 			hashString += System.Convert.ToString(hashBytes[i], 16).PadLeft(2, '0');
 		}
 
-		return hashString.PadLeft(33, '0');
+		return hashString.PadLeft(32, '0');
 	}
 
 	#region AWAKE
