@@ -64,6 +64,8 @@ public class LevelUpWindow : MonoBehaviour
     {
         NonCreateSingleton<SoundManager>.Instance.PlayEffect("Sound_Popup");
 
+        Awake();
+
         // Turning the effect off then on restarts its particles every time the window is shown.
         effectHelper.gameObject.SetActive(false);
         effectHelper.gameObject.SetActive(true);
