@@ -578,7 +578,7 @@ public class LocalizationData
                     temp.title = rowDataList[i].title_id;
                     break;
                 case LanguageType.Japan:
-                    temp.title = rowDataList[i].text_jp;
+                    temp.title = rowDataList[i].title_jp;
                     break;
             }
             switch (Globals.curLanguage)
