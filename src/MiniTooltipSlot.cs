@@ -12,6 +12,7 @@ public class MiniTooltipSlot : MonoBehaviour
 
     private TweenScale tweenScale;
     private TweenAlpha tweenAlpha;
+    private Coroutine hideRoutine;
 
     public void Init()
     {
@@ -26,6 +27,11 @@ public class MiniTooltipSlot : MonoBehaviour
 
     public void ShowSlot(int x, int y, int width, int height, int msgIdx)
     {
+        if (hideRoutine != null)
+        {
+            StopCoroutine(hideRoutine);
+            hideRoutine = null;
+        }
         // 팝업 연출 세팅
         tweenScale.animationCurve = CurveManager.Instance.convex;
         // Rewind before playing so a slot reused mid-hide or mid-show restarts its pop from the
@@ -47,7 +53,7 @@ public class MiniTooltipSlot : MonoBehaviour
 
     public void HideSlot()
     {
-        StartCoroutine(C_HideSlot());
+        hideRoutine = StartCoroutine(C_HideSlot());
     }
 
     private IEnumerator C_HideSlot()
