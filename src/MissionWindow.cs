@@ -110,8 +110,16 @@ public class MissionWindow : MonoBehaviour
 
         SFSObject sendObj = SFSObject.NewInstance();
         sendObj.PutByte("1", (byte)tabType);
+        MissionGroup requestedTab = tabType;
         Protocol.MissionList.Send(sendObj, (isSuccess, sfsObject, code, result) =>
         {
+            // A reply for a tab the user has since left is dropped. A request made while this one
+            // was pending was not sent, so the current tab is asked for now.
+            if (requestedTab != tabType)
+            {
+                RenewWindow();
+                return;
+            }
             // The counters are reset on every reply because the reply describes only the tab that
             // was requested.
             newCount = 0;
