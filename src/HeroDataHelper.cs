@@ -96,7 +96,7 @@ public class HeroDataHelper {
 			action.itemGetPoint = list[i].get_place.Split ('#');
 			action.GuideBook_Tab = list[i].guide_book_tab_no;
 			action.GuideBook_Num = list[i].guide_book_no;
-			action.GuideBook_Position = new Vector3(list[i].guide_book_vector_x, list[i].guide_book_vector_y.IntToPermil(), list[i].guide_book_vector_z);
+			action.GuideBook_Position = new Vector3(list[i].guide_book_vector_x.IntToPermil(), list[i].guide_book_vector_y.IntToPermil(), list[i].guide_book_vector_z);
 			action.GuideBook_Offset = list[i].guide_book_vector_offset;
 			action.Prefab = list[i].prefab_no.ToString();
 			action.eBattleStyle = (E_BattleStyle)list[i].charge_type;

@@ -57,7 +57,7 @@ public class MonsterDataHelper
                 monster.index = monsterList[i].id;
                 monster.nameCode = monster.index;
                 monster.prefabName = monsterList[i].prefab_name;
-                monster.GuideBook_Position = new Vector3(monsterList[i].guide_book_vector_x, monsterList[i].guide_book_vector_y.IntToPermil(), monsterList[i].guide_book_vector_z.IntToPermil());
+                monster.GuideBook_Position = new Vector3(monsterList[i].guide_book_vector_x.IntToPermil(), monsterList[i].guide_book_vector_y.IntToPermil(), monsterList[i].guide_book_vector_z.IntToPermil());
                 monster.GuideBook_Offset = monsterList[i].guide_book_offset;
                 monster.mentDie = monsterList[i].die_msg_id;
                 monster.mentIndexes[0] = monsterList[i].msg1_id;

@@ -86,7 +86,7 @@ public class PetDataHelper
                 itemGetPoint = data[j].get_place.Split('#'),
                 GuideBook_Tab = data[j].guide_book_tab_no,
                 GuideBook_Num = data[j].guide_book_no,
-                GuideBook_Position = new Vector3(data[j].guide_book_vector_x, Extensions.IntToPermil(data[j].guide_book_vector_y), Extensions.IntToPermil(data[j].guide_book_vector_z)),
+                GuideBook_Position = new Vector3(Extensions.IntToPermil(data[j].guide_book_vector_x), Extensions.IntToPermil(data[j].guide_book_vector_y), Extensions.IntToPermil(data[j].guide_book_vector_z)),
                 GuideBook_Offset = data[j].guide_book_vector_offest,
                 Prefab = data[j].prefab_id.ToString(),
                 eBattleStyle = (E_BattleStyle)data[j].pet_charge,
