@@ -36,8 +36,8 @@ public class MonsterEventTrigger : MonoBehaviour
         NonCreateSingleton<HeroManager>.Instance.HeroMoveStop();
 
 
-        yield return new WaitForSeconds(0.5f);
         start = true;
+        yield return new WaitForSeconds(0.5f);
         if (NonCreateSingleton<GameManager>.Instance.GameType == Script.Data.Enum.E_GameType.Story)
         {
             NonCreateSingleton<MonsterGenerator>.Instance.CreateCurrentMonsterGroup();
@@ -91,6 +91,7 @@ public class MonsterEventTrigger : MonoBehaviour
                 if(Extensions.InGameType ==E_InGameType.Siege)
                 {
                     // Siege starts the battle at once and skips the delayed sequence.
+                    start = true;
                     SceneManager.Instance.StartBattle();
                 }
                 else {
