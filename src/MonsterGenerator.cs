@@ -175,10 +175,10 @@ public class MonsterGenerator : NonCreateSingleton<MonsterGenerator>
 		if(Extensions.InGameType != E_InGameType.Normal){
 			if(NonCreateSingleton<GameManager>.Instance.dungeonInfo.DungeonType == E_DungeonType.TimeAttack){
 				// In non-normal modes a TimeAttack dungeon clears once kills reach
-				// curMonsterKillCount. The group checks below still run afterward, so StageClear
-				// can be called twice in one pass.
+				// curMonsterKillCount, and the group checks below are then skipped.
 				if(BattleUIManager.Instance.battleWindow.MonsterKill >= curMonsterKillCount){
 					SceneManager.Instance.StageClear(true, attacker);
+					return;
 				}
 			}
 		}
