@@ -104,9 +104,8 @@ public class MonsterGroup : MonoBehaviour
         for (int i = 0; i < parent.childCount; i++)
         {
             MonsterPoint monsterPoint = parent.GetChild(i).GetComponent<MonsterPoint>();
-            // Stops at the first inactive child, so any points after it are skipped even when they
-            // are active.
-            if (!monsterPoint.gameObject.activeSelf) return;
+            // Skips inactive children; active points after them are still registered.
+            if (!monsterPoint.gameObject.activeSelf) continue;
 
 
             MonsterPointList.Add(monsterPoint);
