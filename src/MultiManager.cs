@@ -232,6 +232,7 @@ public class MultiManager : NonCreateSingleton<MultiManager>
 
 				if (multiCharDatas.ContainsKey(id))
 				{
+					mc.controller = multiCharDatas[id].controller;
 					multiCharDatas[id] = mc;
 				}
 				else
@@ -406,7 +407,10 @@ public class MultiManager : NonCreateSingleton<MultiManager>
             List<int> ids = new List<int>();
             foreach (var item in multiCharDatas)
             {
-                ids.Add(item.Key);
+                if (item.Key == id)
+                {
+                    ids.Add(item.Key);
+                }
             }
 
             for (int i = 0; i < ids.Count; i++)
