@@ -245,8 +245,8 @@ public class OptionWindow : MonoBehaviour
 				var spinerWindow = BasisPopupUIManager.Instance.spinerWindow;
 				spinerWindow.ShowSpiner();
 				// All three handlers are added before Init starts, because Init may call back at
-				// once. Each handler removes itself when it runs, so one click leads to one link
-				// attempt.
+				// once. Each handler is removed when it runs or when its step is skipped, so one click
+				// leads to one link attempt.
 				NonCreateSingleton<FacebookManager>.Instance.OnLogin += this.OnFBLink;
 				NonCreateSingleton<FacebookManager>.Instance.OnMyInfo += this.OnFBMyInfo;
 				NonCreateSingleton<FacebookManager>.Instance.OnInit += this.OnFBInit;
@@ -271,6 +271,7 @@ public class OptionWindow : MonoBehaviour
 		}
 		else
 		{
+			NonCreateSingleton<FacebookManager>.Instance.OnLogin -= this.OnFBLink;
 			NonCreateSingleton<FacebookManager>.Instance.GetMyInfo();
 		}
 	}
@@ -296,6 +297,7 @@ public class OptionWindow : MonoBehaviour
 		else
 		{
 			this.lineObj.SetActive(true);
+			NonCreateSingleton<FacebookManager>.Instance.OnMyInfo -= this.OnFBMyInfo;
 			var spinerWindow2 = BasisPopupUIManager.Instance.spinerWindow;
 			spinerWindow2.HideSpiner();
 			var confirmationWindow = BasisPopupUIManager.Instance.confirmationWindow;
