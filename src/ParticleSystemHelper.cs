@@ -17,8 +17,8 @@ public class ParticleSystemHelper : MonoBehaviour {
     /// This runs on every activation, so each ShowEffect restarts all the delays.
     /// </summary>
     void OnEnable() {
-        // Only components on active objects are returned here.
-        ParticleDelayActive[] pdas = gameObject.GetComponentsInChildren<ParticleDelayActive>();
+        // Components on inactive objects are returned here as well.
+        ParticleDelayActive[] pdas = gameObject.GetComponentsInChildren<ParticleDelayActive>(true);
         for (int i = 0; i < pdas.Length; ++i) {
             StartCoroutine(C_ShowEffect(pdas[i]));
         }
