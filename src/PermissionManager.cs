@@ -124,7 +124,7 @@ public class PermissionManager : NonCreateSingleton<PermissionManager>
 
 	/// <summary>
 	/// Fails only if a denied entry matches a needed permission; with nothing denied, OnResult
-	/// never fires.
+	/// reports granted.
 	/// </summary>
 	private void OnRequestResult(ResultEventArgs args)
 	{
@@ -157,6 +157,10 @@ public class PermissionManager : NonCreateSingleton<PermissionManager>
 					this.OnResult(true);
 				}
 			}
+		}
+		else if (this.OnResult != null)
+		{
+			this.OnResult(true);
 		}
 	}
 }
