@@ -353,7 +353,11 @@ public class PlayerAI : MonoBehaviour
         if (!onFSM) yield break;
         if (playerCont.IsDie) yield break;
         if (playerCont.activeSandbag) yield break;
-        if (!forceMove) yield break;
+        if (!forceMove)
+        {
+            state = AIState.Idle;
+            yield break;
+        }
 
         float dist = (moveDest - cachedTran.position).sqrMagnitude;
         // Squared distance is compared directly with moveEpsiron, which is therefore a squared
@@ -424,7 +428,12 @@ public class PlayerAI : MonoBehaviour
     {
         if (!onFSM) yield break;
         if (playerCont.IsDie) yield break;
-        if (target == null) yield break;
+        if (target == null)
+        {
+            forceCombo = false;
+            state = AIState.Idle;
+            yield break;
+        }
 
         playerCont.motionCont.Start_Combo();
         // The combo request is cleared even when motionCont does not play the combo, so it is
@@ -448,7 +457,11 @@ public class PlayerAI : MonoBehaviour
 
         if (!onFSM) yield break;
         if (playerCont.IsDie) yield break;
-        if (target == null) yield break;
+        if (target == null)
+        {
+            state = AIState.Idle;
+            yield break;
+        }
 
         Vector3 dir = target.cachedTran.position - cachedTran.position;
         float radius = target.GetRadius() + playerCont.GetRadius();
