@@ -266,9 +266,9 @@ public class PointShopWindow : MonoBehaviour
         if (tabButton[_idx].IsActive())
             return;
 
-        this.shopInfo.type = ShopProductData.Instance.GetGoodsTypeFromIndex(_idx);
+        ShopType _type = ShopProductData.Instance.GetGoodsTypeFromIndex(_idx);
         
-        this.ShowWindow(shopInfo.type);
+        this.ShowWindow(_type);
     }
 
     /// <summary> < 포인트 교환 상점 > 목록 초기화 버튼 </summary>
