@@ -58,11 +58,12 @@ public class QuestWindow : MonoBehaviour
 		rightButtonSpr.alpha = this.curPage >= QuestDataHelper.Instance.LastPage ? 0.5f : 1;
 
 		List<QuestInfoData> list = QuestDataHelper.Instance.GetQuestFromPage(this.curPage);
-		// Only the first eight quests of a page are shown. Slots beyond the list length are not
-		// refreshed and keep earlier content.
-		for (int i = 0; i < list.Count; i++)
+		// Only the first eight quests of a page are shown. Slots beyond the list length are
+		// hidden.
+		for (int i = 0; i < questSlot.Length; i++)
 		{
-			if (i < questSlot.Length)
+			this.questSlot[i].gameObject.SetActive(i < list.Count);
+			if (i < list.Count)
 				this.questSlot[i].Invalidate(list[i]);
 		}
 
