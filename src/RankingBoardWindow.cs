@@ -190,8 +190,11 @@ public class RankingBoardWindow : MonoBehaviour
         // arrives.
         Protocol.GetSeasonRankingInfo.Send(null, (isSuccess, sfsObject, code, result) =>
         {
-            // The response is read without checking isSuccess, so a failed call is expected to
-            // fail here.
+            // A failed call leaves the labels as they were.
+            if (!isSuccess || sfsObject == null)
+            {
+                return;
+            }
             curSeason = sfsObject.GetInt("1");
 
             long realDate = sfsObject.GetLong("2");
@@ -206,6 +209,8 @@ public class RankingBoardWindow : MonoBehaviour
             timerLab.text = string.Format(localHelper.GetWord(1), temp.Days);
 
             ISFSArray rankInfoArray = sfsObject.GetSFSArray("3");
+            System.Array.Clear(myRankArr, 0, myRankArr.Length);
+            System.Array.Clear(myScoreArr, 0, myScoreArr.Length);
             for (int i = 0; i < rankInfoArray.Count; i++)
             {
                 ISFSObject rankInfo = rankInfoArray.GetSFSObject(i);
@@ -289,11 +294,17 @@ public class RankingBoardWindow : MonoBehaviour
     {
         Protocol.GetBeforeSeasonRankingInfo.Send(null, (isSuccess, sfsObject, code, result) =>
         {
+            if (!isSuccess || sfsObject == null)
+            {
+                return;
+            }
             seasonLab.text = string.Format(localHelper.GetWord(0), curSeason - 1);
             timerLab.text = string.Empty;
 
             ISFSArray rankInfoArray = sfsObject.GetSFSArray("1");
 
+            System.Array.Clear(myRankArr, 0, myRankArr.Length);
+            System.Array.Clear(myScoreArr, 0, myScoreArr.Length);
             for (int i = 0; i < rankInfoArray.Count; i++)
             {
                 ISFSObject rankInfo = rankInfoArray.GetSFSObject(i);
@@ -367,8 +378,7 @@ public class RankingBoardWindow : MonoBehaviour
     {
         int index = int.Parse(_index);
         RankingType type = Constant.ToEnum<RankingType>(index);
-        // Reads myRankArr and myScoreArr, which may hold values from the last fame response
-        // instead of the current season.
+        // Reads myRankArr and myScoreArr as the last ranking or fame response left them.
         RankingBoardUIManager.Instance.rankingDescPopup.ShowWindow(type, curSeason, myRankArr[index], myScoreArr[index]);
     }
 
