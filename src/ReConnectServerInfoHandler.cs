@@ -53,6 +53,8 @@ public class ReConnectServerInfoHandler : EventHandlerBase
             else
             {
                 LocalizationData.Instance.GetSeverErrorToString(code, result);
+                LoadingUIManager.Instance.DestoryUI();
+                CameraManager.Instance.cachedCam.enabled = true;
             }
         });
 
