@@ -74,7 +74,7 @@ public class RebirthSlot : MonoBehaviour
     /// </summary>
     public void RefreshNewIcon()
     {
-        for (int i = 0; i < this.rebirthDataList.Count; ++i)
+        for (int i = 0; i < this.rebirthDataList.Count && i < this.newIcon.Length; ++i)
         {
             this.newIcon[i].SetActive(HeroDataHelper.Instance.IsPossibleRebirthHero(this.rebirthDataList[i]));
         }
