@@ -807,11 +807,11 @@ public class HeroWindow : MonoBehaviour
                             {
                                 if (isSuccess)
                                 {
+                                    // The released copy is checked against every three-seat team
+                                    // while its seat still holds it, before its shared flag is cleared.
+                                    HeroDataHelper.Instance.GetHero(unEquipID).isSeat3 = CheckHeroEquip(unEquipID);
                                     GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipHeroList[index] = settingData.SettingIdxList[index];
                                     HeroDataHelper.Instance.GetHero(settingData.SettingIdxList[index]).isSeat3 = true;
-                                    // The released copy is checked against every three-seat team
-                                    // before its shared flag is cleared.
-                                    HeroDataHelper.Instance.GetHero(unEquipID).isSeat3 = CheckHeroEquip(unEquipID);
                                     HeroRefrash(true);
                                 }
                             });
@@ -832,12 +832,12 @@ public class HeroWindow : MonoBehaviour
             {
                 if (isSuccess)
                 {
-                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipHeroList[index] = settingData.SettingIdxList[index];
-                    HeroDataHelper.Instance.GetHero(settingData.SettingIdxList[index]).isSeat3 = true;
                     if (unEquipImdex > 0)
                     {
                         HeroDataHelper.Instance.GetHero(unEquipImdex).isSeat3 = CheckHeroEquip(unEquipImdex);
                     }
+                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipHeroList[index] = settingData.SettingIdxList[index];
+                    HeroDataHelper.Instance.GetHero(settingData.SettingIdxList[index]).isSeat3 = true;
                     HeroRefrash(true);
                 }
             });
@@ -872,7 +872,10 @@ public class HeroWindow : MonoBehaviour
                     // The pet is read before EquipPet is overwritten, so this is the pet being
                     // removed.
                     int unEquipID = GameDataManager.Instance.userInfo.teamSixInfo.EquipPet;
-                    PetDataHelper.Instance.GetPet(unEquipID).isSeat6 = false;
+                    if (unEquipID > 0)
+                    {
+                        PetDataHelper.Instance.GetPet(unEquipID).isSeat6 = false;
+                    }
                     GameDataManager.Instance.userInfo.teamSixInfo.EquipPet = SelectPetID;
                     PetRefrash(true);
                 }
@@ -940,7 +943,10 @@ public class HeroWindow : MonoBehaviour
                     int unEquipID = GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet;
                     // The pet stays flagged as seated while another three-seat team still holds
                     // it.
-                    PetDataHelper.Instance.GetPet(unEquipID).isSeat3 = CheckPetEquip(unEquipID);
+                    if (unEquipID > 0)
+                    {
+                        PetDataHelper.Instance.GetPet(unEquipID).isSeat3 = CheckPetEquip(unEquipID);
+                    }
                     GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet = SelectPetID;
                     // The plain field and SetEquipPet are both updated here, so either path of the
                     // team info sees the new pet.
@@ -966,13 +972,13 @@ public class HeroWindow : MonoBehaviour
             {
                 if (isSuccess)
                 {
-                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet = settingData.SettingIdxList[5];
-                    PetDataHelper.Instance.GetPet(settingData.SettingIdxList[5]).isSeat3 = true;
-                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).SetEquipPet(SelectPetID);
                     if (unEquipID > 0)
                     {
                         PetDataHelper.Instance.GetPet(unEquipID).isSeat3 = CheckPetEquip(unEquipID);
                     }
+                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet = settingData.SettingIdxList[5];
+                    PetDataHelper.Instance.GetPet(settingData.SettingIdxList[5]).isSeat3 = true;
+                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).SetEquipPet(SelectPetID);
                     PetRefrash(true);
                     if (callback != null)
                         callback();

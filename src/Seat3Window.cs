@@ -197,9 +197,9 @@ public class Seat3Window : Team3, INewRenewableUI
                             {
                                 if (isSuccess)
                                 {
+                                    HeroDataHelper.Instance.GetHero(unEquipID).isSeat3 = CheckHeroEquip(unEquipID);
                                     GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipHeroList[index] = Data.SettingIdxList[index];
                                     HeroDataHelper.Instance.GetHero(Data.SettingIdxList[index]).isSeat3 = true;
-                                    HeroDataHelper.Instance.GetHero(unEquipID).isSeat3 = CheckHeroEquip(unEquipID);
                                     if (UnitIcon.EquipStateEvent != null)
                                     {
                                         UnitIcon.EquipStateEvent();
@@ -229,13 +229,13 @@ public class Seat3Window : Team3, INewRenewableUI
             {
                 if (isSuccess)
                 {
-                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipHeroList[index] = Data.SettingIdxList[index];
-                    HeroDataHelper.Instance.GetHero(Data.SettingIdxList[index]).isSeat3 = true;
-                    // The slot was -1 or 0 when empty. Only -1 is skipped here.
-                    if (unEquipID2 != -1)
+                    // The slot was -1 or 0 when empty. Both are skipped here.
+                    if (unEquipID2 != -1 && unEquipID2 != 0)
                     {
                         HeroDataHelper.Instance.GetHero(unEquipID2).isSeat3 = CheckHeroEquip(unEquipID2);
                     }
+                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipHeroList[index] = Data.SettingIdxList[index];
+                    HeroDataHelper.Instance.GetHero(Data.SettingIdxList[index]).isSeat3 = true;
                     if (UnitIcon.EquipStateEvent != null)
                     {
                         UnitIcon.EquipStateEvent();
@@ -301,7 +301,10 @@ public class Seat3Window : Team3, INewRenewableUI
                     // The old pet id is read before the slot is overwritten, so its flag can still
                     // be recomputed.
                     int unEquipID = GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet;
-                    PetDataHelper.Instance.GetPet(unEquipID).isSeat3 = CheckPetEquip(unEquipID);
+                    if (unEquipID != -1)
+                    {
+                        PetDataHelper.Instance.GetPet(unEquipID).isSeat3 = CheckPetEquip(unEquipID);
+                    }
                     GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet = Seat3UIManeger.Instance.SelectPetID;
                     GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).SetEquipPet(Seat3UIManeger.Instance.SelectPetID);
                     if (UnitIcon.EquipStateEvent != null)
@@ -330,13 +333,13 @@ public class Seat3Window : Team3, INewRenewableUI
             {
                 if (isSuccess)
                 {
-                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet = Data.SettingIdxList[5];
-                    PetDataHelper.Instance.GetPet(Data.SettingIdxList[5]).isSeat3 = true;
-                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).SetEquipPet(Seat3UIManeger.Instance.SelectPetID);
                     if (unEquipID != -1 )
                     {
                         PetDataHelper.Instance.GetPet(unEquipID).isSeat3 = CheckPetEquip(unEquipID);
                     }
+                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).EquipPet = Data.SettingIdxList[5];
+                    PetDataHelper.Instance.GetPet(Data.SettingIdxList[5]).isSeat3 = true;
+                    GameDataManager.Instance.userInfo.GetTeamInfo(teamIndex).SetEquipPet(Seat3UIManeger.Instance.SelectPetID);
                     if (UnitIcon.EquipStateEvent != null)
                     {
                         UnitIcon.EquipStateEvent();
