@@ -155,9 +155,9 @@ public class Seat6Window : Team6, INewRenewableUI
                 {
                     GameDataManager.Instance.userInfo.teamSixInfo.EquipHeroList[targetTeam] = Seat6UIManager.Instance.SelectHeroID;
                     HeroDataHelper.Instance.GetHero(Seat6UIManager.Instance.SelectHeroID).isSeat6 = true;
-                    // A slot left at 0 after a cleared seat is not -1, so it still reaches
-                    // GetHero.
-                    if (unEquipID1 != -1)
+                    // A slot left at 0 after a cleared seat holds no hero, so it is skipped
+                    // like -1.
+                    if (unEquipID1 != -1 && unEquipID1 != 0)
                     {
                         HeroDataHelper.Instance.GetHero(unEquipID1).isSeat6 = false;
                     }
@@ -198,7 +198,10 @@ public class Seat6Window : Team6, INewRenewableUI
                 if (isSuccess)
                 {
                     int unEquipID = GameDataManager.Instance.userInfo.teamSixInfo.EquipPet;
-                    PetDataHelper.Instance.GetPet(unEquipID).isSeat6 = false;
+                    if (unEquipID != -1)
+                    {
+                        PetDataHelper.Instance.GetPet(unEquipID).isSeat6 = false;
+                    }
                     GameDataManager.Instance.userInfo.teamSixInfo.EquipPet = Seat6UIManager.Instance.SelectPetID;
                     Invalidate();
                 }
