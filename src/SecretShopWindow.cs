@@ -219,6 +219,11 @@ public class SecretShopWindow : MonoBehaviour
 
         Protocol.BuySecretShopProduct.Send(null, (isSuccess, sfsObject, code, result) =>
         {
+            if (!isSuccess)
+            {
+                return;
+            }
+
             // Resets the shared open counter so the newly drawn cards start unopened.
             SecretItemSlot.summonOpenCount = 0;
 
