@@ -26,8 +26,8 @@ public class NoticeMessageWindow : MonoBehaviour
         SoundManager.Instance.PlayEffect(SoundName.Sound_Notice);
         Init();
         messageQueue.Enqueue(msg);
-        // Each ShowWindow starts its own coroutine chain. Messages added while another is showing
-        // make chains run in parallel and shorten display times.
+        // An earlier coroutine chain still running is stopped first, so its end cannot hide this
+        // message before its showTime is up.
         Dequeue(showTime);
     }
     public void ShowWindow(int index, float showTime = 5)
@@ -43,6 +43,7 @@ public class NoticeMessageWindow : MonoBehaviour
         if (messageQueue.Count > 0)
         {
             gameObject.SetActive(true);
+            StopAllCoroutines();
             StartCoroutine(C_Dequeue(showTime));
         }
         else if (messageQueue.Count == 0)

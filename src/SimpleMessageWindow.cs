@@ -3,7 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Shows warning messages one at a time, each for 1 second, in the order they arrive.
+/// Shows warning messages one at a time in the order they arrive; each shows at once and the
+/// latest stays for 1 second.
 /// </summary>
 public class SimpleMessageWindow : MonoBehaviour 
 {
@@ -25,8 +26,8 @@ public class SimpleMessageWindow : MonoBehaviour
     {
         SoundManager.Instance.PlayEffect("Sound_Popup_Warring");
         Init();
-        // Every call also starts a new C_Dequeue while an earlier one may still be running.
-        // Messages can then appear for less than 1 second each.
+        // An earlier C_Dequeue still running is stopped first, so its end cannot hide this message
+        // before its 1 second is up.
         messageQueue.Enqueue(msg);
         Dequeue();
     }
@@ -74,6 +75,7 @@ public class SimpleMessageWindow : MonoBehaviour
         if (messageQueue.Count > 0)
         {
             gameObject.SetActive(true);
+            StopAllCoroutines();
             StartCoroutine(C_Dequeue());
         }
         else if (messageQueue.Count == 0)
