@@ -39,12 +39,14 @@ public class SimpleQuestSlot : MonoBehaviour
 		// completeObj is only found when haveComplete is set, so this branch needs that flag.
 		if(questinfo.curCount >= questinfo.clearCount)
 		{
-			this.completeObj.SetActive(true);
+			if (haveComplete)
+				this.completeObj.SetActive(true);
 			ingObj.SetActive(false);
 		}
 		else
 		{
-			this.completeObj.SetActive(false);
+			if (haveComplete)
+				this.completeObj.SetActive(false);
 			ingObj.SetActive(true);
 		}
 	}
