@@ -75,6 +75,11 @@ public class SingleSpecialShopWindow : MonoBehaviour
 		data.PutByte("1", (byte)type);
 		Protocol.ShopList.Send(data, delegate(bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
 		{
+			if (!isSuccess)
+			{
+				LocalizationData.Instance.GetSeverErrorToString(code, result);
+				return;
+			}
 			info.type = type;
 			ISFSArray arr = sfsObject.GetSFSArray("1");
 			ShopProductData.Instance.ResetProductList(type, arr);
@@ -238,6 +243,11 @@ public class SingleSpecialShopWindow : MonoBehaviour
                 data.PutByte("2", (byte)info.type);
                 Protocol.ShopBuyProduct.Send(data, delegate(bool isSuccess, SFSObject sfsObject, Protocol code, ReturnCode result)
                 {
+                    if (!isSuccess)
+                    {
+                        LocalizationData.Instance.GetSeverErrorToString(code, result);
+                        return;
+                    }
                     GameUpdateData gud = new GameUpdateData(sfsObject.GetSFSObject("1"), false);
                     gud.Renew(false);
                     gud.ShowRewardPopup(false, -1);
