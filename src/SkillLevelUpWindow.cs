@@ -127,8 +127,9 @@ public class SkillLevelUpWindow : MonoBehaviour
     public void Skill2Button() => Invaildate(2);
     /// <summary>
     /// Checks run in order: max level, unlock, stones, currency, then the UI lock. The lock is set
-    /// only once all checks pass and is released in C_ShowResultPopup after the effect. On a failed
-    /// reply it is not cleared here.
+    /// in C_ShowResultPopup once the server accepts and released there after the effect. A failed
+    /// reply never reaches this callback (HeroSkillLevelUp is an error-return protocol), so the
+    /// lock is not set before the request.
     /// </summary>
     public void LevelUpButton()
     {
@@ -148,7 +149,6 @@ public class SkillLevelUpWindow : MonoBehaviour
             return;
         if (GameManager.Instance.uiMoveLock)
             return;
-        GameManager.Instance.uiMoveLock = true;
         ISFSObject req = SFSObject.NewInstance();
         req.PutInt("1", (int)mHero.NetID);
         req.PutInt("2", skillType == 1 ? mHero.Data.firstSkill : mHero.Data.secondSkill);
@@ -183,6 +183,7 @@ public class SkillLevelUpWindow : MonoBehaviour
     /// </summary>
     IEnumerator C_ShowResultPopup(int beforeLv, int afterLv)
     {
+        GameManager.Instance.uiMoveLock = true;
 
         int delta = afterLv - beforeLv;
         if (delta == 2 || delta == 1)
