@@ -96,6 +96,8 @@ public class SkyCutSceneManager : MonoBehaviour
         StageSelect.Instance.SetObjForSkyCutScene();
         yield return new WaitForSeconds(0.5f);
         StageSelect.Instance.cutSceneObj.SetActive(false);
+        Handheld.StopActivityIndicator();
+        LoadingUIManager.Instance.DestoryUI();
     }
 
     public void Stop()
