@@ -200,12 +200,12 @@ public class SoundManager : NonCreateSingleton<SoundManager>
         }
         else
         {
-            efxAudioSources[slot].Play(volume, isTimeScale);
+            efxAudioSources[slot].Play(efxSoundDic[soundName], soundName, volume, isTimeScale, isLoop);
         }
     }
 
     /// <summary>
-    /// Stops only the first slot with this name, so other copies of the sound keep playing.
+    /// Stops only the first playing slot with this name, so other copies of the sound keep playing.
     /// </summary>
     public void StopEffect(string soundName)
     {
@@ -213,7 +213,7 @@ public class SoundManager : NonCreateSingleton<SoundManager>
         for (int i = 0; i < efxAudioSources.Count; i++)
         {
             efx = efxAudioSources[i];
-            if (efx.soundName.Equals(soundName))
+            if (efx.soundName.Equals(soundName) && efx.source.isPlaying)
             {
                 efx.Stop();
                 break;
