@@ -69,9 +69,9 @@ public class SponsorEventSlot : MonoBehaviour
 		// 스폰서 30 레벨 보상 획득
 		titleLab.text =  string.Format("{0} Lv.{1} {2}",localHelper.GetWord(0),data.maxCount,localHelper.GetWord(1));
 		// Picks the spoon tier in steps of five levels: maxCount 1..5 gives index 0, 6..10 gives
-		// 1, 16..20 gives 3. Above 20, or at 0 or below, the index falls outside the four sprite
-		// names.
-		spoonIconSpr.spriteName = SpoonSpriteName[(data.maxCount - 1) / 5];
+		// 1, 16..20 gives 3. Above 20 the last sprite name is kept; at 0 or below, the index falls
+		// outside the four sprite names.
+		spoonIconSpr.spriteName = SpoonSpriteName[Mathf.Min((data.maxCount - 1) / 5, SpoonSpriteName.Length - 1)];
 		spoonLevel.text = data.maxCount.ToString();
 
 		for (int i = 0; i < MAX_REWARD; ++i)
