@@ -68,7 +68,8 @@ public class ResultHeroIconHelper : MonoBehaviour
 	{
 		maxEffectObj.SetActive(false);
 		float beforeExp = (int)h.totalExp;
-		int addExp = GameManager.Instance.gameResultData.exp;
+		// gameResultData may still be null when the clear window is shown; then no exp is added.
+		int addExp = GameManager.Instance.gameResultData != null ? GameManager.Instance.gameResultData.exp : 0;
 		if (h.isMaxLevel)
 		{
 			// Heroes already at max level gain nothing, so the gauge stays where it is.

@@ -506,9 +506,9 @@ public class StageClearWindow : MonoBehaviour
 			rewardHelper[i].gameObject.SetActive(false);
 		}
 		
-		// This line needs gameResultData to be set; unlike Invalidate_SystemLevel, there is no
-		// null check here.
-		RewardSimpleData[] rewards = NonCreateSingleton<GameManager>.Instance.gameResultData.rewards;
+		// gameResultData may still be null here, as in Invalidate_SystemLevel; then no rewards are
+		// shown.
+		RewardSimpleData[] rewards = NonCreateSingleton<GameManager>.Instance.gameResultData != null ? NonCreateSingleton<GameManager>.Instance.gameResultData.rewards : null;
 		if(rewards != null)
 		{
 			int count = 0;
