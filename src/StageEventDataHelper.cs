@@ -68,9 +68,12 @@ public class StageEventData
             // A repeated EventID throws when the event is added, which stops the load.
             stageEvent.index = reader.GetInt("EventID");
             // Parsing ignores case. An unknown name throws ArgumentException and stops the load.
-            // EventName is parsed without an emptiness check.
+            // An empty EventName keeps the constructor default.
             stageEvent.eventType = (StageEventType)Enum.Parse(typeof(StageEventType), reader.GetString("EventType"), true);
-            stageEvent.eventName = (StageEventName)Enum.Parse(typeof(StageEventName), reader.GetString("EventName"), true);
+            if (!String.IsNullOrEmpty(reader.GetString("EventName")))
+            {
+                stageEvent.eventName = (StageEventName)Enum.Parse(typeof(StageEventName), reader.GetString("EventName"), true);
+            }
             // An empty cell keeps the constructor default of 0.
             if (!reader.GetString("PortalInt").Equals(string.Empty))
             {
