@@ -371,10 +371,8 @@ public class StageInfoPopup : MonoBehaviour
 			return;
 		}
 		
-		// Compares keys with the ticket cost of GameManager's current stage. That stage is only
-		// set to this popup's stage a few lines below, so the cost checked belongs to whatever
-		// stage was set before.
-		if (NonCreateSingleton<GameKeyManager>.Instance.GetKeyPoint() < NonCreateSingleton<GameManager>.Instance.stage.Ticket)
+		// Compares keys with the ticket cost of this popup's stage.
+		if (NonCreateSingleton<GameKeyManager>.Instance.GetKeyPoint() < data.Ticket)
 		{
 			BasisPopupUIManager.Instance.ShowMessagePopup(83006);
 			return;
