@@ -241,6 +241,7 @@ public class Stat
         moveSpeed = stat.moveSpeed;
         cooltimeReduction = stat.cooltimeReduction;
         debuffReduction = stat.debuffReduction;
+        skillAttack = stat.skillAttack;
         element =  stat.element;
     }
 
