@@ -80,6 +80,7 @@ public class SummonHeroSlot : MonoBehaviour
 		effectObj.SetActive(false);
 
 		StopCoroutine(C_Play());
+		isPlay = false;
 
 		backTex.enabled = true;
 
@@ -107,6 +108,11 @@ public class SummonHeroSlot : MonoBehaviour
 
 	public void OpenCard()
 	{
+		if (isPlay || isOpen())
+		{
+			return;
+		}
+
 		// Heroes of grade 4 or higher open through the obtain popup, and the card counts as opened
 		// only when it closes.
 		if (data.type == RewardDataType.Hero && (int)data.RewardHero.curGrade >= 4) {
@@ -144,7 +150,7 @@ public class SummonHeroSlot : MonoBehaviour
 
 	IEnumerator C_Play()
 	{
-		isPlay = false;
+		isPlay = true;
 
 		effectObj.SetActive(true);
 
@@ -156,6 +162,7 @@ public class SummonHeroSlot : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 
 		effectObj.SetActive(false);
+		isPlay = false;
 			
 		summonOpenCount++;
 		if (summonOpenCount >= summonCount)
