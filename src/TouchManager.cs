@@ -607,6 +607,8 @@ public class TouchManager : MonoBehaviour
             }
 
             PlayerController heroCont = NonCreateSingleton<HeroManager>.Instance.GetMainHeroCont();
+            if (heroCont == null || heroCont.IsDie || heroCont.navAgent.enabled == false)
+                return;
             NavMeshHit navHit;
             // NavMeshAgent.Raycast returns true when the straight line to the point is blocked on
             // the navmesh. In that case the whole group move is dropped.
