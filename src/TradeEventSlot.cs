@@ -87,7 +87,7 @@ public class TradeEventSlot : MonoBehaviour
 			maskObj.SetActive(true);
 			buttonLab.text = localHelper.GetWord(2);
 		}
-		else if (GameDataManager.Instance.GetGoodsPoint(data.paymentId) < data.paymentCount)
+		else if ((GameDataManager.Instance.IsGoodsPoint(data.payment.RewardId) ? GameDataManager.Instance.GetGoodsPoint(data.payment.RewardId) : ItemDataHelper.Instance.GetItem(data.payment.RewardId)) < data.payment.count)
 		{	
 			maskObj.SetActive(true);
 			// Label is remaining count followed by two localized words, e.g. 3 left gives "3" +
