@@ -62,10 +62,8 @@ public class TrainingInfoWindow : MonoBehaviour
                             // ms is 1.5 minutes, and with a constant of 10 costs 15.
                             this.directGoodPoint = (int)(System.TimeSpan.FromMilliseconds(sfsObject.GetLong("1")).TotalMinutes * Script.Data.Enum.CalcParamType.TrainingConst.GetInt());
                             this.goodPoint.Invalidate(Script.Data.Enum.GoodsPointType.Dia.ToInt(), this.directGoodPoint, false);
-                            // Remaining and full times are built as DateTime ticks so "hh:mm"
-                            // formats them; durations of 24 hours or more wrap, and hh is a
-                            // 12-hour clock so 0 shows as 12.
-                            this.timeLab.text = string.Format("{0:hh:mm}({1:hh:mm})", new System.DateTime(System.TimeSpan.FromMilliseconds(sfsObject.GetLong("1")).Ticks), new System.DateTime(System.TimeSpan.FromSeconds(Script.Data.Enum.BasisType.ADVENTURE_COMPLETE_TIME.GetInt()).Ticks));
+                            // Remaining and full times are shown as total hours and minutes.
+                            this.timeLab.text = string.Format("{0}({1})", FormatDuration(System.TimeSpan.FromMilliseconds(sfsObject.GetLong("1"))), FormatDuration(System.TimeSpan.FromSeconds(Script.Data.Enum.BasisType.ADVENTURE_COMPLETE_TIME.GetInt())));
 
                             this.mHero = HeroDataHelper.Instance.GetHero(heroId);
                             this.heroIcon.SetHeroIcon(mHero);
@@ -99,13 +97,13 @@ public class TrainingInfoWindow : MonoBehaviour
 
         if (complete == true)
         {
-            this.timeLab.text = string.Format("00:00({0:hh:mm})", new System.DateTime(System.TimeSpan.FromSeconds(Script.Data.Enum.BasisType.ADVENTURE_COMPLETE_TIME.GetInt()).Ticks));
+            this.timeLab.text = string.Format("00:00({0})", FormatDuration(System.TimeSpan.FromSeconds(Script.Data.Enum.BasisType.ADVENTURE_COMPLETE_TIME.GetInt())));
         }
         else
         {
             this.directGoodPoint = (int)(System.TimeSpan.FromMilliseconds(time).TotalMinutes * Script.Data.Enum.CalcParamType.TrainingConst.GetInt());
             this.goodPoint.Invalidate(Script.Data.Enum.GoodsPointType.Dia.ToInt(), this.directGoodPoint, false);
-            this.timeLab.text = string.Format("{0:hh:mm}({1:hh:mm})", new System.DateTime(System.TimeSpan.FromMilliseconds(time).Ticks), new System.DateTime(System.TimeSpan.FromSeconds(Script.Data.Enum.BasisType.ADVENTURE_COMPLETE_TIME.GetInt()).Ticks));
+            this.timeLab.text = string.Format("{0}({1})", FormatDuration(System.TimeSpan.FromMilliseconds(time)), FormatDuration(System.TimeSpan.FromSeconds(Script.Data.Enum.BasisType.ADVENTURE_COMPLETE_TIME.GetInt())));
         }
 
         this.gameObject.SetActive(true);
@@ -119,6 +117,11 @@ public class TrainingInfoWindow : MonoBehaviour
     private void CloseEvent()
     {
         this.gameObject.SetActive(false);
+    }
+
+    private static string FormatDuration(System.TimeSpan span)
+    {
+        return string.Format("{0:00}:{1:00}", (int)span.TotalHours, span.Minutes);
     }
 
     public void DirectButton()
