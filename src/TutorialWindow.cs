@@ -610,8 +610,8 @@ public class TutorialWindow : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
-			// The ignoreLayer bitmask is inverted, so the ray skips the layers it names.
-			if (Physics.Raycast(ray, out hit, float.PositiveInfinity, ~this.ignoreLayer))
+			// The ignoreLayer index is turned into an inverted mask, so the ray skips that layer.
+			if (Physics.Raycast(ray, out hit, float.PositiveInfinity, ~(1 << this.ignoreLayer)))
 			{
 				// Squared distance is compared, so 8 is a radius of about 2.83 world units around
 				// the target.
