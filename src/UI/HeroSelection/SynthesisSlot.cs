@@ -204,9 +204,8 @@ namespace UI.HeroSelection
 
             for (int i = 0; i < curList.Count; i++)
             {
-                // Takes at most as many heroes as the numeric grade value, which is not the same
-                // bound as needNum.
-                if (i >= (int)hero.curGrade)
+                // Takes at most needNum heroes.
+                if (i >= needNum)
                     break;
 
                 curList[i].onIngredient = true;
