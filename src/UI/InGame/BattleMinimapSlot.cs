@@ -214,10 +214,12 @@ namespace UI.InGame
 					switch (draw.DrawMinimapType)
 					{
 						case DrawMinimapType.Party:
-							// No bounds check here, unlike elite monsters: a fourth Party item, or
-							// a fifth NPC item, would index past the array.
-							partyPointSpr[partyCount].enabled = true;
-							Invalidate_MinimapItem(draw, partyPointSpr[partyCount].transform, size);
+							// Party items beyond the three markers are counted but not drawn.
+							if (partyPointSpr.Length > partyCount)
+							{
+								partyPointSpr[partyCount].enabled = true;
+								Invalidate_MinimapItem(draw, partyPointSpr[partyCount].transform, size);
+							}
 							partyCount++;
 							break;
 						case DrawMinimapType.EliteMonster:
@@ -236,8 +238,11 @@ namespace UI.InGame
 							Invalidate_MinimapItem(draw, openworldBossPointSpr.transform, size);
 							break;
 						case DrawMinimapType.NPC:
-							npcPointSpr[npcCount].enabled = true;
-							Invalidate_MinimapItem(draw, npcPointSpr[npcCount].transform, size);
+							if (npcPointSpr.Length > npcCount)
+							{
+								npcPointSpr[npcCount].enabled = true;
+								Invalidate_MinimapItem(draw, npcPointSpr[npcCount].transform, size);
+							}
 							npcCount++;
 							break;
 					}
