@@ -89,7 +89,9 @@ namespace UI.InGame
         /// </summary>
         private IEnumerator LightCoroutine()
         {
-            yield return null;
+            // Lights play only during the combo example, while time runs at COMBO_INPUT_TIME_SCALE,
+            // so the wait is scaled to last LIGHT_DURATION real seconds.
+            yield return new WaitForSeconds(LIGHT_DURATION * ComboWindow.COMBO_INPUT_TIME_SCALE);
             lightObj.SetActive(false);
         }
 
