@@ -188,6 +188,7 @@ public class DungeonQuestPopup : MonoBehaviour
 
 	void CloseEvent ()
 	{
+		onShow = false;
 		gameObject.SetActive(false);
 	}
 
