@@ -209,6 +209,7 @@ public class UnitList : MonoBehaviour {
 		}
 	}
 	public void HeroRefrash() {
+		if(isHero == false) return;
 		SetHeroList(false);
 		// With 16 or more entries the view is refreshed in place; with fewer it is rebuilt through
 		// Init.
