@@ -15,8 +15,8 @@ public class UserInfo
 		set
 		{
 			// Any rise in the balance counts toward the BuyCoin mission and any drop toward
-			// UseCoin, including the assignment made while loading the login reply, which measures
-			// against whatever balance was held before.
+			// UseCoin. The balance loaded from the login reply is written to the field directly and
+			// does not pass through here.
 			if (value - this._shekel > 0)
 				MissionDataHelper.Instance.AddMission(MissionID.BuyCoin, value - this._shekel);
 			else if (this._shekel - value > 0)
@@ -432,10 +432,12 @@ public class UserInfo
         }
 		this.NicName = data.name;
 		this.LastNameChangeDate = data.lastNameChangedTime;
-		// Setting through the properties fires the mission and listener logic for currencies
-		// loaded at login.
+		// Ruby is set through its property, which fires the mission and listener logic; shekel is
+		// written to the field so the loaded balance counts toward no mission, then listeners are
+		// notified.
 		this.Ruby = data.ruby;
-		this.Shekel = data.segel;
+		this._shekel = data.segel;
+		if (SetShekel != null) SetShekel(this._shekel);
 		ItemDataHelper.Instance.SetItemData(data.items);
 		this.CurrentMaxStage = data.curMaxStage;
 		this.teamIndex = data.curHeroSettingId;
@@ -466,6 +468,7 @@ public class UserInfo
 		VIPDataHelper.Instance.SetMyVIP(data.vipLevel, data.vipExp);
 		
 		//유저 stat
+		GameDataManager.Instance.StatDataList.Clear();
 		for(int i=0;i<data.userStat.Length;i++)
 			GameDataManager.Instance.StatDataList.Add(data.userStat[i]);
 
