@@ -147,6 +147,10 @@ public class VisitWindow : MonoBehaviour
             }
             else
             {
+                maskObj[0].SetActive(false);
+                maskObj[1].SetActive(false);
+                blockLab.text = LocalizationData.Instance.GetWord(85012);
+
                 // The list is only requested while it is empty. If it is empty but not yet loaded
                 // because nobody is pending, each open requests it again until one call succeeds.
                 if (FriendShipDataHelper.Instance.askFriendList.Count == 0)
