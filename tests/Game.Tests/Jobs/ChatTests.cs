@@ -1,3 +1,4 @@
+using UnityEngine;
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using Xunit;
@@ -78,5 +79,31 @@ public class ChatTests
 		Assert.Null(World.Reply(Protocol.ReceiveAlaramaMessage, Obtained(2005, "Quiet", 60001)));
 		OptionManager.Instance.OnSystemMessage = true;
 		Assert.Same(line, chat.townChatList[0]);
+	}
+
+	// A tap on the notice strip before the notices have come in leaves the strip as it is.
+	[Fact]
+	public void NoticeTapBeforeTheNoticesArriveIsIgnored()
+	{
+		World.Boot();
+		UnityEngine.GameObject root = new UnityEngine.GameObject("ChatWindow");
+		root.SetActive(false);
+		root.AddComponent<ChatWindow>().NextNoti();
+	}
+
+	// A chat row is reused for the next line; a party line from another player replaces the
+	// channel line it showed before.
+	[Fact]
+	public void ReusedRowShowsAPartyLine()
+	{
+		World.Boot();
+		GameObject row = new GameObject("Row");
+		Screens.Add<UITexture>(row, "Icon");
+		Screens.Add<UILabel>(row, "Label", "Message/Label", "Message/Time");
+		Screens.Add<UISprite>(row, "Message", "Label/Sponser/0", "Label/Sponser/1", "Label/Sponser/2", "Label/Sponser/3", "Label/Sponser/4");
+		ChatSlotHelper slot = row.AddComponent<ChatSlotHelper>();
+		slot.Invalidate(new ChatInfo { type = ChatType.Channel, nickname = "Rival", text = "old line", leaderIdx = 10001, date = System.DateTime.Now });
+		slot.Invalidate(new ChatInfo { type = ChatType.Party, nickname = "Mate", text = "party line", leaderIdx = 10001, date = System.DateTime.Now });
+		Assert.Contains("party line", row.transform.Find("Message/Label").GetComponent<UILabel>().text);
 	}
 }

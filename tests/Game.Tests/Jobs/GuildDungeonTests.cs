@@ -61,4 +61,36 @@ public class GuildDungeonTests
 		dungeon.EnterButton();
 		Assert.Equal(Screens.Word(1), message.text);
 	}
+
+	// The dungeon's reward popup lists every shipped individual reward, the highest score's too.
+	[Fact]
+	public void RewardPopupListsEveryIndividualReward()
+	{
+		World.Boot();
+		GameObject popup = new GameObject("RewardPopup");
+		Screens.Add<UILabel>(popup, "Window/Join30Reward/Rank/Rank");
+		Screens.RewardIcon(popup, "Window/Join30Reward/Reward");
+		Screens.RewardIcon(popup, "Window/JoinAllReward/Reward");
+		Screens.Words(popup);
+		GameObject row = World.Child(popup, "Row");
+		row.SetActive(false);
+		Screens.Add<UISprite>(row, "Rank/Icon");
+		Screens.Add<UILabel>(row, "Rank/Rank", "Score");
+		Screens.RewardIcon(row, "Reward");
+		Screens.Words(row);
+		row.AddComponent<GuildRankRewardSlot>();
+		GuildRewardPopup screen = popup.AddComponent<GuildRewardPopup>();
+		screen.scrollLeft = World.Child(popup, "Left").AddComponent<CUIListView>();
+		screen.scrollRight = World.Child(popup, "Right").AddComponent<CUIListView>();
+		screen.scrollLeft.m_Item = row;
+		screen.scrollRight.m_Item = row;
+		screen.Init();
+		screen.ShowWindow();
+
+		var rewards = RewardDataHelper.Instance.GetRewardList(RewardCategoryType.GuildDungeonIndividualRank);
+		Transform right = screen.scrollRight.transform;
+		Assert.Equal(rewards.Count, right.childCount);
+		Assert.StartsWith(string.Format("{0:n0}", rewards[rewards.Count - 1].condition1), right.GetChild(rewards.Count - 1).Find("Score").GetComponent<UILabel>().text);
+		Object.Destroy(popup);
+	}
 }

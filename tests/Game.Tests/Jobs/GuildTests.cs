@@ -47,6 +47,49 @@ public class GuildTests
 		return o;
 	}
 
+	// The guild manager rejects both pending join requests: the member count stays as it was.
+	[Fact]
+	public void RejectAllKeepsTheMemberCount()
+	{
+		World.Boot();
+		Load(null);
+		GameObject row = new GameObject("Row");
+		Screens.Add<UITexture>(row, "Icon/Icon");
+		Screens.Add<UILabel>(row, "Name", "State/Label", "FightPoint/Label");
+		Screens.Words(row);
+		row.AddComponent<GuildJoinMemberHelper>();
+		GameObject root = new GameObject("JoinPopup");
+		root.SetActive(false);
+		Screens.Add<UILabel>(root, "Inner1/Label");
+		Screens.Words(root);
+		GuildJoinPopup popup = root.AddComponent<GuildJoinPopup>();
+		popup.joinMemberListView = World.Child(root, "List").AddComponent<CUIListView>();
+		popup.joinMemberListView.m_Item = row;
+		popup.Init();
+		popup.ShowWindow();
+		World.Sent(Protocol.GetGuildRequestList);
+		SFSArray requests = new SFSArray();
+		for (int i = 1; i <= 2; i++)
+		{
+			SFSObject o = new SFSObject();
+			foreach (string key in new[] { "1", "2", "3", "4", "5", "6" })
+				o.PutInt(key, key == "3" ? World.HeroId(0) : 2100 + i);
+			o.PutUtfString("7", "Applicant" + i);
+			requests.AddSFSObject(o);
+		}
+		SFSObject list = World.Ok();
+		list.PutSFSArray("1", requests);
+		Assert.Null(World.Reply(Protocol.GetGuildRequestList, list));
+		int members = GuildData.Instance.guildInfoData.memberNum;
+
+		popup.AllRejectButtonClick();
+		Assert.Equal(0, World.Sent(Protocol.RespondToGuildRequest).GetByte("2"));
+		Assert.Null(World.Reply(Protocol.RespondToGuildRequest, World.Ok()));
+		Assert.Equal(members, GuildData.Instance.guildInfoData.memberNum);
+		Object.Destroy(root);
+		Object.Destroy(row);
+	}
+
 	// GetMyGuildInfo as the guild screens ask it; rival: the matched guild ("3"), or null.
 	internal static void Load(SFSObject rival)
 	{
@@ -157,5 +200,34 @@ public class GuildTests
 		Assert.Null(World.Reply(Protocol.ChangeGuildInfo, push));
 		Assert.Equal(4, guild.guildInfoData.level);
 		Assert.False(guild.guildInfoData.isMaster);
+	}
+
+	// A next page the server refuses is not skipped: the next scroll asks for the same page again.
+	[Fact]
+	public void RankTabAsksARefusedPageAgain()
+	{
+		World.Boot();
+		Screens.Spinner();
+		GameObject refusal = Screens.Refusal();
+		GameObject tab = new GameObject("RankTab");
+		World.Child(tab, "ScrollBg/Scroll").AddComponent<UIScrollView>();
+		GuildRankTab screen = tab.AddComponent<GuildRankTab>();
+		screen.listViewRank = World.Child(tab, "List").AddComponent<CUIListView>();
+		screen.Invalidate();
+		Assert.Equal(0, World.Sent(Protocol.GetGuildRanking).GetInt("1"));
+		SFSObject page = World.Ok();
+		page.PutByte("2", 1);
+		page.PutSFSArray("1", new SFSArray());
+		Assert.Null(World.Reply(Protocol.GetGuildRanking, page));
+
+		screen.NextPage();
+		Assert.Equal(1, World.Sent(Protocol.GetGuildRanking).GetInt("1"));
+		SFSObject refused = new SFSObject();
+		refused.PutByte("0", 0);
+		Assert.Null(World.Reply(Protocol.GetGuildRanking, refused));
+		screen.NextPage();
+		Assert.Equal(1, World.Sent(Protocol.GetGuildRanking).GetInt("1"));
+		refusal.SetActive(false);
+		Object.Destroy(tab);
 	}
 }

@@ -185,6 +185,43 @@ public class HeroGrowthTests
 		}
 	}
 
+	// A skill level-up the server refuses leaves the screens free: the UI move lock is not left set.
+	[Fact]
+	public void RefusedSkillLevelUpLeavesTheUIFree()
+	{
+		World.Boot();
+		Screens.Spinner();
+		Screens.Refusal();
+		World.Give("5", World.Item(ItemDataHelper.Instance.GetItemData(eItemType.HeroSkillUpgradeStone, 0).ID, 99));
+		GameDataManager.Instance.SetGoodsPoint(GoodsPointType.Shekel, 1000000);
+		SFSObject evolved = World.Hero(721, World.HeroId(0));
+		evolved.PutByte("4", 4);
+		evolved.PutByte("6", 1);
+		World.Give("2", evolved);
+		GameObject root = new GameObject("SkillLevelUpWindow");
+		for (int i = 0; i < 2; i++)
+		{
+			Screens.Add<UITexture>(root, "NeedGoods/GoodsPoint " + i + "/Icon", "Info/UpgradeSkill/" + i);
+			Screens.Add<UILabel>(root, "NeedGoods/GoodsPoint " + i + "/Label", "Info/UpgradeSkill/" + i + "/Name", "Info/UpgradeSkill/" + i + "/Level");
+			Screens.Add<GoodPointSlot>(root, "NeedGoods/GoodsPoint " + i);
+			World.Child(root, "Info/UpgradeSkill/" + i).AddComponent<SkillSlot>().isLevel = true;
+		}
+		foreach (string path in new[] { "Info/MaxUpgradeMsg", "Button/UpgradeButton/Mask", "ReadyEffect", "SuccessEffect" })
+			World.Child(root, path);
+		Screens.Words(root);
+		SkillLevelUpWindow window = root.AddComponent<SkillLevelUpWindow>();
+		window.ShowUI(HeroDataHelper.Instance.GetHero(721));
+
+		window.LevelUpButton();
+		World.Sent(Protocol.HeroSkillLevelUp);
+		SFSObject refused = new SFSObject();
+		refused.PutByte("0", 0);
+		Assert.Null(World.Reply(Protocol.HeroSkillLevelUp, refused));
+		Assert.False(GameManager.Instance.uiMoveLock);
+		GameManager.Instance.uiMoveLock = false;
+		GameManager.Instance.BackUI();
+	}
+
 	[Fact]
 	public void StageExpRaisesAHeroToTheLevelCap()
 	{

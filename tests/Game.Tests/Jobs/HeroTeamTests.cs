@@ -95,6 +95,47 @@ public class HeroTeamTests
 		GameManager.Instance.BackUI();
 	}
 
+	// A hero placed into an empty seat of the five-hero team (an empty seat holds 0) is seated
+	// once the server accepts.
+	[Fact]
+	public void HeroPlacedIntoAnEmptySeat6()
+	{
+		World.Boot();
+		Screens.Town();
+		World.Give("2", World.Hero(1401, World.HeroId(0)));
+		if (!AssetBundleManager.Instance.BundleObjList.ContainsKey("seat6 ui"))
+		{
+			GameObject window = World.Child(Screens.Prefab("Seat6 UI"), "Seat6Window");
+			for (int i = 0; i < 6; i++)
+			{
+				Screens.UnitIcon(window, "Seat/HeroSlot/" + i);
+				World.Child(window, "Seat/EmptySlot/" + i);
+			}
+			Screens.Add<UILabel>(window, "Seat/Fight/FightPoint");
+			World.Child(window, "UnitList");
+			Screens.Words(window);
+			window.AddComponent<Seat6Window>();
+			window.transform.parent.gameObject.AddComponent<Seat6UIManager>();
+		}
+		TeamSixInfo team = GameDataManager.Instance.userInfo.teamSixInfo;
+		int[] heroes = team.EquipHeroList;
+		int pet = team.EquipPet;
+		team.EquipHeroList = new[] { 0, 0, 0, 0, 0 };
+		team.EquipPet = -1;
+
+		Seat6UIManager.Instance.SelectHeroID = 1401;
+		Seat6UIManager.Instance.seat6Window.SetHero(0);
+		World.Sent(Protocol.ChangeHeroSetting);
+		System.Exception thrown = World.Reply(Protocol.ChangeHeroSetting, World.Ok());
+		int seated = team.EquipHeroList[0];
+		team.EquipHeroList = heroes;
+		team.EquipPet = pet;
+		Seat6UIManager.Instance.DestoryUI();
+		Assert.Null(thrown);
+		Assert.Equal(1401, seated);
+		Assert.True(HeroDataHelper.Instance.GetHero(1401).isSeat6);
+	}
+
 	// The shared popups' team buff level-up window: its class and element icons, title, effect,
 	// stone and gold costs and button mask; hidden until shown.
 	static TeamBuffLevelUpWindow LevelUpWindow()

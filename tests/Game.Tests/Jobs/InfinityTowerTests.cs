@@ -114,4 +114,21 @@ public class InfinityTowerTests
 		Assert.Equal(52000 + game.challengeModeInfo.infinityDungeonLevel, next.ID);
 		Assert.Equal(1500, next.limitFightPoint);
 	}
+
+	// The tower's honor was last spent one and a half cooldowns ago: the update that brings it
+	// adds the one point earned since, not a full gauge.
+	[Fact]
+	public void HonorRefillAddsOnlyThePointEarned()
+	{
+		World.Boot();
+		GameKeyManager keys = GameKeyManager.Instance;
+		SFSObject honor = new SFSObject();
+		honor.PutInt("1", 5);
+		honor.PutLong("2", keys.CurTime.AddSeconds(-BasisType.HONOR_COOLTIME.GetInt() * 1.5).ConvertToUnixTimestamp());
+		SFSObject update = new SFSObject();
+		update.PutSFSObject("16", honor);
+		new GameUpdateData(update, true).Renew(false);
+		World.Frames(() => false, 0.2f);
+		Assert.Equal(6, keys.GetHonorPoint());
+	}
 }

@@ -122,6 +122,21 @@ public class MissionTests
 		Assert.True(first.transform.Find("Clear").GetComponent<UISprite>().enabled);
 	}
 
+	// Switching to the weekly tab before the daily list arrives: the late daily list is not shown as
+	// the weekly one, and the weekly list is asked for.
+	[Fact]
+	public void LateDailyListAfterTabSwitchAsksForTheWeeklyOne()
+	{
+		MissionWindow window = Open();
+		MissionDataHelper missions = MissionDataHelper.Instance;
+		window.ShowWindow(MissionGroup.Daily);
+		window.TabButtonClick("1");
+		missions.isNewWeekly = false;
+		List(0, Entry(70101, 5, 1));
+		Assert.False(missions.isNewWeekly);
+		Assert.Equal((byte)MissionGroup.Weekly, World.Sent(Protocol.MissionList).GetByte("1"));
+	}
+
 	// The daily reset push starts the daily missions over (the weekly ones only when it says so);
 	// achievements keep their state.
 	[Fact]

@@ -40,6 +40,25 @@ public class NicknameTests
 		GameDataManager.Instance.userInfo.NicName = SampleAccount.Name;
 	}
 
+	// Two names rejected in a row: the later message stays shown for its second.
+	[Fact]
+	public void LaterRejectionStaysShownItsSecond()
+	{
+		World.Boot();
+		UILabel message = Screens.Message();
+		IntroWindow intro = LoginTests.IntroScreen();
+		UIInput input = intro.transform.Find("NicknameWindow/Inner/Input_Name").GetComponent<UIInput>();
+		input.value = "fool";
+		intro.NicknameConfirmButtonClick();
+		World.Frames(() => false, 0.6f);
+		input.value = "T";
+		intro.NicknameConfirmButtonClick();
+		World.Frames(() => false, 0.6f);
+		Assert.True(message.transform.parent.gameObject.activeSelf);
+		Assert.Equal(LocalizationData.Instance.GetInWord((int)GameDataEnum.Word.WORD_CHARACTER_NICKNAME_LIMIT), message.text);
+		IntroUIManager.Instance.DestoryUI();
+	}
+
 	// A rejected name is told by the first check it fails, and nothing is sent.
 	[Fact]
 	public void RejectedNamesAreToldAndNotSent()

@@ -27,6 +27,25 @@ public class OptionTests
 		Assert.Equal("Notice", LocalizationData.Instance.GetInWord(1));
 	}
 
+	// In Japanese a message popup's title is the table's Japanese title, not its message text.
+	[Fact]
+	public void JapanesePopupShowsItsTitle()
+	{
+		World.Boot();
+		GameObject popup = Screens.Refusal();
+		LocalizationData.Instance.ChangeLanguage(LanguageType.Japan);
+		try
+		{
+			BasisPopupUIManager.Instance.ShowMessagePopup(83013);
+			Assert.Equal("Change Leader", popup.transform.Find("Title").GetComponent<UILabel>().text);
+		}
+		finally
+		{
+			LocalizationData.Instance.ChangeLanguage(LanguageType.English);
+			popup.SetActive(false);
+		}
+	}
+
 	// The leader is a grade-5 hero transcended twice: its icon has the grade-5 back and five stars of
 	// the second transcend.
 	[Fact]

@@ -88,6 +88,43 @@ public class RankingTests
 		return o;
 	}
 
+	// A category that the hall of fame leaves out shows no rank in its popup, not this season's.
+	[Fact]
+	public void HallOfFameCategoryWithoutLastSeasonShowsNoRank()
+	{
+		RankingBoardWindow board = Open();
+		board.TabButtonClick("0");
+		board.ShowWindow();
+		World.Sent(Protocol.GetSeasonRankingInfo);
+		SFSObject mine = Category(RankingBoardWindow.RankingType.Boss);
+		mine.PutLong("2", 12);
+		mine.PutDouble("3", 1500);
+		SFSObject season = World.Ok();
+		season.PutInt("1", 5);
+		season.PutLong("2", GameKeyManager.Instance.CurTime.AddDays(3).ConvertToUnixTimestamp());
+		season.PutSFSArray("3", World.List(mine));
+		Assert.Null(World.Reply(Protocol.GetSeasonRankingInfo, season));
+
+		board.TabButtonClick("1");
+		World.Sent(Protocol.GetBeforeSeasonRankingInfo);
+		SFSObject fame = World.Ok();
+		fame.PutSFSArray("1", World.List());
+		Assert.Null(World.Reply(Protocol.GetBeforeSeasonRankingInfo, fame));
+		World.Give("2", World.Hero(2101, World.HeroId(0)));
+		SFSObject leader = World.Ok();
+		leader.PutInt("1", 2101);
+		Assert.Null(World.Reply(Protocol.SetLeaderHero, leader));
+		board.FameButtonClick("2");
+		World.Sent(Protocol.GetBeforeSeasonRanking);
+		SFSObject list = World.Ok();
+		list.PutSFSArray("1", World.List(Row(1, "First", 1500)));
+		Assert.Null(World.Reply(Protocol.GetBeforeSeasonRanking, list));
+		Assert.Equal("-", RankingBoardUIManager.Instance.rankingFamePopup.transform.Find("MyRank/Rank/Label").GetComponent<UILabel>().text);
+		board.TabButtonClick("0");
+		World.Sent(Protocol.GetSeasonRankingInfo);
+		Assert.Null(World.Reply(Protocol.GetSeasonRankingInfo, season));
+	}
+
 	[Fact]
 	public void BoardThenHallOfFameClaimThenRewardTab()
 	{

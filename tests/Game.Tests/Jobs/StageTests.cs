@@ -60,6 +60,32 @@ public class StageTests
 		Assert.Equal(3, stage.Rank);
 	}
 
+	// A three-star stage replayed past its time limit clears with two stars; it keeps its three.
+	[Fact]
+	public void SlowerReplayKeepsTheBestStars()
+	{
+		World.Boot();
+		Screens.Battle();
+		Notice();
+		GameManager game = GameManager.Instance;
+		Stage stage = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 10);
+		GameDataManager.Instance.userInfo.CurrentMaxStage = 10;
+		stage.Rank = 3;
+		float limit = stage.StageTime;
+		stage.StageTime = -1f;
+		game.GameType = E_GameType.Stage;
+		game.stage = stage;
+		game.SendEnterDungeon(E_InGameType.Stage, stage.ID);
+		World.Sent(Protocol.EnterDungeon);
+		Assert.Null(World.Reply(Protocol.EnterDungeon, World.Ok()));
+		game.SendEndDungeon(true);
+		Assert.Equal(2, World.Sent(Protocol.ExitDungeon).GetInt("3"));
+		Assert.Null(World.Reply(Protocol.ExitDungeon, World.Ok()));
+		stage.StageTime = limit;
+		BattleUIManager.Instance.DestroyUI();
+		Assert.Equal(3, stage.Rank);
+	}
+
 	// The shared pop-up host's notice window; returns the label it shows its message in.
 	static UILabel Notice()
 	{
@@ -157,6 +183,31 @@ public class StageTests
 		Protocol.ServerCallbackEvent = null;
 		GameManager.Instance.StopStageRepeat();
 		GameManager.Instance.curRepeatType = AutoRepeatType.Infinite;
+	}
+
+	// Keys enough for this popup's stage, though not for the stage entered before: the start
+	// goes in, as the keys are weighed against this popup's stage.
+	[Fact]
+	public void StartWeighsKeysAgainstThisStage()
+	{
+		World.Boot();
+		Stage stage = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 2);
+		Stage before = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 3);
+		byte ticket = before.Ticket;
+		before.Ticket = (byte)(stage.Ticket + 1);
+		GameManager.Instance.stage = before;
+		World.Give("2", World.Hero(1302, World.HeroId(0)));
+		TeamInfo team = GameDataManager.Instance.userInfo.GetTeamInfo();
+		int[] heroes = team.EquipHeroList;
+		team.EquipHeroList = new[] { 1302, 0, 0 };
+		GameKeyManager.Instance.SetKeyPoint(stage.Ticket);
+		StageInfoPopup info = StageInfo(stage);
+
+		info.GameStartButton();
+		team.EquipHeroList = heroes;
+		before.Ticket = ticket;
+		Assert.Equal(stage.ID, World.Sent(Protocol.EnterDungeon).GetInt("2"));
+		Protocol.ServerCallbackEvent = null;
 	}
 
 	// With 12 stars in chapter 1 its first star reward can be taken: the button sends that tier

@@ -97,6 +97,41 @@ public class SummonTests
 		Assert.False(reveal.gameObject.activeSelf);
 	}
 
+	// A card of a two-card summon tapped again while it opens counts as opened once, so the
+	// confirm button waits for the other card.
+	[Fact]
+	public void CardTappedTwiceCountsOnce()
+	{
+		OpenSummon();
+		GameObject confirm = SummonPopupUIManager.Instance.transform.Find("Window/Buttons/Button_Confirm").gameObject;
+		GameObject table = World.Child(UIBase.UIROOT, "TwoCards");
+		SummonHeroSlot[] cards = new SummonHeroSlot[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject card = World.Child(table, i.ToString());
+			card.AddComponent<TweenPosition>();
+			card.AddComponent<TweenRotation>();
+			Screens.Add<TweenEffector>(card, "Effect");
+			card.AddComponent<SummonEffector>();
+			World.Child(card, "BBAM");
+			Screens.Add<UITexture>(card, "Texture", "Item/Icon");
+			Screens.Add<UILabel>(card, "Item/Name", "Item/Count");
+			Screens.Add<SummonIconHero>(card, "Hero");
+			Screens.Add<SummonIconEquip>(card, "Equip");
+			Screens.Add<SummonIconItem>(card, "Item");
+			cards[i] = card.AddComponent<SummonHeroSlot>();
+		}
+		for (int i = 0; i < 2; i++)
+			cards[i].Invalidate(2, new RewardSimpleData(RewardDataType.Item, 49090, 1, 0));
+		confirm.SetActive(false);
+		cards[0].CardButton();
+		cards[0].CardButton();
+		World.Frames(() => false, 2f);
+		Assert.True(cards[0].isOpen());
+		Assert.False(confirm.activeSelf);
+		UnityEngine.Object.Destroy(table);
+	}
+
 	static SummonGateWindow Open()
 	{
 		World.Boot();

@@ -126,4 +126,36 @@ public class TrainingTests
 		Assert.False(data.haveBeforeTraining);
 		Assert.False(GameManager.Instance.uiMoveLock);
 	}
+
+	// The training info popup reads the time left as hours and minutes: half an hour of a
+	// training shows 00:30, where a 12-hour clock shows 12:30.
+	[Fact]
+	public void TrainingInfoShowsHalfAnHourLeftAsZeroHours()
+	{
+		World.Boot();
+		Screens.RewardPopup();
+		PopupUIManager host = PopupUIManager.Instance;
+		if (host.trainingInfoWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "TrainingInfoWindow");
+			Screens.UnitIcon(made, "Hero");
+			Screens.Add<UITexture>(made, "Skill", "Button/DirectButton/GoodPoint/Icon");
+			Screens.Add<UILabel>(made, "Skill/Name", "Skill/Info", "Time", "Button/DirectButton/GoodPoint/Label");
+			Screens.Add<SkillInfoSlot>(made, "Skill");
+			Screens.Add<GoodPointSlot>(made, "Button/DirectButton/GoodPoint");
+			World.Child(made, "ConfirmButton");
+			Screens.Words(made);
+			host.trainingInfoWindow = made.AddComponent<TrainingInfoWindow>();
+		}
+		World.Give("2", World.Hero(3403, 10005));
+		host.trainingInfoWindow.ShowWindow();
+		SFSObject hero = new SFSObject();
+		hero.PutInt("1", 3403);
+		SFSObject reply = World.Ok();
+		reply.PutLong("1", 30 * 60 * 1000L);
+		reply.PutSFSArray("3", World.List(hero));
+		Assert.Null(World.Reply(Protocol.GetPassiveSkill, reply));
+		Detail(3403, 10005);
+		Assert.StartsWith("00:30(", host.trainingInfoWindow.transform.Find("Time").GetComponent<UILabel>().text);
+	}
 }
