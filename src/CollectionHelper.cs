@@ -58,7 +58,7 @@ public class CollectionHelper : MonoBehaviour {
         titleLabOn.text = string.Format("<{0}>", LocalizationData.Instance.GetWord(data.id));
 
         // The buff value is cast to int before it is formatted, so any fraction is dropped.
-        string buffStr = h.buffType.ToStringNotPer((int)h.buffValue);
+        string buffStr = h.buffType.ToStringNotPer(h.buffValue);
         buffLabOff.text = buffStr;
         buffLabOn.text = buffStr;
 

@@ -188,22 +188,22 @@ public class CombiWindow : MonoBehaviour {
 				case E_StatType.HP:
 					// Buff values are truncated to int before summing, so fractional parts are
 					// dropped.
-					buffValue[0] += (int)item.buffValue;
+					buffValue[0] += item.buffValue;
 					break;
 				case E_StatType.Att:
-					buffValue[1] += (int)item.buffValue;
+					buffValue[1] += item.buffValue;
 					break;
 				case E_StatType.Dex:
-					buffValue[2] += (int)item.buffValue;
+					buffValue[2] += item.buffValue;
 					break;
 				case E_StatType.Hit:
-					buffValue[3] += (int)item.buffValue;
+					buffValue[3] += item.buffValue;
 					break;
 				case E_StatType.Avoid:
-					buffValue[4] += (int)item.buffValue;
+					buffValue[4] += item.buffValue;
 					break;
 				case E_StatType.Speed:
-					buffValue[5] += (int)item.buffValue;
+					buffValue[5] += item.buffValue;
 					break;
 
 				}

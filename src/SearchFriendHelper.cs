@@ -155,7 +155,7 @@ public class SearchFriendHelper : MonoBehaviour
 				visitUser.iconId = sfsObject.GetInt( "6" );
 				// Name and id come from the local row, not from the reply.
 				visitUser.name = friendData.name;
-				visitUser.uid = (int)friendData.userId;
+				visitUser.uid = friendData.userId;
 
 				BaseUIManager<VisitUIManager>.Instance.visitWindow.ShowWindow( visitUser, true );
 			}

@@ -144,7 +144,7 @@ public class TeamBuffHelper : MonoBehaviour
         {
             return;
         }
-        if(data.teamType == 1 && (int)data.buffLevel == BasisType.JOB_BUFF_MAX_LEVEL.GetInt())
+        if(data.teamType == 1 && data.buffLevel == BasisType.JOB_BUFF_MAX_LEVEL.GetInt())
         {
             //최대 레벨입니다메세지.
             BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(110105);
@@ -153,7 +153,7 @@ public class TeamBuffHelper : MonoBehaviour
 
         // This max-level check runs for every type, so class buffs also stop at the attribute
         // maximum.
-        if((int)data.buffLevel == BasisType.ATTRIBUTE_BUFF_MAX_LEVEL.GetInt())
+        if(data.buffLevel == BasisType.ATTRIBUTE_BUFF_MAX_LEVEL.GetInt())
         {
             //최대 레벨입니다메세지.
             BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(110105);
