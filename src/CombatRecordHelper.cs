@@ -160,6 +160,6 @@ public class CombatRecordHelper : MonoBehaviour
 			GameManager.Instance.dungeonInfo.IngameType = E_InGameType.PVP_5v5;
 		}
 
-		LoadingManager.Load((string)GameManager.Instance.dungeonInfo.Map, LoaingType.Basic, null);
+		LoadingManager.Load(GameManager.Instance.dungeonInfo.Map, LoaingType.Basic, null);
 	}
 }

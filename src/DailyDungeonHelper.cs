@@ -210,7 +210,7 @@ public class DailyDungeonHelper : MonoBehaviour {
     private void StartGame() {
         GameDataManager.Instance.SetStatData(GameStatKey.DUNGEON_DAILY_CUR_DUNGEON_INDEX1, dungeonInfo.ID);
         // The group is 1-based in the data, so group 1 becomes index 0.
-        MonsterGroupType.index = (int)GameManager.Instance.dungeonInfo.Group - 1;
+        MonsterGroupType.index = GameManager.Instance.dungeonInfo.Group - 1;
         // The town UI is torn down before loading the map scene.
         TownUIManager.Instance.DestotryUI();
         LoadingManager.Load(GameManager.Instance.dungeonInfo.Map, LoaingType.Basic);

@@ -12,6 +12,6 @@ public class DungeonSelect : MonoBehaviour
         }
 
         // Dungeon level 1 to 7 picks child Dungeon1 to Dungeon7. Any other level throws.
-        dungeonObj[(int)GameManager.Instance.dungeonInfo.Level - 1].SetActive(true);
+        dungeonObj[GameManager.Instance.dungeonInfo.Level - 1].SetActive(true);
     }
 }

@@ -248,7 +248,7 @@ public class GuildDungeonHelper : MonoBehaviour
                 NonCreateSingleton<GameManager>.Instance.GameType = E_GameType.Dungeon;
 
                 // Group is 1-based and MonsterGroupType.index is 0-based.
-                MonsterGroupType.index = (int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.Group - 1;
+                MonsterGroupType.index = NonCreateSingleton<GameManager>.Instance.dungeonInfo.Group - 1;
                 TownUIManager.Instance.DestotryUI();
 
                 LoadingManager.Load(NonCreateSingleton<GameManager>.Instance.dungeonInfo.Map, LoaingType.Basic);

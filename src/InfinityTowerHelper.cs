@@ -114,7 +114,7 @@ public class InfinityTowerHelper : MonoBehaviour
         UnityEngine.Object.Destroy(TownUIManager.Instance.gameObject);
 
         GameManager.Instance.dungeonInfo = dungeonInfo;
-        MonsterGroupType.index = (int)dungeonInfo.Group - 1;
+        MonsterGroupType.index = dungeonInfo.Group - 1;
         LoadingManager.Load(dungeonInfo.Map);
     }
 }
