@@ -171,9 +171,9 @@ public class InfinityTowerWindow : Team3
             return;
         }
 
-        if (GameDataManager.Instance.userInfo.CurrentMaxStage < (int)BasisType.CONTENTS_OPEN_LEVEL.GetInt((int)CONTENTS_OPEN.INFINITY))
+        if (GameDataManager.Instance.userInfo.CurrentMaxStage < BasisType.CONTENTS_OPEN_LEVEL.GetInt((int)CONTENTS_OPEN.INFINITY))
         {
-            int stageId = (int)BasisType.CONTENTS_OPEN_LEVEL.GetInt((int)CONTENTS_OPEN.INFINITY);
+            int stageId = BasisType.CONTENTS_OPEN_LEVEL.GetInt((int)CONTENTS_OPEN.INFINITY);
             Stage stage = StageDataHelper.Instance.stageDic[stageId];
             PopupData popData = LocalizationData.Instance.GetPopupWord(83113);
             string str = string.Format(popData.info, Extensions.GetStageName(stage.chapterNum - 1, (int)stage.stageNum));
@@ -232,7 +232,7 @@ public class InfinityTowerWindow : Team3
         TownUIManager.Instance.DestotryUI();
         NonCreateSingleton<GameManager>.Instance.dungeonInfo = dungeonInfo;
         // Monster groups are one-based in the data and zero-based in the index.
-        MonsterGroupType.index = (int)dungeonInfo.Group - 1;
+        MonsterGroupType.index = dungeonInfo.Group - 1;
         LoadingManager.Load(dungeonInfo.Map);
     }
 

@@ -195,9 +195,9 @@ public class MonsterController : BaseController, IAnimatable, IDebuffable, IBuff
             NonCreateSingleton<GameManager>.Instance.SetRaidBoss(monster, damageCont);
 
             BattleUIManager.Instance.battleWindow.raidBossSlot.SetRaidBoss(LocalizationData.Instance.GetWord(monster.nameCode),
-                (int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.BossHp, monster.index);
+                NonCreateSingleton<GameManager>.Instance.dungeonInfo.BossHp, monster.index);
             
-            damageCont.SetCurrentHP((int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.curBossHP);
+            damageCont.SetCurrentHP(NonCreateSingleton<GameManager>.Instance.dungeonInfo.curBossHP);
 			NonCreateSingleton<GameManager>.Instance.InitRaidBoss(NonCreateSingleton<GameManager>.Instance.dungeonInfo.curBossHP);
 			
             InvalidateHPBar(damageCont.CurHpRatio);
@@ -209,9 +209,9 @@ public class MonsterController : BaseController, IAnimatable, IDebuffable, IBuff
             NonCreateSingleton<GameManager>.Instance.SetRaidBoss(monster, damageCont);
 
             BattleUIManager.Instance.battleWindow.raidBossSlot.SetRaidBoss(LocalizationData.Instance.GetWord(monster.nameCode),
-                (int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.BossHp, monster.index, true);
+                NonCreateSingleton<GameManager>.Instance.dungeonInfo.BossHp, monster.index, true);
             
-            damageCont.SetCurrentHP((int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.curBossHP);
+            damageCont.SetCurrentHP(NonCreateSingleton<GameManager>.Instance.dungeonInfo.curBossHP);
 			NonCreateSingleton<GameManager>.Instance.InitRaidBoss(NonCreateSingleton<GameManager>.Instance.dungeonInfo.curBossHP);
 
             InvalidateHPBar(damageCont.CurHpRatio);

@@ -347,7 +347,7 @@ public class QuestDataHelper
 			}
 			else if (Extensions.InGameType == E_InGameType.InfiniteTower)
 			{
-				AddQuestPoint(QuestType.InfinityTower, 1, (int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.Level);
+				AddQuestPoint(QuestType.InfinityTower, 1, NonCreateSingleton<GameManager>.Instance.dungeonInfo.Level);
 			}
 		}
 

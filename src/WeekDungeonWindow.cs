@@ -282,8 +282,8 @@ public class WeekDungeonWindow : Team3
         NonCreateSingleton<GameManager>.Instance.dungeonInfo = WeekInfo;
 
         // WeekInfo.Group is 1-based, so group 1 becomes index 0.
-        MonsterGroupType.index = (int)WeekInfo.Group - 1;
-        LoadingManager.Load((string)WeekInfo.Map);
+        MonsterGroupType.index = WeekInfo.Group - 1;
+        LoadingManager.Load(WeekInfo.Map);
     }
 
     /// <summary>

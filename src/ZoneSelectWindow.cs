@@ -48,7 +48,7 @@ public class ZoneHelper : MonoBehaviour
 
         // Stage names are zero-based, so type 1 asks for stage name index 0.
         nameLab.text = Extensions.GetStageName(type - 1, -1);
-        fightPointLab.text = ((int)BasisType.ADVENTURE_OPEN_FIGHT.GetInt(type)).ToString();
+        fightPointLab.text = BasisType.ADVENTURE_OPEN_FIGHT.GetInt(type).ToString();
 
         // The rock overlay only marks a zone locked by stage progress; SelectButton checks only
         // fight power.
