@@ -154,11 +154,11 @@ public class DamageCollider : MonoBehaviour
     {
 
         // 끝나는 타임.
-        float timer = Time.time + (float)info.attackInfo.duration;
+        float timer = Time.time + info.attackInfo.duration;
 
 
         // 콜라이더 딜레이 기다리기.
-        yield return new WaitForSeconds((float)info.attackInfo.colliderDelay * attackSpeed);
+        yield return new WaitForSeconds(info.attackInfo.colliderDelay * attackSpeed);
 
         AttackSkillType ast = info.attackInfo.attackSkillType;
         // These types get one short hit window; projectiles keep the collider on until stopped.
@@ -183,7 +183,7 @@ public class DamageCollider : MonoBehaviour
                 // hit may start just before it.
                 while (Time.time < timer)
                 {
-                    yield return new WaitForSeconds((float)info.attackInfo.repeatInterval[0]);
+                    yield return new WaitForSeconds(info.attackInfo.repeatInterval[0]);
                     cachedCol.enabled = true;
                     yield return new WaitForSeconds(0.04f);
                     cachedCol.enabled = false;
@@ -199,19 +199,19 @@ public class DamageCollider : MonoBehaviour
                 {
                     if (info.attackInfo.repeatInterval.Length == 1)
                     {
-                        yield return new WaitForSeconds((float)info.attackInfo.repeatInterval[0]);
+                        yield return new WaitForSeconds(info.attackInfo.repeatInterval[0]);
                     }
                     else
                     {
                         if (cnt == 1)
                         {
-                            yield return new WaitForSeconds((float)info.attackInfo.repeatInterval[cnt - 1]);
+                            yield return new WaitForSeconds(info.attackInfo.repeatInterval[cnt - 1]);
                         }
                         else
                         {
                             // With several intervals the values are times since the first hit, so
                             // each wait is the difference, e.g. 0.5 and 1.2 wait 0.5 then 0.7.
-                            yield return new WaitForSeconds((float)info.attackInfo.repeatInterval[cnt - 1] - (float)info.attackInfo.repeatInterval[cnt - 2]);
+                            yield return new WaitForSeconds(info.attackInfo.repeatInterval[cnt - 1] - info.attackInfo.repeatInterval[cnt - 2]);
                         }
                     }
 

@@ -361,7 +361,7 @@ public class DamageController : MonoBehaviour
             if (curType == DebuffType.None || curType == DebuffType.AntiBuff)
             {//현재 디버프를 받는중이거나 해제 버프 걸린상태가 아닌지
 
-                Debuff d = DebuffDataHelper.Instance.GetDebuff((int)asi.debuffIndex);
+                Debuff d = DebuffDataHelper.Instance.GetDebuff(asi.debuffIndex);
 
                 if (d == null)
                     return;
@@ -369,7 +369,7 @@ public class DamageController : MonoBehaviour
                 int get = UnityEngine.Random.Range(0, 100);
                 // d.chance is read as a percentage; a chance of 30 succeeds when the roll 0 to 99
                 // is below 30.
-                if (get<(int)d.chance)
+                if (get<d.chance)
                 {//성공 적용
                     cont.StartDebuff(d, attacker, dc);
                 }

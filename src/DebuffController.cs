@@ -558,7 +558,7 @@ public class DebuffController : MonoBehaviour
     public void StartDebuffInMultiDungeon(SkillInfo si, Status attacker, Vector3 colliderPos)
     {
         AttackSkillInfo asi = si as AttackSkillInfo;
-        Debuff d = DebuffDataHelper.Instance.GetDebuff((int)asi.debuffIndex);
+        Debuff d = DebuffDataHelper.Instance.GetDebuff(asi.debuffIndex);
         // The current debuff is cleared first, so this one replaces it with no None check; dc is
         // null, so colliderPos is used.
         StopDebuff();

@@ -32,10 +32,10 @@ public class GuildTownDamage
 		// The pair count comes from local skill data, not the stream, so it must match what the
 		// server wrote.
 		this.skillInfo = (SkillDataManager.Instance.skillDic[this.attackId] as AttackSkillInfo);
-		this.damageType = new byte[(int)this.skillInfo.repeatCount];
-		this.damage = new int[(int)this.skillInfo.repeatCount];
+		this.damageType = new byte[this.skillInfo.repeatCount];
+		this.damage = new int[this.skillInfo.repeatCount];
 		// With repeatCount 2, this reads 2 × (1 + 4) = 10 bytes after the 14-byte header.
-		for (int i = 0; i < (int)this.skillInfo.repeatCount; i++)
+		for (int i = 0; i < this.skillInfo.repeatCount; i++)
 		{
 			this.damageType[i] = array.ReadByte();
 			this.damage[i] = array.ReadInt();

@@ -185,7 +185,7 @@ public class MonsterAI : MonoBehaviour
         // compared with range squared.
         float dist = Mathf.Max(0, dir.sqrMagnitude - radius * radius);
         SkillInfo si = monsterCont.GetCurrentAttack();
-        if (dist < (float)si.range * (float)si.range)
+        if (dist < si.range * si.range)
             monsterCont.motionCont.Start_Attack();
         else
         {
@@ -214,7 +214,7 @@ public class MonsterAI : MonoBehaviour
         float dist = Mathf.Max(0, dir.sqrMagnitude - radius * radius);
         SkillInfo si = monsterCont.GetSkill(skillNumber);
         // A range of 0 means the skill fires at any distance.
-        if (si.range == 0f || dist < (float)si.range * (float)si.range)
+        if (si.range == 0f || dist < si.range * si.range)
         {
             monsterCont.motionCont.Start_Skill(skillNumber, false);
             // If out of range, the state stays Skill, so the monster keeps chasing until the same
