@@ -421,11 +421,11 @@ public class MotionController : MonoBehaviour {
 			// attackSpeed acts as a time multiplier, with larger values meaning slower. Example:
 			// cooltime 1, holdTime 0.3, attackSpeed 2 under Shock give hit at +0.6s, next combo at
 			// +2s and end of motion at +2.5s.
-			float cooltime = (float)skill.cooltime * attackSpeed;
+			float cooltime = skill.cooltime * attackSpeed;
 
 			this.isAttacking = true;
 			this.motionReady = true;
-			this.readyTimer = Time.time + (float)skill.holdTime * attackSpeed;
+			this.readyTimer = Time.time + skill.holdTime * attackSpeed;
 			// The extra 0.5s keeps isAttacking set a little past comboTimer. A new attack can
 			// start before the idle pose takes over.
 			this.motionTimer = Time.time + cooltime + 0.5f;
@@ -458,7 +458,7 @@ public class MotionController : MonoBehaviour {
 		{
 			MultiManager.Instance.ProcessSendAttack(this.baseCont, skill, this.cont.GetTargetBaseCont());
 
-			RenewSkillCooltimeInMultiDungeon(_number, (float)skill.cooltime);
+			RenewSkillCooltimeInMultiDungeon(_number, skill.cooltime);
 		}
 
 		this.isSkilling = Globals.ON;
@@ -467,9 +467,9 @@ public class MotionController : MonoBehaviour {
 
 		// A skill's hold time ends the motion in Update. duration separately limits how long
 		// RemoveSkill can still cancel its effects.
-		this.motionTimer = Time.time + (float)skill.holdTime;
+		this.motionTimer = Time.time + skill.holdTime;
 
-		this.removeTimer = Time.time + (float)skill.duration;
+		this.removeTimer = Time.time + skill.duration;
 
 		//at InGame or enemy table book
 		if (!isGuideBook)
@@ -553,7 +553,7 @@ public class MotionController : MonoBehaviour {
 
 		if(Globals.IsMultiDungeon)
 		{
-			ComboManager.Instance.RenewComboCooltime((float)skill.cooltime);
+			ComboManager.Instance.RenewComboCooltime(skill.cooltime);
 			ComboManager.Instance.PlayComboCameraEffect(); 
 			MultiManager.Instance.ProcessSendAttack(this.baseCont, skill, this.cont.GetTargetBaseCont());
 		}
@@ -563,9 +563,9 @@ public class MotionController : MonoBehaviour {
 		this.isSkilling = Globals.ON;
 		this.motionReady = Globals.ON;
 
-		this.motionTimer = Time.time + (float)skill.holdTime;
+		this.motionTimer = Time.time + skill.holdTime;
 
-		this.removeTimer = Time.time + (float)skill.duration;
+		this.removeTimer = Time.time + skill.duration;
 	}
 
 	public void Start_Damage()
@@ -690,7 +690,7 @@ public class MotionController : MonoBehaviour {
 
 		this.cont.ShowSkillMent(this.selectedSkillNumber);
 
-		this.RenewSkillCooltime(this.selectedSkillNumber, (float)skill.cooltime);
+		this.RenewSkillCooltime(this.selectedSkillNumber, skill.cooltime);
 
 		bool existFocus = false;
 
@@ -827,7 +827,7 @@ public class MotionController : MonoBehaviour {
 			if(System.Object.ReferenceEquals(skill, null))
 				continue;
 
-			this.RenewSkillCooltime(index, (float)skill.cooltime);
+			this.RenewSkillCooltime(index, skill.cooltime);
 		}
 	}
 
@@ -913,7 +913,7 @@ public class MotionController : MonoBehaviour {
 	private IEnumerator C_PlayAssistSkill(AssistSkillInfo asi, bool existFocus)
 	{
 		// Waits colliderDelay, then drops the effect if the stage-clear window is already open.
-		yield return new WaitForSeconds((float)asi.colliderDelay);
+		yield return new WaitForSeconds(asi.colliderDelay);
 
 		if(BattleUIManager.Instance.stageClearWindow.show)
 			yield break;
@@ -964,7 +964,7 @@ public class MotionController : MonoBehaviour {
 
 		List<BaseController> targetList = new List<BaseController>();
 		// Compared against squared distances, which avoids a square root per candidate.
-		float range = (float)asi.range * (float)asi.range;
+		float range = asi.range * asi.range;
 
 		for(int i = 0; i < list.Count; ++i)
 		{
@@ -1021,19 +1021,19 @@ public class MotionController : MonoBehaviour {
 			case AssistSkillType.Protect:
 			case AssistSkillType.Recovery:
 				if (isMonster == Globals.ON)
-					return NonCreateSingleton<MonsterGenerator>.Instance.SearchBestHealTarget(this.baseCont, (float)skill.range * (float)skill.range);
+					return NonCreateSingleton<MonsterGenerator>.Instance.SearchBestHealTarget(this.baseCont, skill.range * skill.range);
 				else
-					return NonCreateSingleton<HeroManager>.Instance.SearchBestHealTarget(this.baseCont, (float)skill.range * (float)skill.range);
+					return NonCreateSingleton<HeroManager>.Instance.SearchBestHealTarget(this.baseCont, skill.range * skill.range);
 			case AssistSkillType.Cure:
 				if (isMonster == Globals.ON)
-					return NonCreateSingleton<MonsterGenerator>.Instance.SearchBestCureTarget(this.baseCont, (float)skill.range * (float)skill.range);
+					return NonCreateSingleton<MonsterGenerator>.Instance.SearchBestCureTarget(this.baseCont, skill.range * skill.range);
 				else
-					return NonCreateSingleton<HeroManager>.Instance.SearchBestCureTarget(this.baseCont, (float)skill.range * (float)skill.range);
+					return NonCreateSingleton<HeroManager>.Instance.SearchBestCureTarget(this.baseCont, skill.range * skill.range);
 			case AssistSkillType.Buff:
 				if (isMonster == Globals.ON)
-					return NonCreateSingleton<MonsterGenerator>.Instance.SearchBestBuffTarget(this.baseCont, (float)skill.range * (float)skill.range);
+					return NonCreateSingleton<MonsterGenerator>.Instance.SearchBestBuffTarget(this.baseCont, skill.range * skill.range);
 				else
-					return HeroManager.Instance.SearchBestBuffTarget(this.baseCont, (float)skill.range * (float)skill.range);
+					return HeroManager.Instance.SearchBestBuffTarget(this.baseCont, skill.range * skill.range);
 			default:
 				return null;
 		}
@@ -1229,7 +1229,7 @@ public class MotionController : MonoBehaviour {
 
 				// The line effect is placed offset.z units along its direction from the boss, so
 				// it starts ahead of the body.
-				Vector3 dir = dirList[i] * (float)skill.offset.z;
+				Vector3 dir = dirList[i] * skill.offset.z;
 				SceneManager.Instance.InstantiateSkill_SpecialAttack(sdh, this.cachedTran.position + dir);
 			}
 		}
@@ -1464,7 +1464,7 @@ public class MotionController : MonoBehaviour {
 
 	IEnumerator C_PlayRush(SkillInfo skill, SpecialAttackInfo info, Vector3 dir)
 	{
-		yield return new WaitForSeconds((float)skill.effectDelay);
+		yield return new WaitForSeconds(skill.effectDelay);
 
 		if (!Globals.IsMultiDungeon)
 		{
@@ -1487,7 +1487,7 @@ public class MotionController : MonoBehaviour {
 		this.rushOn = true;
 		// Only the time after effectDelay is spent moving. rushDuration must be greater than
 		// effectDelay, or invRushDuration below becomes infinite or negative.
-		float timeOnMoving = (float)skill.rushDuration - (float)skill.effectDelay;
+		float timeOnMoving = skill.rushDuration - skill.effectDelay;
 
 		this.rushTimer = 0f;
 		this.invRushDuration = 1.0f / timeOnMoving;
@@ -1501,7 +1501,7 @@ public class MotionController : MonoBehaviour {
 			// local target transform may differ between clients.
 			this.rushDir = Globals.IsMultiDungeon ? dir : (this.cont.GetTargetTran().position - this.cachedTran.position).normalized;
 
-			this.rushDestPos = this.rushBeforePos + this.rushDir * (float)skill.speed * timeOnMoving;
+			this.rushDestPos = this.rushBeforePos + this.rushDir * skill.speed * timeOnMoving;
 		}
 		else
 		{
@@ -1647,7 +1647,7 @@ public class MotionController : MonoBehaviour {
 
 	private IEnumerator C_PlayAssistInMultiDungeon(AssistSkillInfo asi, List<BaseController> targetList)
 	{
-		yield return new WaitForSeconds((float)asi.colliderDelay);
+		yield return new WaitForSeconds(asi.colliderDelay);
 
 		if (BattleUIManager.Instance.stageClearWindow.show)
 			yield break;
@@ -1678,7 +1678,7 @@ public class MotionController : MonoBehaviour {
 		{
 			//Skill
 			if (this.baseCont.IsNetworkMine)
-				this.RenewSkillCooltime(actionNumber, (float)info.cooltime);
+				this.RenewSkillCooltime(actionNumber, info.cooltime);
 		}
 
 		if (!this.baseCont.IsNetworkMine)
@@ -1716,7 +1716,7 @@ public class MotionController : MonoBehaviour {
 		this.isSkilling = true;
 		// Remote copies set only the motion state and timer. Effects and damage come from the
 		// network, not from here.
-		this.motionTimer = Time.time + (float)info.holdTime;
+		this.motionTimer = Time.time + info.holdTime;
 	}
 
 	private void Play_AttackInMultiDungeon(int attackNumber, SkillInfo info)
@@ -1726,7 +1726,7 @@ public class MotionController : MonoBehaviour {
 		this.isAttacking = true;
 
 		float attackSpeed = this.GetAttackSpeed();
-		float cooltime = (float)info.cooltime * attackSpeed;
+		float cooltime = info.cooltime * attackSpeed;
 		// A remote attack ends at cooltime * attackSpeed, without the 0.5s tail used locally.
 		this.motionTimer = Time.time + cooltime;
 	}

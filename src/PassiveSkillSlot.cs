@@ -49,7 +49,7 @@ public class PassiveSkillSlot : MonoBehaviour
 			}
 			else
 			{
-				this.skillSlot[1].Invalidate(!hero.isAddPassiveOpen, (int)hero.addPassiveSkill, (int)SkillDataManager.Instance.GetSkill((int)hero.addPassiveSkill, 1).skillDescIndex, hero, false);
+				this.skillSlot[1].Invalidate(!hero.isAddPassiveOpen, (int)hero.addPassiveSkill, SkillDataManager.Instance.GetSkill((int)hero.addPassiveSkill, 1).skillDescIndex, hero, false);
 			}
 		}
 	}

@@ -38,7 +38,7 @@ namespace UI.InGame {
 			cooltimeLab.text = ((int)sci.curTime + 1).ToString();
 			// invMaxTime is the reciprocal of the full cooldown, making this the remaining
 			// fraction for the radial fill.
-			cooltimeSpr.fillAmount = (float)sci.curTime * sci.invMaxTime;
+			cooltimeSpr.fillAmount = sci.curTime * sci.invMaxTime;
 		}
 
 		public void SetActiveCooltime(bool active) {
