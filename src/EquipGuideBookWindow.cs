@@ -243,14 +243,14 @@ public class EquipGuideBookWindow : MonoBehaviour
 	/// </summary>
 	public void UseButtonClick()
 	{
-		if (Constant.ToEnum<RewardDataType>((int)this.item.GuideBook_Tab) == RewardDataType.AllItem || Constant.ToEnum<RewardDataType>((int)this.item.GuideBook_Tab) == RewardDataType.Hero)
+		if (Constant.ToEnum<RewardDataType>(this.item.GuideBook_Tab) == RewardDataType.AllItem || Constant.ToEnum<RewardDataType>(this.item.GuideBook_Tab) == RewardDataType.Hero)
 		{
-			if (!GameDataManager.Instance.CheckInvenSpace(Constant.ToEnum<RewardDataType>((int)this.item.GuideBook_Tab), 1, true))
+			if (!GameDataManager.Instance.CheckInvenSpace(Constant.ToEnum<RewardDataType>(this.item.GuideBook_Tab), 1, true))
 			{
 				return;
 			}
 		}
-		else if (this.item.item_type == eItemType.SummonTicket && !GameDataManager.Instance.CheckInvenSpace(Constant.ToEnum<RewardDataType>((int)this.item.GuideBook_Tab), this.item.GuideBook_Num * this.curCount, true))
+		else if (this.item.item_type == eItemType.SummonTicket && !GameDataManager.Instance.CheckInvenSpace(Constant.ToEnum<RewardDataType>(this.item.GuideBook_Tab), this.item.GuideBook_Num * this.curCount, true))
 		{
 			return;
 		}

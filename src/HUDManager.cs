@@ -80,7 +80,7 @@ public class HUDManager : MonoBehaviour {
 		cachedTran = base.transform;
 		cachedWid = GetComponent<UIWidget>();
 		
-		nguiHeight = (float)Screen.height * (float)nguiwidth / (float)Screen.width;		
+		nguiHeight = (float)Screen.height * nguiwidth / (float)Screen.width;		
 		invRealWidth = 1f / (float)Screen.width;
 		invRealHeight = 1f / (float)Screen.height;
 	}

@@ -205,7 +205,7 @@ public class IconHelper : MonoBehaviour
 
         this.elementSpr.spriteName = Extensions.GetElementSpriteName(mHero.Data.elementType, true);
         this.battleStyleSpr.spriteName = Extensions.GetBattleStyleSpriteName(mHero.Data.eClass);
-        SetGrade((int)(mHero.curGrade), (int)(mHero.Data.grade), (int)(mHero.curTranscend));
+        SetGrade((int)(mHero.curGrade), mHero.Data.grade, (int)(mHero.curTranscend));
         this.leaderSpr.enabled = false;
 
         // Heroes on dispatch or exploration cannot be dragged; training and occupation still allow
@@ -285,7 +285,7 @@ public class IconHelper : MonoBehaviour
         this.levelLab.alpha = 0;
         this.elementSpr.spriteName = Extensions.GetElementSpriteName(mPet.Data.elementType, true);
         this.battleStyleSpr.spriteName = Extensions.GetBattleStyleSpriteName(mPet.Data.eBattleStyle);
-        SetGrade((int)mPet.curGrade, (int)mPet.Data.grade, (int)mPet.curTranscend);
+        SetGrade((int)mPet.curGrade, mPet.Data.grade, (int)mPet.curTranscend);
         this.leaderSpr.enabled = false;
 
         if (haveAdventure)

@@ -58,7 +58,7 @@ public class OccupationPopup : MonoBehaviour
     param.PutByte("1",
       (byte)data.balanceType);
     param.PutByte("2",
-      (byte)data.chapterNum);
+      data.chapterNum);
     // The popup is shown before the reply arrives, so the slots keep their previous icons until
     // Invaildate runs.
     Protocol.GetChapterOccupationInfo.Send(param, (isSuccess, sfsObject, code, result) =>

@@ -74,8 +74,8 @@ namespace Script.Data
                 Stage temp = new Stage();
                 temp.ID = table[i].id;
                 temp.balance = (BalanceType)table[i].balance;
-                temp.chapterNum = (short)table[i].chapter;
-                temp.stageNum = (short)table[i].stage;
+                temp.chapterNum = table[i].chapter;
+                temp.stageNum = table[i].stage;
                 temp.stat.hp = table[i].hp_rate;
                 temp.stat.dex = table[i].dex_rate;
                 temp.stat.att = table[i].att_rate;
@@ -88,7 +88,7 @@ namespace Script.Data
                 temp.StageTime = table[i].stage_time;
                 temp.StageLevelPoint = table[i].level_point;
                 temp.UserLevePoint = table[i].system_level;
-                temp.Ticket = (byte)table[i].ticket;
+                temp.Ticket = table[i].ticket;
                 temp.CameraInit = table[i].camera_init;
                 temp.CameraEnding = table[i].camera_end;
                 temp.RewardClear = table[i].clear_reward_id;

@@ -138,14 +138,14 @@ namespace UI.Shop
             for (int i = 0; i < 4; i++)
             {
                 specialReward[i].Invalidate(specialSelectReward.rewardData[i], 0);
-                specialDesc[i].text = LocalizationData.Instance.GetWord((int)specialSelectReward.rewardData[i].RewardId);
+                specialDesc[i].text = LocalizationData.Instance.GetWord(specialSelectReward.rewardData[i].RewardId);
             }
 
             var dailySelectReward = RewardDataHelper.Instance.GetReward(RewardCategoryType.VIPDaily, level, 0);
             for (int i = 0; i < 2; i++)
             {
                 dailyReward[i].Invalidate(dailySelectReward.rewardData[i], 0);
-                dailyDesc[i].text = LocalizationData.Instance.GetWord((int)dailySelectReward.rewardData[i].RewardId);
+                dailyDesc[i].text = LocalizationData.Instance.GetWord(dailySelectReward.rewardData[i].RewardId);
             }
 
 
