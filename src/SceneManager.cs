@@ -1395,7 +1395,7 @@ public class SceneManager : MonoBehaviour
         if (GameManager.Instance.dungeonInfo.IngameType == E_InGameType.Occupation)
         {
             // The type is written as a single byte, so enum values above 255 would wrap.
-            sfsObject.PutByte("1", (byte)(int)E_InGameType.Occupation);
+            sfsObject.PutByte("1", (byte)E_InGameType.Occupation);
         }
         else
         {

@@ -148,18 +148,18 @@ public class MarbleTab : MonoBehaviour
 		Transform baseTran = this.transform.Find( "Back_Window" );
 
 		this.playerTran			= baseTran.Find ( "Marble/Player" );
-		this.lblGoods		= baseTran.Find ( string.Format( "Reward/Count" ) ).GetComponent<UILabel>() as UILabel;
+		this.lblGoods		= baseTran.Find ( string.Format( "Reward/Count" ) ).GetComponent<UILabel>();
 
 		this.marblePoint[0] 	= baseTran.Find( "Marble/First" ).transform.localPosition;
 		this.firstSlot 			= baseTran.Find( "Marble/First" ).GetComponent<MarbleSlot>();
 		for ( int i=0; i<this.slot.Length; i++ )
 		{
-			this.slot[i] = baseTran.Find( string.Format( "Marble/{0}", i ) ).GetComponent<MarbleSlot>() as MarbleSlot;
+			this.slot[i] = baseTran.Find( string.Format( "Marble/{0}", i ) ).GetComponent<MarbleSlot>();
 			this.marblePoint[i+1] = slot[i].transform.localPosition;
 		}
 
-		this.infoLab = baseTran.Find ( "Info/Label" ).GetComponent<UILabel>() as UILabel;
-		this.ownLab = baseTran.Find ( "Info/own" ).GetComponent<UILabel>() as UILabel;
+		this.infoLab = baseTran.Find ( "Info/Label" ).GetComponent<UILabel>();
+		this.ownLab = baseTran.Find ( "Info/own" ).GetComponent<UILabel>();
 		this.freeLab = baseTran.Find ( "Button_Play/Free" ).GetComponent<UILabel>();
 		this.costTran = baseTran.Find ( "Button_Play/Cost" );
 		this.goodsPointLab = baseTran.Find ( "Button_Play/Cost/Count" ).GetComponent<UILabel>();
