@@ -80,5 +80,7 @@ public class WeekDungeonTests
 				Assert.True(window.transform.Find("Week/EnterButton/Mask").gameObject.activeSelf);
 			}
 		}
+		WeekDungeonUIManager.Instance.DestoryUI(false);
+		GameManager.Instance.GameType = E_GameType.Stage;
 	}
 }
