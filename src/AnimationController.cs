@@ -348,10 +348,10 @@ public class AnimationController : MonoBehaviour
 		for (int i = 0; i < info.inputs.Length; i++)
 		{
 			// speeds must have at least as many entries as inputs.
-			float inv = 1f / (float)info.speeds[i];
+			float inv = 1f / info.speeds[i];
 			int index = (i % 3) + 1;
 			AnimationState state = anim[GetComboName(index)];
-			state.speed = (float)info.speeds[i];
+			state.speed = info.speeds[i];
 			anim.Stop();
 			anim.Play(state.name);
 			yield return new WaitForSeconds(state.length * inv);

@@ -380,7 +380,7 @@ public class BattleUIManager : MonoBehaviour
         // The next tower level is keyed by the current Level plus 1. If the dictionary has no
         // entry for the top level, this lookup throws. dungeonInfo is replaced before the ticket
         // check, so a failed check still leaves the next level selected.
-        NonCreateSingleton<GameManager>.Instance.dungeonInfo = DungeonDataHelper.Instance.dungeonInfiniteDic[(int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.Level + 1];
+        NonCreateSingleton<GameManager>.Instance.dungeonInfo = DungeonDataHelper.Instance.dungeonInfiniteDic[NonCreateSingleton<GameManager>.Instance.dungeonInfo.Level + 1];
         if (NonCreateSingleton<GameKeyManager>.Instance.GetHonorPoint() < NonCreateSingleton<GameManager>.Instance.dungeonInfo.Ticket)
         {
             Globals.isNotEnoughKey = true;
@@ -396,7 +396,7 @@ public class BattleUIManager : MonoBehaviour
         }
         Protocol.ServerCallbackEvent = GameStart;
         // Group is 1-based, while the index is 0-based. For example, group 3 becomes index 2.
-        MonsterGroupType.index = (int)NonCreateSingleton<GameManager>.Instance.dungeonInfo.Group - 1;
+        MonsterGroupType.index = NonCreateSingleton<GameManager>.Instance.dungeonInfo.Group - 1;
         NonCreateSingleton<GameManager>.Instance.SendEnterDungeon(E_InGameType.InfiniteTower, NonCreateSingleton<GameManager>.Instance.dungeonInfo.ID, -1);
     }
 

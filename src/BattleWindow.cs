@@ -502,7 +502,7 @@ public class BattleWindow : MonoBehaviour
 
                     // Uses greater than or equal, unlike the timer's end check, so reaching
                     // exactly CountMonster clears the stage here.
-                    if (_MonsterKill >= (int) NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
+                    if (_MonsterKill >= NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
                     {
                         SceneManager.Instance.StageClear(true);
                     }
@@ -510,7 +510,7 @@ public class BattleWindow : MonoBehaviour
                 //34-11 몬스터 처치 수
                 if (NonCreateSingleton<GameManager>.Instance.dungeonInfo.DungeonType == E_DungeonType.GetCoin)
                 {
-                    if (_MonsterKill >= (int) NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
+                    if (_MonsterKill >= NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
                     {
                         SceneManager.Instance.StageClear(true);
                     }
@@ -1224,7 +1224,7 @@ public class BattleWindow : MonoBehaviour
         {
             // Strictly greater than. Reaching exactly CountMonster already clears the stage in the
             // MonsterKill setter, so arriving here with exactly that count ends in a loss.
-            if (MonsterKill > (int) NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
+            if (MonsterKill > NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
             {
                 SceneManager.Instance.StageClear(true);
             }
@@ -1235,7 +1235,7 @@ public class BattleWindow : MonoBehaviour
         }
         else if (dt == E_DungeonType.GetCoin)
         {
-            if (MonsterKill > (int) NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
+            if (MonsterKill > NonCreateSingleton<GameManager>.Instance.dungeonInfo.CountMonster)
             {
                 SceneManager.Instance.StageClear(true);
             }

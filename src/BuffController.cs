@@ -147,7 +147,7 @@ public class BuffController : MonoBehaviour
         bi.isBuff = false;
         bi.IconIndex = GetBuffIcon(bi.buffType, false);
         
-        bi.buffValue = _stat.CalculateBuffValue(_skill.buffType, (float)_skill.curseDamage);
+        bi.buffValue = _stat.CalculateBuffValue(_skill.buffType, _skill.curseDamage);
         bi.buffActive = true;
 
         ApplyBuff(bi, true);
@@ -300,7 +300,7 @@ public class BuffController : MonoBehaviour
         Status stat = cont.GetStatus();
         // Stopping passes the negated value, so start and stop must use the same stored buffValue
         // to cancel out.
-        stat.AddBuffStat(_buff.buffType, _start ? (float)_buff.buffValue : -(float)_buff.buffValue);
+        stat.AddBuffStat(_buff.buffType, _start ? _buff.buffValue : -_buff.buffValue);
         // 버프가 적용된 마지막 스탯으로 새로 갱신
         stat.RenewFinalStat(HeroSettingType.None);
         cont.SetMoveSpeed();

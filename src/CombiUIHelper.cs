@@ -83,7 +83,7 @@ public class CollectionIconHelper: MonoBehaviour
 
 		if (haveBuff)
 		{
-			string str = data.buffType.ToStringNotPer((int)data.buffValue);
+			string str = data.buffType.ToStringNotPer(data.buffValue);
 			buffLabOff.text = str;
 			buffLabOn.text = str;
 		}
@@ -151,7 +151,7 @@ public class CollectionIconHelper: MonoBehaviour
 			heleButtonOBj.SetActive(false);
 			if (haveBuff)
 			{
-				string str = data.buffType.ToStringNotPer((int)data.buffValue);
+				string str = data.buffType.ToStringNotPer(data.buffValue);
 				buffLabOff.text = str;
 				buffLabOn.text = str;
 			}
@@ -656,7 +656,7 @@ public class EquipCombinationHelper: MonoBehaviour
 		titleLabOff.text = string.Format("<{0}>", LocalizationData.Instance.GetWord(data.id));
 		titleLabOn.text = string.Format("<{0}>", LocalizationData.Instance.GetWord(data.id));
 
-		string str = h.buffType.ToStringNotPer((int)h.buffValue);
+		string str = h.buffType.ToStringNotPer(h.buffValue);
 		buffLabOff.text = str;
 		buffLabOn.text = str;
 		// Assumes needId has at least five entries; a zero entry means the slot is unused and

@@ -547,7 +547,7 @@ public class ConsolidationWindow : MonoBehaviour
                 updateObj.Renew();
                 // The upgraded item is looked up again through the first entry in the server's
                 // update data.
-                data = EquipmentDataHelper.Instance.GetEquipment((int)updateObj.updateData.equipDatas[0].netId);
+                data = EquipmentDataHelper.Instance.GetEquipment(updateObj.updateData.equipDatas[0].netId);
                 curIngredientList.Clear();
                 EquipmentDataHelper.Instance.AllReleaseIngredient();
                 Invalidate();
