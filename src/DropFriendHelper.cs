@@ -196,25 +196,25 @@ public class DropFriendHelper : MonoBehaviour
                     // rewardCount counts rewards already claimed; with 3 tiers and rewardCount 3,
                     // no tier is left and null is passed on.
                     if(FriendShipDataHelper.Instance.coupleList.Count > data.rewardCount)
-                        couple = FriendShipDataHelper.Instance.coupleList[(int)data.rewardCount];
+                        couple = FriendShipDataHelper.Instance.coupleList[data.rewardCount];
                     RewardbyType(couple);
                     break;
                 case FriendType.BestFriend:
                     FriendShip best = null;
                     if (FriendShipDataHelper.Instance.bestFriendList.Count > data.rewardCount)
-                        best = FriendShipDataHelper.Instance.bestFriendList[(int)data.rewardCount];
+                        best = FriendShipDataHelper.Instance.bestFriendList[data.rewardCount];
                     RewardbyType(best);
                     break;
                 case FriendType.Mento:
                     FriendShip mento = null;
                     if (FriendShipDataHelper.Instance.mendtoList.Count > data.rewardCount)
-                        mento = FriendShipDataHelper.Instance.mendtoList[(int)data.rewardCount];
+                        mento = FriendShipDataHelper.Instance.mendtoList[data.rewardCount];
                     RewardbyType(mento);
                     break;
                 case FriendType.Competition:
                     FriendShip comb = null;
                     if (FriendShipDataHelper.Instance.competitionList.Count > data.rewardCount)
-                        comb = FriendShipDataHelper.Instance.competitionList[(int)data.rewardCount];
+                        comb = FriendShipDataHelper.Instance.competitionList[data.rewardCount];
                     RewardbyType(comb);
                     break;
             }
@@ -514,19 +514,19 @@ public class DropFriendHelper : MonoBehaviour
         {
             case FriendType.Couple:
                 if (FriendShipDataHelper.Instance.coupleList.Count > this.data.rewardCount)
-                    data = FriendShipDataHelper.Instance.coupleList[(int)this.data.rewardCount];
+                    data = FriendShipDataHelper.Instance.coupleList[this.data.rewardCount];
                 break;
             case FriendType.BestFriend:
                 if (FriendShipDataHelper.Instance.bestFriendList.Count > this.data.rewardCount)
-                    data = FriendShipDataHelper.Instance.bestFriendList[(int)this.data.rewardCount];
+                    data = FriendShipDataHelper.Instance.bestFriendList[this.data.rewardCount];
                 break;
             case FriendType.Mento:
                 if (FriendShipDataHelper.Instance.mendtoList.Count > this.data.rewardCount)
-                    data = FriendShipDataHelper.Instance.mendtoList[(int)this.data.rewardCount];
+                    data = FriendShipDataHelper.Instance.mendtoList[this.data.rewardCount];
                 break;
             case FriendType.Competition:
                 if (FriendShipDataHelper.Instance.competitionList.Count > this.data.rewardCount)
-                    data = FriendShipDataHelper.Instance.competitionList[(int)this.data.rewardCount];
+                    data = FriendShipDataHelper.Instance.competitionList[this.data.rewardCount];
                 break;
         }
 

@@ -1140,7 +1140,7 @@ public class MultiManager : NonCreateSingleton<MultiManager>
             if (asi.nextSkillIndex != 0)
             {
                 // Chained skills are looked up at level 1 and spawned at the defender's position.
-                AttackSkillInfo nextSkillInfo = SkillDataManager.Instance.GetSkill((int)asi.nextSkillIndex, 1) as AttackSkillInfo;
+                AttackSkillInfo nextSkillInfo = SkillDataManager.Instance.GetSkill(asi.nextSkillIndex, 1) as AttackSkillInfo;
 
                 GameObject nextSkillHelperPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>("effect.unity3d", nextSkillInfo.prefabName);
                 if (nextSkillHelperPrefab != null)
@@ -1148,7 +1148,7 @@ public class MultiManager : NonCreateSingleton<MultiManager>
                     GameObject go = nextSkillHelperPrefab.Spawn(defender.cachedTran.position);
 
                     NextSkillHelper nextSkillHelper = go.GetComponent<NextSkillHelper>();
-                    nextSkillHelper.PlayNextSkill(attacker, nextSkillInfo as AttackSkillInfo);
+                    nextSkillHelper.PlayNextSkill(attacker, nextSkillInfo);
                 }
             }
         }
