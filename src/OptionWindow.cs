@@ -129,7 +129,7 @@ public class OptionWindow : MonoBehaviour
 		Transform transform = base.transform;
 		for (int i = 0; i < 3; i++)
 		{
-			this.tabButton[i] = (transform.Find(string.Format("TabGrid/{0}", i)).GetComponent<TabButtonHelper>() as TabButtonHelper);
+			this.tabButton[i] = transform.Find(string.Format("TabGrid/{0}", i)).GetComponent<TabButtonHelper>();
 		}
 		this.tabObj[0] = transform.Find("Main/Account").gameObject;
 		this.tabObj[1] = transform.Find("Main/Option").gameObject;
@@ -147,17 +147,17 @@ public class OptionWindow : MonoBehaviour
 	private void Awake_Account()
 	{
 		Transform transform = base.transform.Find("Main/Account");
-		this.icon = (transform.Find("UserInfo/Icon").GetComponent<RewardIconHelper>() as RewardIconHelper);
-		this.idLab = (transform.Find("UserInfo/Id").GetComponent<UILabel>() as UILabel);
-		this.nicNameLab = (transform.Find("UserInfo/NicName").GetComponent<UILabel>() as UILabel);
-		this.levelLab = (transform.Find("UserInfo/Level").GetComponent<UILabel>() as UILabel);
-		this.expSli = (transform.Find("UserInfo/Exp").GetComponent<UISlider>() as UISlider);
+		this.icon = transform.Find("UserInfo/Icon").GetComponent<RewardIconHelper>();
+		this.idLab = transform.Find("UserInfo/Id").GetComponent<UILabel>();
+		this.nicNameLab = transform.Find("UserInfo/NicName").GetComponent<UILabel>();
+		this.levelLab = transform.Find("UserInfo/Level").GetComponent<UILabel>();
+		this.expSli = transform.Find("UserInfo/Exp").GetComponent<UISlider>();
 		this.lineObj = transform.Find("Line").gameObject;
 		this.appleLoginLinkButton = this.lineObj.transform.Find("AppleLoginLink").gameObject;
 		this.googleLoginLinkButton = this.lineObj.transform.Find("GoogleLoginLink").gameObject;
 		this.couponObj = transform.Find("Coupon").gameObject;
 		this.couponInput = transform.Find("Coupon/Input").GetComponent<UIInput>();
-		this.buildDate = (transform.Find("Label").GetComponent<UILabel>() as UILabel);
+		this.buildDate = transform.Find("Label").GetComponent<UILabel>();
 		// The build label is set once at wake, so it shows the version and server type as they
 		// were at that moment.
 		this.buildDate.text = string.Format("Ver{0} {1}", NonCreateSingleton<GameManager>.Instance.GameVersion, (Globals.curServerType == Globals.ServerType.Real) ? "Real" : "Dev");
@@ -897,7 +897,7 @@ public class OptionWindow : MonoBehaviour
 		// ordered to match the Invalidate_Option list.
 		for (int i = 0; i < this.optionSlot.Length; i++)
 		{
-			this.optionSlot[i] = (transform.Find(string.Format("Main/Option/Grid/{0}", i)).GetComponent<OptionSlot>() as OptionSlot);
+			this.optionSlot[i] = transform.Find(string.Format("Main/Option/Grid/{0}", i)).GetComponent<OptionSlot>();
 		}
 	}
 
@@ -922,7 +922,7 @@ public class OptionWindow : MonoBehaviour
 		Transform transform = base.transform.Find("Main/Language/Grid");
 		for (int i = 0; i < this.languageSpr.Length; i++)
 		{
-			this.languageSpr[i] = (transform.Find(string.Format("{0}/On/Sprite", i)).GetComponent<UISprite>() as UISprite);
+			this.languageSpr[i] = transform.Find(string.Format("{0}/On/Sprite", i)).GetComponent<UISprite>();
 		}
 	}
 
