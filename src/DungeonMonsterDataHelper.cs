@@ -322,8 +322,7 @@ public class DungeonMonsterDataHelper
 
         // TimeSpan normalises minutes above 59. At 13:42:15 with last start 780 this gives 42
         // minutes 15 seconds.
-        TimeSpan ret = new TimeSpan(0, nowTime - lastStart, curTime.Second);
-        return ret;
+        return new TimeSpan(0, nowTime - lastStart, curTime.Second);
     }
 }
 

@@ -829,28 +829,24 @@ public class HeroDataHelper {
         if (haveEquip) {
             // Ascending FightPoint puts the weakest candidates first. Without haveEquip, heroes
             // that are equipped, leading, adventuring or holding equipment are excluded.
-            List<Hero> result = haveHeroDic.Values
+            return haveHeroDic.Values
                 .Where(h => h.NetID != target.NetID && h.curGrade == target.curGrade && !h.isEquipCollection)
                 .OrderBy(h => h.FightPoint).ThenBy(h => h.Data.eClass.ToSortIndex()).ToList();
-            return result;
         } else {
-            List<Hero> result = haveHeroDic.Values
+            return haveHeroDic.Values
                 .Where(h => h.NetID != target.NetID && h.curGrade == target.curGrade && !h.isEquipCollection && !h.isEquip && !h.isLeaderOn && !h.IsAdventure && !h.IsEquipment)
                 .OrderBy(h => h.FightPoint).ThenBy(h => h.Data.eClass.ToSortIndex()).ToList();
-            return result;
         }
     }
     public List<Hero> GetBustLimitList(Hero target, bool haveEquip = true) {
         if (haveEquip) {
-            List<Hero> result = haveHeroDic.Values
+            return haveHeroDic.Values
                 .Where(h => h.NetID != target.NetID && h.Data.group_id == target.Data.group_id && !h.isEquipCollection)
                 .OrderBy(h => h.FightPoint).ThenBy(h => h.Data.eClass.ToSortIndex()).ToList();
-            return result;
         } else {
-            List<Hero> result = haveHeroDic.Values
+            return haveHeroDic.Values
                 .Where(h => h.NetID != target.NetID && h.Data.group_id == target.Data.group_id && !h.isEquipCollection && !h.isEquip && !h.isLeaderOn && !h.IsAdventure && !h.IsEquipment)
                 .OrderBy(h => h.FightPoint).ThenBy(h => h.Data.eClass.ToSortIndex()).ToList();
-            return result;
         }
     }
     #endregion

@@ -163,8 +163,6 @@ public class LevelUpData
 
         // Fraction of the way from entry id to entry id+1. With values 100 and 250 and totalExp
         // 175, this is (175-100)/(250-100) = 0.5. Both keys must exist.
-        float value = (float)(totalExp - levelUpDic[id][curGrade - 1]) / (float)(levelUpDic[id + 1][curGrade - 1] - levelUpDic[id][curGrade - 1]);
-
-        return value;
+        return (float)(totalExp - levelUpDic[id][curGrade - 1]) / (float)(levelUpDic[id + 1][curGrade - 1] - levelUpDic[id][curGrade - 1]);
     }
 }

@@ -60,8 +60,7 @@ public abstract class LoginProcessBase
 
         if(loginStateRaw != -99)
         {
-            var e = Constant.ToEnum<LoginManager.E_LoginType>(loginStateRaw);
-            return e;
+            return Constant.ToEnum<LoginManager.E_LoginType>(loginStateRaw);
         }
         return null;
     }    
