@@ -660,22 +660,18 @@ public class ChatWindow : MonoBehaviour
 			{
 				if (!isEmo)
 				{
-					GameObject gameObject = NGUITools.AddChild(gird.gameObject, scrollItem[0]);
-					gameObject.GetComponent<ChatSlotSelfHelper>().Invalidate(data);
+					NGUITools.AddChild(gird.gameObject, scrollItem[0]).GetComponent<ChatSlotSelfHelper>().Invalidate(data);
 					return;
 				}
-				GameObject gameObject2 = NGUITools.AddChild(gird.gameObject, scrollItem[2]);
-				gameObject2.GetComponent<ChatSlotSelfEmoticonHelper>().Invalidate(data);
+				NGUITools.AddChild(gird.gameObject, scrollItem[2]).GetComponent<ChatSlotSelfEmoticonHelper>().Invalidate(data);
 			}
 			else if (!isEmo)
 			{
-				GameObject gameObject3 = NGUITools.AddChild(gird.gameObject, scrollItem[1]);
-				gameObject3.GetComponent<ChatSlotHelper>().Invalidate(data);
+				NGUITools.AddChild(gird.gameObject, scrollItem[1]).GetComponent<ChatSlotHelper>().Invalidate(data);
 			}
 			else
 			{
-				GameObject gameObject4 = NGUITools.AddChild(gird.gameObject, scrollItem[3]);
-				gameObject4.GetComponent<ChatSlotEmoticonHelper>().Invalidate(data);
+				NGUITools.AddChild(gird.gameObject, scrollItem[3]).GetComponent<ChatSlotEmoticonHelper>().Invalidate(data);
 			}
 		}
 	}
@@ -913,8 +909,7 @@ public class ChatWindow : MonoBehaviour
 	public void SubmitChannalButton()
 	{
 		int result;
-		bool flag = int.TryParse(channalInput.value, out result);
-		if (!flag)
+		if (!int.TryParse(channalInput.value, out result))
 		{
 			BasisPopupUIManager.Instance.simpleMessageWindow.ShowWindow(85134);
 		}

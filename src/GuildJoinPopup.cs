@@ -82,8 +82,7 @@ public class GuildJoinPopup : MonoBehaviour
 
 	private void OnUpdateJoinMember(int index, GameObject go)
 	{
-		GuildJoinMemberHelper component = go.GetComponent<GuildJoinMemberHelper>();
-		component.RenewSlot(this.joinMemberList[index]);
+		go.GetComponent<GuildJoinMemberHelper>().RenewSlot(this.joinMemberList[index]);
 	}
 
 	private int OnGetJoinMemberCount()

@@ -153,8 +153,7 @@ public class HeroChoiceWindow : MonoBehaviour
 
 	private void OnUpdateHeroChoice(int index, GameObject go)
 	{
-		HeroChoiceHelper component = go.GetComponent<HeroChoiceHelper>();
-		component.RenewSlot(this.heroList[index]);
+		go.GetComponent<HeroChoiceHelper>().RenewSlot(this.heroList[index]);
 	}
 
 	private int OnGetCountHeroChoice()

@@ -219,8 +219,7 @@ public class ContactTab : UnityEngine.MonoBehaviour
 
 	public void OnUpdateItem(int index, UnityEngine.GameObject go)
 	{
-		ContactSlot component = go.GetComponent<ContactSlot>();
-		component.Invalidate(this.dataList[index]);
+		go.GetComponent<ContactSlot>().Invalidate(this.dataList[index]);
 	}
 
 	public int OnGetItemCount()
@@ -527,8 +526,7 @@ public class HiPassTab : UnityEngine.MonoBehaviour
 
 	public void OnUpdateItem(int index, UnityEngine.GameObject go)
 	{
-		HiPassSlot component = go.GetComponent<HiPassSlot>();
-		component.Invalidate(this.dataList[index]);
+		go.GetComponent<HiPassSlot>().Invalidate(this.dataList[index]);
 	}
 
 	public int OnGetItemCount()

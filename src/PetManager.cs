@@ -52,8 +52,7 @@ public class PetManager : NonCreateSingleton<PetManager>
 		{
 			gameObject = NonCreateSingleton<AssetBundleManager>.Instance.LoadAsset<GameObject>("pet.unity3d", pet2.GetPrefab());
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(gameObject, point.TransformPoint(Globals.PET_POINT_OFFSET), point.rotation);
-		PetController component = gameObject2.GetComponent<PetController>();
+		PetController component = UnityEngine.Object.Instantiate<GameObject>(gameObject, point.TransformPoint(Globals.PET_POINT_OFFSET), point.rotation).GetComponent<PetController>();
 		// The agent is disabled while moving so NavMeshAgent won't snap the pet back to its old
 		// position.
 		component.navAgent.enabled = false;

@@ -72,8 +72,7 @@ public class StuffWindow : MonoBehaviour
 
     public void OnUpdateItem(int index, GameObject go)
     {
-        UnitIconSlot component = go.GetComponent<UnitIconSlot>();
-        component.InvalidateHero(this.HeroList[index]);
+        go.GetComponent<UnitIconSlot>().InvalidateHero(this.HeroList[index]);
     }
 
     public int OnGetItemCount()
