@@ -445,8 +445,7 @@ public class Battl3Window : Team3
                     NonCreateSingleton<GameManager>.Instance.randomIndex = sfsObject.GetInt("c");
                 }
                 //opponent -> 상대
-                ISFSObject result1 = sfsObject.GetSFSObject("1");
-                int teamFP = result1.GetInt("1");
+                int teamFP = sfsObject.GetSFSObject("1").GetInt("1");
 
                 //상대방 버프값 
                 for (int i = 0; i < 2; ++i)

@@ -185,8 +185,7 @@ public class GameConnector : ConnectorBase {
         SFSObject obj = (SFSObject)evt.Params["params"];
         // Convert.ToInt32 throws on a cmd that is not numeric, and this line sits outside the try
         // block.
-        int temp = Convert.ToInt32(cmd);
-        Protocol protocol = Protocol.GetProtocol(temp);
+        Protocol protocol = Protocol.GetProtocol(Convert.ToInt32(cmd));
         try {
             if (EventHandlerTable.ContainsKey(protocol)) {
                 if (EventHandlerTable[protocol].HandleEvent(evt)) {

@@ -199,8 +199,7 @@ public class HeroScoreWindow : MonoBehaviour
 
         for (int i = 0; i < arr.Count; i++)
         {
-            ISFSObject obj = arr.GetSFSObject(i);
-            UserEvaluationData data = new UserEvaluationData(obj);
+            UserEvaluationData data = new UserEvaluationData(arr.GetSFSObject(i));
             evaluationDataList.Add(data);
         }
     }

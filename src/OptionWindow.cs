@@ -140,8 +140,7 @@ public class OptionWindow : MonoBehaviour
 	{
 		// The string comes from the UI button event. int.Parse throws on anything that is not a
 		// number, so each tab button must send a plain digit.
-		int num = int.Parse(_index);
-		this.ShowWindow(Constant.ToEnum<OptionWindow.OptionTab>(num));
+		this.ShowWindow(Constant.ToEnum<OptionWindow.OptionTab>(int.Parse(_index)));
 	}
 
 	private void Awake_Account()

@@ -22,8 +22,7 @@ public class PublicMessageHandler : EventHandlerBase
         SFSObject sfsParams = (SFSObject)evt.Params["params"];
         Commons.Log($"노티스 : {sfsParams.GetDump()}");
 
-        var result = sfsParams.GetByte("0");
-        var errorCode = ReturnCode.getCode(result);
+        var errorCode = ReturnCode.getCode(sfsParams.GetByte("0"));
 
         if (errorCode == ReturnCode.SUCCESS)
         {

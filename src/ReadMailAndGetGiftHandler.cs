@@ -22,8 +22,7 @@ public class ReadMailAndGetGiftHandler : EventHandlerBase
         string cmd = (string)evt.Params["cmd"];
         SFSObject sfsParams = (SFSObject)evt.Params["params"];
 
-        var result = sfsParams.GetByte("0");
-        var errorCode = ReturnCode.getCode(result);
+        var errorCode = ReturnCode.getCode(sfsParams.GetByte("0"));
 
         if (errorCode == ReturnCode.SUCCESS)
         {

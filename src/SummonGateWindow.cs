@@ -419,9 +419,7 @@ public class SummonGateWindow : MonoBehaviour
 		{
 			if (isSuccess == true)
 			{
-				ISFSArray array = sfsObject.GetSFSArray("1");
-
-				ISFSObject heroObj = array.GetSFSObject(0);
+				ISFSObject heroObj = sfsObject.GetSFSArray("1").GetSFSObject(0);
 
 				Hero mHero = new Hero();
 

@@ -214,8 +214,7 @@ public class TutorialWindow : MonoBehaviour
                 SFSObject obj = SFSObject.NewInstance();
 				// The server receives the part enum plus one, so the first part is sent as 1. The
 				// cast to byte wraps if the enum value ever exceeds 254.
-				byte temp = (byte)(Globals.curTutorialPart + 1);
-                obj.PutByte("1", temp);
+                obj.PutByte("1", (byte)(Globals.curTutorialPart + 1));
 
 				if (Globals.curTutorialPart == UITutorialPart.Adventure_Mode_1)
                 {
