@@ -403,9 +403,7 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
 
 			yield return request;
 
-			UnityEngine.Object obj = request.asset;
-
-			callback(obj);
+			callback(request.asset);
 		}
 
 		yield return null;

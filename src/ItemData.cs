@@ -99,8 +99,7 @@ public class ItemDataHelper
     {
         if (ItemDic.ContainsKey(index))
         {
-            var temp = ItemDic[index];
-            return temp.item_type == eItemType.BuffItem;
+            return ItemDic[index].item_type == eItemType.BuffItem;
         }
 
         return false;

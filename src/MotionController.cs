@@ -661,8 +661,7 @@ public class MotionController : MonoBehaviour {
 
 		if (this.baseCont.contType == ControllerType.Monster)
 		{
-			float val = UnityEngine.Random.Range(0f, 1f);
-			if (val < Globals.MENT_CHANCE)
+			if (UnityEngine.Random.Range(0f, 1f) < Globals.MENT_CHANCE)
 			{
 				int actNum = UnityEngine.Random.Range(0, 3);
 				this.cont.PlayMent(actNum);
@@ -1320,8 +1319,7 @@ public class MotionController : MonoBehaviour {
 					point.z = UnityEngine.Random.Range(-(float)info.range, (float)info.range);
 					point += this.cachedTran.position;
 
-					bool result = this.navAgent.CalculatePath(point, navPath);
-					if(result)
+					if(this.navAgent.CalculatePath(point, navPath))
 					{
 						// Uses the last path corner, the reachable end point, rather than the raw
 						// random point, so the warning circle sits on the navmesh.
@@ -1372,8 +1370,7 @@ public class MotionController : MonoBehaviour {
 					point.z = UnityEngine.Random.Range(-(float)info.range, (float)info.range);
 					point += this.cachedTran.position;
 					
-					bool result = this.navAgent.CalculatePath(point, navPath);
-					if(result)
+					if(this.navAgent.CalculatePath(point, navPath))
 					{
 						// Only the direction is needed here, so the raw point is used. The path
 						// check only rejects points with no path.
