@@ -189,7 +189,7 @@ public static class Extensions
             rankLab.text = string.Format(
                 "{0} {1}",
                 rank,
-                LocalizationData.Instance.GetWord(84345));
+                LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.RANK));
         }
     }
 
@@ -218,7 +218,7 @@ public static class Extensions
             rankLab.text = string.Format(
                 "{0} {1}",
                 rank,
-                LocalizationData.Instance.GetWord(84345));
+                LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.RANK));
         }
     }
 
@@ -1507,11 +1507,11 @@ public static class Extensions
         switch (bs)
         {
             case Script.Data.Enum.E_BattleStyle.Defence:
-                return LocalizationData.Instance.GetWord(90017);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_DEF);
             case Script.Data.Enum.E_BattleStyle.Attack:
-                return LocalizationData.Instance.GetWord(90018);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_ATT2);
             case Script.Data.Enum.E_BattleStyle.Assist:
-                return LocalizationData.Instance.GetWord(90019);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_ASS);
         }
         return string.Empty;
     }
@@ -1521,13 +1521,13 @@ public static class Extensions
         switch (type)
         {
             case E_Class.Defence:
-                return LocalizationData.Instance.GetWord(90017);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_DEF);
             case E_Class.Support:
-                return LocalizationData.Instance.GetWord(90019);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_ASS);
             case E_Class.Short_Att:
-                return LocalizationData.Instance.GetWord(90058);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_ATT);
             case E_Class.Long_Att:
-                return LocalizationData.Instance.GetWord(90059);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.BATTLE_STYLE_ATT1);
             default:
                 return string.Empty;
         }
@@ -1553,15 +1553,15 @@ public static class Extensions
         switch (et)
         {
             case Script.Data.Enum.E_ElementType.Att_Fire:
-                return LocalizationData.Instance.GetWord(90020);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_FIRE);
             case Script.Data.Enum.E_ElementType.Att_Ice:
-                return LocalizationData.Instance.GetWord(90021);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_WATER);
             case Script.Data.Enum.E_ElementType.Att_Nature:
-                return LocalizationData.Instance.GetWord(90022);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_NATURE);
             case Script.Data.Enum.E_ElementType.Att_Light:
-                return LocalizationData.Instance.GetWord(90023);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_LIGHT);
             case Script.Data.Enum.E_ElementType.Att_Dark:
-                return LocalizationData.Instance.GetWord(90024);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_DARK);
             default:
                 return string.Empty;
         }
@@ -1606,13 +1606,13 @@ public static class Extensions
     {
         switch(lt)
         {
-            case E_LeaderType.Cleric: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(84143), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
-            case E_LeaderType.Clown: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(84148), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
-            case E_LeaderType.Hunter: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(84146), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
-            case E_LeaderType.Knight: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(84145), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
+            case E_LeaderType.Cleric: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
+            case E_LeaderType.Clown: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
+            case E_LeaderType.Hunter: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
+            case E_LeaderType.Knight: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
             case E_LeaderType.Magician: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(90038), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
             case E_LeaderType.Smith: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(90042), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
-            case E_LeaderType.Warrior: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(84144), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
+            case E_LeaderType.Warrior: return string.Format("{0} {1}{2}", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT), leaderValue * 100, LocalizationData.Instance.GetWord(90065));
         }
         return string.Empty;
     }
@@ -1632,7 +1632,7 @@ public static class Extensions
         int index = 0;
         if (e.Data.stat.att != 0)
         {
-            nameLab[index].text = LocalizationData.Instance.GetWord(84144);
+            nameLab[index].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT);
             statLab[index].text = e.FanalStat.att.ToString("0");
             ++index;
             if (index == 2)
@@ -1640,7 +1640,7 @@ public static class Extensions
         }
         if (e.Data.stat.dex != 0)
         {
-            nameLab[index].text = LocalizationData.Instance.GetWord(84145);
+            nameLab[index].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF);
             statLab[index].text = e.FanalStat.dex.ToString("0");
             ++index;
             if (index == 2)
@@ -1648,7 +1648,7 @@ public static class Extensions
         }
         if (e.Data.stat.hp != 0)
         {
-            nameLab[index].text = LocalizationData.Instance.GetWord(84143);
+            nameLab[index].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP);
             statLab[index].text = e.FanalStat.hp.ToString("0");
             ++index;
             if (index == 2)
@@ -1656,7 +1656,7 @@ public static class Extensions
         }
         if (e.Data.stat.hit != 0)
         {
-            nameLab[index].text = LocalizationData.Instance.GetWord(84146);
+            nameLab[index].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT);
             statLab[index].text = e.FanalStat.hit.ToString("0");
             ++index;
             if (index == 2)
@@ -1664,7 +1664,7 @@ public static class Extensions
         }
         if (e.Data.stat.avoid != 0)
         {
-            nameLab[index].text = LocalizationData.Instance.GetWord(84147);
+            nameLab[index].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.AVOID);
             statLab[index].text = e.FanalStat.avoid.ToString("0");
             ++index;
             if (index == 2)
@@ -1672,7 +1672,7 @@ public static class Extensions
         }
         if (e.Data.stat.speed != 0)
         {
-            nameLab[index].text = LocalizationData.Instance.GetWord(84148);
+            nameLab[index].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED);
             statLab[index].text = e.FanalStat.speed.ToString("0");
             ++index;
             if (index == 2)
@@ -1803,17 +1803,17 @@ public static class Extensions
         switch (index)
         {
             case 0:
-                return LocalizationData.Instance.GetWord(84143); // hp
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP); // hp
             case 1:
-                return LocalizationData.Instance.GetWord(84144); // att
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT); // att
             case 2:
-                return LocalizationData.Instance.GetWord(84145); // dex
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF); // dex
             case 3:
-                return LocalizationData.Instance.GetWord(84146); // hit
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT); // hit
             case 4:
-                return LocalizationData.Instance.GetWord(84147); // avoid
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.AVOID); // avoid
             case 5:
-                return LocalizationData.Instance.GetWord(84148); // speed
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED); // speed
         }
         return string.Empty;
     }
@@ -2438,9 +2438,9 @@ public static class Extensions
             case Script.Data.Enum.E_GetPoint.StageDetail:
                 return LocalizationData.Instance.GetWord(90424);
             case Script.Data.Enum.E_GetPoint.WorldMap:
-                return LocalizationData.Instance.GetWord(84030);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.WORLDMAP);
             case Script.Data.Enum.E_GetPoint.Hero:
-                return LocalizationData.Instance.GetWord(84033);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HERO);
             case Script.Data.Enum.E_GetPoint.Lottery:
                 return LocalizationData.Instance.GetWord(90454);
             case Script.Data.Enum.E_GetPoint.Change:
@@ -2452,9 +2452,9 @@ public static class Extensions
             case Script.Data.Enum.E_GetPoint.Mission_Achive:
                 return LocalizationData.Instance.GetWord(72208);
             case Script.Data.Enum.E_GetPoint.Challenge:
-                return LocalizationData.Instance.GetWord(84287);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.CHALLENGE);
             case Script.Data.Enum.E_GetPoint.Summon:
-                return LocalizationData.Instance.GetWord(84313);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SUMMON);
             case Script.Data.Enum.E_GetPoint.Battle3:
                 return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.COMBAT3);
             case Script.Data.Enum.E_GetPoint.Battle6:
@@ -2470,15 +2470,15 @@ public static class Extensions
             case Script.Data.Enum.E_GetPoint.Worldboss:
                 return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.WORLDBOSS);
             case Script.Data.Enum.E_GetPoint.Shop_Dungeon:
-                return LocalizationData.Instance.GetWord(84219);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SHOP_DUNGEON);
             case Script.Data.Enum.E_GetPoint.Shop_Equip:
-                return LocalizationData.Instance.GetWord(90079);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SHOP_EQUIP);
             case Script.Data.Enum.E_GetPoint.Shop_Fish:
-                return LocalizationData.Instance.GetWord(90078);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SHOP_FISH);
             case Script.Data.Enum.E_GetPoint.Shop_Guild:
-                return LocalizationData.Instance.GetWord(84217);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SHOP_GUILD);
             case Script.Data.Enum.E_GetPoint.Shop_Social:
-                return LocalizationData.Instance.GetWord(84218);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SHOP_SOCIAL);
             case Script.Data.Enum.E_GetPoint.Shop_Cash:
                 return LocalizationData.Instance.GetWord(113007);
             case Script.Data.Enum.E_GetPoint.Shop_Carrot:
@@ -2492,7 +2492,7 @@ public static class Extensions
             case Script.Data.Enum.E_GetPoint.Shop_Item:
                 return LocalizationData.Instance.GetWord(113012);
             case Script.Data.Enum.E_GetPoint.Fishing:
-                return LocalizationData.Instance.GetWord(84018);
+                return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.OBTAIN_FISH);
             case Script.Data.Enum.E_GetPoint.Dispatch:
                 return LocalizationData.Instance.GetWord(14030);
             case Script.Data.Enum.E_GetPoint.OpenWorld:

@@ -145,19 +145,19 @@ public class GameFriendHelper : MonoBehaviour
             // and under a minute falls through to the fixed text.
             if (time.Days > 0)
             {
-                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(84679), time.Days);
+                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_3), time.Days);
             }
             else if (time.Hours > 0)
             {
-                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(84678), time.Hours, time.Minutes);
+                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_2), time.Hours, time.Minutes);
             }
             else if (time.Minutes > 0)
             {
-                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(84676), time.Minutes);
+                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_0), time.Minutes);
             }
             else
             {
-                logoutTime.text = LocalizationData.Instance.GetWord(84677);
+                logoutTime.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_1);
             }
         }
 

@@ -47,7 +47,7 @@ public class GuildContributeHelper : MonoBehaviour
 		// 1.
 		index = idx + 1;
 		scoreLab.text = string.Format("[FC4747]{0}[-] {1}", 
-		                              BasisType.GUILD_DONATION_POINT.GetInt(index), LocalizationData.Instance.GetWord(90037));
+		                              BasisType.GUILD_DONATION_POINT.GetInt(index), LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.STAT_UP));
 		rewardLab.text = string.Format("{0} [FFE400]{1}[-]",
 		                               LocalizationData.Instance.GetWord(GoodsPointType.Energe.ToInt()), 
 		                               BasisType.GUILD_CONTRIBUTE_REWARD.GetInt(index));

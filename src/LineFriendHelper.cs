@@ -108,13 +108,13 @@ public class LineFriendHelper : MonoBehaviour
             // minutes reads as hours and minutes, and under one minute uses the fixed word.
             System.TimeSpan t = GameKeyManager.Instance.CurTime - friendData.logOutTime;
             if(t.Days > 0)      
-                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(84679), t.Days);   
+                logoutTime.text = string.Format(LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_3), t.Days);   
             else if(t.Hours > 0)      
-             logoutTime.text = string.Format(LocalizationData.Instance.GetWord(84678), t.Hours, t.Minutes);
+             logoutTime.text = string.Format(LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_2), t.Hours, t.Minutes);
             else if (t.Minutes > 0)      
-             logoutTime.text = string.Format(LocalizationData.Instance.GetWord(84676), t.Minutes);
+             logoutTime.text = string.Format(LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_0), t.Minutes);
             else      
-             logoutTime.text = LocalizationData.Instance.GetWord(84677);
+             logoutTime.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.FRIEND_TIME_1);
         }
         
         for (int i = 0; i < specialLbls.Length; ++i)

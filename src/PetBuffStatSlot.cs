@@ -68,37 +68,37 @@ public class PetBuffStatSlot : MonoBehaviour
                 // PET_STAT holds one cap per stat (indexes 1 to 6), used to fill the gauge as a
                 // share of the cap. For example, 50 out of 200 fills it to 0.25.
                 gageSil.value = pet.att / BasisType.PET_STAT.GetInt(1);
-                statLab.text = LocalizationData.Instance.GetWord(84144);
+                statLab.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT);
                 buffStatLab.text = string.Format("{0:0}", pet.att);
                 break;
 
             case E_StatType.HP:
                 gageSil.value = pet.hp / BasisType.PET_STAT.GetInt(2);
-                statLab.text = LocalizationData.Instance.GetWord(84143);
+                statLab.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP);
                 buffStatLab.text = string.Format("{0:0}", pet.hp);
                 break;
 
             case E_StatType.Hit:
                 gageSil.value = pet.hit / BasisType.PET_STAT.GetInt(3);
-                statLab.text = LocalizationData.Instance.GetWord(84146);
+                statLab.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT);
                 buffStatLab.text = string.Format("{0:0}", pet.hit);
                 break;
 
             case E_StatType.Dex:
                 gageSil.value = pet.dex / BasisType.PET_STAT.GetInt(4);
-                statLab.text = LocalizationData.Instance.GetWord(84145);
+                statLab.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF);
                 buffStatLab.text = string.Format("{0:0}", pet.dex);
                 break;
 
             case E_StatType.Speed:
                 gageSil.value = pet.speed / BasisType.PET_STAT.GetInt(5);
-                statLab.text = LocalizationData.Instance.GetWord(84148);
+                statLab.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED);
                 buffStatLab.text = string.Format("{0:0}", pet.speed);
                 break;
 
             case E_StatType.Avoid:
                 gageSil.value = pet.avoid / BasisType.PET_STAT.GetInt(6);
-                statLab.text = LocalizationData.Instance.GetWord(84147);
+                statLab.text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.AVOID);
                 buffStatLab.text = string.Format("{0:0}", pet.avoid);
                 break;
 

@@ -48,7 +48,7 @@ public class PetStatSlot : MonoBehaviour
         elementLab.text = Extensions.GetElement(pet.Data.elementType);
         // Attack is rounded to a whole number by {1:0}. The bracketed hex codes are NGUI colour
         // tags, and [-] ends each colour.
-        statLab.text = string.Format("[E5CFB8]{0} : [-] [FFD400]{1:0}[-]", LocalizationData.Instance.GetWord(84144), pet.FinalAtt);
+        statLab.text = string.Format("[E5CFB8]{0} : [-] [FFD400]{1:0}[-]", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT), pet.FinalAtt);
 
 
         Extensions.ItemIcon(skillIconTex, (int)pet.ID);

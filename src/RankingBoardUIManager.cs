@@ -77,15 +77,15 @@ public class RankingBoardUIManager : BaseUIManager<RankingBoardUIManager>, IBase
                 int min = (int)(score - hour * 60);
                 return string.Format("{0} : [FFBF80]{1}{2} {3}{4}[-]", scoreText, hour, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HOUR), min, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.MIN));
             case RankingBoardWindow.RankingType.Adventure:
-                return string.Format("{0} : [FFBF80]{1}{2}[-]", scoreText, score, LocalizationData.Instance.GetWord(90251));
+                return string.Format("{0} : [FFBF80]{1}{2}[-]", scoreText, score, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.COUNT));
             case RankingBoardWindow.RankingType.Boss:
                 return string.Format("{0} : [FFBF80]{1}[-]", scoreText, score);
             case RankingBoardWindow.RankingType.Training:
-                return string.Format("{0} : [FFBF80]{1}{2}[-]", scoreText, score, LocalizationData.Instance.GetWord(90251));
+                return string.Format("{0} : [FFBF80]{1}{2}[-]", scoreText, score, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.COUNT));
             case RankingBoardWindow.RankingType.Battle:
                 return string.Format("{0} : [FFBF80]{1}P[-]", scoreText, score);
             case RankingBoardWindow.RankingType.Money:
-                return string.Format("{0} : [FFBF80]{1}{2}[-]", scoreText, score, LocalizationData.Instance.GetWord(90252));
+                return string.Format("{0} : [FFBF80]{1}{2}[-]", scoreText, score, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.CASH));
             default:
                 return string.Empty;
         }

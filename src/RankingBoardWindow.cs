@@ -349,11 +349,11 @@ public class RankingBoardWindow : MonoBehaviour
 			// shows as "4~10".
 			if(list[i].condition1 == list[i].condition2)
 			{
-				rewardLab[i].text = string.Format("{0}{1} [FFBF80]{2}[-]",list[i].condition1, LocalizationData.Instance.GetWord(84345), LocalizationData.Instance.GetWord(90252));
+				rewardLab[i].text = string.Format("{0}{1} [FFBF80]{2}[-]",list[i].condition1, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.RANK), LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.CASH));
 			}
 			else
 			{
-				rewardLab[i].text = string.Format("{0}~{1}{2} [FFBF80]{3}[-]", list[i].condition1, list[i].condition2, LocalizationData.Instance.GetWord(84345), LocalizationData.Instance.GetWord(90252));
+				rewardLab[i].text = string.Format("{0}~{1}{2} [FFBF80]{3}[-]", list[i].condition1, list[i].condition2, LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.RANK), LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.CASH));
 			}
         }
     }

@@ -97,18 +97,18 @@ public static class StatTypeExtensions
         switch (st)
         {
             default: return string.Empty;
-            case E_StatType.Att  : return LocalizationData.Instance.GetWord(84144);
-            case E_StatType.Avoid: return LocalizationData.Instance.GetWord(84147);
+            case E_StatType.Att  : return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT);
+            case E_StatType.Avoid: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.AVOID);
             case E_StatType.CooltimeReduction: return LocalizationData.Instance.GetWord(90039);
             case E_StatType.DebuffReduction: return LocalizationData.Instance.GetWord(90040);
-            case E_StatType.Dex: return LocalizationData.Instance.GetWord(84145);
+            case E_StatType.Dex: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF);
             case E_StatType.Element: return LocalizationData.Instance.GetWord(90038);
-            case E_StatType.Hit: return LocalizationData.Instance.GetWord(84146);
-            case E_StatType.HP: return LocalizationData.Instance.GetWord(84143);
+            case E_StatType.Hit: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT);
+            case E_StatType.HP: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP);
             case E_StatType.MoveSpeed: return LocalizationData.Instance.GetWord(90041);
             case E_StatType.SkillAttack: return LocalizationData.Instance.GetWord(90042);
-            case E_StatType.Speed: return LocalizationData.Instance.GetWord(84148);
-            case E_StatType.AttackSpeed: return LocalizationData.Instance.GetWord(90057);
+            case E_StatType.Speed: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED);
+            case E_StatType.AttackSpeed: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATTACK_SPEED);
         }
     }
 
@@ -197,11 +197,11 @@ public static class StatTypeExtensions
     {
         switch (element)
         {
-            case E_ElementType.Att_Fire: return LocalizationData.Instance.GetWord(17062);
-            case E_ElementType.Att_Ice: return LocalizationData.Instance.GetWord(17063);
-            case E_ElementType.Att_Nature: return LocalizationData.Instance.GetWord(17065);
-            case E_ElementType.Att_Light: return LocalizationData.Instance.GetWord(17064);
-            case E_ElementType.Att_Dark: return LocalizationData.Instance.GetWord(17066);
+            case E_ElementType.Att_Fire: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_LIMIT_FIRE);
+            case E_ElementType.Att_Ice: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_LIMIT_WATER);
+            case E_ElementType.Att_Nature: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_LIMIT_NATURE);
+            case E_ElementType.Att_Light: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_LIMIT_LIGHT);
+            case E_ElementType.Att_Dark: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ELEMENT_LIMIT_DARK);
         }
         return string.Empty;
     }

@@ -20,12 +20,12 @@ public static class StringExtension
         switch (st)
         {
             default: return string.Empty;
-            case E_StatType.HP: return LocalizationData.Instance.GetWord(84143);
-            case E_StatType.Dex: return LocalizationData.Instance.GetWord(84145);
-            case E_StatType.Att: return LocalizationData.Instance.GetWord(84144);
-            case E_StatType.Speed: return LocalizationData.Instance.GetWord(84148);
-            case E_StatType.Avoid: return LocalizationData.Instance.GetWord(84147);
-            case E_StatType.Hit: return LocalizationData.Instance.GetWord(84146);
+            case E_StatType.HP: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP);
+            case E_StatType.Dex: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF);
+            case E_StatType.Att: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT);
+            case E_StatType.Speed: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED);
+            case E_StatType.Avoid: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.AVOID);
+            case E_StatType.Hit: return LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT);
         }
     }
 
@@ -41,12 +41,12 @@ public static class StringExtension
     public static void ToStringStat(UILabel[] nameLab, UILabel[] statLab, Hero hero)
     {
         // Both arrays need at least six labels, in the order HP, Att, Dex, Hit, Avoid, Speed.
-        nameLab[0].text = LocalizationData.Instance.GetWord(84143);
-        nameLab[1].text = LocalizationData.Instance.GetWord(84144);
-        nameLab[2].text = LocalizationData.Instance.GetWord(84145);
-        nameLab[3].text = LocalizationData.Instance.GetWord(84146);
-        nameLab[4].text = LocalizationData.Instance.GetWord(84147);
-        nameLab[5].text = LocalizationData.Instance.GetWord(84148);
+        nameLab[0].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HP);
+        nameLab[1].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT);
+        nameLab[2].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.DEF);
+        nameLab[3].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.HIT);
+        nameLab[4].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.AVOID);
+        nameLab[5].text = LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.SPEED);
 
         statLab[0].text = hero.basicHp.ToString("0");
         statLab[1].text = hero.basicAtt.ToString("0");
@@ -67,6 +67,6 @@ public static class StringExtension
     {
         // Only the first name label is set, holding both the Att word and its value; statLab is
         // not touched.
-        nameLab[0].text = string.Format("[E5CFB8FF]{0}:[-] [FFD400FF]{1}[-]", LocalizationData.Instance.GetWord(84144), pet.basicAtt.ToString("0"));
+        nameLab[0].text = string.Format("[E5CFB8FF]{0}:[-] [FFD400FF]{1}[-]", LocalizationData.Instance.GetWord(Globals.LocalizeIndexes.ATT), pet.basicAtt.ToString("0"));
     }
 }
