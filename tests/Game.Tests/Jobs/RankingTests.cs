@@ -76,6 +76,19 @@ public class RankingTests
 		return o;
 	}
 
+	// This season's reply: season 5, three days left, the player 12th with 1500 in that category.
+	static SFSObject Season(RankingBoardWindow.RankingType type)
+	{
+		SFSObject mine = Category(type);
+		mine.PutLong("2", 12);
+		mine.PutDouble("3", 1500);
+		SFSObject season = World.Ok();
+		season.PutInt("1", 5);
+		season.PutLong("2", GameKeyManager.Instance.CurTime.AddDays(3).ConvertToUnixTimestamp());
+		season.PutSFSArray("3", World.List(mine));
+		return season;
+	}
+
 	static SFSObject Row(byte rank, string name, int point)
 	{
 		SFSObject o = new SFSObject();
@@ -96,13 +109,7 @@ public class RankingTests
 		board.TabButtonClick("0");
 		board.ShowWindow();
 		World.Sent(Protocol.GetSeasonRankingInfo);
-		SFSObject mine = Category(RankingBoardWindow.RankingType.Boss);
-		mine.PutLong("2", 12);
-		mine.PutDouble("3", 1500);
-		SFSObject season = World.Ok();
-		season.PutInt("1", 5);
-		season.PutLong("2", GameKeyManager.Instance.CurTime.AddDays(3).ConvertToUnixTimestamp());
-		season.PutSFSArray("3", World.List(mine));
+		SFSObject season = Season(RankingBoardWindow.RankingType.Boss);
 		Assert.Null(World.Reply(Protocol.GetSeasonRankingInfo, season));
 
 		board.TabButtonClick("1");
@@ -131,13 +138,7 @@ public class RankingTests
 		RankingBoardWindow board = Open();
 		board.ShowWindow();
 		World.Sent(Protocol.GetSeasonRankingInfo);
-		SFSObject mine = Category(RankingBoardWindow.RankingType.Battle);
-		mine.PutLong("2", 12);
-		mine.PutDouble("3", 1500);
-		SFSObject season = World.Ok();
-		season.PutInt("1", 5);
-		season.PutLong("2", GameKeyManager.Instance.CurTime.AddDays(3).ConvertToUnixTimestamp());
-		season.PutSFSArray("3", World.List(mine));
+		SFSObject season = Season(RankingBoardWindow.RankingType.Battle);
 		season.PutSFSArray("4", World.List(Category(RankingBoardWindow.RankingType.Battle)));
 		Assert.Null(World.Reply(Protocol.GetSeasonRankingInfo, season));
 		Assert.StartsWith("12 ", board.transform.Find("Main/Ranking/Table/4/Rank").GetComponent<UILabel>().text);
