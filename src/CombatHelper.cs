@@ -200,12 +200,12 @@ public class CombatSlotHelper : MonoBehaviour
         }
         else
         {
-            // The request object is built here but no Send call follows, so StartGame is never
-            // triggered from this path.
+            // Set before sending so the server reply starts the game through StartGame.
             Protocol.ServerCallbackEvent = StartGame;
             SFSObject sfsObject = SFSObject.NewInstance();
             sfsObject.PutInt("1", info.userId);
             sfsObject.PutByte("2", (byte)type);
+            Protocol.StartRandomPVPBattle.Send(sfsObject);
         }
     }
 

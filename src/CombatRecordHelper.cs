@@ -137,6 +137,7 @@ public class CombatRecordHelper : MonoBehaviour
 		SFSObject sfso = SFSObject.NewInstance();
 		sfso.PutInt("1", info.userId);		
 		sfso.PutByte("2", (byte)type);
+		Protocol.StartRandomPVPBattle.Send(sfso);
 	}
 
 	void StartGame()

@@ -8,7 +8,7 @@ using Xunit;
 // a random match brings the opponent and loads the battle, the finished battle brings the points,
 // and the points place the player in a tier of the shipped tier table, whose seven tiers the help
 // button lists. Keeping a win streak costs the shipped ruby price and is refused below it; the
-// record tab asks for the match history.
+// record tab asks for the match history, and a history row's challenge fights that player.
 public class PvPTests
 {
 	// The 3v3 screen as its prefab holds it (its team seats, tabs, labels and own ranking row).
@@ -124,11 +124,9 @@ public class PvPTests
 		World.Sent(Protocol.ContinueWinCount);
 	}
 
-	// The help button lists the seven shipped tiers with the points each starts at.
-	[Fact]
-	public void HelpListsTheSevenTiers()
+	// The 3v3 screen's popups as the Battle3 UI prefab holds them, where its manager is made from.
+	static void Popups()
 	{
-		World.Boot();
 		if (!AssetBundleManager.Instance.BundleObjList.ContainsKey("battle3 ui"))
 		{
 			GameObject ui = Screens.Prefab("Battle3 UI");
@@ -152,7 +150,14 @@ public class PvPTests
 			help.AddComponent<BattleHelpWindow>();
 			ui.AddComponent<Battle3UIManager>();
 		}
+	}
 
+	// The help button lists the seven shipped tiers with the points each starts at.
+	[Fact]
+	public void HelpListsTheSevenTiers()
+	{
+		World.Boot();
+		Popups();
 		Window().HelpButtonClick();
 		Transform grid = Battle3UIManager.Instance.helpPopup.transform.Find("Tier/Grid");
 		Assert.Equal("2000P", grid.Find("2/Score").GetComponent<UILabel>().text);
@@ -173,5 +178,45 @@ public class PvPTests
 		Assert.Equal(6, World.Sent(Protocol.PvPHistory).GetByte("1"));
 		Assert.True(window.transform.Find("Record").gameObject.activeSelf);
 		Assert.False(window.transform.Find("Combat").gameObject.activeSelf);
+	}
+
+	// The challenge button of a history row asks to fight that player; the answer brings them and
+	// loads the 3v3 battle.
+	[Fact]
+	public void ChallengeFromTheHistoryFightsThatPlayer()
+	{
+		World.Boot();
+		Screens.Town();
+		Screens.Loading();
+		Popups();
+		GameObject row = new GameObject("RecordRow");
+		Screens.Add<UITexture>(row, "Icon/Icon");
+		Screens.Add<UILabel>(row, "Name", "Fight/Label", "Timer");
+		Screens.Add<UISprite>(row, "Icon/Back", "Icon/Element", "Icon/Element/BattleStyle", "Icon/GradeGrid/0", "Icon/GradeGrid/1", "Icon/GradeGrid/2",
+			"Icon/GradeGrid/3", "Icon/GradeGrid/4", "Icon/GradeGrid/5");
+		Screens.Add<UIGrid>(row, "Icon/GradeGrid");
+		World.Child(row, "Win");
+		World.Child(row, "Lose");
+		Screens.Words(row);
+		CombatRecordHelper record = row.AddComponent<CombatRecordHelper>();
+		record.Invalidate(new CombatHistoryInfo { userId = 4002, profileIndex = World.HeroId(0), name = "Rival", heroGrade = 1 }, E_InGameType.PVP_3v3);
+
+		// A hero seated in the 3v3 team for the click only, so the other cases find the team as it was.
+		int[] team = GameDataManager.Instance.userInfo.GetTeamInfo(2).EquipHeroList;
+		int seated = team[0];
+		team[0] = 1902;
+		record.ChallengeButtonClick();
+		team[0] = seated;
+		SFSObject asked = World.Sent(Protocol.StartRandomPVPBattle);
+		Assert.Equal(4002, asked.GetInt("1"));
+		Assert.Equal((byte)E_InGameType.PVP_3v3, asked.GetByte("2"));
+		SFSObject match = World.Ok();
+		match.PutSFSObject("2", SiegeTests.Player(4002, "Rival", 0));
+		Assert.Null(World.Reply(Protocol.StartRandomPVPBattle, match));
+		World.Frames(() => !LoadingManager.IsLoading);
+		Assert.Equal(4002, GameDataManager.Instance.enemyUser.userId);
+		Assert.Equal(E_GameType.Dungeon, GameManager.Instance.GameType);
+		Assert.Equal(E_InGameType.PVP_3v3, GameManager.Instance.dungeonInfo.IngameType);
+		UnityEngine.Object.Destroy(row);
 	}
 }
