@@ -284,9 +284,8 @@ public class GuildBattleWindow : MonoBehaviour
 			if(isSuccess) {
 				int heartCount = sfsObj.GetInt("1");
 				int totalCount = sfsObj.GetInt("2");
-				// Honor is credited from the server's total in key "2" and is not computed
-				// locally.
-				NonCreateSingleton<GameKeyManager>.Instance.AddHonorPoint(totalCount);
+				// Honor is set to the server's total in key "2" and is not computed locally.
+				NonCreateSingleton<GameKeyManager>.Instance.SetHonorPoint(totalCount);
 				SendHeartToGuildMemberAllComplete();
 			} else {
 				LocalizationData.Instance.GetSeverErrorToString(code, result);
@@ -328,7 +327,7 @@ public class GuildBattleWindow : MonoBehaviour
 			if(isSuccess) {
 				int heartCount = sfsObj.GetInt("1");
 				int totalCount = sfsObj.GetInt("2");
-				NonCreateSingleton<GameKeyManager>.Instance.AddHonorPoint(totalCount);
+				NonCreateSingleton<GameKeyManager>.Instance.SetHonorPoint(totalCount);
 				ReceiveHeartFromGuildMemberAllComplete();
 			} else {
 				LocalizationData.Instance.GetSeverErrorToString(code, result);

@@ -154,8 +154,8 @@ public class GuildMemberHelper : MonoBehaviour
             {
                 int uid = sfsObject.GetInt("1");
                 int totalHonorPoint = sfsObject.GetInt("2");
-                // The server returns the player's new total, which is passed on as is.
-                GameKeyManager.Instance.AddHonorPoint(totalHonorPoint);
+                // The server returns the player's new total, which replaces the current amount.
+                GameKeyManager.Instance.SetHonorPoint(totalHonorPoint);
                 SendComplete();
             }
             else
@@ -185,7 +185,7 @@ public class GuildMemberHelper : MonoBehaviour
             {
                 int uid = sfsObject.GetInt("1");
                 int totalHonorPoint = sfsObject.GetInt("2");
-                GameKeyManager.Instance.AddHonorPoint(totalHonorPoint);
+                GameKeyManager.Instance.SetHonorPoint(totalHonorPoint);
                 ReceiveComplete();
             }
             else

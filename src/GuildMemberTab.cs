@@ -136,7 +136,7 @@ public class GuildMemberTab : MonoBehaviour
             {
                 int uid = sfsObject.GetInt("1");
                 int totalHonorPoint = sfsObject.GetInt("2");
-                GameKeyManager.Instance.AddHonorPoint(totalHonorPoint);
+                GameKeyManager.Instance.SetHonorPoint(totalHonorPoint);
                 SendHeartToGuildMemberAllComplete();
             }
             else
@@ -172,7 +172,7 @@ public class GuildMemberTab : MonoBehaviour
             {
                 int uid = sfsObject.GetInt("1");
                 int totalHonorPoint = sfsObject.GetInt("2");
-                GameKeyManager.Instance.AddHonorPoint(totalHonorPoint);
+                GameKeyManager.Instance.SetHonorPoint(totalHonorPoint);
                 ReceiveHeartFromGuildMemberAllComplete();
             }
             else

@@ -202,6 +202,35 @@ public class GuildTests
 		Assert.False(guild.guildInfoData.isMaster);
 	}
 
+	// A heart sent from a member's row leaves the player with the honor total the server answers.
+	[Fact]
+	public void HeartSentToAMemberLeavesTheServersHonorTotal()
+	{
+		World.Boot();
+		Load(null);
+		GameObject row = new GameObject("MemberRow");
+		Screens.Add<UITexture>(row, "Icon/Texture");
+		Screens.Add<UILabel>(row, "Name", "FightPoint/Label", "Donate/Label", "State/Label");
+		Screens.Add<UISprite>(row, "State", "Master");
+		World.Child(row, "BaseButton/Button_Send/Off");
+		World.Child(row, "BaseButton/Button_Receive/Off");
+		World.Child(row, "BaseButton/Button_Enroll");
+		Screens.Words(row);
+		GuildMemberHelper slot = row.AddComponent<GuildMemberHelper>();
+		slot.RenewSlot(GuildData.Instance.GetGuildMeberList().Find(m => m.id == 2001), false);
+		int start = BasisType.HONOR_UPATE_LIMIT_MAX.GetInt();
+		GameKeyManager.Instance.SetHonorPoint(start);
+
+		slot.SendButton();
+		Assert.Equal(2001, World.Sent(Protocol.SendHeartToGuildMember).GetInt("1"));
+		SFSObject sent = World.Ok();
+		sent.PutInt("1", 2001);
+		sent.PutInt("2", start + 1);
+		Assert.Null(World.Reply(Protocol.SendHeartToGuildMember, sent));
+		Assert.Equal(start + 1, GameKeyManager.Instance.GetHonorPoint());
+		Object.Destroy(row);
+	}
+
 	// A next page the server refuses is not skipped: the next scroll asks for the same page again.
 	[Fact]
 	public void RankTabAsksARefusedPageAgain()
