@@ -234,8 +234,8 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
 
 		}
 
-		// Waits until every started download has completed. A bundle that keeps failing is retried
-		// forever, so this loop never ends.
+		// Waits until every started download has completed. A bundle that fails is retried once a
+		// second until it loads.
 		while(resDownMaxCount != curDowonLoadCount)
 		{
 			IntroUIManager.Instance.introWindow.Invalidate_Bundle(downProgress, false);
@@ -296,9 +296,8 @@ public class AssetBundleManager : NonCreateSingleton<AssetBundleManager>
 		ObservableWWW.LoadFromCacheOrDownload(BaseDownloadingURL + downlist[i],m_AssetBundleManifest.GetAssetBundleHash(downlist[i]), progress)
 			.CatchIgnore ((WWWErrorException ex) =>
 				{
-					// Retries the same index with no limit or delay, and adds a new progress
-					// subscription on every attempt.
-					AsyncDownAssetBundle(i);
+					// Retries the same index a second later, with a new progress subscription.
+					Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ => AsyncDownAssetBundle(i));
 				})
 				.Subscribe (b =>
 					{

@@ -986,7 +986,7 @@ public class DResourceVersion
         {
             var e = error as WWWErrorException;
             var message = e == null ? error.Message : e.WWW.error;
-            AsyncDownloadRes(ip, downloadPort, i);    // 에러나면 다시 다운로드, 문제점은 다운로드양이 일정치 못함
+            Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ => AsyncDownloadRes(ip, downloadPort, i));    // 에러나면 1초 뒤 다시 다운로드, 문제점은 다운로드양이 일정치 못함
         });
     }
 }
