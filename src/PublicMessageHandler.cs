@@ -31,8 +31,8 @@ public class PublicMessageHandler : EventHandlerBase
             var notiType = sfsParams.GetByte("1");
             if (notiType == 0)
             {
-                // Key "1" is read as a byte for the type and as a string for the text.
-                BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(sfsParams.GetUtfString("1"));
+                // Key "1" holds the type and key "2" the text.
+                BasisPopupUIManager.Instance.noticeMessageWindow.ShowWindow(sfsParams.GetUtfString("2"));
             }
             else if (notiType == 1)
             {

@@ -81,6 +81,26 @@ public class ChatTests
 		Assert.Same(line, chat.townChatList[0]);
 	}
 
+	// A text notice from the server shows its text in the shared notice window.
+	[Fact]
+	public void ServerTextNoticeIsShown()
+	{
+		World.Boot();
+		Screens.Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.noticeMessageWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "NoticeMessageWindow");
+			Screens.Add<UILabel>(made, "Info");
+			host.noticeMessageWindow = made.AddComponent<NoticeMessageWindow>();
+		}
+		SFSObject notice = World.Ok();
+		notice.PutByte("1", 0);
+		notice.PutUtfString("2", "Server maintenance at noon");
+		Assert.Null(World.Reply(Protocol.NOTICE_MESSAGE, notice));
+		Assert.Equal("Server maintenance at noon", host.noticeMessageWindow.transform.Find("Info").GetComponent<UILabel>().text);
+	}
+
 	// A tap on the notice strip before the notices have come in leaves the strip as it is.
 	[Fact]
 	public void NoticeTapBeforeTheNoticesArriveIsIgnored()
