@@ -181,4 +181,20 @@ public class RankingTests
 		Assert.DoesNotContain("~", rewards.Find("0/Rank").GetComponent<UILabel>().text);
 		Assert.StartsWith("4~10", rewards.Find("3/Rank").GetComponent<UILabel>().text);
 	}
+
+	// The ranking reward table in the game's database: each row's category, rank and rewards.
+	[Fact]
+	public void RankingRewardRowsLoadFromTheirOwnTable()
+	{
+		World.Boot();
+		GameDB.GameDatabase db = SQLiteManager.Instance.GameDatabase;
+		Assert.True(db.Update("CREATE TABLE RankingRewardData (id INTEGER, contents_type INTEGER, rank INTEGER, reward_id_01 INTEGER, reward_count_01 INTEGER, "
+			+ "reward_id_02 INTEGER, reward_count_02 INTEGER, reward_id_03 INTEGER, reward_count_03 INTEGER)"));
+		Assert.True(db.Update("INSERT INTO RankingRewardData VALUES (1, 9, 3, 2, 600, 0, 0, 0, 0)"));
+		RankingRewardDataHelper.Instance.SetDataLoad();
+		db.Update("DROP TABLE RankingRewardData");
+		RankingRewardInfoData row = Assert.Single(RankingRewardDataHelper.Instance.GetRankingRewardList(RankingRewardContentType.Ranking));
+		Assert.Equal(3, row.rank);
+		Assert.Equal(600, row.rewardCount[0]);
+	}
 }

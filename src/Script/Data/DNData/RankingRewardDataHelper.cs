@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace Script.Data.DNData
 {
 	/// <summary>
-	/// One row of the ranking reward table, keyed by id. The table name comes from the BasisData
-	/// enum name.
+	/// One row of the ranking reward table, keyed by id.
 	/// </summary>
 	public class RankingRewardData : Assets.src.datas.DNData
 	{
@@ -24,7 +23,7 @@ namespace Script.Data.DNData
 		
 		#region DB_overrideFields
 		private readonly string[] primaryKey = new string[] {"id"};
-		private readonly string tableName = Constant.Resource.E_DataType.BasisData.ToString();
+		private readonly string tableName = "RankingRewardData";
 		public override string[] getPrimaryKey(){ return primaryKey; }
 		public override string getTableName(){ return tableName; }
 		#endregion
