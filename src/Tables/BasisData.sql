@@ -70,6 +70,7 @@ INSERT INTO "BasisData" VALUES (171, 1, '600');
 INSERT INTO "BasisData" VALUES (173, 1, '1');
 INSERT INTO "BasisData" VALUES (174, 1, '7');
 INSERT INTO "BasisData" VALUES (179, 1, '1200');
+INSERT INTO "BasisData" VALUES (183, 1, '100');
 INSERT INTO "BasisData" VALUES (189, 1, '3');
 INSERT INTO "BasisData" VALUES (195, 1, '3');
 INSERT INTO "BasisData" VALUES (198, 1, '1');

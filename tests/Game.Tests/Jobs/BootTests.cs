@@ -23,4 +23,26 @@ public class BootTests
 		Assert.NotEmpty(ItemDataHelper.Instance.ItemDic);
 		Assert.Null(World.BootError);
 	}
+
+	// A hit in a dungeon adds a point to the combo gauge, whose maximum is a constant of the
+	// shipped tables.
+	[Fact]
+	public void HitInADungeonFillsTheComboGauge()
+	{
+		World.Boot();
+		GameManager game = GameManager.Instance;
+		Script.Data.Enum.E_GameType type = game.GameType;
+		DungeonInfo dungeon = game.dungeonInfo;
+		game.GameType = Script.Data.Enum.E_GameType.Dungeon;
+		game.dungeonInfo = DungeonDataHelper.Instance.dungeonInfiniteDic[1];
+		UserInfo user = GameDataManager.Instance.userInfo;
+		user.InitCombo();
+		int before = user.comboPoint;
+		user.AddCombo();
+		int after = user.comboPoint;
+		user.RollbackCombo();
+		game.GameType = type;
+		game.dungeonInfo = dungeon;
+		Assert.Equal(before + 1, after);
+	}
 }

@@ -367,7 +367,7 @@ namespace Script.Data.Enum
         /// The key value in the first constructor argument is what lookups by key and data reads
         /// match on.
         /// </summary>
-        public static BasisType MAXIMUM_COMBO_POINT = new BasisType(169, "최대 콤보 게이지", DataUnit.INTEGER, false);
+        public static BasisType MAXIMUM_COMBO_POINT = new BasisType(183, "최대 콤보 게이지", DataUnit.INTEGER, false);
         public static BasisType REQUIRE_COMBO_POINT = new BasisType(170, "콤보 필요 게이지", DataUnit.INTEGER, false);
 
         public static BasisType SLEEP_BONUS_INTERVAL = new BasisType(171, "잠자기 에너지 회복 주기 (초)", DataUnit.INTEGER, false);
