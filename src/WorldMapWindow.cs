@@ -169,18 +169,18 @@ public class WorldMapWindow : MonoBehaviour
 			// asking for a missing ID.
 			int num = Mathf.Min(NonCreateSingleton<GameManager>.Instance.stage.ID + 1, StageDataHelper.Instance.Count());
 			NonCreateSingleton<GameManager>.Instance.stage = StageDataHelper.Instance.GetStageByID(num);
+			balanceType = NonCreateSingleton<GameManager>.Instance.stage.balance;
 			MapID = NonCreateSingleton<GameManager>.Instance.stage.chapterNum - 1;
 			StageID = NonCreateSingleton<GameManager>.Instance.stage.stageNum;
-			balanceType = NonCreateSingleton<GameManager>.Instance.stage.balance;
 			RenewWorldmap(MapID, StageID);
 			ShowStageInfo(OnStage);
 		}
 		else if (NonCreateSingleton<GameManager>.Instance.isSaveStage && !Globals.isUITutorial && !flag)
 		{
-			MapID = NonCreateSingleton<GameManager>.Instance.chapterNum - 1;
-			StageID = NonCreateSingleton<GameManager>.Instance.stageNum;
 			// GameManager.balance is zero-based, while BalanceType starts one higher.
 			balanceType = Constant.ToEnum<BalanceType>(NonCreateSingleton<GameManager>.Instance.balance + 1);
+			MapID = NonCreateSingleton<GameManager>.Instance.chapterNum - 1;
+			StageID = NonCreateSingleton<GameManager>.Instance.stageNum;
 			NonCreateSingleton<GameManager>.Instance.stage = StageDataHelper.Instance.GetStageByMixID(GetStageID());
 			RenewWorldmap(MapID, StageID);
 			ShowStageInfo(OnStage);
@@ -194,21 +194,21 @@ public class WorldMapWindow : MonoBehaviour
 			{
 				// In this overload mapId is one-based. In the two overloads below the map index is
 				// already zero-based.
+				balanceType = Constant.ToEnum<BalanceType>(balanceId + 1);
 				MapID = mapId - 1;
 				StageID = stageId;
-				balanceType = Constant.ToEnum<BalanceType>(balanceId + 1);
 			}
 			else if (mapId != -1 && balanceId != -1)
 			{
+				balanceType = Constant.ToEnum<BalanceType>(balanceId + 1);
 				MapID = mapId - 1;
 				StageID = 1;
-				balanceType = Constant.ToEnum<BalanceType>(balanceId + 1);
 			}
 			else
 			{
+				balanceType = NonCreateSingleton<GameManager>.Instance.stage.balance;
 				MapID = NonCreateSingleton<GameManager>.Instance.stage.chapterNum - 1;
 				StageID = NonCreateSingleton<GameManager>.Instance.stage.stageNum;
-				balanceType = NonCreateSingleton<GameManager>.Instance.stage.balance;
 			}
 			RenewWorldmap(MapID, StageID);
 			Init_Title();
@@ -226,9 +226,9 @@ public class WorldMapWindow : MonoBehaviour
 		SetActive(true);
 		NonCreateSingleton<GameManager>.Instance.AddUI(CloseEvent, false);
 		BaseUIManager<ChatUIManager>.Instance.chatWindow.ShowMiniChat();
+		balanceType = Constant.ToEnum<BalanceType>(balance + 1);
 		MapID = _mapIndex;
 		StageID = _stageIndex;
-		balanceType = Constant.ToEnum<BalanceType>(balance + 1);
 		NonCreateSingleton<GameManager>.Instance.stage = StageDataHelper.Instance.GetStageByMixID(GetStageID());
 		RenewWorldmap(MapID, StageID);
 		ShowStageInfo();
@@ -239,9 +239,9 @@ public class WorldMapWindow : MonoBehaviour
 		SetActive(true);
 		NonCreateSingleton<GameManager>.Instance.AddUI(CloseEvent, false);
 		BaseUIManager<ChatUIManager>.Instance.chatWindow.ShowMiniChat();
+		balanceType = Constant.ToEnum<BalanceType>(balance + 1);
 		MapID = _mapIndex;
 		StageID = 1;
-		balanceType = Constant.ToEnum<BalanceType>(balance + 1);
 		NonCreateSingleton<GameManager>.Instance.stage = StageDataHelper.Instance.GetStageByMixID(GetStageID());
 		RenewWorldmap(MapID, StageID);
 	}
@@ -312,7 +312,6 @@ public class WorldMapWindow : MonoBehaviour
 		// reverse.
 		if (MapID == 6)
 		{
-			MapID = 0;
 			if (balanceType == BalanceType.Normal)
 			{
 				balanceType = BalanceType.Hard;
@@ -332,6 +331,7 @@ public class WorldMapWindow : MonoBehaviour
 			{
 				balanceType = BalanceType.Normal;
 			}
+			MapID = 0;
 		}
 		else
 		{
@@ -351,7 +351,6 @@ public class WorldMapWindow : MonoBehaviour
 	{
 		if (MapID == 0)
 		{
-			MapID = 6;
 			if (balanceType == BalanceType.Normal)
 			{
 				if (StageDataHelper.Instance.IsHell())
@@ -371,6 +370,7 @@ public class WorldMapWindow : MonoBehaviour
 			{
 				balanceType = BalanceType.Hard;
 			}
+			MapID = 6;
 		}
 		else
 		{

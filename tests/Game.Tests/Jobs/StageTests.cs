@@ -12,7 +12,8 @@ using Xunit;
 // Job 13: a story stage from the shipped stage table: entering the next one, the last of chapter 1,
 // clearing it (stars, the rewards the server pays, the chapter-end notice), then failing it (no
 // stars); taking a chapter's star reward; a friend's hero picked from the friend list goes with the
-// stage.
+// stage; the world map, opened on or dragged to another difficulty, picks the stage by that
+// difficulty's progress.
 public class StageTests
 {
 	[Fact]
@@ -111,6 +112,132 @@ public class StageTests
 			window.transform.parent.gameObject.AddComponent<WorldMapUIManager>();
 		}
 		return WorldMapUIManager.Instance.worldMapWindow;
+	}
+
+	// The world map screen with the parts its window finds as it wakes: the map and difficulty
+	// widgets, the ten stage nodes, each chapter's node positions and the rabbit.
+	static WorldMapWindow OpenWorldMap()
+	{
+		GameObject window = World.Child(Screens.Prefab("WorldMap UI"), "WorldMapWindow");
+		if (window.transform.Find("Point/Hero") == null)
+		{
+			Screens.Add<UITexture>(window, "Back/MapTex", "Back/MapTex/Texture");
+			Screens.Add<UILabel>(window, "Back/Balance/Label", "Back/Title");
+			foreach (string path in new[] { "Back/NormalButton", "Back/HardButton", "Back/Lock", "Back/HellModeEffect", "Back/Quest/Ing", "Point/Hero" })
+				World.Child(window, path);
+			Screens.RewardIcon(window, "Back/Quest/Reward");
+			Screens.Add<SimpleQuestSlot>(window, "Back/Quest");
+			Screens.Add<StarRewardSlot>(window, "Back/StarReward");
+			Screens.Add<OccupationSlot>(window, "Back/Occupation");
+			Screens.Add<StageInfoPopup>(window, "StageInfo");
+			Screens.Add<StageRewardPopup>(window, "StageRewardPopup");
+			for (int i = 0; i < 10; i++)
+			{
+				for (int chapter = 1; chapter <= 7; chapter++)
+					World.Child(window, "Point/Chapter" + chapter + "/" + i);
+				GameObject node = World.Child(window, "Point/Contents/" + i);
+				Screens.Add<UISprite>(node, "Clear/0", "Clear/1", "Clear/2", "Clear/On", "Challenge/Lock", "Item/Back");
+				for (int grade = 0; grade < 6; grade++)
+					Screens.Add<UISprite>(node, "Item/GradeGrid/" + grade);
+				Screens.Add<UIGrid>(node, "Item/GradeGrid");
+				Screens.Add<UILabel>(node, "Label");
+				Screens.Add<UITexture>(node, "Item/Icon");
+				World.Child(node, "Boss");
+				node.AddComponent<UI.WorldMap.StageNodeHelper>();
+			}
+			Screens.Words(window);
+		}
+		Screens.Town();
+		return WorldMap();
+	}
+
+	// Stages firstId + 1 to firstId + 10 as a chapter of a difficulty (the shipped table holds
+	// Normal chapter 1 only); the action returned takes them out again.
+	static System.Action AddChapter(BalanceType balance, short chapter, int firstId)
+	{
+		StageDataHelper stages = StageDataHelper.Instance;
+		var mix = (System.Collections.Generic.Dictionary<int, int>)typeof(StageDataHelper).GetField("extentionDic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(stages);
+		for (short i = 1; i <= 10; i++)
+		{
+			Stage stage = new Stage { ID = firstId + i, balance = balance, chapterNum = chapter, stageNum = i, MixID = (int)balance * 1000 + chapter * 100 + i };
+			stages.stageDic.Add(stage.ID, stage);
+			mix.Add(stage.MixID, stage.ID);
+		}
+		return () => {
+			for (int i = 1; i <= 10; i++)
+			{
+				mix.Remove(stages.stageDic[firstId + i].MixID);
+				stages.stageDic.Remove(firstId + i);
+			}
+		};
+	}
+
+	// Opened on Hard 1-5 from the map as it first shows (Normal), with Hard cleared up to 1-2: the
+	// stage is weighed against Hard's progress, so Hard 1-3, the first one not cleared, is picked.
+	[Fact]
+	public void MapOpenedOnAnotherDifficultyWeighsThatDifficultysProgress()
+	{
+		World.Boot();
+		System.Action remove = AddChapter(BalanceType.Hard, 1, 10);
+		UserInfo user = GameDataManager.Instance.userInfo;
+		int max = user.CurrentMaxStage;
+		Stage before = GameManager.Instance.stage;
+		user.CurrentMaxStage = 12;
+
+		OpenWorldMap().goWorldMap(0, 5, 1);
+		Stage picked = GameManager.Instance.stage;
+		WorldMapUIManager.Instance.DestroyUI(false);
+		GameManager.Instance.stage = before;
+		user.CurrentMaxStage = max;
+		remove();
+		Assert.Equal(BalanceType.Hard, picked.balance);
+		Assert.Equal(3, picked.stageNum);
+	}
+
+	// The map asked for chapter 1, Hard, stage 5 (as a screen's shortcut asks) with Hard cleared up
+	// to 1-2: the rabbit stops at Hard 1-3, the first stage of Hard not cleared.
+	[Fact]
+	public void MapAskedForAChapterAndDifficultyWeighsThatDifficultysProgress()
+	{
+		World.Boot();
+		System.Action remove = AddChapter(BalanceType.Hard, 1, 10);
+		UserInfo user = GameDataManager.Instance.userInfo;
+		int max = user.CurrentMaxStage;
+		Stage before = GameManager.Instance.stage;
+		user.CurrentMaxStage = 12;
+
+		WorldMapWindow map = OpenWorldMap();
+		map.goWorldMap(true, false, 1, 1, 5);
+		int picked = map.GetStageID();
+		WorldMapUIManager.Instance.DestroyUI(false);
+		GameManager.Instance.stage = before;
+		user.CurrentMaxStage = max;
+		remove();
+		Assert.Equal(2103, picked);
+	}
+
+	// Dragged on from Normal 7-5, the map wraps to chapter 1 of Hard; with Hard cleared up to 1-2
+	// the rabbit stops at Hard 1-3, the first stage of Hard not cleared.
+	[Fact]
+	public void DragPastTheLastChapterWeighsTheNextDifficultysProgress()
+	{
+		World.Boot();
+		System.Action remove = AddChapter(BalanceType.Normal, 6, 10) + AddChapter(BalanceType.Normal, 7, 20) + AddChapter(BalanceType.Hard, 1, 30);
+		UserInfo user = GameDataManager.Instance.userInfo;
+		int max = user.CurrentMaxStage;
+		Stage before = GameManager.Instance.stage;
+		user.CurrentMaxStage = 32;
+
+		WorldMapWindow map = OpenWorldMap();
+		map.goWorldMap(6, 5, 0);
+		map.DragLeft();
+		Stage picked = GameManager.Instance.stage;
+		WorldMapUIManager.Instance.DestroyUI(false);
+		GameManager.Instance.stage = before;
+		user.CurrentMaxStage = max;
+		remove();
+		Assert.Equal(BalanceType.Hard, picked.balance);
+		Assert.Equal(3, picked.stageNum);
 	}
 
 	// The world map's stage info popup for a stage: title, stars, rewards, boss, team, friend,
