@@ -985,13 +985,13 @@ public static class Extensions
                 {
                     case E_InGameType.PVP_5v5:
                     case E_InGameType.Daily:
+                    case E_InGameType.GuildDungeon:
                         return HeroSettingType.Five;
                     case E_InGameType.PVP_3v3:
                     case E_InGameType.PVPFriendly:
                     case E_InGameType.InfiniteTower:
                     case E_InGameType.WorldBoss:
                     case E_InGameType.GuildBattle:
-                    case E_InGameType.GuildDungeon:
                     case E_InGameType.Occupation:
                     case E_InGameType.Weekly:
                     case E_InGameType.Stage:

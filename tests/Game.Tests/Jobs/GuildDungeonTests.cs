@@ -93,4 +93,25 @@ public class GuildDungeonTests
 		Assert.StartsWith(string.Format("{0:n0}", rewards[rewards.Count - 1].condition1), right.GetChild(rewards.Count - 1).Find("Score").GetComponent<UILabel>().text);
 		Object.Destroy(popup);
 	}
+
+	// In the guild dungeon the heroes are set up as a five-hero formation, as the dungeon fields
+	// them.
+	[Fact]
+	public void GuildDungeonSetsUpFiveHeroes()
+	{
+		World.Boot();
+		GameManager game = GameManager.Instance;
+		DungeonInfo before = game.dungeonInfo;
+		Script.Data.Enum.E_GameType gameType = game.GameType;
+		game.GameType = Script.Data.Enum.E_GameType.Dungeon;
+		game.dungeonInfo = DungeonDataHelper.Instance.dungeonInstantDic[57601];
+		Globals.isInGame = true;
+
+		HeroSettingType type = Extensions.CurrentHeroSettingType;
+		Globals.isInGame = false;
+		game.GameType = gameType;
+		game.dungeonInfo = before;
+		Assert.Equal(E_InGameType.GuildDungeon, DungeonDataHelper.Instance.dungeonInstantDic[57601].IngameType);
+		Assert.Equal(HeroSettingType.Five, type);
+	}
 }
