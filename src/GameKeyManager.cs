@@ -17,14 +17,8 @@ public class GameKeyManager : NonCreateSingleton<GameKeyManager>
         get { return (int)_keyPoint; }
         set 
         {
-            // Only increases count toward the BuyKey mission, and only by the amount added.
-            // Decreases and SetKeyInit also go through this setter, so an init that raises the
-            // value counts as well.
-            if (value - (int)_keyPoint > 0)
-            {
-                MissionDataHelper.Instance.AddMission(MissionID.BuyKey, value - (int)_keyPoint);
-            }
-
+            // SetKeyInit, refills and the sleep bonus also go through this setter, so a rise here
+            // counts toward no mission; a purchase is counted where it is made.
             _keyPoint = value;
         }
     }
@@ -42,13 +36,7 @@ public class GameKeyManager : NonCreateSingleton<GameKeyManager>
         get { return (int)_HonorPoint; }
         set
         {
-            // Same rule as KeyPoint: any rise, including one from SetHonorInit, counts toward
-            // BuyHonor by the difference.
-            if (value - (int)_HonorPoint > 0)
-            {
-                MissionDataHelper.Instance.AddMission(MissionID.BuyHonor, value - (int)_HonorPoint);
-            }
-
+            // Same rule as KeyPoint: the shop counts the honor it sells toward BuyHonor.
             _HonorPoint = value;
         }
     }

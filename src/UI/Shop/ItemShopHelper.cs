@@ -151,6 +151,8 @@ namespace UI.Shop
 
                                 if (data.shop_type == ShopType.Honor)
                                     MissionDataHelper.Instance.AddMission(MissionID.BuyHonor, data.rewardData.count);                                
+                                else if (data.shop_type == ShopType.Energy)
+                                    MissionDataHelper.Instance.AddMission(MissionID.BuyKey, data.rewardData.count);
 
                                 GameUpdateData updateData = new GameUpdateData(sfsObject.GetSFSObject("1"));
                                 updateData.Renew();

@@ -182,4 +182,26 @@ public class MissionTests
 		missions.AddMission(MissionID.HeroMaxStrength, 1, true);
 		Assert.Equal(3, missions.missionDic[70317].CompleteNum);
 	}
+
+	// Keys and honor the login brings back were not bought: the purchase missions stay as they
+	// were.
+	[Fact]
+	public void KeysAndHonorFromLoginAreNotCountedAsBought()
+	{
+		World.Boot();
+		MissionDataHelper missions = MissionDataHelper.Instance;
+		foreach (MissionID id in new[] { MissionID.BuyKey, MissionID.BuyHonor })
+		{
+			missions.missionDic[(int)id].State = 0;
+			missions.missionDic[(int)id].CompleteNum = 0;
+		}
+		GameKeyManager.Instance.SetKeyPoint(0);
+		GameKeyManager.Instance.SetHonorPoint(0);
+
+		new LoginUserInfoData(SampleAccount.LoginUserInfo()).Renew();
+		Assert.Equal(30, GameKeyManager.Instance.GetKeyPoint());
+		Assert.Equal(10, GameKeyManager.Instance.GetHonorPoint());
+		Assert.Equal(0, missions.missionDic[(int)MissionID.BuyKey].CompleteNum);
+		Assert.Equal(0, missions.missionDic[(int)MissionID.BuyHonor].CompleteNum);
+	}
 }
