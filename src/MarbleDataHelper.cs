@@ -48,13 +48,14 @@ public class MarbleDataHelper
 		MarbleSet set = null;
 		for(int i = 0 ; i < num ; i++)
 		{
+			int idx = i % 21;
+			if(idx == 0)
+				set = new MarbleSet();
 			if(bonus[i] == null)
 				continue;
 
-			int idx = i % 21;
 			if(idx == 0)
 			{
-                set = new MarbleSet();
 				set.index = bonus[i].id;
 				set.turn = bonus[i].turn;
 				set.reward[idx] = new RewardSimpleData(Constant.ToEnum<RewardDataType>(bonus[i].reward_type), bonus[i].reward_id, bonus[i].reward_count, (int)bonus[i].reward_option, 1);
