@@ -146,6 +146,11 @@ public class EquipItem : MonoBehaviour
 			{
 				BaseUIManager<HeroSelectionUIManager>.Instance.heroSelectionWindow.HideWindow();
 			}
+			BaseUIManager<ConsolidationUIManager>.Instance.consolidatinoWindow.ShowWindow(this.equipment);
+		}
+		else if (this.equipType == EquipItem.EquipType.Synthesis)
+		{
+			BaseUIManager<PopupUIManager>.Instance.equipSynthesisWindow.ShowPopup(this.equipment);
 		}
 	}
 
