@@ -25,8 +25,7 @@ public class HeroDetailWindow : MonoBehaviour
     private bool isAwake;
 
     /// <summary>
-    /// Only indices 0 and 1 are ever assigned, so skillInfo[2] stays null for the life of the
-    /// window.
+    /// The two active skills and the fixed passive, all at level 1.
     /// </summary>
     private SkillInfo[] skillInfo = new SkillInfo[3];
 
@@ -81,6 +80,7 @@ public class HeroDetailWindow : MonoBehaviour
         // Skills are always fetched at level 1, whatever level the hero has reached.
         skillInfo[0] = SkillDataManager.Instance.GetSkill((int)hero.Data.firstSkill, 1);
         skillInfo[1] = SkillDataManager.Instance.GetSkill((int)hero.Data.secondSkill, 1);
+        skillInfo[2] = SkillDataManager.Instance.GetSkill((int)hero.Data.fixPassiveSKill, 1);
 
         skillIcon[0].ItemIcon(skillInfo[0].Icon);
         skillIcon[1].ItemIcon(skillInfo[1].Icon);
@@ -106,6 +106,7 @@ public class HeroDetailWindow : MonoBehaviour
 
         skillInfo[0] = SkillDataManager.Instance.GetSkill((int)hero.Data.firstSkill, 1);
         skillInfo[1] = SkillDataManager.Instance.GetSkill((int)hero.Data.secondSkill, 1);
+        skillInfo[2] = SkillDataManager.Instance.GetSkill((int)hero.Data.fixPassiveSKill, 1);
 
         skillIcon[0].ItemIcon(skillInfo[0].Icon);
         skillIcon[1].ItemIcon(skillInfo[1].Icon);
@@ -131,10 +132,6 @@ public class HeroDetailWindow : MonoBehaviour
         PopupUIManager.Instance.skillInfoWindow.ShowUI((int)hero.Data.secondSkill, skillInfo[1].skillDescIndex, hero, 1);
     }
 
-    /// <summary>
-    /// Reads skillInfo[2], which nothing in this class fills, so the description index comes from a
-    /// null entry.
-    /// </summary>
     public void SkillButton03()
     {
         PopupUIManager.Instance.skillInfoWindow.ShowUI((int)hero.Data.fixPassiveSKill, skillInfo[2].skillDescIndex, hero, 1);
