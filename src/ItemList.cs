@@ -85,8 +85,8 @@ public class ItemList : MonoBehaviour
             }
         }
 
-        // The order comes from EquipmentSort; SortType is not passed in.
-        EquipList.Sort(new EquipmentSort(true, true, true, false));
+        // The order comes from EquipmentSort; GradeDown lists the highest grade first.
+        EquipList.Sort(new EquipmentSort(true, SortType == Script.Data.Enum.E_Sort.GradeDown, true, false));
 
         if (isRefrash)
         {
