@@ -1086,9 +1086,9 @@ public class HeroWindow : MonoBehaviour
     void InvalidatePet()
     {
         PetList.Clear();
-        // The pet list opened from the tab always uses the default grade sort with no filters.
-        // Filters are applied only through FillterInvaildatePet.
-        PetList = PetDataHelper.Instance.GetPetFillter(Sort.GradeUp, ClassFillter.All, ElementFillter.All, true);
+        // The pet list uses the current grade sort (the default one when opened from the tab) with
+        // no filters. Filters are applied only through FillterInvaildatePet.
+        PetList = PetDataHelper.Instance.GetPetFillter(eSort, ClassFillter.All, ElementFillter.All, true);
         listView.Init(true);
         countLab.text = string.Format("{0}/{1}", PetList.Count, PetDataHelper.Instance.MaxCount);
 
@@ -1351,6 +1351,7 @@ public class HeroWindow : MonoBehaviour
             return;
         byLevel = false;
         ascGrade = !ascGrade;
+        eSort = ascGrade ? Sort.GradeUp : Sort.GradeDown;
 
         if (tabType == TabType.Hero)
         {
@@ -1378,6 +1379,7 @@ public class HeroWindow : MonoBehaviour
 
         if (tabType == TabType.Hero)
         {
+            eSort = ascLevel ? Sort.LevelUp : Sort.LevelDown;
             RemoveNewHero();
             HeroInit();
         }
