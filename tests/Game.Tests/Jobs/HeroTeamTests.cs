@@ -136,6 +136,83 @@ public class HeroTeamTests
 		Assert.True(HeroDataHelper.Instance.GetHero(1401).isSeat6);
 	}
 
+	// The hero screen's grade sort button turns the list's grade order around.
+	[Fact]
+	public void GradeSortButtonTurnsTheHeroListAround()
+	{
+		World.Boot();
+		Screens.Town();
+		Screens.Hero();
+		SFSObject high = World.Hero(1502, World.HeroId(1));
+		high.PutByte("4", 5);
+		World.Give("2", World.Hero(1501, World.HeroId(0)), high);
+		// The roster fetched when the hero screen opened.
+		HeroDataHelper.Instance.isReceiveData = true;
+		TownUIManager.Instance.townWindow.HeroButtonClick();
+		HeroWindow screen = HeroUIManager.Instance.window;
+		Hero grade3 = HeroDataHelper.Instance.GetHero(1501), grade5 = HeroDataHelper.Instance.GetHero(1502);
+		Assert.True(screen.HeroList.IndexOf(grade5) < screen.HeroList.IndexOf(grade3));
+
+		screen.GradeSortButton();
+		bool turned = screen.HeroList.IndexOf(grade3) < screen.HeroList.IndexOf(grade5);
+		GameManager.Instance.BackUI();
+		Assert.True(turned);
+	}
+
+	// The hero detail window's third skill icon tells the hero's fixed passive skill.
+	[Fact]
+	public void HeroDetailThirdSkillTellsTheFixedPassive()
+	{
+		World.Boot();
+		World.Give("2", World.Hero(1601, World.HeroId(0)));
+		Hero hero = HeroDataHelper.Instance.GetHero(1601);
+		// The hero's preview model, as its player bundle holds it.
+		GameObject bundle = new GameObject("player.unity3d");
+		bundle.SetActive(false);
+		GameObject model = World.Child(bundle, hero.GetPrefab(true));
+		foreach (string path in new[] { "Anchors", "Select", "GreenRing", "Dust" })
+			World.Child(model, path);
+		model.AddComponent<UnityEngine.AI.NavMeshAgent>();
+		model.AddComponent<BoxCollider>();
+		model.AddComponent<Animation>();
+		model.AddComponent<AnimationController>();
+		model.AddComponent<MotionController>();
+		model.AddComponent<PlayerController>();
+		AssetBundleManager.Instance.BundleObjList[model.name] = model;
+		GameObject root = new GameObject("HeroDetailWindow");
+		Screens.Add<UILabel>(root, "Profile/Name");
+		for (int i = 0; i < 6; i++)
+			Screens.Add<UISprite>(root, "Profile/Grade/" + i);
+		Screens.Add<UIGrid>(root, "Profile/Grade", "Skill/Grid");
+		Screens.Add<UISprite>(root, "Profile/Element", "Profile/Element/BattleStyle");
+		Screens.Add<UI.Helper.HeroProfileSlot>(root, "Profile");
+		Screens.Add<UI.Helper.HeroEquipSlot>(root, "Equip");
+		for (int i = 0; i < 3; i++)
+			Screens.Add<UITexture>(root, "Skill/Grid/" + i);
+		Screens.Words(root);
+		HeroDetailWindow window = root.AddComponent<HeroDetailWindow>();
+		Screens.RewardPopup();
+		if (PopupUIManager.Instance.skillInfoWindow == null)
+		{
+			GameObject popup = World.Child(PopupUIManager.Instance.gameObject, "SkillInfoWindow");
+			Screens.Add<UITexture>(popup, "0");
+			Screens.Add<UILabel>(popup, "0/Name", "0/Info");
+			World.Child(popup, "0/Rock");
+			PopupUIManager.Instance.skillInfoWindow = popup.AddComponent<SKillInfoWindow>();
+		}
+
+		window.ShowWindow(hero);
+		System.Exception thrown = Xunit.Record.Exception(() => window.SkillButton03());
+		AssetBundleManager.Instance.BundleObjList.Remove(model.name);
+		GameManager.Instance.RemoveRenderObj();
+		PopupUIManager.Instance.skillInfoWindow.HideUI();
+		Object.Destroy(root);
+		Object.Destroy(bundle);
+		Assert.Null(thrown);
+		Assert.Equal(LocalizationData.Instance.GetSkillWord(hero.Data.fixPassiveSKillWord).Title,
+			PopupUIManager.Instance.skillInfoWindow.transform.Find("0/Name").GetComponent<UILabel>().text);
+	}
+
 	// The shared popups' team buff level-up window: its class and element icons, title, effect,
 	// stone and gold costs and button mask; hidden until shown.
 	static TeamBuffLevelUpWindow LevelUpWindow()
