@@ -120,6 +120,20 @@ public static class Screens
 		return BasisPopupUIManager.Instance.simpleMessageWindow.transform.Find("Info").GetComponent<UILabel>();
 	}
 
+	// The shared pop-up host's notice window; returns the label it shows its message in.
+	public static UILabel Notice()
+	{
+		Message();
+		BasisPopupUIManager host = BasisPopupUIManager.Instance;
+		if (host.noticeMessageWindow == null)
+		{
+			GameObject made = World.Child(host.gameObject, "NoticeMessageWindow");
+			Add<UILabel>(made, "Info");
+			host.noticeMessageWindow = made.AddComponent<NoticeMessageWindow>();
+		}
+		return host.noticeMessageWindow.transform.Find("Info").GetComponent<UILabel>();
+	}
+
 	// The shared pop-up host's spinner, hidden until a request shows it.
 	public static void Spinner()
 	{

@@ -86,19 +86,12 @@ public class ChatTests
 	public void ServerTextNoticeIsShown()
 	{
 		World.Boot();
-		Screens.Message();
-		BasisPopupUIManager host = BasisPopupUIManager.Instance;
-		if (host.noticeMessageWindow == null)
-		{
-			GameObject made = World.Child(host.gameObject, "NoticeMessageWindow");
-			Screens.Add<UILabel>(made, "Info");
-			host.noticeMessageWindow = made.AddComponent<NoticeMessageWindow>();
-		}
+		UILabel shown = Screens.Notice();
 		SFSObject notice = World.Ok();
 		notice.PutByte("1", 0);
 		notice.PutUtfString("2", "Server maintenance at noon");
 		Assert.Null(World.Reply(Protocol.NOTICE_MESSAGE, notice));
-		Assert.Equal("Server maintenance at noon", host.noticeMessageWindow.transform.Find("Info").GetComponent<UILabel>().text);
+		Assert.Equal("Server maintenance at noon", shown.text);
 	}
 
 	// A tap on the notice strip before the notices have come in leaves the strip as it is.

@@ -21,7 +21,7 @@ public class StageTests
 	{
 		World.Boot();
 		Screens.Battle();
-		UILabel notice = Notice();
+		UILabel notice = Screens.Notice();
 		GameManager game = GameManager.Instance;
 		Stage stage = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 10);
 		GameDataManager.Instance.userInfo.CurrentMaxStage = 9;
@@ -67,7 +67,7 @@ public class StageTests
 	{
 		World.Boot();
 		Screens.Battle();
-		Notice();
+		Screens.Notice();
 		GameManager game = GameManager.Instance;
 		Stage stage = StageDataHelper.Instance.GetStageByType(BalanceType.Normal, 1, 10);
 		GameDataManager.Instance.userInfo.CurrentMaxStage = 10;
@@ -85,20 +85,6 @@ public class StageTests
 		stage.StageTime = limit;
 		BattleUIManager.Instance.DestroyUI();
 		Assert.Equal(3, stage.Rank);
-	}
-
-	// The shared pop-up host's notice window; returns the label it shows its message in.
-	static UILabel Notice()
-	{
-		Screens.Message();
-		BasisPopupUIManager host = BasisPopupUIManager.Instance;
-		if (host.noticeMessageWindow == null)
-		{
-			GameObject made = World.Child(host.gameObject, "NoticeMessageWindow");
-			Screens.Add<UILabel>(made, "Info");
-			host.noticeMessageWindow = made.AddComponent<NoticeMessageWindow>();
-		}
-		return host.noticeMessageWindow.transform.Find("Info").GetComponent<UILabel>();
 	}
 
 	// The world map screen, its window not yet shown.
@@ -172,6 +158,21 @@ public class StageTests
 		};
 	}
 
+	// Opens the world map with the player's progress at maxStage and runs step on it; then closes the
+	// map, puts the progress and the current stage back and returns what step picked.
+	static T Picked<T>(int maxStage, System.Func<WorldMapWindow, T> step)
+	{
+		UserInfo user = GameDataManager.Instance.userInfo;
+		int max = user.CurrentMaxStage;
+		Stage before = GameManager.Instance.stage;
+		user.CurrentMaxStage = maxStage;
+		T picked = step(OpenWorldMap());
+		WorldMapUIManager.Instance.DestroyUI(false);
+		GameManager.Instance.stage = before;
+		user.CurrentMaxStage = max;
+		return picked;
+	}
+
 	// Opened on Hard 1-5 from the map as it first shows (Normal), with Hard cleared up to 1-2: the
 	// stage is weighed against Hard's progress, so Hard 1-3, the first one not cleared, is picked.
 	[Fact]
@@ -179,16 +180,10 @@ public class StageTests
 	{
 		World.Boot();
 		System.Action remove = AddChapter(BalanceType.Hard, 1, 10);
-		UserInfo user = GameDataManager.Instance.userInfo;
-		int max = user.CurrentMaxStage;
-		Stage before = GameManager.Instance.stage;
-		user.CurrentMaxStage = 12;
-
-		OpenWorldMap().goWorldMap(0, 5, 1);
-		Stage picked = GameManager.Instance.stage;
-		WorldMapUIManager.Instance.DestroyUI(false);
-		GameManager.Instance.stage = before;
-		user.CurrentMaxStage = max;
+		Stage picked = Picked(12, map => {
+			map.goWorldMap(0, 5, 1);
+			return GameManager.Instance.stage;
+		});
 		remove();
 		Assert.Equal(BalanceType.Hard, picked.balance);
 		Assert.Equal(3, picked.stageNum);
@@ -201,17 +196,10 @@ public class StageTests
 	{
 		World.Boot();
 		System.Action remove = AddChapter(BalanceType.Hard, 1, 10);
-		UserInfo user = GameDataManager.Instance.userInfo;
-		int max = user.CurrentMaxStage;
-		Stage before = GameManager.Instance.stage;
-		user.CurrentMaxStage = 12;
-
-		WorldMapWindow map = OpenWorldMap();
-		map.goWorldMap(true, false, 1, 1, 5);
-		int picked = map.GetStageID();
-		WorldMapUIManager.Instance.DestroyUI(false);
-		GameManager.Instance.stage = before;
-		user.CurrentMaxStage = max;
+		int picked = Picked(12, map => {
+			map.goWorldMap(true, false, 1, 1, 5);
+			return map.GetStageID();
+		});
 		remove();
 		Assert.Equal(2103, picked);
 	}
@@ -223,18 +211,11 @@ public class StageTests
 	{
 		World.Boot();
 		System.Action remove = AddChapter(BalanceType.Normal, 6, 10) + AddChapter(BalanceType.Normal, 7, 20) + AddChapter(BalanceType.Hard, 1, 30);
-		UserInfo user = GameDataManager.Instance.userInfo;
-		int max = user.CurrentMaxStage;
-		Stage before = GameManager.Instance.stage;
-		user.CurrentMaxStage = 32;
-
-		WorldMapWindow map = OpenWorldMap();
-		map.goWorldMap(6, 5, 0);
-		map.DragLeft();
-		Stage picked = GameManager.Instance.stage;
-		WorldMapUIManager.Instance.DestroyUI(false);
-		GameManager.Instance.stage = before;
-		user.CurrentMaxStage = max;
+		Stage picked = Picked(32, map => {
+			map.goWorldMap(6, 5, 0);
+			map.DragLeft();
+			return GameManager.Instance.stage;
+		});
 		remove();
 		Assert.Equal(BalanceType.Hard, picked.balance);
 		Assert.Equal(3, picked.stageNum);
