@@ -59,7 +59,7 @@ public class DamageFont : MonoBehaviour {
         // type is drawn as green healing with a plus sign.
         switch (damageType)
         {
-            case DamageType.Normal:
+            case DamageType.Nomal:
                 {
                     switch (type)
                     {

@@ -7,5 +7,4 @@ public enum DamageType
     Critical,
     Miss,
     recovery,
-    Normal = Nomal,
 }
