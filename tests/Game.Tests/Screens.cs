@@ -303,6 +303,20 @@ public static class Screens
 		window.transform.parent.gameObject.AddComponent<HeroUIManager>();
 	}
 
+	// The hero selection screen open on a hero, as the unit and gear lists read it; returns its slot,
+	// to be emptied when the test is done.
+	public static System.Reflection.FieldInfo HeroSelection(Hero hero)
+	{
+		GameObject selection = new GameObject("Hero Selection UI");
+		World.Child(selection, "Window").SetActive(false);
+		HeroSelectionUIManager screen = selection.AddComponent<HeroSelectionUIManager>();
+		screen.heroSelectionWindow = World.Child(selection, "Window").AddComponent<HeroSelectionWindow>();
+		screen.heroSelectionWindow.hero = hero;
+		System.Reflection.FieldInfo open = typeof(BaseUIManager<HeroSelectionUIManager>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		open.SetValue(null, screen);
+		return open;
+	}
+
 	// A team's buff row: the battle style and element marks of its three heroes and the two stats.
 	public static void TeamBuff(GameObject parent, string path)
 	{

@@ -89,14 +89,7 @@ public class EquipmentTests
 	static FieldInfo HeroSelection(int netId)
 	{
 		World.Give("2", World.Hero(netId, World.HeroId(0)));
-		GameObject selection = new GameObject("Hero Selection UI");
-		World.Child(selection, "Window").SetActive(false);
-		HeroSelectionUIManager screen = selection.AddComponent<HeroSelectionUIManager>();
-		screen.heroSelectionWindow = World.Child(selection, "Window").AddComponent<HeroSelectionWindow>();
-		screen.heroSelectionWindow.hero = HeroDataHelper.Instance.GetHero(netId);
-		FieldInfo open = typeof(BaseUIManager<HeroSelectionUIManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
-		open.SetValue(null, screen);
-		return open;
+		return Screens.HeroSelection(HeroDataHelper.Instance.GetHero(netId));
 	}
 
 	// A row of the gear list: its icon, name, three stats, buttons and new mark.

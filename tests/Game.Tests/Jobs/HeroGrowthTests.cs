@@ -77,13 +77,7 @@ public class HeroGrowthTests
 		// The evolution list of a grade-3 hero, open over its hero screen, offers each grade-3
 		// evolution stone owned as a material.
 		World.Give("5", World.Item(ItemDataHelper.Instance.GetItemData(eItemType.HeroEvolutionStone, 3).ID, 2));
-		GameObject selection = new GameObject("Hero Selection UI");
-		World.Child(selection, "Window").SetActive(false);
-		HeroSelectionUIManager selectionScreen = selection.AddComponent<HeroSelectionUIManager>();
-		selectionScreen.heroSelectionWindow = World.Child(selection, "Window").AddComponent<HeroSelectionWindow>();
-		selectionScreen.heroSelectionWindow.hero = hero;
-		System.Reflection.FieldInfo open = typeof(BaseUIManager<HeroSelectionUIManager>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-		open.SetValue(null, selectionScreen);
+		System.Reflection.FieldInfo open = Screens.HeroSelection(hero);
 		GameObject evolution = new GameObject("UnitList");
 		evolution.SetActive(false);
 		Screens.Words(evolution);
